@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class BabelRecordList : MonoBehaviour
+{
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Holds no members; its only content is the parameterless constructor.
+/// </summary>
+public class uScriptUserTypes {  public uScriptUserTypes () {}  
+}
