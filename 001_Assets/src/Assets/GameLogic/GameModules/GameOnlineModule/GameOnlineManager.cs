@@ -1,0 +1,32 @@
+using Assets.Core.Network;
+
+namespace Assets.GameLogic.GameModules.GameOnlineModule
+{
+    public class GameOnlineManager
+    {
+        private static Connection _mainConnection = new Connection();
+
+        public static Connection MainConnection
+        {
+            get { return _mainConnection; }
+        }
+
+        public ServerManager ServerManager { get; private set; }
+
+        private GameOnlineManager()
+        {
+            ServerManager = new ServerManager();
+        }
+
+        public void ConnectServer()
+        {
+            GameServer server = ServerManager.CurrentServer;
+            MainConnection.Connect(server.IP, server.Port);
+        }
+
+        public void Update()
+        {
+            MainConnection.Update();
+        }
+    }
+}

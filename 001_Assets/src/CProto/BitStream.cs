@@ -1,0 +1,6 @@
+namespace CProto
+{
+    public class BitStream
+    {
+    }
+}

@@ -1,0 +1,194 @@
+// Stands in for the game server: accepts clients on 127.0.0.1, reads messages framed by
+// CProto.ProtocolHead, prints each request (message class and fields) and sends back the
+// messages that the replies JSON lists for that request's class, encoded with the game's own
+// CProto classes. Replies JSON: { "onConnect": [msg...], "CMD_XCS": [msg...], "<cmd number>": [msg...] }
+// where msg is { "class": "CMD_XSC", "cmd": optional number, "fields": { field: value } }.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using CProto;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStandIn
+{
+    public class StandInServer : IDisposable
+    {
+        private readonly TcpListener _listener;
+        private readonly JObject _replies;
+        private readonly TextWriter _log;
+        private readonly List<TcpClient> _clients = new List<TcpClient>();
+        private static readonly JsonSerializerSettings _json = new JsonSerializerSettings { Converters = { new TextBytesConverter() } };
+
+        public ConcurrentQueue<ProtocolHead> Requests { get; } = new ConcurrentQueue<ProtocolHead>();
+
+        public int Port
+        {
+            get { return ((IPEndPoint)_listener.LocalEndpoint).Port; }
+        }
+
+        public StandInServer(int port, string repliesJson, TextWriter log)
+        {
+            _listener = new TcpListener(IPAddress.Loopback, port);
+            _replies = JObject.Parse(repliesJson);
+            _log = log ?? TextWriter.Null;
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            new Thread(Accept) { IsBackground = true }.Start();
+        }
+
+        public void Dispose()
+        {
+            _listener.Stop();
+            lock (_clients)
+            {
+                foreach (TcpClient client in _clients)
+                    client.Close();
+            }
+        }
+
+        private void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = _listener.AcceptTcpClient();
+                    lock (_clients)
+                        _clients.Add(client);
+                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        private void Serve(TcpClient client)
+        {
+            try
+            {
+                NetworkStream stream = client.GetStream();
+                _log.WriteLine("client connected");
+                Answer(stream, "onConnect");
+                byte[] lenBytes = new byte[sizeof(ushort)];
+                while (true)
+                {
+                    stream.ReadExactly(lenBytes, 0, lenBytes.Length);
+                    int len = BitConverter.ToUInt16(lenBytes, 0);
+                    byte[] data = new byte[len];
+                    Buffer.BlockCopy(lenBytes, 0, data, 0, lenBytes.Length);
+                    stream.ReadExactly(data, lenBytes.Length, len - lenBytes.Length);
+                    ProtocolHead head = new ProtocolHead();
+                    head.Decode(ref data, 0, len);
+                    Type type = RequestType(head.Cmd);
+                    if (type == null)
+                    {
+                        _log.WriteLine("request cmd " + head.Cmd + " " + BitConverter.ToString(data));
+                        Requests.Enqueue(head);
+                        Answer(stream, head.Cmd.ToString());
+                        continue;
+                    }
+                    ProtocolHead request = (ProtocolHead)Activator.CreateInstance(type);
+                    request.Decode(ref data, 0, len);
+                    _log.WriteLine("request " + type.Name + " " + JsonConvert.SerializeObject(request, _json));
+                    Requests.Enqueue(request);
+                    Answer(stream, _replies[type.Name] != null ? type.Name : head.Cmd.ToString());
+                }
+            }
+            catch (Exception e)
+            {
+                _log.WriteLine("client closed: " + e.Message);
+                client.Close();
+            }
+        }
+
+        private void Answer(NetworkStream stream, string key)
+        {
+            JArray messages = _replies[key] as JArray;
+            if (messages == null)
+                return;
+            foreach (JObject entry in messages)
+            {
+                ProtocolHead msg = Build(entry);
+                byte[] buffer = new byte[ushort.MaxValue];
+                int size = buffer.Length;
+                msg.Encode(ref buffer, ref size, 0);
+                stream.Write(buffer, 0, size);
+                _log.WriteLine("reply " + msg.GetType().Name + " " + JsonConvert.SerializeObject(msg, _json));
+            }
+        }
+
+        public static ProtocolHead Build(JObject entry)
+        {
+            string name = (string)entry["class"];
+            Type type = typeof(ProtocolHead).Assembly.GetType("CProto." + name, true);
+            ProtocolHead msg = (ProtocolHead)Activator.CreateInstance(type);
+            if (entry["fields"] != null)
+                JsonConvert.PopulateObject(entry["fields"].ToString(), msg, _json);
+            FillLengths(msg);
+            msg.Cmd = entry["cmd"] != null ? (int)entry["cmd"] : (int)Enum.Parse<CmdID>("NTF_" + name.Substring(4, name.Length - 6));
+            return msg;
+        }
+
+        private static Type RequestType(int cmd)
+        {
+            string name = Enum.GetName(typeof(CmdID), cmd);
+            if (name == null)
+                return null;
+            return typeof(ProtocolHead).Assembly.GetType("CProto.CMD_" + name.Substring(4) + "CS");
+        }
+
+        private static void FillLengths(object record)
+        {
+            foreach (FieldInfo field in record.GetType().GetFields())
+            {
+                object value = field.GetValue(record);
+                FieldInfo length = record.GetType().GetField(field.Name + "_arraylen");
+                if (value is Array array)
+                {
+                    if (length != null)
+                        length.SetValue(record, (short)array.Length);
+                    foreach (object item in array)
+                    {
+                        if (item != null && item.GetType().Namespace == "CProto")
+                            FillLengths(item);
+                    }
+                }
+                else if (value != null && field.FieldType.Namespace == "CProto" && !field.FieldType.IsEnum)
+                {
+                    FillLengths(value);
+                }
+            }
+        }
+
+        private class TextBytesConverter : JsonConverter<byte[]>
+        {
+            public override byte[] ReadJson(JsonReader reader, Type objectType, byte[] existingValue, bool hasExistingValue, JsonSerializer serializer)
+            {
+                if (reader.TokenType == JsonToken.Null)
+                    return null;
+                if (reader.TokenType == JsonToken.String)
+                    return Encoding.UTF8.GetBytes((string)reader.Value);
+                return JArray.Load(reader).ToObject<byte[]>();
+            }
+
+            public override void WriteJson(JsonWriter writer, byte[] value, JsonSerializer serializer)
+            {
+                writer.WriteValue(Encoding.UTF8.GetString(value));
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+// Stand-in for NGUI's draggable panel (UIDraggablePanel, UIDragPanelContents): a drag moves the
+// panel's content.
+using UnityEngine;
+
+public class UIDraggablePanel : MonoBehaviour
+{
+    public Vector3 scale = new Vector3(1f, 0f, 0f);
+
+    public void MoveRelative(Vector3 relative)
+    {
+        transform.localPosition += Vector3.Scale(relative, scale);
+    }
+
+    public void Drag(Vector2 delta)
+    {
+        MoveRelative(new Vector3(delta.x, delta.y, 0f));
+    }
+
+    public void ResetPosition()
+    {
+        transform.localPosition = Vector3.zero;
+    }
+}
+
+public class UIDragPanelContents : MonoBehaviour
+{
+    public UIDraggablePanel draggablePanel;
+
+    private void OnDrag(Vector2 delta)
+    {
+        if (enabled && draggablePanel != null)
+        {
+            draggablePanel.Drag(delta);
+        }
+    }
+}
