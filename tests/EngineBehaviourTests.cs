@@ -1,5 +1,8 @@
 using System;
+using Assets.Core;
 using Assets.Core.Helper;
+using Assets.GameLogic;
+using Assets.GameLogic.GameModules.GameSettingModule;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +52,20 @@ public class EngineBehaviourTests : IDisposable
         EngineLoop.Frame();
         Assert.False(temporary);
         Assert.Null(GameObject.Find("Effect"));
+
+        GameSettingModule settings = Module<GameSettingModule>.Instance;
+        settings.VideoValue = 0;
+        var battle = new GameObject("BattleScene");
+        ParticleSystem fire = new GameObject("Fire").AddComponent<ParticleSystem>();
+        fire.transform.parent = battle.transform;
+        fire.Play();
+        battle.AddComponent<BattleOptimization>();
+        Assert.False(fire.isPlaying);
+        settings.FireChangeEffectHandlerEvent(2);
+        Assert.True(fire.isPlaying);
+        battle.SetActive(false);
+        settings.FireChangeEffectHandlerEvent(0);
+        Assert.True(fire.isPlaying);
     }
 
     [Fact]
@@ -77,6 +94,66 @@ public class EngineBehaviourTests : IDisposable
         walker.transform.position = new Vector3(9.5f, 0f, 0f);
         EngineLoop.Frame();
         Assert.Equal(-10f, walker.transform.position.x, 3);
+
+        var indicator = new GameObject("Indicator").AddComponent<VirtualPadIndicator>();
+        Func<string, UISprite> arrow = name =>
+        {
+            UISprite sprite = new GameObject(name).AddComponent<UISprite>();
+            sprite.transform.parent = indicator.transform;
+            sprite.gameObject.AddComponent<AutoDisable>().DisableTime = 0.5f;
+            return sprite;
+        };
+        indicator.up = arrow("up");
+        indicator.down = arrow("down");
+        indicator.left = arrow("left");
+        indicator.right = arrow("right");
+        new GameObject("VirtualPad").AddComponent<VirtualPad>();
+        var receiver = new PadReceiver();
+        VirtualPad.RegisterReceiver(receiver);
+        VirtualPad.Activate(true);
+        VirtualPad.Show = true;
+
+        Input.FeedTouch(new Touch { phase = TouchPhase.Began, position = new Vector2(200f, 100f) });
+        EngineLoop.Frame();
+        Input.FeedTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(2f, 20f) });
+        EngineLoop.Frame();
+        Input.FeedTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(0f, 30f) });
+        EngineLoop.Frame();
+        Input.FeedTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(-30f, -10f) });
+        EngineLoop.Frame();
+        Assert.True(indicator.left.gameObject.activeSelf);
+        Assert.False(indicator.up.gameObject.activeSelf);
+        Assert.Equal("paddir", indicator.left.spriteName);
+        Input.FeedTouch(new Touch { phase = TouchPhase.Ended });
+        EngineLoop.Frame();
+        Assert.Equal(GameDefines.Dir.Center, VirtualPad.Direction);
+
+        Input.FeedTouch(new Touch { phase = TouchPhase.Stationary });
+        Input.FeedTouch(new Touch { fingerId = 1, phase = TouchPhase.Began });
+        EngineLoop.Frame();
+        Assert.Equal("paddir2", indicator.left.spriteName);
+        Input.FeedTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(20f, 0f) });
+        Input.FeedTouch(new Touch { fingerId = 1, phase = TouchPhase.Moved, deltaPosition = new Vector2(0f, -20f) });
+        EngineLoop.Frame();
+        Input.FeedTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(20f, 0f) });
+        Input.FeedTouch(new Touch { fingerId = 1, phase = TouchPhase.Moved, deltaPosition = new Vector2(25f, 3f) });
+        EngineLoop.Frame();
+        Assert.Equal("begin Up Left end begin Right", receiver.Log.Trim());
+        Assert.True(indicator.right.gameObject.activeSelf);
+        EngineLoop.Frames(20);
+        Assert.False(indicator.right.gameObject.activeSelf);
+
+        var unit = new GameObject("Unit", typeof(Animation), typeof(CharacterController));
+        unit.animation.AddClip(new AnimationClip(), "walk");
+        unit.animation.AddClip(new AnimationClip(), "stand");
+        SimpleMotionControl motion = unit.AddComponent<SimpleMotionControl>();
+        EngineLoop.Frame();
+        motion.WalkTo(new Vector3(3f, 0f, 4f));
+        Assert.True(unit.animation.IsPlaying("walk"));
+        EngineLoop.Frames(60);
+        Assert.False(motion.IsMoving());
+        Assert.True(unit.animation.IsPlaying("stand"));
+        Assert.True(Vector3.Distance(unit.transform.position, new Vector3(3f, 0f, 4f)) < 0.5f);
     }
 
     [Fact]
@@ -103,5 +180,41 @@ public class EngineBehaviourTests : IDisposable
         target = new byte[] { 9, 9, 9 };
         Parse.Bytes(new byte[] { 7 }, ref target);
         Assert.Equal(new byte[] { 7, 9, 9 }, target);
+
+        var hero = new GameObject("Hero");
+        FightBase fighter = hero.AddComponent<FightBase>();
+        var alive = new uScriptAct_GameObjectAlive();
+        alive.In(hero);
+        Assert.True(alive.Dead);
+        fighter.CurrentHP = 1;
+        alive.In(hero);
+        Assert.True(alive.Alive);
+        alive.In(null);
+        Assert.True(alive.Dead);
+
+        var hud = new GameObject("Head");
+        hud.transform.parent = hero.transform;
+        var model = new GameObject("Model", typeof(AnimationEventHandler));
+        model.transform.parent = hero.transform;
+        var bone = new GameObject("Bip01");
+        bone.transform.parent = model.transform;
+        var head = new GameObject("Head");
+        head.transform.parent = bone.transform;
+        head.transform.position = new Vector3(1f, 2f, 3f);
+        var find = new uScriptAct_GetChildRecursively();
+        Assert.Equal(new Vector3(1f, 2f, 3f), find.In(hero, "Head"));
+        Assert.True(find.Success);
+        Assert.Equal(new Vector3(1f, 2f, 3f), find.In(model, "Head"));
+        find.In(hero, "Missing");
+        Assert.True(find.Failed);
+    }
+
+    class PadReceiver : IVirtualPadReceiver
+    {
+        public string Log = "";
+
+        public void OnPlayBegin() { Log += " begin"; }
+        public void OnPlayEnd() { Log += " end"; }
+        public void OnDirectionChange(GameDefines.Dir dir) { Log += " " + dir; }
     }
 }

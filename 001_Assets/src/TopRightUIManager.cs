@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using IndexedDictionary = System.Collections.Generic.Dictionary<int, MirutilitySample.DataCenter.StaticData.TableVO>;
 using Assets.Core.Helper;
 using Log = Assets.Core.Log;

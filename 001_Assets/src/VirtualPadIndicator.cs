@@ -1,5 +1,5 @@
 using Assets.GameLogic;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.GameLogic.GameModules.Account;
 using Dao;
 using UnityEngine;

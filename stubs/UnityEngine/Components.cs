@@ -145,6 +145,8 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        public bool detectCollisions { get; set; } = true;
+
         public bool isGrounded
         {
             get { return true; }
@@ -284,6 +286,10 @@ namespace UnityEngine
                 }
             }
         }
+    }
+
+    public class Light : Behaviour
+    {
     }
 
     public class ParticleSystem : Component

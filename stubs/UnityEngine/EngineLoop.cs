@@ -196,7 +196,7 @@ namespace UnityEngine
 
         internal static void Added(Component c)
         {
-            if (!c.gameObject._isAsset)
+            if (!c.transform.root.gameObject._isAsset)
             {
                 _live.Add(c);
             }

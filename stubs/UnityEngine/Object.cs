@@ -348,6 +348,10 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
+            if (!activeInHierarchy)
+            {
+                return;
+            }
             bool received = false;
             foreach (Component c in _components.ToList())
             {

@@ -23,8 +23,8 @@ namespace Assets.Core.DataManager
         public void Load(string path)
         {
             _data.Clear();
-            TextAsset asset = Resources.Load(path) as TextAsset;
-            if (asset == null || asset.bytes == null)
+            TextAsset asset = Resources.Load<TextAsset>(path);
+            if (asset == null)
             {
                 return;
             }

@@ -1,0 +1,10 @@
+using Assets.Core.Helper;
+using UnityEngine;
+
+public class AnimationEventHandler : MonoBehaviour
+{
+    public Transform getBindPointbyName(string name)
+    {
+        return null;
+    }
+}

@@ -1,0 +1,11 @@
+using Assets.GameLogic;
+
+namespace Assets.Core.Helper
+{
+    public interface IVirtualPadReceiver
+    {
+        void OnPlayBegin();
+        void OnPlayEnd();
+        void OnDirectionChange(GameDefines.Dir dir);
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace Assets.Core
+{
+    /// <summary>
+    /// Keeps the UI scene's root once it is loaded, across level loads.
+    /// </summary>
+    public class SceneManager
+    {
+        private static SceneManager _instance;
+
+        public static SceneManager Instance
+        {
+            get { return _instance ?? (_instance = new SceneManager()); }
+        }
+
+        public Transform UIRoot { get; private set; }
+
+        public void OnUISceneLoaded(Transform root)
+        {
+            UIRoot = root;
+            Object.DontDestroyOnLoad(root.gameObject);
+        }
+    }
+}

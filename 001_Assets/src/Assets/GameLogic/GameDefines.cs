@@ -1,0 +1,14 @@
+namespace Assets.GameLogic
+{
+    public static class GameDefines
+    {
+        public enum Dir
+        {
+            Center = 0,
+            Up,
+            Down,
+            Left,
+            Right,
+        }
+    }
+}

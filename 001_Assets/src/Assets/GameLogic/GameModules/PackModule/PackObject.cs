@@ -1,0 +1,6 @@
+namespace Assets.GameLogic.GameModules.PackModule
+{
+    public class PackObject
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class AutoDisable : MonoBehaviour
+{
+    public delegate void OnDisableDelegate();
+
+    public event OnDisableDelegate onDisableEvent;
+
+    public float DisableTime = 1.0f;
+
+    float _elapsed = 0.0f;
+
+    public void Refresh()
+    {
+        _elapsed = 0.0f;
+    }
+
+    void Update()
+    {
+        _elapsed += Time.deltaTime;
+        if (_elapsed >= DisableTime)
+        {
+            ;
+        }
+    }
+
+    void OnDisable()
+    {
+        if (onDisableEvent != null)
+        {
+            onDisableEvent();
+        }
+    }
+}

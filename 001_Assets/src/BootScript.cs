@@ -1,0 +1,72 @@
+using System;
+using Assets.Core;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using UnityEngine;
+
+/// <summary>
+/// The program's start: brings up the UI root with MainUI, its areas and stacks, connects to the
+/// game server the settings name, and pumps the connection every frame.
+/// </summary>
+public class BootScript : MonoBehaviour
+{
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+        BuildUIRoot();
+        Module<GameOnlineManager>.Instance.ConnectServer();
+    }
+
+    void Update()
+    {
+        Module<GameOnlineManager>.Instance.Update();
+    }
+
+    private static void BuildUIRoot()
+    {
+        var root = new GameObject("UI Root");
+        root.AddComponent<Camera>().orthographic = true;
+        root.AddComponent<UICamera>();
+        root.AddComponent<MainUI>();
+        root.AddComponent<UILoadTriggle>();
+        foreach (MainUI.UIAreas area in Enum.GetValues(typeof(MainUI.UIAreas)))
+        {
+            Child(root, area.ToString(), typeof(UIArea)).GetComponent<UIArea>().Area = area;
+        }
+        foreach (UIStack.StackName name in Enum.GetValues(typeof(UIStack.StackName)))
+        {
+            if (name != UIStack.StackName.None)
+            {
+                GameObject go = Child(root, "Stack" + name);
+                go.SetActive(false);
+                UIStack stack = go.AddComponent<UIStack>();
+                stack.Name = name;
+                stack.SubStacks = new UIStack.StackName[0];
+                go.SetActive(true);
+            }
+        }
+        GameObject buttons = Child(root, "MainButtons", typeof(MainButtonController));
+        foreach (string block in MainUI.BlockNames)
+        {
+            Child(buttons, block, typeof(BoxCollider), typeof(UIToggleButton)).GetComponent<UIToggleButton>().ToggleUIName = block;
+        }
+    }
+
+    private static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        foreach (Type type in components)
+        {
+            go.AddComponent(type);
+        }
+        return go;
+    }
+
+    public static void OpenAndroidNotification(bool open)
+    {
+        using (var player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            player.CallStatic("setNotificationEnabled", open);
+        }
+    }
+}

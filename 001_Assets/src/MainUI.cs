@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Opens, stacks and closes the UI blocks by name. A block with no asset is built from the view
+/// components listed for its name.
+/// </summary>
+public class MainUI : MonoBehaviour
+{
+    public enum UIAreas
+    {
+        Default
+    }
+
+    public delegate void PopedUI(bool poped);
+
+    public delegate void MiniCloseUI();
+
+    public static MainUI Instance;
+
+    public event PopedUI PopedUIEvent;
+    public event MiniCloseUI MiniCloseUIEvent;
+
+    private static readonly Dictionary<string, Type[]> _blockViews = new Dictionary<string, Type[]>
+    {
+    };
+
+    public static IEnumerable<string> BlockNames
+    {
+        get { return _blockViews.Keys; }
+    }
+
+    private Dictionary<UIAreas, Transform> _areas = new Dictionary<UIAreas, Transform>();
+    private Dictionary<UIStack.StackName, UIStack> _stacks = new Dictionary<UIStack.StackName, UIStack>();
+    private Dictionary<string, UIBlock> _blocks = new Dictionary<string, UIBlock>();
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+
+    public void RegisterUIArea(UIAreas area, Transform root)
+    {
+        _areas[area] = root;
+    }
+
+    public void RegisterUIStack(UIStack stack)
+    {
+        _stacks[stack.Name] = stack;
+    }
+
+    public UIStack GetStack(UIStack.StackName name)
+    {
+        UIStack stack;
+        return _stacks.TryGetValue(name, out stack) ? stack : null;
+    }
+
+    public UIBlock GetUIBlock(string name)
+    {
+        UIBlock block;
+        return _blocks.TryGetValue(name, out block) && block != null ? block : null;
+    }
+
+    public void ToggleUIBlock(string name)
+    {
+        UIBlock block = LoadUIBlock(name);
+        if (block != null)
+        {
+            ShowUIBlock(block, !block.Opened);
+        }
+    }
+
+    public void ShowUIBlock(string name, bool show = true)
+    {
+        UIBlock block = show ? LoadUIBlock(name) : GetUIBlock(name);
+        if (block != null)
+        {
+            ShowUIBlock(block, show);
+        }
+    }
+
+    public void ShowUIBlock(UIBlock ui, bool show)
+    {
+        if (ui.Opened == show)
+        {
+            return;
+        }
+        UIStack stack = GetStack(ui.Stack);
+        if (show)
+        {
+            if (stack != null)
+            {
+                stack.PushUI(ui);
+            }
+            ui.Open();
+        }
+        else
+        {
+            ui.Close();
+            if (stack != null)
+            {
+                stack.PopUI(ui);
+            }
+        }
+        if (PopedUIEvent != null)
+        {
+            PopedUIEvent(!show);
+        }
+    }
+
+    public bool IsMiniCloseUIEventNull()
+    {
+        return MiniCloseUIEvent == null;
+    }
+
+    private UIBlock LoadUIBlock(string name)
+    {
+        UIBlock block = GetUIBlock(name);
+        if (block != null)
+        {
+            return block;
+        }
+        Type[] views;
+        GameObject prefab = _blockViews.TryGetValue(name, out views) ? PlaceholderPrefab.Build(name, views) : Resources.Load("UI/" + name) as GameObject;
+        if (prefab == null)
+        {
+            Debug.LogError("MainUI: no UI block " + name);
+            return null;
+        }
+        prefab.SetActive(false);
+        GameObject go = (GameObject)Instantiate(prefab);
+        go.name = name;
+        block = go.GetComponent<UIBlock>() ?? go.AddComponent<UIBlock>();
+        Transform area;
+        if (_areas.TryGetValue(block.Area, out area))
+        {
+            go.transform.parent = area;
+        }
+        _blocks[name] = block;
+        return block;
+    }
+}

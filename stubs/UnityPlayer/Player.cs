@@ -1,0 +1,165 @@
+// Stand-in for the Unity player: does the host's part. It creates the boot object with BootScript,
+// runs frames, and takes a player's commands from standard input:
+//   open NAME        clicks the UIToggleButton whose ToggleUIName is NAME
+//   click PATH       the OnPress/OnClick that NGUI sends on a tap of the object at PATH
+//   type PATH TEXT   puts TEXT into the input at PATH
+//   wait N           runs N frames
+//   show [PATH]      prints the active objects under PATH with each widget's text or sprite
+//   quit
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+namespace UnityPlayer
+{
+    public static class Player
+    {
+        public static GameObject Boot()
+        {
+            var boot = new GameObject("Boot");
+            boot.AddComponent<BootScript>();
+            EngineLoop.Frame();
+            return boot;
+        }
+
+        public static void Main(string[] args)
+        {
+            Boot();
+            string line;
+            while (!Application.Quitting && (line = Console.ReadLine()) != null)
+            {
+                string result = Execute(line, true);
+                if (result != null)
+                {
+                    Console.Write(result);
+                }
+            }
+        }
+
+        public static string Execute(string line, bool realTime = false)
+        {
+            string[] parts = line.Trim().Split(new[] { ' ' }, 2);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "open":
+                    UIToggleButton button = EngineLoop.RootObjects().SelectMany(r => r.GetComponentsInChildren<UIToggleButton>())
+                        .FirstOrDefault(b => b.ToggleUIName == arg);
+                    if (button == null)
+                    {
+                        return "no button opens " + arg + "\n";
+                    }
+                    UICamera.Click(button.gameObject);
+                    break;
+                case "click":
+                    GameObject target = Find(arg);
+                    if (target == null)
+                    {
+                        return "no object " + arg + "\n";
+                    }
+                    UICamera.Click(target);
+                    break;
+                case "type":
+                    string[] pathText = arg.Split(new[] { ' ' }, 2);
+                    GameObject field = Find(pathText[0]);
+                    UIInput input = field == null ? null : field.GetComponent<UIInput>();
+                    if (input == null)
+                    {
+                        return "no input " + pathText[0] + "\n";
+                    }
+                    input.text = pathText.Length > 1 ? pathText[1] : "";
+                    break;
+                case "wait":
+                    Run(int.Parse(arg), realTime);
+                    return null;
+                case "show":
+                    return Show(arg);
+                case "quit":
+                    Application.Quit();
+                    return null;
+                case "":
+                    return null;
+                default:
+                    return "unknown command " + parts[0] + "\n";
+            }
+            Run(1, realTime);
+            return null;
+        }
+
+        private static void Run(int frames, bool realTime)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                if (realTime)
+                {
+                    Thread.Sleep(10);
+                }
+                EngineLoop.Frame();
+            }
+        }
+
+        public static GameObject Find(string path)
+        {
+            string[] names = path.Trim('/').Split(new[] { '/' }, 2);
+            GameObject root = EngineLoop.RootObjects().FirstOrDefault(r => r.name == names[0] && r.activeInHierarchy);
+            if (root == null || names.Length == 1)
+            {
+                return root;
+            }
+            Transform t = root.transform.Find(names[1]);
+            return t != null ? t.gameObject : null;
+        }
+
+        public static string Show(string path)
+        {
+            var text = new StringBuilder();
+            if (string.IsNullOrEmpty(path))
+            {
+                foreach (GameObject root in EngineLoop.RootObjects().Where(r => r.activeInHierarchy))
+                {
+                    Print(root.transform, root.name, text);
+                }
+            }
+            else
+            {
+                GameObject go = Find(path);
+                if (go == null)
+                {
+                    return "no object " + path + "\n";
+                }
+                Print(go.transform, path.Trim('/'), text);
+            }
+            return text.ToString();
+        }
+
+        private static void Print(Transform t, string path, StringBuilder text)
+        {
+            if (!t.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+            text.Append(path);
+            foreach (UIWidget w in t.gameObject.GetComponents<UIWidget>().Where(w => w.enabled))
+            {
+                UILabel label = w as UILabel;
+                UISprite sprite = w as UISprite;
+                if (label != null)
+                {
+                    text.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
+                }
+                else if (sprite != null)
+                {
+                    text.Append(" [").Append(sprite.spriteName).Append(']');
+                }
+            }
+            text.Append('\n');
+            foreach (Transform child in t)
+            {
+                Print(child, path + "/" + child.name, text);
+            }
+        }
+    }
+}
