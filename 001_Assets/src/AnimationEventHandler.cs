@@ -5,6 +5,6 @@ public class AnimationEventHandler : MonoBehaviour
 {
     public Transform getBindPointbyName(string name)
     {
-        return null;
+        return DRAVEVANHelper.GetChildRecursively(gameObject, name);
     }
 }

@@ -20,7 +20,7 @@ public class AutoDisable : MonoBehaviour
         _elapsed += Time.deltaTime;
         if (_elapsed >= DisableTime)
         {
-            ;
+            gameObject.active = false;
         }
     }
 

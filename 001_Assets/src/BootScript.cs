@@ -1,6 +1,7 @@
 using System;
 using Assets.Core;
 using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.MessageModule;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +20,7 @@ public class BootScript : MonoBehaviour
     void Update()
     {
         Module<GameOnlineManager>.Instance.Update();
+        Module<MessageModule>.Instance.Update();
     }
 
     private static void BuildUIRoot()
@@ -44,6 +46,14 @@ public class BootScript : MonoBehaviour
                 go.SetActive(true);
             }
         }
+        var msgCenter = (GameObject)Instantiate(PlaceholderPrefab.Build("UIMsgCenter", typeof(UIMsgCenter)));
+        msgCenter.name = "UIMsgCenter";
+        msgCenter.transform.parent = root.transform;
+        UIMsgCenter center = msgCenter.GetComponent<UIMsgCenter>();
+        center.WarningColor = Color.red;
+        center.NotifyColor = Color.white;
+        center.TextSize = new Vector2(24f, 24f);
+        center.MessageBox.Show(false);
         GameObject buttons = Child(root, "MainButtons", typeof(MainButtonController));
         foreach (string block in MainUI.BlockNames)
         {

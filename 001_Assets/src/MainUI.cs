@@ -24,6 +24,7 @@ public class MainUI : MonoBehaviour
 
     private static readonly Dictionary<string, Type[]> _blockViews = new Dictionary<string, Type[]>
     {
+        { "GiftCode", new[] { typeof(GiftCode) } },
     };
 
     public static IEnumerable<string> BlockNames

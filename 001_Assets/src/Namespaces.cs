@@ -4,6 +4,10 @@ namespace Assets.Core.Log
 {
 }
 
+namespace Assets.GameLogic.GameStates
+{
+}
+
 namespace Assets.GameLogic.GameModules.ServerTime
 {
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using Assets.Core.Helper;
 using Assets.GameLogic.GameModules.ServerTime;
 using Assets.Core;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.Core.DataManager;
 using System;
 

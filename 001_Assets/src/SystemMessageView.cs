@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.GameLogic.Data;
 using Assets.Core.DataManager;
 using Assets.Core.Helper;

@@ -1,6 +1,6 @@
 using Assets.Core.Helper;
 using Log = Assets.Core.Log;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.Core.DataManager;
 using Assets.Core;
 

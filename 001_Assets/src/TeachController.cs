@@ -21,7 +21,7 @@ public class TeachController : MonoBehaviour
         MainButtonController.Instance.FinishEvent += _FinishEvent;
     }
 
-    void OnDistroy()
+    void OnDestroy()
     {
         MainUI.Instance.PopedUIEvent -= _popedUIEvent;
         MainButtonController.Instance.FinishEvent -= _FinishEvent;

@@ -233,7 +233,7 @@ public class UIMsgCenter : MonoBehaviour
 	private static void OnLackGold(UIMsgBox.Result result)
 	{
 		// Only Yes opens the welfare box; No or closing the box does nothing.
-		if(result.ResultID == UIMsgBox.Type.Yes)
+		if(result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			BenefitModule _benefitModule = Module<BenefitModule>.Instance;
 			if(_benefitModule != null){
@@ -255,7 +255,7 @@ public class UIMsgCenter : MonoBehaviour
 	//用于回调响应
 	private static void OnLackCrystal(UIMsgBox.Result result)
 	{
-		if(result.ResultID == UIMsgBox.Type.Yes)
+		if(result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			MainUI.Instance.ShowUIBlock("Recharge");
 		}
@@ -272,7 +272,7 @@ public class UIMsgCenter : MonoBehaviour
 	/// </summary>
 	private static void EnsureSP(UIMsgBox.Result result)
 	{
-		if (result.ResultID == UIMsgBox.Type.Yes)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			MasterInfoView.Instance.AddSP();
 		}

@@ -1,5 +1,6 @@
 // Stand-in for NGUI's NGUITools and NGUIMath: helpers that act on the engine's object tree.
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static class NGUITools
@@ -59,6 +60,11 @@ public static class NGUITools
         widget.transform.localScale = new Vector3(100f, 100f, 1f);
         widget.gameObject.name = typeof(T).Name;
         return widget;
+    }
+
+    public static string StripSymbols(string text)
+    {
+        return text == null ? null : Regex.Replace(text, @"\[([0-9a-fA-F]{6}|-)\]", "");
     }
 
     public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName)

@@ -1,3 +1,7 @@
+using System;
+using System.Text;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
 using UnityEngine;
 
 namespace Assets.GameLogic.GameModules.GameSettingModule
@@ -13,6 +17,15 @@ namespace Assets.GameLogic.GameModules.GameSettingModule
         private GameSettingModule()
         {
             VideoValue = QualitySettings.GetQualityLevel();
+        }
+
+        public void SendGiftCode(string code)
+        {
+            CMD_GIFTCODECS msg = new CMD_GIFTCODECS();
+            msg.m_szCode = Encoding.UTF8.GetBytes(code);
+            msg.m_szCode_arraylen = (short)msg.m_szCode.Length;
+            msg.Cmd = (UInt16)CmdID.NTF_GIFTCODE;
+            GameOnlineManager.MainConnection.SendMsg(msg);
         }
 
         public void FireChangeEffectHandlerEvent(int level)

@@ -1,0 +1,27 @@
+using System;
+
+namespace Assets.Core.Helper
+{
+    public static class ATTAHelper
+    {
+        public static string Time2String(int seconds)
+        {
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", seconds / 3600, seconds % 3600 / 60, seconds % 60);
+        }
+
+        public static string Time3String(int seconds)
+        {
+            return string.Format("{0:D2}:{1:D2}", seconds / 3600, seconds % 3600 / 60);
+        }
+
+        public static string GetTimeDateMDayString()
+        {
+            return DateTime.Now.ToString("MM-dd");
+        }
+
+        public static string GetTimeDateString()
+        {
+            return DateTime.Now.ToString("dd");
+        }
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Linq;
+using System.Text;
+using Assets.Core;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
+using GameServerStandIn;
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+public class RewardTests : IDisposable
+{
+    private StandInServer _server;
+
+    private void Start(string replies)
+    {
+        EngineLoop.Reset();
+        _server = new StandInServer(0, replies, null);
+        _server.Start();
+        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
+        Player.Boot();
+    }
+
+    public void Dispose()
+    {
+        GameOnlineManager.MainConnection.Close();
+        EngineLoop.Reset();
+        _server.Dispose();
+    }
+
+    private T Request<T>() where T : ProtocolHead
+    {
+        for (int i = 0; i < 200 && !_server.Requests.OfType<T>().Any(); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+        }
+        return Assert.Single(_server.Requests.OfType<T>());
+    }
+
+    private static GameObject Button(string block, string function)
+    {
+        GameObject view = MainUI.Instance.GetUIBlock(block).gameObject;
+        GameObject button = NGUITools.AddChild(view);
+        button.name = "Btn" + function;
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = view;
+        message.functionName = function;
+        return button;
+    }
+
+    [Fact]
+    public void J41_GiftCode()
+    {
+        Start("{}");
+        Player.Execute("open GiftCode");
+        Button("GiftCode", "OnSubmitCode");
+        string path = "UI Root/Default/GiftCode/";
+        ChatUIInput input = Player.Find(path + "inputCode").GetComponent<ChatUIInput>();
+        input.text = "[ff0000]ABCD-1234[-] ";
+        Player.Execute("click " + path + "BtnOnSubmitCode");
+
+        CMD_GIFTCODECS request = Request<CMD_GIFTCODECS>();
+        Assert.Equal("ABCD-1234", Encoding.UTF8.GetString(request.m_szCode));
+        Assert.Equal("", input.text);
+    }
+}
