@@ -1,7 +1,9 @@
 using System;
 using Assets.Core;
+using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.MessageModule;
+using Assets.GameLogic.GameModules.PackModule;
 using UnityEngine;
 
 /// <summary>
@@ -14,6 +16,8 @@ public class BootScript : MonoBehaviour
     {
         DontDestroyOnLoad(gameObject);
         BuildUIRoot();
+        _ = Module<CharacterManager>.Instance;
+        _ = Module<PackObjManager>.Instance;
         Module<GameOnlineManager>.Instance.ConnectServer();
     }
 

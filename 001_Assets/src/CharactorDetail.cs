@@ -3,6 +3,7 @@ using Assets.Core;
 using UnityEngine;
 using CProto;
 using Assets.GameLogic.Data;
+using Assets.GameLogic.GameModules.CharacterModule;
 
 public class CharactorDetail : MonoBehaviour
 {

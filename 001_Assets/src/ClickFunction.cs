@@ -64,7 +64,7 @@ public class ClickFunction
 
     public void EnsureToggleFireBoss(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.MiniMultiClose();
             OnFireBoss();
@@ -111,7 +111,7 @@ public class ClickFunction
 
     public void EnsureToggleCrystalWar(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.MiniMultiClose();
             OnCrystalWar();
@@ -142,7 +142,7 @@ public class ClickFunction
 
     public void EnsureToggleBadBoss(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.MiniMultiClose();
             OnBadBoss();
@@ -172,7 +172,7 @@ public class ClickFunction
 
     public void EnsureToggleAGBoss(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.MiniMultiClose();
             OnAGBoss();
@@ -213,7 +213,7 @@ public class ClickFunction
 
     private void EnsureUseMoney(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
            BenefitModule.Instance.BuySP(1);
         }
@@ -221,7 +221,7 @@ public class ClickFunction
 
     private void EnchargeMoney(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.ToggleUIBlock("Recharge");
         }

@@ -373,7 +373,7 @@ public class ForgePanel : MonoBehaviour
 
 	private void EnchargeMoney(UIMsgBox.Result result)
 	{
-		if (result.ResultID == UIMsgBox.Result.ID.Left)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			MainUI.Instance.ToggleUIBlock("Recharge");
 		}
@@ -495,7 +495,7 @@ public class ForgePanel : MonoBehaviour
 
 	private void OnEnsureForge(UIMsgBox.Result result)
 	{
-		if (result.ResultID == UIMsgBox.Result.ID.Left)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			if (result.Checked)
 			{
@@ -584,7 +584,7 @@ public class ForgePanel : MonoBehaviour
 
 	private void OnConfirmGold(UIMsgBox.Result result)
 	{
-		if (result.ResultID == UIMsgBox.Result.ID.Left)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			if (result.Checked)
 			{
@@ -596,7 +596,7 @@ public class ForgePanel : MonoBehaviour
 
 	private void OnNoGold(UIMsgBox.Result result)
 	{
-		if (result.ResultID == UIMsgBox.Result.ID.Left)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			BenefitModule.Instance.OpenWelfareBox();
 		}
@@ -604,7 +604,7 @@ public class ForgePanel : MonoBehaviour
 
 	private void OnNoCrystal(UIMsgBox.Result result)
 	{
-		if (result.ResultID == UIMsgBox.Result.ID.Left)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			MainUI.Instance.ShowUIBlock("Recharge", true);
 		}

@@ -419,7 +419,7 @@ public class GameSettingView : MonoBehaviour
 
     private void OnGameExit(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ResultID.NO)
+        if (result.ResultID == UIMsgBox.ResultType.NO)
         {
             return;
         }
@@ -480,7 +480,7 @@ public class GameSettingView : MonoBehaviour
     /// </summary>
     public void OnMsgBoxResult(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ResultID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             GetServerTimeManager.PlacardInfo.Clear();
             if (Module<ActivityManager>.Instance.isMinimized)
@@ -532,7 +532,7 @@ public class GameSettingView : MonoBehaviour
     /// </summary>
     private void OnSwitchAcc(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ResultID.NO)
+        if (result.ResultID == UIMsgBox.ResultType.NO)
         {
             PushSet.isChecked = true;
         }

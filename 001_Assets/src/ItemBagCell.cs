@@ -220,7 +220,7 @@ public class ItemBagCell : IconCell {
                     if (equip != null)
                     {
                         int p = CharactorView.Instance.GetCurrentRole().RoleBaseInfo.ocupation;
-                        if (equip.CanEquip(p))
+                        if (equip.CanEquip(p, true))
                         {
                             Assets.Core.Module<Assets.GameLogic.GameModules.ItemBagModule.ItemBag>.Instance.EquipOn(Index, equip.EquipBaseData.equipPos, CharactorView.Instance.GetCurrentRole().RoleDynamicInfo.m_dwRoleID);
                         }
@@ -273,7 +273,7 @@ public class ItemBagCell : IconCell {
 
     private void SaleCheck(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ButtonResultType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {
@@ -378,7 +378,7 @@ public class ItemBagCell : IconCell {
 
     private void EnsureDestroy(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ButtonResultType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             DestroyItem();
         }

@@ -24,7 +24,11 @@ public class MainUI : MonoBehaviour
 
     private static readonly Dictionary<string, Type[]> _blockViews = new Dictionary<string, Type[]>
     {
+        { "CharactorDetail", new[] { typeof(CharactorDetail) } },
+        { "CharactorValueUI", new[] { typeof(CharactorValueUIView) } },
         { "GiftCode", new[] { typeof(GiftCode) } },
+        { "RegPhone", new[] { typeof(RegPhone) } },
+        { "Bulletin", new[] { typeof(BulletinView) } },
     };
 
     public static IEnumerable<string> BlockNames
@@ -121,6 +125,14 @@ public class MainUI : MonoBehaviour
     public bool IsMiniCloseUIEventNull()
     {
         return MiniCloseUIEvent == null;
+    }
+
+    public void MiniMultiClose()
+    {
+        if (MiniCloseUIEvent != null)
+        {
+            MiniCloseUIEvent();
+        }
     }
 
     private UIBlock LoadUIBlock(string name)

@@ -1,6 +1,6 @@
 using UnityEngine;
 using Assets.GameLogic.GameModules.PackModule;
-using Assets.GameLogic.GameDefines;
+using Assets.GameLogic;
 using Assets.GameLogic.GameModules.BuddyModule;
 using Assets.Core;
 using Assets.GameLogic.GameModules.Worldmap;

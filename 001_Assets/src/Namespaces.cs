@@ -19,3 +19,63 @@ namespace Assets.GameLogic.GameModules.Account
 namespace Dao
 {
 }
+
+namespace Assets.GameLogic.GameModules.NetModule
+{
+}
+
+namespace Assets.Core.Debugger
+{
+}
+
+namespace Assets.Core.Module
+{
+}
+
+namespace Assets.Core.Net
+{
+}
+
+namespace Assets.GameLogic.GameData
+{
+}
+
+namespace Assets.Core.Module
+{
+}
+
+namespace Assets.GameLogic.GameModules.EquipModule.View
+{
+}
+
+namespace Assets.GameLogic.GameModules.TaskModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.GuildModule
+{
+}
+
+namespace Assets.GameLogic.Script.CMap.AreaEventRuntime
+{
+}
+
+namespace Assets.GameLogic.GameModules.ToggleModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.ExchangeModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.DialogModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.MenuTip
+{
+}
+
+namespace Assets.GameLogic.GameModules.Rank
+{
+}

@@ -3,7 +3,7 @@ using Assets.Core.Helper;
 using Assets.Core.Module;
 using Assets.Core.Net;
 using Assets.GameLogic.GameData;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.GameLogic.GameModules.NewRewardModule;
 using Assets.GameLogic.GameModules.OperaModule;
 using Assets.GameLogic.GameModules.PackModule;

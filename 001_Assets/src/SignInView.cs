@@ -142,7 +142,7 @@ public class SignInView : MonoBehaviour {
 
     public void OnMsgBoxResult(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ReturnType.Confirmed)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.ToggleUIBlock("Recharge");
         }

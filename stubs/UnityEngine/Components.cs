@@ -26,6 +26,7 @@ namespace UnityEngine
         public float depth;
         public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
+        public RenderTexture targetTexture;
 
         public static Camera main
         {
@@ -432,6 +433,7 @@ namespace UnityEngine
     {
         public static int vSyncCount { get; set; }
         public static int antiAliasing { get; set; }
+        public static string[] names { get; } = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 
         public static int GetQualityLevel()
         {

@@ -454,6 +454,7 @@ namespace UnityEngine
             foreach (Component c in _components.ToList())
             {
                 EngineLoop.Removing(c, wasActive);
+                c._destroyed = true;
             }
             _destroyed = true;
             transform.parent = null;

@@ -48,6 +48,19 @@ namespace UnityEngine
             this.width = width;
             this.height = height;
         }
+
+        private bool _created;
+
+        public bool Create()
+        {
+            _created = true;
+            return _created;
+        }
+
+        public void Release()
+        {
+            _created = false;
+        }
     }
 
     public class Shader : Object

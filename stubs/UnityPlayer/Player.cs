@@ -63,7 +63,12 @@ namespace UnityPlayer
                     UICamera.Click(target);
                     break;
                 case "type":
-                    string[] pathText = arg.Split(new[] { ' ' }, 2);
+                    int split = arg.IndexOf(' ');
+                    while (split > 0 && Find(arg.Substring(0, split)) == null)
+                    {
+                        split = arg.IndexOf(' ', split + 1);
+                    }
+                    string[] pathText = split > 0 ? new[] { arg.Substring(0, split), arg.Substring(split + 1) } : new[] { arg };
                     GameObject field = Find(pathText[0]);
                     UIInput input = field == null ? null : field.GetComponent<UIInput>();
                     if (input == null)

@@ -52,6 +52,26 @@ public static class NGUITools
         return go;
     }
 
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        var go = (GameObject)Object.Instantiate(prefab);
+        if (parent != null)
+        {
+            go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
+            go.transform.localScale = Vector3.one;
+            go.layer = parent.layer;
+        }
+        return go;
+    }
+
+    public static string EncodeColor(Color c)
+    {
+        int rgb = (Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f) << 16) | (Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f) << 8) | Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f);
+        return rgb.ToString("X6");
+    }
+
     public static T AddWidget<T>(GameObject go) where T : UIWidget
     {
         int depth = CalculateNextDepth(go);

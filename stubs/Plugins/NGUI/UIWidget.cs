@@ -124,6 +124,7 @@ public class UISprite : UIWidget
 
 public class UISlicedSprite : UISprite
 {
+    public Vector4 border;
 }
 
 public class UITexture : UIWidget

@@ -21,5 +21,10 @@ namespace Assets.Core
             UIRoot = root;
             Object.DontDestroyOnLoad(root.gameObject);
         }
+
+        public void LoadLevelScene(string name, bool additive)
+        {
+            Application.LoadLevel(name);
+        }
     }
 }

@@ -23,5 +23,15 @@ namespace Assets.Core.Helper
         {
             return DateTime.Now.ToString("dd");
         }
+
+        public static string ShortenNumberString(uint value)
+        {
+            return DRAVEVANHelper.ShortenNumberString(value);
+        }
+
+        public static UnityEngine.Transform GetChildRecursively(UnityEngine.GameObject root, string name)
+        {
+            return DRAVEVANHelper.GetChildRecursively(root, name);
+        }
     }
 }

@@ -4,6 +4,11 @@ namespace Assets.Core.Helper
 {
     public static class DRAVEVANHelper
     {
+        public static string Time2String(int seconds)
+        {
+            return ATTAHelper.Time2String(seconds);
+        }
+
         public static Transform GetChildRecursively(GameObject root, string name)
         {
             foreach (Transform child in root.transform)
@@ -45,6 +50,27 @@ namespace Assets.Core.Helper
             {
                 Object.DestroyImmediate(parent.GetChild(i).gameObject);
             }
+        }
+
+        /// <summary>
+        /// Numbers from 100000 on are shown in units of ten thousand, e.g. 125000 as 12W.
+        /// </summary>
+        public static string ShortenNumberString(uint value)
+        {
+            return value < 100000 ? value.ToString() : (value / 10000) + "W";
+        }
+
+        public static string GetEquipColor(string prefix, byte level)
+        {
+            return level > 0 ? prefix + level : string.Empty;
+        }
+
+        /// <summary>
+        /// A time given in Unix seconds, as local date and time.
+        /// </summary>
+        public static string GetNormalTime(string unixSeconds)
+        {
+            return System.DateTimeOffset.FromUnixTimeSeconds(long.Parse(unixSeconds)).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
         }
     }
 }

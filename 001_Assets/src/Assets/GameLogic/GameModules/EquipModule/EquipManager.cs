@@ -34,6 +34,11 @@ namespace Assets.GameLogic.GameModules.EquipModule
 
         public Player PreSelectedPlayer;
 
+        public static EquipManager Instance
+        {
+            get { return Assets.Core.Module<EquipManager>.Instance; }
+        }
+
         //道具表
         public DataManager<ItemData> _itemData = new DataManager<ItemData>();
 

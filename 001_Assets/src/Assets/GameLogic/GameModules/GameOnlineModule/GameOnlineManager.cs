@@ -24,6 +24,11 @@ namespace Assets.GameLogic.GameModules.GameOnlineModule
             MainConnection.Connect(server.IP, server.Port);
         }
 
+        public void LogoutServer()
+        {
+            MainConnection.Close();
+        }
+
         public void Update()
         {
             MainConnection.Update();

@@ -13,5 +13,13 @@ namespace Assets.GameLogic.GameModules.MessageModule
         {
             MessageMgr.Update();
         }
+
+        /// <summary>
+        /// Raises the client-side message of the given id as a system notice.
+        /// </summary>
+        public void OnClient(int id)
+        {
+            MessageMgr.addNotifyString(Localization.GetString("client_message_" + id), NotifyType._system);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using UnityEngine;
 using Assets.Core;
+using Assets.Core.Helper;
 using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.ChatModule;
 using Assets.GameLogic.GameModules.EquipModule;
@@ -96,7 +97,7 @@ namespace Assets.GameLogic.GameModules.PackModule
         }
         void EnsureCharge(UIMsgBox.Result result)
         {
-            if (result.ResultID == UIMsgBox.ButtonPressed.YES)
+            if (result.ResultID == UIMsgBox.ResultType.YES)
             {
                 MainUI.Instance.ToggleUIBlock("Recharge");
             }
@@ -108,7 +109,7 @@ namespace Assets.GameLogic.GameModules.PackModule
        /// </summary>
        void EnsureOpenGift(UIMsgBox.Result result)
         {
-            if (result.ResultID == UIMsgBox.ButtonPressed.YES)
+            if (result.ResultID == UIMsgBox.ResultType.YES)
             {
                 GiftItemData giftData = Module<PackObjManager>.Instance.GetGiftItemData(this.Data.ID);
                 if (giftData != null && giftData.cost == (int)GameDefines.CostItemType.ITEM_COST_MONEY)
@@ -221,7 +222,7 @@ namespace Assets.GameLogic.GameModules.PackModule
             GiftItemData giftData = Module<PackObjManager>.Instance.GetGiftItemData(this.Data.ID);
             if (giftData != null && giftData.cost == (int)GameDefines.CostItemType.ITEM_COST_MONEY && hasmoney < giftData.costCystalCount)
             {
-                UIMsgCenter.MsgBox(Localization.instance.Get("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
+                UIMsgCenter.MsgBox(Localization.GetString("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
                 return;
             }
             CProto.CMD_PACKOBJ_USECS cmd = new CProto.CMD_PACKOBJ_USECS();
@@ -258,7 +259,7 @@ namespace Assets.GameLogic.GameModules.PackModule
             GiftItemData giftData = Module<PackObjManager>.Instance.GetGiftItemData(this.Data.ID);
             if (giftData != null && giftData.cost == (int)GameDefines.CostItemType.ITEM_COST_MONEY && hasmoney < giftData.costCystalCount)
             {
-                UIMsgCenter.MsgBox(Localization.instance.Get("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
+                UIMsgCenter.MsgBox(Localization.GetString("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
                 return;
             }
             CProto.CMD_PACKOBJ_USE_TENCS cmd = new CProto.CMD_PACKOBJ_USE_TENCS();

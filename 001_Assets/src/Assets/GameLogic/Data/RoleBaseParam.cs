@@ -8,7 +8,7 @@ namespace Assets.GameLogic.Data
     /// One role row: ID, role and short names, then Int16 fields. ocupation runs from 1 (see
     /// GameDefines.OcupationName); offsetY is in tenths and orthographicSize in hundredths.
     /// </summary>
-    public class RoleData : DataBase
+    public class RoleBaseParam : DataBase
     {
         public Int16 ID;
         public string roleName;

@@ -1,0 +1,11 @@
+/// <summary>
+/// The army group battle entry: once the PVP map information arrives, shows the world map where
+/// the battle is fought.
+/// </summary>
+public class AGBattle
+{
+    public void RefreshData()
+    {
+        MainUI.Instance.ShowUIBlock("WorldMap", true);
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+
+namespace Assets.Core.ResMgr
+{
+    /// <summary>
+    /// Addresses of the web pages the game shows; their base comes from the BULLETIN_URL setting.
+    /// </summary>
+    public class UrlMgr
+    {
+        public const string BulletinSetting = "BULLETIN_URL";
+
+        private static UrlMgr _instance;
+
+        public static UrlMgr Instance
+        {
+            get { return _instance ?? (_instance = new UrlMgr()); }
+        }
+
+        public string strBulletinDetailUrl;
+        public string strBulletinListUrl;
+
+        private UrlMgr()
+        {
+            strBulletinDetailUrl = Environment.GetEnvironmentVariable(BulletinSetting) ?? "http://127.0.0.1/bulletin/";
+            strBulletinListUrl = strBulletinDetailUrl + "list.json";
+        }
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using Assets.Core;
+using Assets.Core.DataManager;
+using Assets.GameLogic.Data;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
+using UnityEngine;
+
+namespace Assets.GameLogic.GameModules.CharacterModule
+{
+    /// <summary>
+    /// Keeps the master player, filled from CMD_MASTER_INFOSC, and the role and attribute board
+    /// tables. PlayerInfoChangeEvent is raised for every player whose info changes.
+    /// </summary>
+    public class CharacterManager
+    {
+        public event Player.PlayerInfoChange PlayerInfoChangeEvent;
+
+        private DataManager<RoleBaseParam> _roleData = new DataManager<RoleBaseParam>();
+        private GameObject _master;
+
+        public static CharacterManager Instance
+        {
+            get { return Module<CharacterManager>.Instance; }
+        }
+
+        public DataManager<AttributeboardData> AttributeDataManager { get; private set; }
+
+        /// <summary>
+        /// The master's object, made on first use with an empty player and an "Appearance" child.
+        /// </summary>
+        public GameObject Master
+        {
+            get
+            {
+                if (!_master)
+                {
+                    _master = new GameObject("Master");
+                    new GameObject("Appearance").transform.parent = _master.transform;
+                    _master.AddComponent<Player>();
+                    UnityEngine.Object.DontDestroyOnLoad(_master);
+                }
+                return _master;
+            }
+        }
+
+        private CharacterManager()
+        {
+            _roleData.Load("Data/RoleBaseParam");
+            AttributeDataManager = new DataManager<AttributeboardData>();
+            AttributeDataManager.Load("Data/AttributeboardData");
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_MASTER_INFO, OnMasterInfo);
+        }
+
+        public Player MasterPlayer()
+        {
+            return Master.GetComponent<Player>();
+        }
+
+        public RoleBaseParam GetPlayerData(short id)
+        {
+            return _roleData.GetData(id) as RoleBaseParam;
+        }
+
+        public DataManager<RoleBaseParam> GetPlayerDatas()
+        {
+            return _roleData;
+        }
+
+        public static string GetCharacterIcon(int iconID)
+        {
+            return "role_" + iconID;
+        }
+
+        public void FireChangeEvent(Player player)
+        {
+            if (PlayerInfoChangeEvent != null)
+            {
+                PlayerInfoChangeEvent(player);
+            }
+        }
+
+        private void OnMasterInfo(ref byte[] data, int msgLen)
+        {
+            CMD_MASTER_INFOSC info = new CMD_MASTER_INFOSC();
+            info.Decode(ref data, 0, msgLen);
+            MasterPlayer().SetRoleInfo(info.m_stRole, GetPlayerData((short)info.m_stRole.m_dwBaseID));
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using Assets.Core;
+using Assets.Core.DataManager;
+using Assets.GameLogic.Data;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
+
+namespace Assets.GameLogic.GameModules.PackModule
+{
+    /// <summary>
+    /// The item tables.
+    /// </summary>
+    public class PackObjManager
+    {
+        private DataManager<ItemData> _itemData = new DataManager<ItemData>();
+        private DataManager<EquipData> _equipData = new DataManager<EquipData>();
+        private DataManager<GiftItemData> _giftItemData = new DataManager<GiftItemData>();
+        private DataManager<drugData> _drugData = new DataManager<drugData>();
+
+        public static PackObjManager Instance
+        {
+            get { return Module<PackObjManager>.Instance; }
+        }
+
+        private PackObjManager()
+        {
+            _itemData.Load("Data/ItemData");
+            _equipData.Load("Data/EquipData");
+            _giftItemData.Load("Data/GiftItemData");
+            _drugData.Load("Data/DrugData");
+        }
+
+        public static string GetItemIcon(int iconID)
+        {
+            return "item_" + iconID;
+        }
+
+        public ItemData GetItemData(short id)
+        {
+            return _itemData.GetData(id) as ItemData;
+        }
+
+        public EquipData GetEquipData(short id)
+        {
+            return _equipData.GetData(id) as EquipData;
+        }
+
+        public GiftItemData GetGiftItemData(short id)
+        {
+            return _giftItemData.GetData(id) as GiftItemData;
+        }
+
+        public drugData GetDrugData(short id)
+        {
+            return _drugData.GetData(id) as drugData;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.GameLogic.GameStates
+{
+    public class LoginState
+    {
+        public static bool bShowAccountLogin;
+    }
+}

@@ -1,0 +1,44 @@
+using Assets.GameLogic.GameModules.CharacterModule;
+using UnityEngine;
+
+/// <summary>
+/// The screen choosing the role a targeted item is used on; defaultItemID is the item it opens with.
+/// </summary>
+public class ItemUseView : MonoBehaviour
+{
+    public static short defaultItemID;
+    public static ItemUseView Instance;
+
+    public ItemUseRoleList roleList;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void OnDestroy()
+    {
+        if (Instance == this)
+        {
+            Instance = null;
+        }
+    }
+}
+
+/// <summary>
+/// The roles an item can be used on; a tapped role cell selects its role.
+/// </summary>
+public class ItemUseRoleList : MonoBehaviour
+{
+    private Player _selected;
+
+    public Player GetSelectPlayer()
+    {
+        return _selected;
+    }
+
+    void OnRoleSelected(Player player)
+    {
+        _selected = player;
+    }
+}

@@ -1,0 +1,173 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.IO;
+using Assets.Core;
+using Assets.Core.ResMgr;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.GameSettingModule;
+using CProto;
+using GameServerStandIn;
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+public class SettingsTests : IDisposable
+{
+    private StandInServer _server;
+
+    private void Start(string replies)
+    {
+        EngineLoop.Reset();
+        _server = new StandInServer(0, replies, null);
+        _server.Start();
+        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
+        Player.Boot();
+    }
+
+    public void Dispose()
+    {
+        GameOnlineManager.MainConnection.Close();
+        EngineLoop.Reset();
+        _server.Dispose();
+    }
+
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            EngineLoop.Frame();
+        }
+        Assert.True(done());
+    }
+
+    private T Request<T>() where T : ProtocolHead
+    {
+        Until(() => _server.Requests.OfType<T>().Any());
+        return _server.Requests.OfType<T>().Last();
+    }
+
+    private static void Wire(string path, string function)
+    {
+        GameObject go = Player.Find(path);
+        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
+        message.target = NGUITools.FindInParents<UIBlock>(go).gameObject;
+        message.functionName = function;
+    }
+
+    [Fact]
+    public void J51_PhoneRegistration()
+    {
+        Start(@"{ 'CMD_BIND_PHONECS': [ { 'class': 'CMD_BIND_PHONESC', 'fields': { 'm_cResult': 0 } } ],
+                  'CMD_BIND_PHONE_CODECS': [ { 'class': 'CMD_BIND_PHONE_CODESC', 'fields': { 'm_cResult': 0 } } ] }");
+        Player.Execute("open RegPhone");
+        string path = "UI Root/Default/RegPhone/";
+        Wire(path + "PhoneBtn", "OnSubmitPhone");
+        Wire(path + "CodeBtn", "OnSubmitCode");
+        Assert.False(Player.Find(path + "CodeBtn").GetComponent<UIDisableButton>().Enabled);
+        Assert.False(Player.Find(path + "CoolDown").activeSelf);
+
+        Player.Execute("type " + path + "inputPhone 13800000000");
+        Player.Execute("click " + path + "PhoneBtn");
+        Assert.Equal("13800000000", Encoding.UTF8.GetString(Request<CMD_BIND_PHONECS>().m_szPhone));
+        Assert.True(Player.Find(path + "CoolDown").activeSelf);
+        Assert.False(Player.Find(path + "PhoneBtn").GetComponent<UIDisableButton>().Enabled);
+        Player.Execute("wait 30");
+        Assert.Equal("58", Player.Find(path + "TimeLabel").GetComponent<UILabel>().text);
+
+        Player.Execute("type " + path + "inputCode 4321");
+        Player.Execute("click " + path + "CodeBtn");
+        Assert.Equal("4321", Encoding.UTF8.GetString(Request<CMD_BIND_PHONE_CODECS>().m_szCode));
+        Until(() => Module<GameSettingModule>.Instance.RegPhone);
+        EngineLoop.Frames(2);
+        Assert.True(UIMsgCenter.IsTextInBubble("setting_codesuccess"));
+    }
+
+    [Fact]
+    public void J54_BattleHUD()
+    {
+        Start("{}");
+        BattleHUD hud = new GameObject("HUD").AddComponent<BattleHUD>();
+        hud.Duration = 0.5f;
+        hud.HitColor = Color.red;
+        hud.NormalSize = new Vector2(20, 20);
+        hud.AddHit(120);
+        EngineLoop.Frames(3);
+        hud.AddHeal(30);
+        EngineLoop.Frames(10);
+        UILabel[] labels = hud.GetComponentsInChildren<UILabel>();
+        Assert.Equal(new[] { "120", "+30" }, labels.Select(l => l.text));
+        Assert.Equal(Color.red, labels[0].color);
+        Assert.True(labels[0].transform.localPosition.y > labels[1].transform.localPosition.y);
+        EngineLoop.Frames(120);
+        Assert.Empty(hud.GetComponentsInChildren<UILabel>());
+
+        GameObject prefab = PlaceholderPrefab.Build("Streak", typeof(AutoDisable), typeof(UIStreakControl));
+        prefab.GetComponent<UIStreakControl>()._autoDisable = prefab.GetComponent<AutoDisable>();
+        GameObject streak = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        UIStreakControl control = UIStreakControl.Instance;
+        control.Streak = 1;
+        control.Show(true);
+        Assert.False(streak.activeSelf);
+        control.Streak = 7;
+        control.Show(true);
+        Assert.True(streak.activeSelf);
+        Assert.Equal("7", control._numLabel.text);
+        EngineLoop.Frames(40);
+        Assert.False(streak.activeSelf);
+        Assert.Equal("", control._numLabel.text);
+
+        control.StreakNotify("triple");
+        EngineLoop.Frames(80);
+        Assert.False(UIMsgCenter.IsTextInBubble("triple"));
+        EngineLoop.Frames(20);
+        Assert.True(UIMsgCenter.IsTextInBubble("triple"));
+    }
+
+    [Fact]
+    public void J53_NoticesAndServerTime()
+    {
+        Start("{}");
+        string dir = Directory.CreateTempSubdirectory().FullName + "/";
+        File.WriteAllText(dir + "list.json", "[ { 'bulletinName': 'Patch 1.2', 'bulletinUrl': 'patch.html' }, { 'bulletinName': 'Events', 'bulletinUrl': 'events.html' } ]");
+        File.WriteAllText(dir + "patch.html", "<p>patch</p>");
+        UrlMgr.Instance.strBulletinListUrl = "file://" + dir + "list.json";
+        UrlMgr.Instance.strBulletinDetailUrl = "file://" + dir;
+
+        UICamera.Click(Player.Find("UI Root/MainButtons/Bulletin"));
+        string path = "UI Root/Default/Bulletin/_bulletinList";
+        Player.Find(path).AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 400, 400);
+        Player.Find(path + "/BulletinItem").AddComponent<BoxCollider>();
+        Assert.True(WebMediator.IsVisible());
+        EngineLoop.Frames(3);
+        BulletinItem[] items = Player.Find(path).GetComponentsInChildren<BulletinItem>();
+        Assert.Equal(new[] { "Patch 1.2", "Events" }, items.Select(i => i.Name.text));
+        Assert.Equal(new[] { "tactics_itemHL", "tactics_itemNormal" }, items.Select(i => i.sprite.spriteName));
+        Assert.StartsWith("file://" + dir + "patch.html?p=", WebMediator.Url);
+        Assert.False(Player.Find("UI Root/Default/Bulletin/_waitForDownload").activeSelf);
+
+        UICamera.Click(items[1].gameObject);
+        EngineLoop.Frames(2);
+        Assert.StartsWith("file://" + dir + "events.html?p=", WebMediator.Url);
+        Assert.True(Player.Find("UI Root/Default/Bulletin/_waitForDownload").activeSelf);
+        Player.Execute("open Bulletin");
+        Assert.False(WebMediator.IsVisible());
+    }
+
+    [Fact]
+    public void ColorSelect_GivesItsColourToTheEmblem()
+    {
+        Start("{}");
+        AGInfoView info = new GameObject("AGInfo").AddComponent<AGInfoView>();
+        info.IconName = "flag3";
+        info.BgIconName = "flagbg3";
+        GameObject prefab = PlaceholderPrefab.Build("Swatch", typeof(ColorSelect));
+        ColorSelect swatch = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<ColorSelect>();
+        swatch.Index = 4;
+        swatch.Reset();
+        Assert.Equal(("flag3", "flagbg3"), (swatch.Icon.spriteName, swatch.BG.spriteName));
+        UICamera.Click(swatch.gameObject);
+        Assert.Equal((new Color(30f / 255f, 213f / 255f, 211f / 255f), 4), (info.color, info.ColorIndex));
+    }
+}
