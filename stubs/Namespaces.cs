@@ -12,3 +12,7 @@ namespace VersionAll
 namespace Google.ProtocolBuffers
 {
 }
+
+namespace NGUI_ScrollingList
+{
+}

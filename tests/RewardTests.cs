@@ -54,11 +54,10 @@ public class RewardTests : IDisposable
     {
         Start("{}");
         Player.Execute("open GiftCode");
-        Button("GiftCode", "OnSubmitCode");
         string path = "UI Root/Default/GiftCode/";
         ChatUIInput input = Player.Find(path + "inputCode").GetComponent<ChatUIInput>();
         input.text = "[ff0000]ABCD-1234[-] ";
-        Player.Execute("click " + path + "BtnOnSubmitCode");
+        Player.Execute("click " + path + "BtnSubmit");
 
         CMD_GIFTCODECS request = Request<CMD_GIFTCODECS>();
         Assert.Equal("ABCD-1234", Encoding.UTF8.GetString(request.m_szCode));

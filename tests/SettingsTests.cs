@@ -48,14 +48,6 @@ public class SettingsTests : IDisposable
         return _server.Requests.OfType<T>().Last();
     }
 
-    private static void Wire(string path, string function)
-    {
-        GameObject go = Player.Find(path);
-        UIButtonMessage message = go.AddComponent<UIButtonMessage>();
-        message.target = NGUITools.FindInParents<UIBlock>(go).gameObject;
-        message.functionName = function;
-    }
-
     [Fact]
     public void J51_PhoneRegistration()
     {
@@ -63,8 +55,6 @@ public class SettingsTests : IDisposable
                   'CMD_BIND_PHONE_CODECS': [ { 'class': 'CMD_BIND_PHONE_CODESC', 'fields': { 'm_cResult': 0 } } ] }");
         Player.Execute("open RegPhone");
         string path = "UI Root/Default/RegPhone/";
-        Wire(path + "PhoneBtn", "OnSubmitPhone");
-        Wire(path + "CodeBtn", "OnSubmitCode");
         Assert.False(Player.Find(path + "CodeBtn").GetComponent<UIDisableButton>().Enabled);
         Assert.False(Player.Find(path + "CoolDown").activeSelf);
 

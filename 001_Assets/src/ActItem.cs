@@ -233,7 +233,7 @@ startMon, startDay, endMon, endDay);
     }
 	void EnsureToggle(UIMsgBox.Result result)
 	{
-		if(result.ResultID == UIMsgBox.ButtonType.YES)
+		if(result.ResultID == UIMsgBox.ResultType.YES)
 		{	
 			// The minimized multiplayer view is closed before entry is requested.
 			MainUI.Instance.MiniMultiClose();

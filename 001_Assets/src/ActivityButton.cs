@@ -85,7 +85,7 @@ public class ActivityButton : MonoBehaviour
 
     public void EnsureToggle(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.MiniMultiClose();
             ActivityManager.Instance.RequestEnterActivity(nOpenedAct);

@@ -393,11 +393,11 @@ public class ArmyGroupUIView : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the first button (ButtonA) sends the leave request; any other answer does nothing.
+    /// Only YES sends the leave request; any other answer does nothing.
     /// </summary>
     void EnCancel(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonIndex.ButtonA)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             ArmyGroupManager.Instance.SendLeaveRequest(Master.GetRoleDBID());
         }

@@ -29,4 +29,18 @@ public class AudioManager : MonoBehaviour
         source.volume = volume;
         source.Play();
     }
+
+    public void PlayEffect(string clipName, bool loop)
+    {
+        PlayEffect(clipName, loop, 1f, 1f);
+    }
+
+    public AudioControl PlayEffect(AudioClip clip, float volume, bool loop)
+    {
+        GameObject go = new GameObject("AudioControl");
+        go.transform.parent = transform;
+        AudioControl control = go.AddComponent<AudioControl>();
+        control.Play(clip, volume, loop);
+        return control;
+    }
 }

@@ -62,7 +62,7 @@ public class BabelRevivePanel : MonoBehaviour
     void EnsureRevive(UIMsgBox.Result result)
     {
         // Only an OK result sends the revive; any other result leaves the revive panel open.
-        if (result.ResultID == UIMsgBox.ResultMode.OK)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             Assets.Core.Module<Assets.GameLogic.GameModules.BabelModule.BabelManager>.
                 Instance.BabelState = 2;
@@ -74,7 +74,7 @@ public class BabelRevivePanel : MonoBehaviour
 
     void EnsureRecharge(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ResultMode.OK)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.ToggleUIBlock("Recharge");
         }

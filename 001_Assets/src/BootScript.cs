@@ -4,6 +4,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.MessageModule;
 using Assets.GameLogic.GameModules.PackModule;
+using Assets.GameLogic.GameModules.RelationshipModule;
 using UnityEngine;
 
 /// <summary>
@@ -18,6 +19,7 @@ public class BootScript : MonoBehaviour
         BuildUIRoot();
         _ = Module<CharacterManager>.Instance;
         _ = Module<PackObjManager>.Instance;
+        _ = Module<RelationshipManager>.Instance;
         Module<GameOnlineManager>.Instance.ConnectServer();
     }
 
@@ -58,6 +60,19 @@ public class BootScript : MonoBehaviour
         center.NotifyColor = Color.white;
         center.TextSize = new Vector2(24f, 24f);
         center.MessageBox.Show(false);
+        var tip = (GameObject)Instantiate(PlaceholderPrefab.Build("UIRelationshipTip", typeof(UIRelationshipTip)));
+        tip.name = "UIRelationshipTip";
+        tip.transform.parent = root.transform;
+        UIRelationshipTip relationshipTip = tip.GetComponent<UIRelationshipTip>();
+        GameObject tipButton = relationshipTip.Button;
+        tipButton.transform.parent = relationshipTip.Panel.transform;
+        relationshipTip.ButtonText.transform.parent = tipButton.transform;
+        relationshipTip.ButtonText.name = "Label";
+        Child(tipButton, "Background");
+        tipButton.AddComponent<BoxCollider>();
+        UIButtonMessage tipMessage = tipButton.AddComponent<UIButtonMessage>();
+        tipMessage.target = tip;
+        tipMessage.functionName = "OnBtnClick";
         GameObject buttons = Child(root, "MainButtons", typeof(MainButtonController));
         foreach (string block in MainUI.BlockNames)
         {

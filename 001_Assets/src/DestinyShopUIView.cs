@@ -429,7 +429,7 @@ public class DestinyShopUIView : MonoBehaviour
     /// </summary>
     private void EnsureReset(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {
@@ -596,7 +596,7 @@ public class DestinyShopUIView : MonoBehaviour
     /// </summary>
     private void EnsureReset2(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {

@@ -124,7 +124,7 @@ public class DestinyUIMosaic : MonoBehaviour
     /// <param name="result"></param>
     void EnsureReset3(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {
@@ -139,7 +139,7 @@ public class DestinyUIMosaic : MonoBehaviour
     /// <param name="result"></param>
     void EnsureReset2(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {
@@ -179,7 +179,7 @@ public class DestinyUIMosaic : MonoBehaviour
     }
     void EnsureReset(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.Result.ID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {

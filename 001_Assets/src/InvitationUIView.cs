@@ -113,7 +113,7 @@ public class InvitationUIView : MonoBehaviour {
 	{
 		// After closing the minimized view, accept runs again, and this time it takes the sending
 		// branch.
-		if(result.ResultID == UIMsgBox.ResultType.OFFSET)
+		if(result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			MainUI.Instance.MiniMultiClose();
 			OnAccept();

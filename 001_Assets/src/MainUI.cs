@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 
 /// <summary>
 /// Opens, stacks and closes the UI blocks by name. A block with no asset is built from the view
-/// components listed for its name.
+/// components listed for its name, with its buttons wired to their view functions.
 /// </summary>
 public class MainUI : MonoBehaviour
 {
@@ -22,6 +23,8 @@ public class MainUI : MonoBehaviour
     public event PopedUI PopedUIEvent;
     public event MiniCloseUI MiniCloseUIEvent;
 
+    public GameObject revert;
+
     private static readonly Dictionary<string, Type[]> _blockViews = new Dictionary<string, Type[]>
     {
         { "CharactorDetail", new[] { typeof(CharactorDetail) } },
@@ -29,6 +32,47 @@ public class MainUI : MonoBehaviour
         { "GiftCode", new[] { typeof(GiftCode) } },
         { "RegPhone", new[] { typeof(RegPhone) } },
         { "Bulletin", new[] { typeof(BulletinView) } },
+        { "TransitionActivityBoardUI", new[] { typeof(ActivityBoardUIView), typeof(ActivityBoardTextUIView) } },
+        { "BabelUI", new[] { typeof(BabelUIView) } },
+        { "EveningUI", new[] { typeof(EveningUIView) } },
+        { "BabelRankUI", new[] { typeof(BabelRankUIView) } },
+        { "Tavern", new[] { typeof(TavernView) } },
+        { "BiddingUI", new[] { typeof(BiddingView) } },
+        { "AGManorUI", new[] { typeof(AGManorUIView) } },
+        { "ArmyGroupBag", new[] { typeof(ArmyGroupBagView) } },
+        { "Tactics", new[] { typeof(TacticsView) } },
+        { "RelationshipUI", new[] { typeof(RelationshipUI) } },
+        { "PlayersNearby", new[] { typeof(PlayersNearby) } },
+        { "TrumpetUI", new[] { typeof(TrumpetUI) } },
+        { "ChatView", new[] { typeof(ChatView) } },
+    };
+
+    // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
+    // the row prefab a list copies, into a prefab of its own that carries them; "Path#N" fills the
+    // array field named by Path's last part with N blank children; "Path>" moves the child at Path
+    // to the block's root.
+    private static readonly Dictionary<string, string[]> _blockParts = new Dictionary<string, string[]>
+    {
+        { "Activity", new[] { "ActList:UIDraggablePanel", "ActList/ActItemObj=ActItem" } },
+        { "ActivityDelayedReward", new[] { "Tips#3", "DelayedRewardList:UIDraggablePanel", "DelayedRewardList/ActItemObj=DelayedRewardActivityItem" } },
+        { "DelayedRewardActivityItem", new[] { "Rewards#5" } },
+        { "TransitionActivityBoardUI", new[] { "ActivityBoardList/ActivityBoardItem=ActivityBoardItem", "ContentList/ContentItem=UILabel", "ContentList/RewardCell=ContentCell" } },
+    };
+
+    private static readonly Dictionary<string, string[]> _blockButtons = new Dictionary<string, string[]>
+    {
+        { "GiftCode", new[] { "BtnSubmit:OnSubmitCode" } },
+        { "Activity", new[] { "DelayedRewardBtn:OnDelayedRewardClick" } },
+        { "ActivityDelayedReward", new[] { "FreeBtn:OnFreeClick" } },
+        { "DelayedRewardActivityItem", new[] { "PerfectBtn:OnPerfectClick" } },
+        { "RegPhone", new[] { "PhoneBtn:OnSubmitPhone", "CodeBtn:OnSubmitCode" } },
+        { "BabelUI", new[] { "BtnFight:OnFight", "BtnRank:OnRank", "BtnClose:OnClose" } },
+        { "EveningUI", new[] { "BtnFight:OnFight", "BtnAutoWar:OnAutoWar", "BtnReset:OnReset", "BtnRevive:OnRevive", "BtnRank:OnRank", "BtnClose:OnClose" } },
+        { "BabelRankUI", new[] { "BtnClose:Togoggle" } },
+        { "Tavern", new[] { "BtnFree:PlayType1", "BtnMaster:PlayType2", "BtnPriest:PlayType3", "ReturnBtn:OnReturnClick" } },
+        { "BiddingUI", new[] { "CheckBg1:SwitchState1", "CheckBg2:SwitchState2" } },
+        { "RelationshipUI", new[] { "BtnFriends:OnFriends", "BtnEnemies:OnEnemies", "BtnBlacklist:OnBlacklist", "BtnRecent:OnRecentContacts", "BtnAdd:OnAddFriend", "box/BtnOK:OnBtnOKClick", "box/BtnCancel:OnBtnCancelClick" } },
+        { "TrumpetUI", new[] { "BtnSubmit:OnSubmit", "BtnClose:OnClose" } },
     };
 
     public static IEnumerable<string> BlockNames
@@ -127,11 +171,115 @@ public class MainUI : MonoBehaviour
         return MiniCloseUIEvent == null;
     }
 
+    public void RevertActive()
+    {
+        revert.SetActive(true);
+    }
+
+    public void TriggerEvent()
+    {
+        if (MiniCloseUIEvent != null)
+        {
+            MiniCloseUIEvent();
+        }
+    }
+
     public void MiniMultiClose()
     {
         if (MiniCloseUIEvent != null)
         {
             MiniCloseUIEvent();
+        }
+    }
+
+    private static void WireButtons(GameObject prefab, string name)
+    {
+        string[] buttons;
+        if (_blockButtons.TryGetValue(name, out buttons))
+        {
+            foreach (string button in buttons)
+            {
+                string[] pathAndFunction = button.Split(':');
+                int slash = pathAndFunction[0].LastIndexOf('/');
+                GameObject owner = slash < 0 ? prefab : prefab.transform.Find(pathAndFunction[0].Substring(0, slash)).gameObject;
+                Transform child = prefab.transform.Find(pathAndFunction[0]);
+                if (child == null)
+                {
+                    child = NGUITools.AddChild(owner).transform;
+                    child.name = pathAndFunction[0].Substring(slash + 1);
+                }
+                UIButtonMessage message = child.gameObject.AddComponent<UIButtonMessage>();
+                message.target = owner;
+                message.functionName = pathAndFunction[1];
+            }
+        }
+    }
+
+    private static void BuildParts(GameObject prefab, string name)
+    {
+        string[] parts;
+        if (!_blockParts.TryGetValue(name, out parts))
+        {
+            return;
+        }
+        foreach (string part in parts)
+        {
+            if (part.IndexOf('#') >= 0)
+            {
+                FillArray(prefab, part.Split('#')[0], int.Parse(part.Split('#')[1]));
+                continue;
+            }
+            if (part.EndsWith(">"))
+            {
+                prefab.transform.Find(part.TrimEnd('>')).parent = prefab.transform;
+                continue;
+            }
+            string[] pathAndTypes = part.Split(':', '=');
+            Type[] types = Array.ConvertAll(pathAndTypes[1].Split(','), t => Type.GetType(t) ?? typeof(UIWidget).Assembly.GetType(t));
+            Transform child = prefab.transform.Find(pathAndTypes[0]);
+            if (part.IndexOf('=') < 0)
+            {
+                foreach (Type type in types)
+                {
+                    child.gameObject.AddComponent(type);
+                }
+                continue;
+            }
+            GameObject row = PlaceholderPrefab.Build(child.name, types);
+            BuildParts(row, types[0].Name);
+            WireButtons(row, types[0].Name);
+            foreach (MonoBehaviour holder in child.parent.GetComponents<MonoBehaviour>())
+            {
+                FieldInfo field = holder.GetType().GetField(child.name);
+                if (field != null && field.FieldType == typeof(GameObject))
+                {
+                    field.SetValue(holder, row);
+                }
+            }
+            DestroyImmediate(child.gameObject);
+        }
+    }
+
+    private static void FillArray(GameObject prefab, string path, int count)
+    {
+        int slash = path.LastIndexOf('/');
+        Transform holder = slash < 0 ? prefab.transform : prefab.transform.Find(path.Substring(0, slash));
+        string name = path.Substring(slash + 1);
+        foreach (MonoBehaviour component in holder.GetComponents<MonoBehaviour>())
+        {
+            FieldInfo field = component.GetType().GetField(name);
+            if (field != null && field.FieldType.IsArray)
+            {
+                Type element = field.FieldType.GetElementType();
+                Array array = Array.CreateInstance(element, count);
+                for (int i = 0; i < count; i++)
+                {
+                    GameObject child = NGUITools.AddChild(holder.gameObject);
+                    child.name = name + i;
+                    array.SetValue(element == typeof(GameObject) ? (object)child : child.AddComponent(element), i);
+                }
+                field.SetValue(component, array);
+            }
         }
     }
 
@@ -149,6 +297,8 @@ public class MainUI : MonoBehaviour
             Debug.LogError("MainUI: no UI block " + name);
             return null;
         }
+        BuildParts(prefab, name);
+        WireButtons(prefab, name);
         prefab.SetActive(false);
         GameObject go = (GameObject)Instantiate(prefab);
         go.name = name;

@@ -134,7 +134,7 @@ public class PPMessageReceiver : MonoBehaviour {
                         pp.OnLogout();
                     }
 
-                    UIMsgCenter.MsgBox(Localization.GetString("preload_tokenerror"), UIMsgBox.ButtonType.OK, null, null, null, null, null);
+                    UIMsgCenter.MsgBox(Localization.GetString("preload_tokenerror"), UIMsgBox.ButtonType.OK, (GameObject)null, null, null, null, null);
                 }
             }
         }

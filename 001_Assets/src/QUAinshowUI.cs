@@ -898,7 +898,7 @@ public class QUAinshowUI : MonoBehaviour
 
     void EnsureCharge(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             QUAinshowManager.Instance.SendWarJoinMessage();
             e_CDstate = cdstate.join;

@@ -81,7 +81,7 @@ public class RechargeShopItem : MonoBehaviour
 
     private void EnsureBuy(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (!String.IsNullOrEmpty(ProductID) && IAP.Instance != null)
             {

@@ -174,7 +174,7 @@ public class RechargeView : MonoBehaviour
     /// </summary>
     void OnSwitchAcc(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ResultID.NO)
+        if (result.ResultID == UIMsgBox.ResultType.NO)
         {
             Debug.Log("TaiwanSDK : MoreMoney! NO");
             return;

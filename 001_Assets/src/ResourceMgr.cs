@@ -23,4 +23,14 @@ public class ResourceMgr : MonoBehaviour
     {
         StartCoroutine(task);
     }
+
+    public static Object Load(string path)
+    {
+        return Resources.Load(path);
+    }
+
+    public static Object Load(string path, System.Type type)
+    {
+        return Resources.Load(path, type);
+    }
 }

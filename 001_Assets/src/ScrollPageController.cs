@@ -7,6 +7,11 @@ using UnityEngine;
 public class ScrollPageController : MonoBehaviour
 {
     public UILabel PageLabel;
+    public UICenterOnChild PageContainer;
+
+    public delegate void PageChange(int index);
+
+    public event PageChange PageChangeEvent;
 
     private int _pageCount;
     private int _page;
@@ -16,5 +21,9 @@ public class ScrollPageController : MonoBehaviour
         _pageCount = count;
         _page = Mathf.Clamp(_page, 0, Mathf.Max(count - 1, 0));
         PageLabel.text = (_page + 1) + "/" + _pageCount;
+        if (PageChangeEvent != null)
+        {
+            PageChangeEvent(_page);
+        }
     }
 }

@@ -5,7 +5,7 @@ using Assets.Core.Helper;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.BuddyModule;
 using Assets.GameLogic.GameModules.TeachingModule;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 
 /// <summary>
 /// Tavern card draw screen; play type 0 is free, 1 and 2 cost crystals, and _openRate is the chosen
@@ -265,7 +265,7 @@ public class TavernView : MonoBehaviour
 
     void EnsureOpenCard(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.OK)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             // The tenfold flag comes from _openRate, not from the play type.
             _tavern.OpenCard(_playType, _openRate == 10);
@@ -437,7 +437,7 @@ public class TavernView : MonoBehaviour
 
     void EnsureEncharge(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.OK)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.ToggleUIBlock("Recharge");
         }

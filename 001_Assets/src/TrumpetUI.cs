@@ -31,7 +31,7 @@ public class TrumpetUI : MonoBehaviour
 	
 	private void OnMsgBoxResult(UIMsgBox.Result result)
 	{
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			MainUI.Instance.ToggleUIBlock("TrumpetUI");
 		}

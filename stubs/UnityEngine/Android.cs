@@ -44,6 +44,10 @@ namespace UnityEngine
         public T GetStatic<T>(string fieldName)
         {
             Debug.Log("Java static field " + _className + "." + fieldName);
+            if (typeof(T) == typeof(AndroidJavaObject))
+            {
+                return (T)(object)new AndroidJavaObject(_className + "." + fieldName);
+            }
             return default(T);
         }
 

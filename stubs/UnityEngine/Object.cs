@@ -93,6 +93,11 @@ namespace UnityEngine
             EngineLoop.ScheduleDestroy(obj, Time.time + t);
         }
 
+        public static void DestroyObject(Object obj)
+        {
+            Destroy(obj, 0f);
+        }
+
         public static void DestroyImmediate(Object obj)
         {
             if ((object)obj == null || obj._destroyed)
@@ -464,6 +469,12 @@ namespace UnityEngine
 
     public class Component : Object
     {
+        public bool active
+        {
+            get { return gameObject.active; }
+            set { gameObject.active = value; }
+        }
+
         internal bool _awoken;
         internal bool _started;
         internal bool _enabledCalled;

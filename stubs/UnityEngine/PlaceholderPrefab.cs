@@ -1,8 +1,8 @@
 // Stand-in for a prefab asset that is not here: a blank object carrying the components the code names
 // for it. Each public field of an engine object type that is left null gets a blank child named after
 // the field, of the field's type (a GameObject field gets a child carrying the component whose class
-// has the field's name, where one exists); arrays and lists start empty and strings blank, as the
-// engine's serializer leaves them.
+// has the field's name, where one exists); arrays and lists left null start empty and strings blank, as
+// the engine's serializer leaves them; a component array the code sizes gets a blank child per element.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -48,6 +48,17 @@ namespace UnityEngine
                     else if (ft.IsArray && value == null)
                     {
                         f.SetValue(component, Array.CreateInstance(ft.GetElementType(), 0));
+                    }
+                    else if (ft.IsArray && typeof(Component).IsAssignableFrom(ft.GetElementType()) && depth < 3)
+                    {
+                        Array array = (Array)value;
+                        for (int i = 0; i < array.Length; i++)
+                        {
+                            if ((Object)array.GetValue(i) == null)
+                            {
+                                array.SetValue(Blank(component.transform, f.Name + i, ft.GetElementType(), outer, depth), i);
+                            }
+                        }
                     }
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && value == null)
                     {

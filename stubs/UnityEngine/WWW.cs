@@ -28,6 +28,11 @@ namespace UnityEngine
             }
         }
 
+        public static string EscapeURL(string s)
+        {
+            return Uri.EscapeDataString(s).Replace("%20", "+");
+        }
+
         public string url { get; private set; }
         public bool isDone
         {

@@ -35,9 +35,45 @@ namespace CProto
     }
 
     /// <summary>
-    /// Answer to CMD_QUERY_PVP_MAP_INFOCS.
+    /// Answer to CMD_QUERY_PVP_MAP_INFOCS: the guild territories, and for each map in the same order
+    /// the result of its bidding.
     /// </summary>
-    public class CMD_QUERY_PVP_MAP_INFOSC : EmptyBodyMsg
+    public class CMD_QUERY_PVP_MAP_INFOSC : ProtocolHead
     {
+        public GangMaps m_stGangMaps = new GangMaps();
+        public short m_abyBidResult_arraylen;
+        public byte[] m_abyBidResult = new byte[0];
+
+        public override void Encode(ref byte[] buffer, ref int buffersize, int startIndex)
+        {
+            var tpack = new Protocol.TPackBuffer(ref buffer, buffersize, startIndex + (int)ProtocolHead.Size);
+            int pointSave = tpack.GetCurrentPosition();
+            int objSize = buffersize - pointSave;
+            m_stGangMaps.Encode(ref buffer, ref objSize, pointSave);
+            tpack.SetPointOffset(objSize);
+            tpack.PackShort(m_abyBidResult_arraylen);
+            tpack.PackByteArray(ref m_abyBidResult);
+
+            buffersize = tpack.GetSize();
+            Len = (UInt16)(buffersize + ProtocolHead.Size);
+            int headOffsetIndex = (int)ProtocolHead.Size;
+            buffersize = buffersize + (int)ProtocolHead.Size;
+            base.Encode(ref buffer, ref headOffsetIndex, 0);
+        }
+
+        public override int Decode(ref byte[] buffer, int startIndex, int tailIndex)
+        {
+            var tpack = new Protocol.TUnpackBuffer(ref buffer, startIndex + (int)ProtocolHead.Size, tailIndex);
+            m_stGangMaps = new GangMaps();
+            tpack.SetPointOffset(m_stGangMaps.Decode(ref buffer, tpack.GetCurrentPosition(), tailIndex));
+            m_abyBidResult_arraylen = tpack.UnPackShort();
+            m_abyBidResult = tpack.UnPackByteArray(m_abyBidResult_arraylen);
+
+            var objsize = tpack.GetSize();
+            Len = (UInt16)(objsize + ProtocolHead.Size);
+            int headOffsetIndex = (int)ProtocolHead.Size;
+            base.Decode(ref buffer, 0, headOffsetIndex);
+            return objsize;
+        }
     }
 }

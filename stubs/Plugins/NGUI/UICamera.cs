@@ -108,9 +108,18 @@ public static class UICursor
     }
 }
 
-public static class Localization
+public class Localization
 {
     private static Dictionary<string, string> _table;
+
+    public static Localization instance { get; } = new Localization();
+
+    public string currentLanguage { get; set; } = "English";
+
+    public string Get(string key)
+    {
+        return GetString(key);
+    }
 
     public static string GetString(string key)
     {

@@ -4,7 +4,17 @@ using UnityEngine;
 
 public class UIDraggablePanel : MonoBehaviour
 {
+    public delegate void OnDragFinished();
+
     public Vector3 scale = new Vector3(1f, 0f, 0f);
+    public float momentumAmount = 35f;
+    public Vector3 currentMomentum = Vector3.zero;
+    public OnDragFinished onDragFinished;
+
+    public UIPanel panel
+    {
+        get { return GetComponent<UIPanel>(); }
+    }
 
     public void MoveRelative(Vector3 relative)
     {
@@ -31,6 +41,14 @@ public class UIDragPanelContents : MonoBehaviour
         if (enabled && draggablePanel != null)
         {
             draggablePanel.Drag(delta);
+        }
+    }
+
+    private void OnPress(bool pressed)
+    {
+        if (!pressed && enabled && draggablePanel != null && draggablePanel.onDragFinished != null)
+        {
+            draggablePanel.onDragFinished();
         }
     }
 }

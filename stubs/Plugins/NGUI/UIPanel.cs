@@ -13,6 +13,11 @@ public class UIPanel : MonoBehaviour
     public Clipping clipping;
     public Vector4 clipRange;
 
+    public Transform cachedTransform
+    {
+        get { return transform; }
+    }
+
     public void Refresh()
     {
     }

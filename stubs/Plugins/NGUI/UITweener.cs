@@ -210,6 +210,14 @@ public class TweenRotation : UITweener
     {
         transform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
     }
+
+    public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
+    {
+        TweenRotation comp = Begin<TweenRotation>(go, duration);
+        comp.from = go.transform.localRotation.eulerAngles;
+        comp.to = rot.eulerAngles;
+        return comp;
+    }
 }
 
 public class TweenScale : UITweener

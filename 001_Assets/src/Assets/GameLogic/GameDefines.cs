@@ -42,6 +42,9 @@ namespace Assets.GameLogic
         public static class CSConfig
         {
             public static int BaseForgeSuccessRate = 500;
+            public static int TavernCost1 = 20;
+            public static int TavernCost2 = 100;
+            public static int TavernFreeCount = 5;
         }
 
         public static readonly string[] OcupationName =

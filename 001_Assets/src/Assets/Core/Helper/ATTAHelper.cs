@@ -29,6 +29,11 @@ namespace Assets.Core.Helper
             return DRAVEVANHelper.ShortenNumberString(value);
         }
 
+        public static string ConvertToString(byte[] bytes)
+        {
+            return DRAVEVANHelper.ConvertToString(bytes);
+        }
+
         public static UnityEngine.Transform GetChildRecursively(UnityEngine.GameObject root, string name)
         {
             return DRAVEVANHelper.GetChildRecursively(root, name);

@@ -35,6 +35,19 @@ namespace Assets.Core.Helper
             }
         }
 
+        public static void SetLayerRecursively(GameObject go, int layer)
+        {
+            SetLayer(go, layer);
+        }
+
+        /// <summary>
+        /// A name or text the server sends as UTF-8 bytes, without the zero bytes that pad it.
+        /// </summary>
+        public static string ConvertToString(byte[] bytes)
+        {
+            return System.Text.Encoding.UTF8.GetString(bytes).TrimEnd('\0');
+        }
+
         public static void UnlitMaterial(GameObject go)
         {
             Shader unlit = Shader.Find("Unlit/Texture");
@@ -55,9 +68,17 @@ namespace Assets.Core.Helper
         /// <summary>
         /// Numbers from 100000 on are shown in units of ten thousand, e.g. 125000 as 12W.
         /// </summary>
-        public static string ShortenNumberString(uint value)
+        public static string ShortenNumberString(this uint value)
         {
             return value < 100000 ? value.ToString() : (value / 10000) + "W";
+        }
+
+        /// <summary>
+        /// The NGUI colour tag for a colour, e.g. [00ff00] for green.
+        /// </summary>
+        public static string ColorConvertCSS(Color color)
+        {
+            return "[" + ((int)(color.r * 255)).ToString("x2") + ((int)(color.g * 255)).ToString("x2") + ((int)(color.b * 255)).ToString("x2") + "]";
         }
 
         public static string GetEquipColor(string prefix, byte level)
@@ -71,6 +92,47 @@ namespace Assets.Core.Helper
         public static string GetNormalTime(string unixSeconds)
         {
             return System.DateTimeOffset.FromUnixTimeSeconds(long.Parse(unixSeconds)).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
+        }
+
+        public static bool LowMemWaring;
+
+        public static string GetTimeDateMDayString()
+        {
+            return ATTAHelper.GetTimeDateMDayString();
+        }
+
+        public static string GetTimeDateString()
+        {
+            return ATTAHelper.GetTimeDateString();
+        }
+
+        public static float Round(float value, int digits)
+        {
+            return (float)System.Math.Round(value, digits);
+        }
+
+        /// <summary>
+        /// The value of key in a "key=value&amp;key=value" text (a leading "...?" is skipped), or
+        /// empty when it is not there.
+        /// </summary>
+        public static string ParseUrlParaByKey(string text, string key)
+        {
+            string query = text.Substring(text.IndexOf('?') + 1);
+            foreach (string pair in query.Split('&'))
+            {
+                int eq = pair.IndexOf('=');
+                if (eq > 0 && pair.Substring(0, eq) == key)
+                {
+                    return System.Uri.UnescapeDataString(pair.Substring(eq + 1));
+                }
+            }
+            return string.Empty;
+        }
+
+        public static string Md5Sum(string text)
+        {
+            byte[] hash = System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text));
+            return System.Convert.ToHexString(hash).ToLowerInvariant();
         }
     }
 }

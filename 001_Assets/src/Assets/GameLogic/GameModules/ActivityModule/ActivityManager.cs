@@ -59,9 +59,14 @@ namespace Assets.GameLogic.GameModules.ActivityModule
         //多人副本
         public List<CProto.RoomInfo> RoomDataList;
         public List<int> RoomItemList; //房间奖励的道具信息
-        public MultiPlayerItemUIData _multiPlayerItemUIData;
+        public MultiPlayerItemUIData _multiPlayerItemUIData = new MultiPlayerItemUIData();
         public bool MiniEnterMulti = false;  //多人副本自动进入
         public RevertFlash revert = null;
+
+        public static ActivityManager Instance
+        {
+            get { return Assets.Core.Module<ActivityManager>.Instance; }
+        }
 
 		public ActivityManager()
 		{

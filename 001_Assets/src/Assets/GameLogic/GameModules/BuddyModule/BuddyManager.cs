@@ -13,22 +13,35 @@ namespace Assets.GameLogic.GameModules.BuddyModule
     {
         public BuddyTeam BuddyTeam { get; private set; }
         public Barrack Barrack { get; private set; }
+        public Tavern Tavern { get; private set; }
+        public bool IsAG { get; set; }
 
         public static BuddyManager Instance
         {
             get { return Assets.Core.Module<BuddyManager>.Instance; }
         }
 
+        public static string playerName
+        {
+            get { return CharacterManager.Instance.MasterPlayer().Name; }
+        }
+
         private BuddyManager()
         {
             BuddyTeam = new BuddyTeam();
             Barrack = new Barrack();
+            Tavern = new Tavern();
         }
     }
 
     public class BuddyTeam
     {
         private List<Player> _buddys = new List<Player>();
+
+        public static List<Player> S_Buddys
+        {
+            get { return BuddyManager.Instance.BuddyTeam.GetBuddys(); }
+        }
 
         public List<Player> GetBuddys()
         {
@@ -43,6 +56,11 @@ namespace Assets.GameLogic.GameModules.BuddyModule
 
     public class Barrack
     {
+        public void Reset()
+        {
+            BuddyManager.Instance.BuddyTeam.GetBuddys().Clear();
+        }
+
         public void RequestLeaveTeam(uint roleID)
         {
             CMD_BARRACK_LEAVE_TEAMCS cmd = new CMD_BARRACK_LEAVE_TEAMCS();

@@ -72,6 +72,20 @@ namespace Assets.GameLogic.GameModules.CharacterModule
             return "role_" + iconID;
         }
 
+        public static string GetCharacterIconPlayer(int iconID)
+        {
+            return GetCharacterIcon(iconID);
+        }
+
+        public void DestroyMaster()
+        {
+            if (_master)
+            {
+                UnityEngine.Object.Destroy(_master);
+                _master = null;
+            }
+        }
+
         public void FireChangeEvent(Player player)
         {
             if (PlayerInfoChangeEvent != null)

@@ -11,7 +11,7 @@ namespace Assets.GameLogic.GameModules.CharacterModule
     /// A role in the game: its server info (ID, name, LIFEATT_ attribute values), its role table row
     /// and its worn equipment. Raises PlayerInfoChangeEvent when its info changes.
     /// </summary>
-    public class Player : MonoBehaviour
+    public partial class Player : MonoBehaviour
     {
         public delegate void PlayerInfoChange(Player player);
 

@@ -2,6 +2,13 @@ namespace Assets.GameLogic.GameModules.DungeonModule
 {
     public class DungeonModule
     {
+        public static DungeonModule Instance
+        {
+            get { return Assets.Core.Module<DungeonModule>.Instance; }
+        }
+
+        public UnityEngine.Camera LastCamera { get; set; }
+
         public DungeonState State { get; set; }
     }
 

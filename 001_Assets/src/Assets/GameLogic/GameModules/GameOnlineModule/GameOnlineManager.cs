@@ -13,9 +13,12 @@ namespace Assets.GameLogic.GameModules.GameOnlineModule
 
         public ServerManager ServerManager { get; private set; }
 
+        public Assets.GameLogic.GameModules.Account.AccountManager AccountManager { get; private set; }
+
         private GameOnlineManager()
         {
             ServerManager = new ServerManager();
+            AccountManager = new Assets.GameLogic.GameModules.Account.AccountManager();
         }
 
         public void ConnectServer()

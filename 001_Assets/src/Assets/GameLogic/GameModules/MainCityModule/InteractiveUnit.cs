@@ -25,6 +25,17 @@ namespace Assets.GameLogic.GameModules.MainCityModule
             _units[unit.ID] = unit;
         }
 
+        public void updateQuestState()
+        {
+            foreach (InteractiveUnit unit in _units.Values)
+            {
+                if (unit != null)
+                {
+                    unit.SendMessage("OnQuestStateChanged", SendMessageOptions.DontRequireReceiver);
+                }
+            }
+        }
+
         public InteractiveUnit GetUnit(int id)
         {
             InteractiveUnit unit;

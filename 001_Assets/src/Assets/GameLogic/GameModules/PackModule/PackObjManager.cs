@@ -1,17 +1,14 @@
 using System;
-using System.Collections.Generic;
 using Assets.Core;
 using Assets.Core.DataManager;
 using Assets.GameLogic.Data;
-using Assets.GameLogic.GameModules.GameOnlineModule;
-using CProto;
 
 namespace Assets.GameLogic.GameModules.PackModule
 {
     /// <summary>
-    /// The item tables.
+    /// The item tables; with PackObjContainers.cs, the factory of pack objects and the containers.
     /// </summary>
-    public class PackObjManager
+    public partial class PackObjManager
     {
         private DataManager<ItemData> _itemData = new DataManager<ItemData>();
         private DataManager<EquipData> _equipData = new DataManager<EquipData>();
@@ -29,7 +26,10 @@ namespace Assets.GameLogic.GameModules.PackModule
             _equipData.Load("Data/EquipData");
             _giftItemData.Load("Data/GiftItemData");
             _drugData.Load("Data/DrugData");
+            RegisterContainerMsg();
         }
+
+        partial void RegisterContainerMsg();
 
         public static string GetItemIcon(int iconID)
         {

@@ -16,6 +16,11 @@ namespace Assets.GameLogic.GameModules.PackModule
             Blood = 8,
         }
 
+        public static class itemQuality
+        {
+            public const int normal = 0;
+        }
+
         public ItemData Data { get; set; }
         public uint BaseID { get; set; }
         public byte Pos { get; set; }

@@ -19,6 +19,10 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
         public QUARankClass QUArankClass;
         private List<QUAinshowLogClass> LogClassList = new List<QUAinshowLogClass>();
         private List<QUAinshowLogClass> MyLogClassList = new List<QUAinshowLogClass>();
+        public static QUAinshowManager Instance
+        {
+            get { return Module<QUAinshowManager>.Instance; }
+        }
 		//-------------------------------------------------------------------------------------------
 		// 构造与析构
 		//-------------------------------------------------------------------------------------------

@@ -11,6 +11,10 @@ namespace Assets.GameLogic.GameModules.TeachingModule
         _welfare,
         _forge,
         _bag,
+        _barrack,
+        _activity,
+        _tactics,
+        _formation,
     }
 
     public enum ArrowLocation

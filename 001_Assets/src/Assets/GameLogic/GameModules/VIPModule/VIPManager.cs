@@ -70,6 +70,11 @@ namespace Assets.GameLogic.GameModules.VIPModule
            set;
        }
 
+       public static VIPManager Instance
+       {
+           get { return Module<VIPManager>.Instance; }
+       }
+
        public static int VipLevelCount = 11;
        private int _giftLevel;
 
@@ -88,28 +93,28 @@ namespace Assets.GameLogic.GameModules.VIPModule
        private VIPManager()
        {
 
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MOL_WALLETINFO, OnMol);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IAP_SC, OnWarp);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IAP_INFO_SC, OnProductInfo);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_MOL_WALLET_INFO, OnMol);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_IAP, OnWarp);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_IAP_INFO, OnProductInfo);
 
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_GIFT_SC, OnGetGift);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_VIP_DAILY_SC, OnGetSalary);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_SALARY_INFO_SC, OnSalaryInfo);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BENEFIT_GIFT, OnGetGift);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BENEFIT_VIP_DAILY, OnGetSalary);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BENEFIT_SALARY_INFO, OnSalaryInfo);
 
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_91_ORDER_SC, On91ProductOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_PP_ORDER_SC, OnPPProductOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IPAY_ORDER_SC, OnIAppPayProductOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MELVERO_ORDER_SC, OnMelveRoProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_91_ORDER, On91ProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_PP_ORDER, OnPPProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_IPAY_ORDER, OnIAppPayProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_MELVERO_ORDER, OnMelveRoProductOrder);
 
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MOL_ORDER_SC, OnMolOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_COMMON_ORDER_SC, OnCommonOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_MOL_ORDER, OnMolOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_COMMON_ORDER, OnCommonOrder);
 
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_GPLAY_ORDER_SC, OnGPlayOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_GPLAY_ORDER_CONFIRM_SC, OnGPlayConfirm);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_GPLAY_ORDER, OnGPlayOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_GPLAY_ORDER_CONFIRM, OnGPlayConfirm);
 
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_CONSUMESTAT_CS.DRAVEVAN_CMD_CONSUMESTAT_CONSUME_SC,OnConsumeStat);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_CONSUMESTAT_CS.DRAVEVAN_CMD_CONSUMESTAT_REWARD_SC,OnConsumeReward);
-           GameOnlineManager.MainConnection.RegisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_CONSUMESTAT_CS.DRAVEVAN_CMD_CONSUMESTAT_CHARGEOK_SC,OnChargeOK);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_CONSUMESTAT_CONSUME,OnConsumeStat);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_CONSUMESTAT_REWARD,OnConsumeReward);
+           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_CONSUMESTAT_CHARGEOK,OnChargeOK);
 		   
 		   _vipDataMgr.Load("Data/VipData");
            _vipSalaryDataMgr.Load("Data/VipSalaryData");
@@ -279,7 +284,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             cs.m_dwItemId = (UInt32)id;
             cs.m_szReceipt = ConvertToLongBytes(str);
             cs.m_szReceipt_arraylen = (Int16)cs.m_szReceipt.Length;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IAP_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_IAP;
             GameOnlineManager.MainConnection.SendMsg(cs);
             Debug.Log("Send Receipt");
         }
@@ -390,7 +395,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             CMD_TRADE_91_ORDERCS cs = new CMD_TRADE_91_ORDERCS();
             cs.m_szProductId = ConvertToLongBytes(appleId);
             cs.m_szProductId_arraylen = (Int16)cs.m_szProductId.Length;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_91_ORDER_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_91_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -407,7 +412,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
 
             cs.m_szPayType = ConvertToLongBytes(payType);
             cs.m_szPayType_arraylen = (Int16)cs.m_szPayType.Length;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MOL_ORDER_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_MOL_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -442,7 +447,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             CMD_TRADE_PP_ORDERCS cs = new CMD_TRADE_PP_ORDERCS();
             cs.m_szProductId = ConvertToLongBytes(appleId);
             cs.m_szProductId_arraylen = (short)cs.m_szProductId.Length;
-            cs.Cmd = (int)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_PP_ORDER_CS;
+            cs.Cmd = (int)CmdID.NTF_TRADE_PP_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -656,7 +661,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             cs.m_szSignature = ConvertToLongBytes(signature);
             cs.m_szSignature_arraylen = (Int16)cs.m_szSignature.Length;
 
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_GPLAY_ORDER_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_GPLAY_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -698,7 +703,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             cs.m_szSignature = ConvertToLongBytes(tempSign);
             cs.m_szSignature_arraylen = (Int16)cs.m_szSignature.Length;
 
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_GPLAY_ORDER_CONFIRM_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_GPLAY_ORDER_CONFIRM;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -727,7 +732,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             CMD_TRADE_IPAY_ORDERCS cs = new CMD_TRADE_IPAY_ORDERCS();
             cs.m_szProductId = ConvertToLongBytes(appleId);
             cs.m_szProductId_arraylen = (Int16)cs.m_szProductId.Length;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IPAY_ORDER_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_IPAY_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -766,7 +771,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             CMD_TRADE_MELVERO_ORDERCS cs = new CMD_TRADE_MELVERO_ORDERCS();
             cs.m_szProductId = ConvertToLongBytes(appleId);
             cs.m_szProductId_arraylen = (Int16)cs.m_szProductId.Length;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MELVERO_ORDER_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_MELVERO_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -892,7 +897,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
 			cs.m_dwSDK = (int)accType;
             cs.m_szProductId = ConvertToLongBytes(appleID);
             cs.m_szProductId_arraylen = (Int16)cs.m_szProductId.Length;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_COMMON_ORDER_CS;
+            cs.Cmd = (Int32)CmdID.NTF_TRADE_COMMON_ORDER;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -1444,7 +1449,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
 		    CMD_TRADE_MELVERO_ORDERCS cs = new CMD_TRADE_MELVERO_ORDERCS();
 		    cs.m_szProductId = ConvertToLongBytes(appleId);
 		    cs.m_szProductId_arraylen = (Int16)cs.m_szProductId.Length;
-		    cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MELVERO_ORDER_CS;
+		    cs.Cmd = (Int32)CmdID.NTF_TRADE_MELVERO_ORDER;
 		    GameOnlineManager.MainConnection.SendMsg(cs);
 		}
 
@@ -1809,7 +1814,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
             _giftLevel = vipLevel;
             CProto.CMD_BENEFIT_GIFTCS cs = new CProto.CMD_BENEFIT_GIFTCS();
             cs.m_dwVipLvl = vipLevel;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_GIFT_CS;
+            cs.Cmd = (Int32)CmdID.NTF_BENEFIT_GIFT;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -1817,7 +1822,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
         {
             CProto.CMD_BENEFIT_SALARY_INFOCS cs = new CProto.CMD_BENEFIT_SALARY_INFOCS();
             cs.m_dwVipLvl = CurrentVipLevel;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_SALARY_INFO_CS;
+            cs.Cmd = (Int32)CmdID.NTF_BENEFIT_SALARY_INFO;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -1825,7 +1830,7 @@ namespace Assets.GameLogic.GameModules.VIPModule
         {
             CProto.CMD_BENEFIT_VIP_DAILYCS cs = new CProto.CMD_BENEFIT_VIP_DAILYCS();
             cs.m_dwVipLvl = CurrentVipLevel;
-            cs.Cmd = (Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_VIP_DAILY_CS;
+            cs.Cmd = (Int32)CmdID.NTF_BENEFIT_VIP_DAILY;
             GameOnlineManager.MainConnection.SendMsg(cs);
         }
 
@@ -1862,27 +1867,27 @@ namespace Assets.GameLogic.GameModules.VIPModule
 
         public void Dispose()
         {
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IAP_SC, OnWarp);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IAP_INFO_SC, OnProductInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_IAP, OnWarp);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_IAP_INFO, OnProductInfo);
 
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_GIFT_SC, OnGetGift);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_VIP_DAILY_SC, OnGetSalary);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_BENEFIT.DRAVEVAN_CMD_BENEFIT_SALARY_INFO_SC, OnSalaryInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_BENEFIT_GIFT, OnGetGift);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_BENEFIT_VIP_DAILY, OnGetSalary);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_BENEFIT_SALARY_INFO, OnSalaryInfo);
 
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_91_ORDER_SC, On91ProductOrder);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_PP_ORDER_SC, OnPPProductOrder);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_IPAY_ORDER_SC, OnIAppPayProductOrder);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MELVERO_ORDER_SC, OnMelveRoProductOrder);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_91_ORDER, On91ProductOrder);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_PP_ORDER, OnPPProductOrder);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_IPAY_ORDER, OnIAppPayProductOrder);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_MELVERO_ORDER, OnMelveRoProductOrder);
 
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_MOL_ORDER_SC, OnMolOrder);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_COMMON_ORDER_SC, OnCommonOrder);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_MOL_ORDER, OnMolOrder);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_COMMON_ORDER, OnCommonOrder);
 
-			GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_GPLAY_ORDER_SC, OnGPlayOrder);
-			GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_TRADE.DRAVEVAN_CMD_TRADE_GPLAY_ORDER_CONFIRM_SC, OnGPlayConfirm);
+			GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_GPLAY_ORDER, OnGPlayOrder);
+			GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_TRADE_GPLAY_ORDER_CONFIRM, OnGPlayConfirm);
 
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_CONSUMESTAT_CS.DRAVEVAN_CMD_CONSUMESTAT_CONSUME_SC, OnConsumeStat);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_CONSUMESTAT_CS.DRAVEVAN_CMD_CONSUMESTAT_REWARD_SC, OnConsumeReward);
-            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CONSTANT.DRAVEVAN_CMD_CONSUMESTAT_CS.DRAVEVAN_CMD_CONSUMESTAT_CHARGEOK_SC, OnChargeOK);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_CONSUMESTAT_CONSUME, OnConsumeStat);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_CONSUMESTAT_REWARD, OnConsumeReward);
+            GameOnlineManager.MainConnection.UnregisterMsg((Int32)CmdID.NTF_CONSUMESTAT_CHARGEOK, OnChargeOK);
 
 
             _vipInfos.Clear();

@@ -1,0 +1,15 @@
+namespace Assets.GameLogic.GameModules.QuestModule
+{
+    /// <summary>
+    /// The quest module: holds the master's quest manager.
+    /// </summary>
+    public class QuestModule
+    {
+        public QuestManager QuestMgr { get; private set; }
+
+        private QuestModule()
+        {
+            QuestMgr = new QuestManager();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.GameLogic.Net
+{
+    public static class PackBagDefine
+    {
+        public enum ePackType
+        {
+            MAINPACK = 0,
+        }
+    }
+}

@@ -1,0 +1,167 @@
+using System;
+using System.Linq;
+using System.Text;
+using Assets.Core;
+using Assets.GameLogic.GameModules.CharacterModule;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
+using GameServerStandIn;
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityPlayer;
+using Xunit;
+
+public class FriendsTests : IDisposable
+{
+    private StandInServer _server;
+
+    private void Start(string replies)
+    {
+        EngineLoop.Reset();
+        _server = new StandInServer(0, replies, null);
+        _server.Start();
+        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
+        Player.Boot();
+    }
+
+    public void Dispose()
+    {
+        foreach (string block in new[] { "RelationshipUI", "PlayersNearby", "TrumpetUI" })
+        {
+            MainUI.Instance.ShowUIBlock(block, false);
+        }
+        GameOnlineManager.MainConnection.Close();
+        EngineLoop.Reset();
+        _server.Dispose();
+    }
+
+    private static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            EngineLoop.Frame();
+        }
+        Assert.True(done());
+    }
+
+    private T Request<T>(Func<T, bool> match) where T : ProtocolHead
+    {
+        Until(() => _server.Requests.OfType<T>().Any(match));
+        return _server.Requests.OfType<T>().Last(match);
+    }
+
+    private static string Text(byte[] bytes)
+    {
+        return Encoding.UTF8.GetString(bytes);
+    }
+
+    private static GameObject Tip
+    {
+        get { return Player.Find("UI Root/UIRelationshipTip"); }
+    }
+
+    private static string[] TipButtons()
+    {
+        return Tip.GetComponent<UIRelationshipTip>().Panel.GetComponentsInChildren<UILabel>().Select(l => l.text).ToArray();
+    }
+
+    private static void ClickTipButton(int index)
+    {
+        UICamera.Click(Tip.GetComponent<UIRelationshipTip>().Panel.transform.GetChild(index).gameObject);
+    }
+
+    [Fact]
+    public void J30_FriendsAndInvitations()
+    {
+        Start(@"{ 'CMD_RELATION_LISTCS': [ { 'class': 'CMD_RELATION_LISTSC', 'fields': { 'm_bType': 0, 'm_astList': [
+                    { 'm_dwGUID': 12, 'm_szName': 'Kay', 'm_wLevel': 25, 'm_dwBaseID': 1, 'm_szGangName': 'Table', 'm_szMood': 'Tired', 'm_bOnline': 0, 'm_bFriendType': 2 },
+                    { 'm_dwGUID': 13, 'm_szName': 'Lancelot', 'm_wLevel': 41, 'm_dwBaseID': 1, 'm_szGangName': 'Lake', 'm_szMood': '', 'm_bOnline': 1, 'm_bFriendType': 2 },
+                    { 'm_dwGUID': 11, 'm_szName': 'Bors', 'm_wLevel': 30, 'm_dwBaseID': 1, 'm_szGangName': 'Table', 'm_szMood': 'Ready', 'm_bOnline': 1, 'm_bFriendType': 1 } ] } } ],
+                  'CMD_RELATION_OPCS': [ { 'class': 'CMD_RELATION_OPSC', 'fields': { 'm_bResult': 0 } } ] }");
+        UICamera.Click(Player.Find("UI Root/MainButtons/RelationshipUI"));
+        string path = "UI Root/Default/RelationshipUI/";
+        Player.Find(path + "list").AddComponent<UIDraggablePanel>();
+        Until(() => Player.Find(path + "list").GetComponentsInChildren<RelationshipItem>().Length == 3);
+
+        RelationshipItem[] rows = Player.Find(path + "list").GetComponentsInChildren<RelationshipItem>();
+        Assert.Equal(new[] { "Bors", "Lancelot", "Kay" }, rows.Select(r => r.Name.text));
+        Assert.Equal(new[] { "Lv.30", "Knight", "Table", "Ready" }, new[] { rows[0].Level.text, rows[0].Profession.text, rows[0].Army.text, rows[0].Mood.text });
+        Assert.Equal(new[] { 1f, 1f, 0.7058824f }, rows.Select(r => r.Name.alpha));
+        Assert.Equal(new[] { 1f, 0f, 0f }, rows.Select(r => r.tag.alpha));
+
+        UICamera.Click(rows[2].gameObject);
+        Assert.Equal(new[] { "chat_checkinfo", "relationship_remove_friend", "relationship_moveto_blacklist", "relationship_moveto_enemies", "chat_private" }, TipButtons());
+        ClickTipButton(2);
+        CMD_RELATION_OPCS op = Request<CMD_RELATION_OPCS>(r => true);
+        Assert.Equal((12u, (byte)CONSTANT.RELATIONOP_ADDBLACK, "Kay"), (op.m_dwGUID, op.m_bOp, Text(op.m_szName)));
+        Until(() => _server.Requests.OfType<CMD_RELATION_LISTCS>().Count() == 2);
+        Assert.True(UIMsgCenter.IsTextInBubble("relationship_opresult_0"));
+
+        Player.Execute("click " + path + "BtnAdd");
+        Assert.True(Player.Find(path + "box").activeSelf);
+        Assert.Equal("relationship_add_friend", Player.Find(path + "box/Title").GetComponent<UILabel>().text);
+        Player.Execute("type " + path + "box/input Gawain");
+        Player.Execute("click " + path + "box/BtnOK");
+        op = Request<CMD_RELATION_OPCS>(r => Text(r.m_szName) == "Gawain");
+        Assert.Equal((0u, (byte)CONSTANT.RELATIONOP_ADDFRIEND), (op.m_dwGUID, op.m_bOp));
+        Assert.False(Player.Find(path + "box").activeSelf);
+
+        Player.Execute("click " + path + "BtnEnemies");
+        Request<CMD_RELATION_LISTCS>(r => r.m_bType == (byte)CONSTANT.RELATIONLIST_ENEMY);
+    }
+
+    [Fact]
+    public void J31_PlayersNearby()
+    {
+        Start(@"{ 'CMD_RELATION_GETNEARCS': [
+                    { 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 0, 'm_wPage': 0, 'm_wPageCnt': 2, 'm_astList': [
+                        { 'm_szName': 'Percival', 'm_wLevel': 40, 'm_szGangName': 'Grail', 'm_dwArenaRank': 3, 'm_wIconID': 2 },
+                        { 'm_szName': 'Tristan', 'm_wLevel': 35, 'm_szGangName': '', 'm_dwArenaRank': 12, 'm_wIconID': 1 } ] } },
+                    { 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 0, 'm_wPage': 1, 'm_wPageCnt': 2, 'm_astList': [
+                        { 'm_szName': 'Gawain', 'm_wLevel': 38, 'm_szGangName': 'Orkney', 'm_dwArenaRank': 7, 'm_wIconID': 1 } ] } } ] }");
+        UICamera.Click(Player.Find("UI Root/MainButtons/PlayersNearby"));
+        string path = "UI Root/Default/PlayersNearby/list";
+        PlayersNearbyList list = Player.Find(path).GetComponent<PlayersNearbyList>();
+        list.gameObject.AddComponent<UIDraggablePanel>();
+        UnityEngine.Object.DestroyImmediate(list.PlayersNearbyItem);
+        list.PlayersNearbyItem = PlaceholderPrefab.Build("PlayersNearbyItem", typeof(PlayersNearbyItem));
+        Until(() => Player.Find(path).GetComponentsInChildren<PlayersNearbyItem>().Length == 3);
+        Assert.Equal(1, Request<CMD_RELATION_GETNEARCS>(r => r.m_wPage == 1).m_wPage);
+
+        PlayersNearbyItem[] rows = Player.Find(path).GetComponentsInChildren<PlayersNearbyItem>();
+        Assert.Equal(new[] { "Percival", "Tristan", "Gawain" }, rows.Select(r => r.name.text));
+        Assert.Equal(new[] { "Lv.40", "relationship_armygroupGrail", "relationship_arenaRank3", "role_2" },
+            new[] { rows[0].level.text, rows[0].army.text, rows[0].arenaRank.text, rows[0].icon.spriteName });
+        Assert.Equal("relationship_nearby_notin_armygroup", rows[1].army.text);
+
+        UICamera.Click(rows[1].gameObject);
+        Assert.Equal(new[] { "chat_checkinfo", "relationship_add_friend", "chat_private" }, TipButtons());
+        ClickTipButton(1);
+        CMD_RELATION_OPCS op = Request<CMD_RELATION_OPCS>(r => true);
+        Assert.Equal((0u, (byte)CONSTANT.RELATIONOP_ADDFRIEND, "Tristan"), (op.m_dwGUID, op.m_bOp, Text(op.m_szName)));
+    }
+
+    [Fact]
+    public void J32_Trumpet()
+    {
+        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
+        Start("{ 'onConnect': [ { 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
+            + JsonConvert.SerializeObject(attr) + " } } } ] }");
+        Until(() => CharacterManager.Instance.MasterPlayer().Name == "Arthur");
+        Player.Execute("open TrumpetUI");
+        string path = "UI Root/Default/TrumpetUI/";
+        Assert.True(Player.Find(path + "input").GetComponent<ChatUIInput>().selected);
+
+        Player.Execute("type " + path + "input [ff0000][-]");
+        Player.Execute("click " + path + "BtnSubmit");
+        Assert.True(UIMsgCenter.IsTextInBubble("chat_empty"));
+
+        Player.Execute("type " + path + "input Tourney at [00ff00]noon[-]");
+        Player.Execute("click " + path + "BtnSubmit");
+        CMD_CHATCS chat = Request<CMD_CHATCS>(r => true);
+        Assert.Equal(((byte)CONSTANT.CHAT_MESSAGE_TYPE_TRUMPET, (byte)CONSTANT.CHAT_CHANNEL_WORLD, "Arthur", "Tourney at noon"),
+            (chat.m_bMsgType, chat.m_bChannel, Text(chat.m_szName), Text(chat.m_szContent)));
+        Assert.False(MainUI.Instance.GetUIBlock("TrumpetUI").Opened);
+    }
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Linq;
+using Assets.Core;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using Host = UnityPlayer.Player;
+
+public class TowerArenaTests : IDisposable
+{
+    private const string Master = "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': [] } } }";
+
+    private StandInServer _server;
+
+    private void Start(string replies)
+    {
+        EngineLoop.Reset();
+        _server = new StandInServer(0, "{ 'onConnect': [ " + Master + " ], " + replies + " }", null);
+        _server.Start();
+        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
+        Host.Boot();
+        Frames(() => Module<Assets.GameLogic.GameModules.CharacterModule.CharacterManager>.Instance.MasterPlayer().RoleBaseInfo != null);
+    }
+
+    public void Dispose()
+    {
+        GameOnlineManager.MainConnection.Close();
+        EngineLoop.Reset();
+        _server.Dispose();
+    }
+
+    private static void Frames(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Host.Execute("wait 1");
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    private T Request<T>() where T : ProtocolHead
+    {
+        Frames(() => _server.Requests.OfType<T>().Any());
+        return Assert.Single(_server.Requests.OfType<T>());
+    }
+
+    [Fact]
+    public void J21_Tower()
+    {
+        Start("'CMD_BABEL_INFOCS': [ { 'class': 'CMD_BABEL_INFOSC', 'fields': { 'm_dwCurrentTower': 8, 'm_dwMonsterGroupId': 3, "
+            + "'m_dwRevivalLeft': 1, 'm_dwMyRecord': 12, 'm_dwGemAward': [ 1, 0 ] } } ]");
+        Host.Execute("open BabelUI");
+        BabelFloorList list = BabelUIView.Instance.FloorList;
+        list.PanelGrid.AddComponent<UIGrid>();
+        list.PageController.PageContainer = list.PanelGrid.AddComponent<UICenterOnChild>();
+        list.MainInfoPanel = PlaceholderPrefab.Build("MainInfoPanel", typeof(BabelFloorPanel));
+        Frames(() => list.CurrentCell != null);
+
+        BabelFloorCell[] cells = list.PanelGrid.transform.GetChild(0).GetComponent<BabelFloorPanel>().Cells;
+        Assert.Equal(new[] { "babel_have", "babel_current", "babel_lock", "babel_lock", "babel_lock" }, cells.Select(c => c.Icon.spriteName));
+        Assert.Same(cells[1], list.CurrentCell);
+        Assert.Equal(0, list.GetCurrentIndex());
+
+        UICamera.Click(cells[0].gameObject);
+        Host.Execute("click UI Root/Default/BabelUI/BtnFight");
+        CMD_BABEL_AWARDCS award = Request<CMD_BABEL_AWARDCS>();
+        Assert.Equal((0, 1), (award.m_dwType, award.m_dwTower));
+        CMD_BABEL_FIGHTCS fight = Request<CMD_BABEL_FIGHTCS>();
+        Assert.Equal((8, 3), (fight.m_dwCurrentTower, fight.m_dwMonsterGroupId));
+    }
+
+    [Fact]
+    public void J24_TavernAndTarot()
+    {
+        Start("'CMD_TAVERN_INFOCS': [ { 'class': 'CMD_TAVERN_INFOSC', 'fields': { 'm_dwFreeCount': 3, 'm_dwFreeCD': 0 } } ], "
+            + "'CMD_TAVERN_OPEN_CARDCS': [ { 'class': 'CMD_TAVERN_OPEN_CARDSC', 'fields': { 'm_dwGetCard': 12, 'm_adwMissCard': [ 1, 5, 600, 2 ] } } ]");
+        Host.Execute("open Tavern");
+        TavernView view = TavernView.Instance;
+        view.TokenFly.gameObject.AddComponent<UISprite>();
+        TarotCard[] cards = Enumerable.Range(0, 5).Select(i =>
+        {
+            GameObject card = NGUITools.AddChild(view.Cards.gameObject, PlaceholderPrefab.Build("Card" + i, typeof(TarotCard), typeof(BoxCollider)));
+            card.GetComponent<TarotCard>().Index = i;
+            return card.GetComponent<TarotCard>();
+        }).ToArray();
+        Host.Execute("open Tavern");
+        Host.Execute("open Tavern");
+        Frames(() => view.FreeInfo.text == "tavern_intro13_2");
+        Host.Execute("click UI Root/Default/Tavern/BtnFree");
+        Host.Execute("wait 30");
+        Host.Execute("click UI Root/Default/Tavern/Cards/Card2(Clone)");
+        Assert.Equal((0u, (byte)0), (Request<CMD_TAVERN_OPEN_CARDCS>().m_dwType, Request<CMD_TAVERN_OPEN_CARDCS>().m_bTenfold));
+        Frames(() => cards[0].Label.text != "");
+        Assert.Equal(new[] { "1", "5", "12", "600", "2" }, cards.Select(c => c.Label.text));
+        Assert.Equal(new[] { "callup_0", "callup_1", "callup_3", "callup_3", "callup_0" }, cards.Select(c => c.Icon.spriteName));
+    }
+
+    [Fact]
+    public void EveningTower_RankingFallsBackToBabelWhenClosed()
+    {
+        Start("'CMD_GODSTREASURE_TOWER_INFOCS': [ { 'class': 'CMD_GODSTREASURE_TOWER_INFOSC', 'fields': { 'm_dwCurrentTower': 3, "
+            + "'m_dwMonsterGroupId': 103, 'm_dwRevivalLeft': 2, 'm_dwMyRecord': 5, 'm_dwGemAward': [ 4 ], 'm_dwResetCnt': 1, 'm_dwItemResetCnt': 2 } } ], "
+            + "'CMD_GODSTREASURE_TOWER_RANKCS': [ { 'class': 'CMD_GODSTREASURE_TOWER_RANKSC', 'fields': { 'm_stTopRankInfo': [ { 'm_szName': 'Cora', "
+            + "'m_RoleArmyRank': 3, 'm_dwTower': 9 } ], 'm_stSelfInfo': { 'm_szName': 'Arthur', 'm_RoleArmyRank': 1, 'm_dwTower': 5 }, 'm_stSelfRank': 4 } } ]");
+        Host.Execute("open EveningUI");
+        EveningUIView evening = MainUI.Instance.GetUIBlock("EveningUI").GetComponent<EveningUIView>();
+        Frames(() => evening.ReviveLabel.text != "");
+        Assert.Equal(("Moonless Stair", "2", "1/2"), (evening.TowerLabel.text, evening.ReviveLabel.text, evening.ResetLabel.text));
+        Host.Execute("click UI Root/Default/EveningUI/BtnFight");
+        CMD_GODSTREASURE_TOWER_FIGHTCS fight = Request<CMD_GODSTREASURE_TOWER_FIGHTCS>();
+        Assert.Equal((3, 103), (fight.m_dwCurrentTower, fight.m_dwMonsterGroupId));
+
+        Host.Execute("click UI Root/Default/EveningUI/BtnRank");
+        BabelRankUIView rank = MainUI.Instance.GetUIBlock("BabelRankUI").GetComponent<BabelRankUIView>();
+        Frames(() => rank.SelfItem.NameLabel.text != "");
+        BabelRankTheme top = rank.List.GetComponentInChildren<BabelRankTheme>();
+        Assert.Equal(("Cora", "1", "armyrank_3"), (top.NameLabel.text, top.RankLabel.text, top.ArmyRankIcon.spriteName));
+        Assert.Equal(("Arthur", "4"), (rank.SelfItem.NameLabel.text, rank.SelfItem.RankLabel.text));
+        Assert.Empty(_server.Requests.OfType<CMD_BABEL_RANKCS>());
+
+        Host.Execute("open BabelRankUI");
+        Host.Execute("open BabelRankUI");
+        Request<CMD_BABEL_RANKCS>();
+    }
+}
