@@ -38,7 +38,7 @@ public class CharacterTests : IDisposable
     {
         GameOnlineManager.MainConnection.Close();
         EngineLoop.Reset();
-        _server.Dispose();
+        _server?.Dispose();
     }
 
     private static void Frames(Func<bool> done)

@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 using Assets.Core;
+using Assets.GameLogic.GameModules.BuddyModule;
 using Assets.GameLogic.GameModules.CharacterModule;
+using Assets.GameLogic.GameModules.DestinyModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
 using GameServerStandIn;
@@ -96,5 +98,39 @@ public class DestinyTacticsTests : IDisposable
         Frames(() => view.TacticsInfo.TacticsLevel.text == "Lv.4");
         Assert.Equal(1, Request<CMD_TACTICS_UPGRADECS>().m_wTacticsID);
         Assert.Equal(("4800tips_feats", 4), (view.StarManager.Have.text, view.StarManager.CurrentStarNode.NodeIndex));
+    }
+
+    private static string Role(int id, int baseId, string name)
+    {
+        return "{ 'm_dwRoleID': " + id + ", 'm_dwBaseID': " + baseId + ", 'm_szName': '" + name + "', 'm_adwAttr': [] }";
+    }
+
+    [Fact]
+    public void J28_BuddyTeam()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", { 'class': 'CMD_BARRACK_TEAM_INFOSC', 'fields': { 'm_astRole': [ "
+            + Role(21, 2, "Robin") + ", " + Role(22, 3, "Merlin") + " ] } } ] }");
+        Frames(() => BuddyManager.Instance.BuddyTeam.GetBuddys().Count == 2);
+
+        Host.Execute("open FormationUI");
+        BuddyTeamView view = MainUI.Instance.GetUIBlock("FormationUI").GetComponent<BuddyTeamView>();
+        view.TeamTable.MaxColumns = 4;
+        view.TeamTable.MaxRows = 1;
+        Host.Execute("open FormationUI");
+        Host.Execute("open FormationUI");
+        TeamBuddyCell[] cells = view.TeamTable.GetComponentsInChildren<TeamBuddyCell>();
+        Assert.Equal(new[] { "role_12", "role_13" }, cells.Select(c => c.IconSprite.spriteName));
+        Assert.Equal(new uint[] { 21, 22 }, cells.Select(c => c.RoleID));
+    }
+
+    [Fact]
+    public void DestinyInfo_RepeatedRoleReplacesItsStones()
+    {
+        string info = "{ 'class': 'CMD_DESTINY_STONE_INFOSC', 'fields': { 'm_dwRoleID': 7, 'm_stDestinyStonePkg': { 'm_destinyStoneAstrolabe': [ { 'm_items': [ { 'm_dwObjID': OBJ } ] } ] } } }";
+        Start("{ 'onConnect': [ " + info.Replace("OBJ", "5001") + ", " + info.Replace("OBJ", "5003") + " ] }");
+        Frames(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null
+            && Module<DestinyManager>.Instance.CurrentDestinyInfo.DestinyStoneInfo[7].m_destinyStoneAstrolabe[0].m_items[0].m_dwObjID == 5003);
+        DestinyStonePkg stones = Assert.Single(Module<DestinyManager>.Instance.CurrentDestinyInfo.DestinyStoneInfo).Value;
+        Assert.Equal(5003u, stones.m_destinyStoneAstrolabe[0].m_items[0].m_dwObjID);
     }
 }

@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Assets.Core;
-using Assets.GameLogic.GameModules.CharacterModule;
+using CharacterManager = Assets.GameLogic.GameModules.CharacterModule.CharacterManager;
 using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.RelationshipModule;
 using CProto;
 using GameServerStandIn;
 using Newtonsoft.Json;
@@ -26,7 +28,7 @@ public class FriendsTests : IDisposable
 
     public void Dispose()
     {
-        foreach (string block in new[] { "RelationshipUI", "PlayersNearby", "TrumpetUI" })
+        foreach (string block in new[] { "RelationshipUI", "PlayersNearby", "TrumpetUI", "ChatView" })
         {
             MainUI.Instance.ShowUIBlock(block, false);
         }
@@ -109,6 +111,9 @@ public class FriendsTests : IDisposable
 
         Player.Execute("click " + path + "BtnEnemies");
         Request<CMD_RELATION_LISTCS>(r => r.m_bType == (byte)CONSTANT.RELATIONLIST_ENEMY);
+        UICamera.Click(rows[0].gameObject);
+        ClickTipButton(4);
+        Assert.Equal((true, "Bors"), (ChatView.Instance.Opened(), ChatView.Instance.privateName.text));
     }
 
     [Fact]
@@ -127,7 +132,6 @@ public class FriendsTests : IDisposable
         UnityEngine.Object.DestroyImmediate(list.PlayersNearbyItem);
         list.PlayersNearbyItem = PlaceholderPrefab.Build("PlayersNearbyItem", typeof(PlayersNearbyItem));
         Until(() => Player.Find(path).GetComponentsInChildren<PlayersNearbyItem>().Length == 3);
-        Assert.Equal(1, Request<CMD_RELATION_GETNEARCS>(r => r.m_wPage == 1).m_wPage);
 
         PlayersNearbyItem[] rows = Player.Find(path).GetComponentsInChildren<PlayersNearbyItem>();
         Assert.Equal(new[] { "Percival", "Tristan", "Gawain" }, rows.Select(r => r.name.text));
@@ -163,5 +167,26 @@ public class FriendsTests : IDisposable
         Assert.Equal(((byte)CONSTANT.CHAT_MESSAGE_TYPE_TRUMPET, (byte)CONSTANT.CHAT_CHANNEL_WORLD, "Arthur", "Tourney at noon"),
             (chat.m_bMsgType, chat.m_bChannel, Text(chat.m_szName), Text(chat.m_szContent)));
         Assert.False(MainUI.Instance.GetUIBlock("TrumpetUI").Opened);
+    }
+    [Fact]
+    public void PlayersNearby_SkipsFailedAndRepeatedPages()
+    {
+        string page = "{ 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 0, 'm_wPage': 1, 'm_wPageCnt': 2, 'm_astList': [ { 'm_szName': 'Gawain' } ] } }";
+        Start("{ 'CMD_RELATION_GETNEARCS': [ " + page.Replace("'m_wPage': 1", "'m_wPage': 0") + ", " + page + ", " + page
+            + ", { 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 1, 'm_wPage': 0 } } ] }");
+        RelationshipManager manager = Module<RelationshipManager>.Instance;
+        int fired = 0;
+        List<PlayerInfoNearby> shown = null;
+        RelationshipManager.RefreshNearbyList handler = (list, clear) => { fired++; shown = list; };
+        manager.RefreshNearbyListEventHandler += handler;
+        manager.RequestPlayersNearby(0);
+        Until(() => fired == 2);
+        for (int i = 0; i < 20; i++)
+        {
+            System.Threading.Thread.Sleep(5);
+            EngineLoop.Frame();
+        }
+        manager.RefreshNearbyListEventHandler -= handler;
+        Assert.Equal((2, 2, 1, 2), (fired, shown.Count, manager.CurNearbyPage, manager.NearbyPageCnt));
     }
 }

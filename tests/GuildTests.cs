@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Assets.Core;
 using Assets.GameLogic.GameModules.ArmyGroupModule;
 using Assets.GameLogic.GameModules.CharacterModule;
@@ -12,7 +13,7 @@ using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public class GuildTests : IDisposable
+public partial class GuildTests : IDisposable
 {
     private const string Path = "UI Root/Default/";
 
@@ -26,6 +27,7 @@ public class GuildTests : IDisposable
     {
         uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
         attr[(int)CONSTANT.LIFEATT_GANG_ID] = gangId;
+        attr[(int)CONSTANT.LIFEATT_GUID] = 7;
         attr[(int)CONSTANT.LIFEATT_DADI] = 1200;
         attr[(int)CONSTANT.LIFEATT_FEATS] = 340;
         return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
@@ -38,8 +40,14 @@ public class GuildTests : IDisposable
         _server = new StandInServer(0, "{ 'onConnect': [ " + MasterInfo(gangId) + " ], " + replies + " }", null);
         _server.Start();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        ArmyGroupManager.Instance.new_AGInfos.Clear();
-        ArmyGroupManager.Instance.CurrentAGInfo = null;
+        ArmyGroupManager manager = ArmyGroupManager.Instance;
+        foreach (string name in new[] { "RefreshAGListEvent", "RefreshAGInfoEvent" })
+        {
+            typeof(ArmyGroupManager).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(manager, null);
+        }
+        manager.new_AGInfos.Clear();
+        manager.CurrentAGInfo = null;
+        manager.OpenAGList = false;
         Host.Boot();
         Frames(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GANG_ID) == gangId
             && CharacterManager.Instance.MasterPlayer().GetRoleDBID() != 0);
@@ -89,5 +97,17 @@ public class GuildTests : IDisposable
         Assert.Equal(new[] { "1800", "2500" }, rows.Select(r => r.TotalMoney.text));
         Assert.Equal(new[] { "1", "0" }, rows.Select(r => r.BattleResult.text));
         Assert.Equal("autobattle_timehl", view.CheckBg1.spriteName);
+    }
+
+    [Fact]
+    public void J11_GuildTerritory()
+    {
+        Start(5, GangList);
+        Host.Execute("open AGManorUI");
+        UIBlock block = MainUI.Instance.GetUIBlock("AGManorUI");
+        Assert.True(block.Opened);
+        Assert.NotNull(block.GetComponent<AGManorUIView>());
+        Host.Execute("open AGManorUI");
+        Assert.False(block.Opened);
     }
 }

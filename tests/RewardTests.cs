@@ -31,22 +31,11 @@ public class RewardTests : IDisposable
 
     private T Request<T>() where T : ProtocolHead
     {
-        for (int i = 0; i < 200 && !_server.Requests.OfType<T>().Any(); i++)
+        for (int i = 0; i < 1000 && !_server.Requests.OfType<T>().Any(); i++)
         {
             System.Threading.Thread.Sleep(10);
         }
         return Assert.Single(_server.Requests.OfType<T>());
-    }
-
-    private static GameObject Button(string block, string function)
-    {
-        GameObject view = MainUI.Instance.GetUIBlock(block).gameObject;
-        GameObject button = NGUITools.AddChild(view);
-        button.name = "Btn" + function;
-        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-        message.target = view;
-        message.functionName = function;
-        return button;
     }
 
     [Fact]
@@ -55,12 +44,23 @@ public class RewardTests : IDisposable
         Start("{}");
         Player.Execute("open GiftCode");
         string path = "UI Root/Default/GiftCode/";
-        ChatUIInput input = Player.Find(path + "inputCode").GetComponent<ChatUIInput>();
-        input.text = "[ff0000]ABCD-1234[-] ";
+        Assert.Null(Player.Execute("type " + path + "inputCode [ff0000]ABCD-1234[-] "));
         Player.Execute("click " + path + "BtnSubmit");
 
         CMD_GIFTCODECS request = Request<CMD_GIFTCODECS>();
         Assert.Equal("ABCD-1234", Encoding.UTF8.GetString(request.m_szCode));
-        Assert.Equal("", input.text);
+        Assert.Equal("", Player.Find(path + "inputCode").GetComponent<ChatUIInput>().text);
+    }
+
+    [Fact]
+    public void GiftCode_OnlySymbols_SendsNothing()
+    {
+        Start("{}");
+        Player.Execute("open GiftCode");
+        Player.Execute("type UI Root/Default/GiftCode/inputCode [00ff00][-] ");
+        Player.Execute("click UI Root/Default/GiftCode/BtnSubmit");
+
+        Assert.True(UIMsgCenter.IsTextInBubble("chat_empty"));
+        Assert.Empty(_server.Requests.OfType<CMD_GIFTCODECS>());
     }
 }

@@ -1,23 +1,28 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Assets.Core;
 using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.QUAinshowModule;
 using CProto;
 using GameServerStandIn;
+using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
 public class TowerArenaTests : IDisposable
 {
-    private const string Master = "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': [] } } }";
-
     private StandInServer _server;
 
-    private void Start(string replies)
+    private void Start(string replies, string pushed = null)
     {
+        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
+        attr[(int)CONSTANT.LIFEATT_GOLD] = 500;
+        string master = "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
+            + JsonConvert.SerializeObject(attr) + " } } }";
         EngineLoop.Reset();
-        _server = new StandInServer(0, "{ 'onConnect': [ " + Master + " ], " + replies + " }", null);
+        _server = new StandInServer(0, "{ 'onConnect': [ " + master + (pushed != null ? ", " + pushed : "") + " ], " + replies + " }", null);
         _server.Start();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
         Host.Boot();
@@ -123,5 +128,19 @@ public class TowerArenaTests : IDisposable
         Host.Execute("open BabelRankUI");
         Host.Execute("open BabelRankUI");
         Request<CMD_BABEL_RANKCS>();
+    }
+
+    [Fact]
+    public void ArenaLog_KeepsLastFiveFightsAndOwnFightsApart()
+    {
+        string reports = string.Join(", ", Enumerable.Range(1, 6).Select(i => "{ 'class': 'CMD_ABATTOIR_FIGHT_REPORTSC', 'fields': { 'm_stFightRecord': { "
+            + "'m_szAttackName': '" + (i == 2 || i == 5 ? "Arthur" : "Dan") + "', 'm_szDefenceName': 'F" + i + "', 'm_szReplayUUID': 'R' } } }"));
+        Start("'CMD_ABATTOIR_ENTERCS': [ " + reports + " ]");
+        List<QUAinshowLogClass> all = null, own = null;
+        QUAinshowManager.Instance.QUAinshowLogInfoEvent += (a, m) => (all, own) = (a, m);
+        QUAinshowManager.Instance.SendOpenUIMessage();
+        Frames(() => all != null && all.Last().DeName == "F6");
+        Assert.Equal(new[] { "F2", "F3", "F4", "F5", "F6" }, all.Select(l => l.DeName));
+        Assert.Equal(new[] { "F2", "F5" }, own.Skip(own.Count - 2).Select(l => l.DeName));
     }
 }

@@ -20,6 +20,9 @@ public class BootScript : MonoBehaviour
         _ = Module<CharacterManager>.Instance;
         _ = Module<PackObjManager>.Instance;
         _ = Module<RelationshipManager>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.BuddyModule.BuddyManager>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.DestinyModule.DestinyManager>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.MiracleModule.MiracleMgr>.Instance;
         Module<GameOnlineManager>.Instance.ConnectServer();
     }
 
@@ -64,6 +67,8 @@ public class BootScript : MonoBehaviour
         tip.name = "UIRelationshipTip";
         tip.transform.parent = root.transform;
         UIRelationshipTip relationshipTip = tip.GetComponent<UIRelationshipTip>();
+        DestroyImmediate(relationshipTip.UICamera.gameObject);
+        relationshipTip.UICamera = root.GetComponent<Camera>();
         GameObject tipButton = relationshipTip.Button;
         tipButton.transform.parent = relationshipTip.Panel.transform;
         relationshipTip.ButtonText.transform.parent = tipButton.transform;

@@ -3,6 +3,7 @@ using UnityEngine;
 
 using CProto;
 using Assets.GameLogic.GameModules.BuddyModule;
+using Assets.GameLogic.GameModules.CharacterModule;
 
 /// <summary>
 /// Lists the buddy team in a fixed grid of cells and redraws it whenever the team changes while the

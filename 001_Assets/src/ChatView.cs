@@ -5,13 +5,20 @@ using UnityEngine;
 /// </summary>
 public class ChatView : MonoBehaviour
 {
-	public static ChatView Instance;
+	private static ChatView _instance;
 
 	public UILabel privateName;
 
-	void Awake()
+	public static ChatView Instance
 	{
-		Instance = this;
+		get
+		{
+			if (_instance == null && MainUI.Instance != null)
+			{
+				_instance = MainUI.Instance.LoadUIBlock("ChatView").GetComponent<ChatView>();
+			}
+			return _instance;
+		}
 	}
 
 	public bool Opened()

@@ -15,16 +15,20 @@ public class ContentList : MonoBehaviour
     public GameObject ContentItem;
     public GameObject RewardCell;
 
+    private List<GameObject> _rows = new List<GameObject>();
+
     public void InitialList(List<ActivityBoardBlock> list)
     {
-        while (transform.childCount > 0)
+        foreach (GameObject old in _rows)
         {
-            DestroyImmediate(transform.GetChild(0).gameObject);
+            DestroyImmediate(old);
         }
+        _rows.Clear();
         for (int j = 0; j < list.Count; j++)
         {
             ActivityBoardBlock block = list[j];
             GameObject row = NGUITools.AddChild(gameObject, ContentItem);
+            _rows.Add(row);
             row.transform.localPosition = new Vector3(0, -140 * j, 0);
             row.GetComponent<UILabel>().text = ATTAHelper.ConvertToString(block.m_szDesc) + "\n" + ATTAHelper.ConvertToString(block.m_szGoal);
             int count = Mathf.Min(block.m_rewards.Length, block.m_rewardsCount.Length);

@@ -3,7 +3,7 @@ using Assets.Core;
 using Assets.Core.Helper;
 using CProto;
 using Assets.GameLogic.GameModules.DungeonModule;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.PackModule;
 using Assets.GameLogic.GameModules.ItemBagModule;
@@ -158,7 +158,7 @@ public class CountDownView : MonoBehaviour
 
     private void OnReviveByCrystal(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             //金钱是否足够
             Player masterPlayer = CharacterManager.Instance.MasterPlayer();

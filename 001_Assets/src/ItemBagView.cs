@@ -73,6 +73,11 @@ public class ItemBagView : MonoBehaviour
         GameOnlineManager.MainConnection.SendMsg(cmd);
     }
 
+    public void CloseUI()
+    {
+        MainUI.Instance.ShowUIBlock(gameObject.name, false);
+    }
+
     public void HintTips(string hint)
     {
         UIMsgCenter.Notify(hint, false);

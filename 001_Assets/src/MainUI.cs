@@ -33,6 +33,8 @@ public class MainUI : MonoBehaviour
         { "RegPhone", new[] { typeof(RegPhone) } },
         { "Bulletin", new[] { typeof(BulletinView) } },
         { "TransitionActivityBoardUI", new[] { typeof(ActivityBoardUIView), typeof(ActivityBoardTextUIView) } },
+        { "PVPImperialAGBattleUI", new[] { typeof(PVPImperialAGBattleUIView) } },
+        { "PVPImperialRankUI", new[] { typeof(PVPImperialRankUIView) } },
         { "BabelUI", new[] { typeof(BabelUIView) } },
         { "EveningUI", new[] { typeof(EveningUIView) } },
         { "BabelRankUI", new[] { typeof(BabelRankUIView) } },
@@ -45,26 +47,32 @@ public class MainUI : MonoBehaviour
         { "PlayersNearby", new[] { typeof(PlayersNearby) } },
         { "TrumpetUI", new[] { typeof(TrumpetUI) } },
         { "ChatView", new[] { typeof(ChatView) } },
+        { "FormationUI", new[] { typeof(BuddyTeamView), typeof(FormationView) } },
     };
 
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
     // the row prefab a list copies, into a prefab of its own that carries them; "Path#N" fills the
     // array field named by Path's last part with N blank children; "Path>" moves the child at Path
-    // to the block's root.
+    // to the block's root; "Path+" adds a blank child at Path.
     private static readonly Dictionary<string, string[]> _blockParts = new Dictionary<string, string[]>
     {
         { "Activity", new[] { "ActList:UIDraggablePanel", "ActList/ActItemObj=ActItem" } },
         { "ActivityDelayedReward", new[] { "Tips#3", "DelayedRewardList:UIDraggablePanel", "DelayedRewardList/ActItemObj=DelayedRewardActivityItem" } },
         { "DelayedRewardActivityItem", new[] { "Rewards#5" } },
         { "TransitionActivityBoardUI", new[] { "ActivityBoardList/ActivityBoardItem=ActivityBoardItem", "ContentList/ContentItem=UILabel", "ContentList/RewardCell=ContentCell" } },
+        { "PVPImperialAGBattleUI", new[] { "rankList#5", "BuffCtl/PVPBuff=PVPBuff" } },
+        { "PVPImperialRankUI", new[] { "Top5#5" } },
+        { "FormationUI", new[] { "TeamTable/CellObject=TeamBuddyCell" } },
     };
 
+    // "path:Function"; with a path "child/button" the button calls the function on that child's components.
     private static readonly Dictionary<string, string[]> _blockButtons = new Dictionary<string, string[]>
     {
         { "GiftCode", new[] { "BtnSubmit:OnSubmitCode" } },
         { "Activity", new[] { "DelayedRewardBtn:OnDelayedRewardClick" } },
         { "ActivityDelayedReward", new[] { "FreeBtn:OnFreeClick" } },
         { "DelayedRewardActivityItem", new[] { "PerfectBtn:OnPerfectClick" } },
+        { "PVPLordBossUI", new[] { "SeekHelpBtn:OnSeekHelp" } },
         { "RegPhone", new[] { "PhoneBtn:OnSubmitPhone", "CodeBtn:OnSubmitCode" } },
         { "BabelUI", new[] { "BtnFight:OnFight", "BtnRank:OnRank", "BtnClose:OnClose" } },
         { "EveningUI", new[] { "BtnFight:OnFight", "BtnAutoWar:OnAutoWar", "BtnReset:OnReset", "BtnRevive:OnRevive", "BtnRank:OnRank", "BtnClose:OnClose" } },
@@ -229,13 +237,21 @@ public class MainUI : MonoBehaviour
                 FillArray(prefab, part.Split('#')[0], int.Parse(part.Split('#')[1]));
                 continue;
             }
+            if (part.EndsWith("+"))
+            {
+                string path = part.TrimEnd('+');
+                int slash = path.LastIndexOf('/');
+                GameObject holder = slash < 0 ? prefab : prefab.transform.Find(path.Substring(0, slash)).gameObject;
+                NGUITools.AddChild(holder).name = path.Substring(slash + 1);
+                continue;
+            }
             if (part.EndsWith(">"))
             {
                 prefab.transform.Find(part.TrimEnd('>')).parent = prefab.transform;
                 continue;
             }
             string[] pathAndTypes = part.Split(':', '=');
-            Type[] types = Array.ConvertAll(pathAndTypes[1].Split(','), t => Type.GetType(t) ?? typeof(UIWidget).Assembly.GetType(t));
+            Type[] types = Array.ConvertAll(pathAndTypes[1].Split(','), t => Type.GetType(t) ?? typeof(UIWidget).Assembly.GetType(t) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + t));
             Transform child = prefab.transform.Find(pathAndTypes[0]);
             if (part.IndexOf('=') < 0)
             {
@@ -251,9 +267,9 @@ public class MainUI : MonoBehaviour
             foreach (MonoBehaviour holder in child.parent.GetComponents<MonoBehaviour>())
             {
                 FieldInfo field = holder.GetType().GetField(child.name);
-                if (field != null && field.FieldType == typeof(GameObject))
+                if (field != null && (field.FieldType == typeof(GameObject) || field.FieldType == typeof(Transform)))
                 {
-                    field.SetValue(holder, row);
+                    field.SetValue(holder, field.FieldType == typeof(Transform) ? (object)row.transform : row);
                 }
             }
             DestroyImmediate(child.gameObject);
@@ -274,16 +290,17 @@ public class MainUI : MonoBehaviour
                 Array array = Array.CreateInstance(element, count);
                 for (int i = 0; i < count; i++)
                 {
-                    GameObject child = NGUITools.AddChild(holder.gameObject);
+                    GameObject child = element == typeof(GameObject) ? new GameObject() : PlaceholderPrefab.Build(name + i, element);
                     child.name = name + i;
-                    array.SetValue(element == typeof(GameObject) ? (object)child : child.AddComponent(element), i);
+                    child.transform.parent = holder;
+                    array.SetValue(element == typeof(GameObject) ? (object)child : child.GetComponent(element), i);
                 }
                 field.SetValue(component, array);
             }
         }
     }
 
-    private UIBlock LoadUIBlock(string name)
+    public UIBlock LoadUIBlock(string name)
     {
         UIBlock block = GetUIBlock(name);
         if (block != null)

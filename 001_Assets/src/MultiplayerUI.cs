@@ -93,7 +93,7 @@ public class MultiplayerUI : MonoBehaviour
     // 是否弹出确认框
     private void EnsureChargeMoney(UIMsgBox.Result result)
     {
-        if (result.ResultID == (int)UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
            
             CloseUI();
@@ -158,7 +158,7 @@ public class MultiplayerUI : MonoBehaviour
     }
     private void EnsureCharge(UIMsgBox.Result result)
     {
-        if (result.ResultID == (int)UIMsgBox.ButtonType.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
            if ((int)Module<CharacterManager>.Instance.MasterPlayer().GetAttribute(CONSTANT.Version)>30)
             {

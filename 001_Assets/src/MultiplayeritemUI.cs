@@ -258,7 +258,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 
     public void OnCostCrystal(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.OK)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             //点击确定不提示
             if (result.Checked)
@@ -302,7 +302,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 
     private void EnsureCharge(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.Yes)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             // The panel is closed first, which leaves any room and unsubscribes events, and only
             // then does the recharge screen open.
@@ -313,7 +313,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
     //提示使用水晶系列函数
     private void UseMoney_Create(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.Yes)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {
@@ -330,7 +330,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 
     private void UseMoney_Sadd(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.Yes)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {
@@ -348,7 +348,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
     /// <param name="result"></param>
     private void UninstallTeam(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.Yes)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             // The request is sent while unTeam and unRoom still hold the target, because
             // SendUninstallTeam does nothing when either is 0. Both are cleared afterwards on
@@ -367,7 +367,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 
     private void UseMoney_add(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ButtonID.Yes)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             if (result.Checked)
             {

@@ -74,14 +74,14 @@ public class PVPLordBossUIView : MonoBehaviour
 
     void Start()
     {
-        GameOnlineManager.MainConnection.RegisterMsg(CProto.CONSTANT.TYPES_CMD_DUNGEON_LORDBOSS_INFOSC, OnLordBossInfo);
+        GameOnlineManager.MainConnection.RegisterMsg((ushort)CProto.CONSTANT.TYPES_CMD_DUNGEON_LORDBOSS_INFOSC, OnLordBossInfo);
     }
 
     private void OnDestroy()
     {
         if (GameOnlineManager.MainConnection != null)
         {
-            GameOnlineManager.MainConnection.UnregisterMsg(CProto.CONSTANT.TYPES_CMD_DUNGEON_LORDBOSS_INFOSC, OnLordBossInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CProto.CONSTANT.TYPES_CMD_DUNGEON_LORDBOSS_INFOSC, OnLordBossInfo);
         }
     }
 
@@ -188,7 +188,7 @@ public class PVPLordBossUIView : MonoBehaviour
         {
             UIMsgCenter.Notify(info);
             CProto.CMD_RELATION_INVITATIONCS cs = new CProto.CMD_RELATION_INVITATIONCS();
-            cs.Cmd = CProto.CONSTANT.TYPES_CMD_RELATION_INVITATIONCS;
+            cs.Cmd = (int)CProto.CONSTANT.TYPES_CMD_RELATION_INVITATIONCS;
             cs.m_bType = (byte)0;
             GameOnlineManager.MainConnection.SendMsg(cs);
 

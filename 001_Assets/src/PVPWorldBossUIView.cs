@@ -76,14 +76,14 @@ public class PVPWorldBossUIView : MonoBehaviour
     {
         leftAnchor.uiCamera = UICamera.currentCamera;
         rightAnchor.uiCamera = UICamera.currentCamera;
-        GameOnlineManager.MainConnection.RegisterMsg(CProto.CONSTANT.TYPES_CMD_DUNGEON_WORLDBOSS_INFOSC, OnWorldBossInfo);
+        GameOnlineManager.MainConnection.RegisterMsg((ushort)CProto.CONSTANT.TYPES_CMD_DUNGEON_WORLDBOSS_INFOSC, OnWorldBossInfo);
     }
 
     void OnDestroy()
     {
         if (GameOnlineManager.MainConnection != null)
         {
-            GameOnlineManager.MainConnection.UnregisterMsg(CProto.CONSTANT.TYPES_CMD_DUNGEON_WORLDBOSS_INFOSC, OnWorldBossInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CProto.CONSTANT.TYPES_CMD_DUNGEON_WORLDBOSS_INFOSC, OnWorldBossInfo);
         }
     }
 

@@ -19,6 +19,41 @@ public class ResourceMgr : MonoBehaviour
         }
     }
 
+    public const string ResourceMgrErrMagicString = "ResourceMgrErr";
+
+    private System.Collections.Generic.List<string> _checkList = new System.Collections.Generic.List<string>();
+
+    /// <summary>
+    /// The characters' models ship inside the build here, so those of every level are ready.
+    /// </summary>
+    public bool CharactersReadyForThisLevel(int level)
+    {
+        return true;
+    }
+
+    public void BeginCheck()
+    {
+        _checkList.Clear();
+    }
+
+    public void PrepareCheckCharacterRes(string name, bool force)
+    {
+        _checkList.Add(name);
+    }
+
+    /// <summary>
+    /// Yields the name of each listed resource as it is found, or ResourceMgrErrMagicString for one
+    /// that is missing.
+    /// </summary>
+    public IEnumerator EndCheck()
+    {
+        foreach (string name in _checkList)
+        {
+            yield return string.IsNullOrEmpty(name) || Resources.Load(name) != null ? name : ResourceMgrErrMagicString;
+        }
+        _checkList.Clear();
+    }
+
     public void RunTask(IEnumerator task)
     {
         StartCoroutine(task);

@@ -8,7 +8,7 @@ using Assets.Core.Helper;
 using Assets.GameLogic.GameModules.TeachingModule;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.Data;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.GameLogic.GameModules.VIPModule;
 using CProto;
 

@@ -1,6 +1,6 @@
 using Assets.GameLogic.GameModules.PackModule;
 using Assets.GameLogic.GameModules.TattooModule;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using UnityEngine;
 
 public class TattooBagCell : IconCell

@@ -3,7 +3,7 @@ using UnityEngine;
 using Assets.Core;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.TeachingModule;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 /// <summary>
 /// Team member cell; with DragIcon off, dragging shows the buddy's formation mannequin under the
 /// cursor instead of the icon.

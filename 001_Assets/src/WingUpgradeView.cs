@@ -335,7 +335,7 @@ public class WingUpgradeView : MonoBehaviour
 
 	void OnUpdateByCrystal(UIMsgBox.Result result)
 	{
-		if (result.ResultID == (int)UIMsgBox.ButtonType.YES)
+		if (result.ResultID == UIMsgBox.ResultType.YES)
 		{
 			Player player = Assets.Core.Module<CharacterManager>.Instance.MasterPlayer();
 			int gold = (int)player.GetAttribute(CONSTANT.LIFEATT_GOLD);

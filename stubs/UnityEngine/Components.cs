@@ -42,9 +42,12 @@ namespace UnityEngine
             get { return EngineLoop.LiveComponents().OfType<Camera>().Where(c => c.isActiveAndEnabled).ToArray(); }
         }
 
+        private float _aspect;
+
         public float aspect
         {
-            get { return (float)Screen.width / Screen.height; }
+            get { return _aspect > 0f ? _aspect : (float)Screen.width / Screen.height; }
+            set { _aspect = value; }
         }
 
         public Vector3 ViewportToWorldPoint(Vector3 v)

@@ -282,7 +282,8 @@ namespace CProto
     }
 
     /// <summary>
-    /// The role's arena counts: fights, win streak, gold and item of the last fight, and their totals.
+    /// The role's arena counts: fights, win streak, gold and item of the last fight, and their
+    /// totals.
     /// </summary>
     public class CMD_ABATTOIR_INFOSC : ProtocolHead
     {
@@ -329,7 +330,8 @@ namespace CProto
     }
 
     /// <summary>
-    /// One role of the final arena ranking: place, name, longest streak and how often it was reached.
+    /// One role of the final arena ranking: place, name, longest streak and how often it was
+    /// reached.
     /// </summary>
     public class AbattoirResultsInfo
     {

@@ -35,7 +35,8 @@ namespace CProto
     }
 
     /// <summary>
-    /// The prizes of all four wheels (TreasureItem.m_dwTreasureType 1 to 4), the crystal cost of one spin per wheel and the item ids of the hero and dragon keys.
+    /// The prizes of all four wheels (TreasureItem.m_dwTreasureType 1 to 4), the crystal cost of
+    /// one spin per wheel and the item ids of the hero and dragon keys.
     /// </summary>
     public class CMD_LOTTERY_INFOSC : ProtocolHead
     {

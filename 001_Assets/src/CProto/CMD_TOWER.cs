@@ -66,7 +66,8 @@ namespace CProto
     }
 
     /// <summary>
-    /// The tower state: current tower and monster group (-1 once cleared), revivals left, best record, one reward bit per tower, role status (nonzero when dead) and reset counts.
+    /// The tower state: current tower and monster group (-1 once cleared), revivals left, best
+    /// record, one reward bit per tower, role status (nonzero when dead) and reset counts.
     /// </summary>
     public class CMD_GODSTREASURE_TOWER_INFOSC : ProtocolHead
     {

@@ -90,8 +90,15 @@ public class UIButtonMessage : MonoBehaviour
     }
 }
 
-public static class UICursor
+public class UICursor : MonoBehaviour
 {
+    public static UICursor mInstance;
+
+    void Awake()
+    {
+        mInstance = this;
+    }
+
     public static UIAtlas atlas { get; private set; }
     public static string spriteName { get; private set; }
 

@@ -87,7 +87,15 @@ public class UILabel : UIWidget
         Outline
     }
 
-    public string text = "";
+    [SerializeField]
+    private string mText = "";
+
+    public string text
+    {
+        get { return mText; }
+        set { mText = value ?? ""; }
+    }
+
     public UIFont font;
     public Effect effectStyle;
     public Color effectColor = Color.black;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Assets.Core
@@ -15,6 +16,20 @@ namespace Assets.Core
         }
 
         public Transform UIRoot { get; private set; }
+
+        private List<GameObject> _interchangeObjects = new List<GameObject>();
+
+        /// <summary>
+        /// Keeps an object that leaves the scene alive across scene loads, to be put back later.
+        /// </summary>
+        public void AddInterchangeObject(GameObject go)
+        {
+            Object.DontDestroyOnLoad(go);
+            if (!_interchangeObjects.Contains(go))
+            {
+                _interchangeObjects.Add(go);
+            }
+        }
 
         public void OnUISceneLoaded(Transform root)
         {

@@ -41,6 +41,11 @@ namespace Assets.GameLogic
 
         public static class CSConfig
         {
+            public static UnityEngine.Color QualityBGColor(int quality)
+            {
+                return GameDefines.QualityBGColor(quality);
+            }
+
             public static int BaseForgeSuccessRate = 500;
             public static int TavernCost1 = 20;
             public static int TavernCost2 = 100;

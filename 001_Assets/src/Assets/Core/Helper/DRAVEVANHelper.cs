@@ -81,6 +81,45 @@ namespace Assets.Core.Helper
             return "[" + ((int)(color.r * 255)).ToString("x2") + ((int)(color.g * 255)).ToString("x2") + ((int)(color.b * 255)).ToString("x2") + "]";
         }
 
+        /// <summary>
+        /// A span of seconds as days and hours:minutes:seconds, e.g. 90061 as 1d 01:01:01.
+        /// </summary>
+        public static string DayTime2String3(int seconds)
+        {
+            return (seconds >= 86400 ? seconds / 86400 + "d " : string.Empty) + ATTAHelper.Time2String(seconds % 86400);
+        }
+
+        public static void EnableParticle(GameObject go, bool enable)
+        {
+            foreach (ParticleSystem particle in go.GetComponentsInChildren<ParticleSystem>())
+            {
+                if (enable)
+                {
+                    particle.Play();
+                }
+                else
+                {
+                    particle.Stop();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Plays an action on a model, looping or once, cross-faded from the current one or at once.
+        /// </summary>
+        public static void DoAction(Animation animation, string action, bool loop, bool crossFade)
+        {
+            animation.wrapMode = loop ? WrapMode.Loop : WrapMode.Once;
+            if (crossFade)
+            {
+                animation.CrossFade(action);
+            }
+            else
+            {
+                animation.Play(action);
+            }
+        }
+
         public static string GetEquipColor(string prefix, byte level)
         {
             return level > 0 ? prefix + level : string.Empty;

@@ -18,11 +18,13 @@ namespace Assets.Core.ResMgr
 
         public string strBulletinDetailUrl;
         public string strBulletinListUrl;
+        public bool CanShowActivityBulletin;
 
         private UrlMgr()
         {
             strBulletinDetailUrl = Environment.GetEnvironmentVariable(BulletinSetting) ?? "http://127.0.0.1/bulletin/";
             strBulletinListUrl = strBulletinDetailUrl + "list.json";
+            CanShowActivityBulletin = Environment.GetEnvironmentVariable(BulletinSetting) != null;
         }
     }
 }

@@ -30,12 +30,17 @@ namespace Assets.GameLogic.GameModules.BuddyModule
         {
             BuddyTeam = new BuddyTeam();
             Barrack = new Barrack();
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BARRACK_TEAM_INFO, BuddyTeam.OnTeamInfo);
             Tavern = new Tavern();
         }
     }
 
     public class BuddyTeam
     {
+        public delegate void BuddyTeamChange();
+
+        public event BuddyTeamChange BuddyTeamChangeEvent;
+
         private List<Player> _buddys = new List<Player>();
 
         public static List<Player> S_Buddys
@@ -51,6 +56,35 @@ namespace Assets.GameLogic.GameModules.BuddyModule
         public Player GetBuddyByRoleID(uint roleID)
         {
             return _buddys.Find(p => p != null && p.GetRoleID() == roleID);
+        }
+
+        /// <summary>
+        /// The server's team list replaces the buddies, each a player object of its own.
+        /// </summary>
+        public void OnTeamInfo(ref byte[] data, int msgLen)
+        {
+            CMD_BARRACK_TEAM_INFOSC info = new CMD_BARRACK_TEAM_INFOSC();
+            info.Decode(ref data, 0, msgLen);
+            foreach (Player old in _buddys)
+            {
+                if (old)
+                {
+                    UnityEngine.Object.Destroy(old.gameObject);
+                }
+            }
+            _buddys.Clear();
+            foreach (RoleDynamicInfo role in info.m_astRole)
+            {
+                UnityEngine.GameObject go = new UnityEngine.GameObject("Buddy" + role.m_dwRoleID);
+                UnityEngine.Object.DontDestroyOnLoad(go);
+                Player buddy = go.AddComponent<Player>();
+                buddy.SetRoleInfo(role, CharacterManager.Instance.GetPlayerData((short)role.m_dwBaseID));
+                _buddys.Add(buddy);
+            }
+            if (BuddyTeamChangeEvent != null)
+            {
+                BuddyTeamChangeEvent();
+            }
         }
     }
 

@@ -17,6 +17,7 @@ namespace Assets.GameLogic.GameModules.CharacterModule
         public event Player.PlayerInfoChange PlayerInfoChangeEvent;
 
         private DataManager<RoleBaseParam> _roleData = new DataManager<RoleBaseParam>();
+        private DataManager<MiracleWingData> _wingData;
         private GameObject _master;
 
         public static CharacterManager Instance
@@ -75,6 +76,51 @@ namespace Assets.GameLogic.GameModules.CharacterModule
         public static string GetCharacterIconPlayer(int iconID)
         {
             return GetCharacterIcon(iconID);
+        }
+
+        public MiracleWingData GetMiracleWingData(short id)
+        {
+            if (_wingData == null)
+            {
+                _wingData = new DataManager<MiracleWingData>();
+                _wingData.Load("Data/MiracleWingData");
+            }
+            return _wingData.GetData(id) as MiracleWingData;
+        }
+
+        /// <summary>
+        /// Puts the model of wing id under the given attach point.
+        /// </summary>
+        public GameObject CreateMiracleWing(Transform wingPoint, int id)
+        {
+            GameObject prefab = Resources.Load("Prefabs/Wings/wing" + id, typeof(GameObject)) as GameObject;
+            GameObject wing = (GameObject)UnityEngine.Object.Instantiate(prefab);
+            wing.transform.parent = wingPoint;
+            wing.transform.localPosition = Vector3.zero;
+            wing.transform.localRotation = Quaternion.identity;
+            wing.transform.localScale = Vector3.one;
+            return wing;
+        }
+
+        /// <summary>
+        /// Builds a character's model from its prefab as the "Appearance" child of parent, on the given
+        /// layer; without keepShadow its "Shadow" child is dropped.
+        /// </summary>
+        public GameObject GenerateCharacterChildren(Transform parent, string prefabName, int layer, bool keepShadow)
+        {
+            GameObject prefab = Resources.Load(prefabName, typeof(GameObject)) as GameObject;
+            GameObject model = (GameObject)UnityEngine.Object.Instantiate(prefab);
+            model.name = "Appearance";
+            model.transform.parent = parent;
+            model.transform.localPosition = Vector3.zero;
+            model.transform.localRotation = Quaternion.identity;
+            model.layer = layer;
+            Transform shadow = model.transform.Find("Shadow");
+            if (!keepShadow && shadow != null)
+            {
+                UnityEngine.Object.Destroy(shadow.gameObject);
+            }
+            return model;
         }
 
         public void DestroyMaster()

@@ -52,6 +52,14 @@ namespace Assets.GameLogic.GameModules.CharacterModule
             return _roleDynamicInfo.m_dwBaseID;
         }
 
+        /// <summary>
+        /// The tip shown for the role: its name and level.
+        /// </summary>
+        public string GetPlayerTips()
+        {
+            return Name + "\nLv." + GetAttribute(CONSTANT.LIFEATT_LEVEL);
+        }
+
         public uint GetRoleDBID()
         {
             return GetAttribute(CONSTANT.LIFEATT_GUID);

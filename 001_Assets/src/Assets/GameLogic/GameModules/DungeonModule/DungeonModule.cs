@@ -10,10 +10,13 @@ namespace Assets.GameLogic.GameModules.DungeonModule
         public UnityEngine.Camera LastCamera { get; set; }
 
         public DungeonState State { get; set; }
+
+        public uint DungeonOwner { get; set; }
     }
 
     /// <summary>
-    /// The running dungeon scene; it shows at most VisiblePlayerCount other players.
+    /// The running dungeon scene; it shows at most VisiblePlayerCount other players and leads the
+    /// player to the link event it executes.
     /// </summary>
     public class DungeonState
     {
@@ -22,6 +25,20 @@ namespace Assets.GameLogic.GameModules.DungeonModule
         public void AdjustVisiblePlayer(int count)
         {
             VisiblePlayerCount = count;
+        }
+
+        public System.Collections.Generic.List<LinkEvent> LinkEvents = new System.Collections.Generic.List<LinkEvent>();
+
+        public LinkEvent ExecutingEvent { get; private set; }
+
+        public LinkEvent GetLinkEventByType(int type)
+        {
+            return LinkEvents.Find(e => e.EventType == type);
+        }
+
+        public void ExecuteEvent(LinkEvent linkEvent)
+        {
+            ExecutingEvent = linkEvent;
         }
     }
 }

@@ -50,6 +50,23 @@ namespace Assets.GameLogic.GameModules.GameSettingModule
         /// <summary>
         /// Whether opening a paid gift pack of this crystal cost asks first; kept per cost.
         /// </summary>
+        public bool WingUpgradeConsumeHint
+        {
+            get { return PlayerPrefs.GetInt("WingUpgradeConsumeHint", 1) == 1; }
+            set { PlayerPrefs.SetInt("WingUpgradeConsumeHint", value ? 1 : 0); }
+        }
+
+        public static GameSettingModule Instance
+        {
+            get { return Assets.Core.Module<GameSettingModule>.Instance; }
+        }
+
+        public bool ReviveConsumeHint
+        {
+            get { return PlayerPrefs.GetInt("ReviveConsumeHint", 1) == 1; }
+            set { PlayerPrefs.SetInt("ReviveConsumeHint", value ? 1 : 0); }
+        }
+
         public bool GetGiftItemHint(int cost)
         {
             return PlayerPrefs.GetInt("GiftItemHint" + cost, 1) == 1;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
 

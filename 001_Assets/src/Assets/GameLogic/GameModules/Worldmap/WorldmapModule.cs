@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Assets.Core.DataManager;
 using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.GameOnlineModule;
@@ -8,24 +7,10 @@ using CProto;
 
 namespace Assets.GameLogic.GameModules.Worldmap
 {
-    /// <summary>
-    /// A map of the world, read from the SceneMap table: its id and name.
-    /// </summary>
-    public class SceneMap : DataBase
+    public class SceneMap
     {
         public uint Id;
         public string Name;
-
-        public Int16 Key()
-        {
-            return (Int16)Id;
-        }
-
-        public void Decode(MemoryStream s)
-        {
-            Id = (uint)TableReader.Int32(s);
-            Name = TableReader.String(s);
-        }
     }
 
     /// <summary>
@@ -56,11 +41,12 @@ namespace Assets.GameLogic.GameModules.Worldmap
 
         private DataManager<PVPMapData> _pvpMapData = new DataManager<PVPMapData>();
 
-        private DataManager<SceneMap> _sceneMaps = new DataManager<SceneMap>();
+        private DataManager<WorldMapData> _worldMapData = new DataManager<WorldMapData>();
+        private Dictionary<uint, SceneMap> _sceneMaps = new Dictionary<uint, SceneMap>();
 
         private WorldmapModule()
         {
-            _sceneMaps.Load("Data/SceneMap");
+            _worldMapData.Load("Data/WorldMapData");
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_QUERY_PVP_MAP_INFO, OnPVPMapInfo);
             _pvpMapData.Load("Data/PVPMapData");
         }
@@ -73,9 +59,25 @@ namespace Assets.GameLogic.GameModules.Worldmap
             GameOnlineManager.MainConnection.SendMsg(msg);
         }
 
+        /// <summary>
+        /// The map of the given id, named from the world map table; null for an id the table lacks.
+        /// </summary>
         public SceneMap GetSceneMap(uint id)
         {
-            return _sceneMaps.GetData((Int16)id) as SceneMap;
+            SceneMap map;
+            if (!_sceneMaps.TryGetValue(id, out map))
+            {
+                WorldMapData data = _worldMapData.GetData((Int16)id) as WorldMapData;
+                if (data == null)
+                {
+                    return null;
+                }
+                map = new SceneMap();
+                map.Id = id;
+                map.Name = data.name;
+                _sceneMaps[id] = map;
+            }
+            return map;
         }
 
         public void RequestPVPMapInfo(uint gangID)

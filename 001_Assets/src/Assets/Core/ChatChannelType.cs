@@ -1,0 +1,6 @@
+namespace Assets.Core
+{
+    public enum ChatChannelType
+    {
+    }
+}

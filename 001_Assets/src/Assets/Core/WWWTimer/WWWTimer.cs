@@ -1,0 +1,6 @@
+namespace Assets.Core.WWWTimer
+{
+    public class WWWTimer
+    {
+    }
+}

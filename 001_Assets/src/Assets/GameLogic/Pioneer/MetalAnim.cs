@@ -1,0 +1,9 @@
+namespace Assets.GameLogic.Pioneer
+{
+    public class MetalAnim
+    {
+        public enum MetalAnimType
+        {
+        }
+    }
+}
