@@ -10,7 +10,7 @@ using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public class CharacterTests : IDisposable
+public partial class CharacterTests : IDisposable
 {
     private StandInServer _server;
 
@@ -25,13 +25,35 @@ public class CharacterTests : IDisposable
             + JsonConvert.SerializeObject(attr) + " } } }";
     }
 
-    private void Start(string replies)
+    private static string Pack(int conType, int capacity, params (int id, int pos, int num)[] objs)
+    {
+        return "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': " + conType + ", 'm_dwObjectID': " + (conType == 2 ? 7 : 0)
+            + ", 'm_bCapacity': " + capacity + ", 'm_astPackObj': [ "
+            + string.Join(", ", objs.Select(o => "{ 'm_dwBaseID': " + o.id + ", 'm_bPos': " + o.pos + ", 'm_bNum': " + o.num + " }")) + " ] } }";
+    }
+
+    private T Request<T>() where T : ProtocolHead
+    {
+        for (int i = 0; i < 300 && !_server.Requests.OfType<T>().Any(); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+        }
+        return Assert.Single(_server.Requests.OfType<T>());
+    }
+
+    /// <summary>
+    /// Boots against a server that pushes the given messages and then the master's info on connect,
+    /// and runs frames until the master's info is in.
+    /// </summary>
+    private void Start(string master, string onConnect = null, string replies = null)
     {
         EngineLoop.Reset();
-        _server = new StandInServer(0, replies, null);
+        _server = new StandInServer(0, "{ 'onConnect': [ " + (onConnect != null ? onConnect + ", " : "") + master + " ]"
+            + (replies != null ? ", " + replies : "") + " }", null);
         _server.Start();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
         Host.Boot();
+        Frames(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7);
     }
 
     public void Dispose()
@@ -53,12 +75,16 @@ public class CharacterTests : IDisposable
     [Fact]
     public void J07_CharacterPanelAndDetails()
     {
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 1234), (CONSTANT.LIFEATT_COPPER, 250000)) + " ] }");
-        Frames(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) != 0);
+        Start(MasterInfo((CONSTANT.LIFEATT_GOLD, 1234), (CONSTANT.LIFEATT_COPPER, 250000)));
 
         Host.Execute("open CharactorValueUI");
         CharactorValueItem[] items = MainUI.Instance.GetUIBlock("CharactorValueUI").GetComponentsInChildren<CharactorValueItem>();
         Assert.Equal(new[] { "Crystal", "Copper" }, items.Select(i => i.NameLabel.text));
         Assert.Equal(new[] { "1234", "25W" }, items.Select(i => i.CountLabel.text));
+    }
+
+    private static string Path(GameObject go)
+    {
+        return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Assets.GameLogic.GameModules.BuddyModule;
 using Assets.GameLogic.GameModules.CharacterModule;
 using UnityEngine;
 
@@ -26,7 +28,8 @@ public class ItemUseView : MonoBehaviour
 }
 
 /// <summary>
-/// The roles an item can be used on; a tapped role cell selects its role.
+/// The roles an item can be used on, the master then the buddies; a selected role cell (its
+/// OnCellSelected) selects its role.
 /// </summary>
 public class ItemUseRoleList : MonoBehaviour
 {
@@ -37,8 +40,10 @@ public class ItemUseRoleList : MonoBehaviour
         return _selected;
     }
 
-    void OnRoleSelected(Player player)
+    void OnCellSelected(int index)
     {
-        _selected = player;
+        List<Player> roles = new List<Player> { CharacterManager.Instance.MasterPlayer() };
+        roles.AddRange(BuddyManager.Instance.BuddyTeam.GetBuddys());
+        _selected = index < roles.Count ? roles[index] : null;
     }
 }

@@ -28,6 +28,8 @@ public class MainUI : MonoBehaviour
     private static readonly Dictionary<string, Type[]> _blockViews = new Dictionary<string, Type[]>
     {
         { "CharactorDetail", new[] { typeof(CharactorDetail) } },
+        { "EliteDungeonUI", new[] { typeof(EliteDungeonView) } },
+        { "PracticeUI", new[] { typeof(Practice) } },
         { "CharactorValueUI", new[] { typeof(CharactorValueUIView) } },
         { "GiftCode", new[] { typeof(GiftCode) } },
         { "RegPhone", new[] { typeof(RegPhone) } },
@@ -177,6 +179,14 @@ public class MainUI : MonoBehaviour
     public bool IsMiniCloseUIEventNull()
     {
         return MiniCloseUIEvent == null;
+    }
+
+    public void showMainUIbyMaster()
+    {
+        if (PopedUIEvent != null)
+        {
+            PopedUIEvent(false);
+        }
     }
 
     public void RevertActive()

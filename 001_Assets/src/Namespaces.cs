@@ -335,3 +335,11 @@ namespace Assets.GameLogic.GameModules.SceneManage
 namespace Assets.Core.SDK
 {
 }
+
+namespace Assets.GameLogic.GameModules.BarrackCampModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.TattooModule.DataModel
+{
+}

@@ -6,7 +6,29 @@ using UnityEngine;
 /// </summary>
 public class Practice : MonoBehaviour
 {
+    public enum PracticeMode
+    {
+        Dan1,
+        Normal,
+        Dan2,
+        Dream,
+    }
+
     public UILabel NameLabel;
+
+    private ModeCell _selectedMode;
+
+    public PracticeMode CurrentMode { get; set; }
+
+    public void SelectMode(GameObject cell)
+    {
+        if (_selectedMode != null)
+        {
+            _selectedMode.ResetMethod();
+        }
+        _selectedMode = cell.GetComponent<ModeCell>();
+        _selectedMode.WaitPractice();
+    }
 
     public Player Player { get; private set; }
 

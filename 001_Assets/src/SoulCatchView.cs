@@ -242,7 +242,7 @@ public class SoulCatchView : MonoBehaviour {
 
     void EnsureReset(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ReturnID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
 
             // Ticking the check box turns off the crystal confirmation until this component is
@@ -314,7 +314,7 @@ public class SoulCatchView : MonoBehaviour {
 
     void OnCheckMoneySoul(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ReturnID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             TattooModule tattooModule = Module<TattooModule>.Instance;
             tattooModule.DoCatchSoulAll();
@@ -330,7 +330,7 @@ public class SoulCatchView : MonoBehaviour {
 
     void EnsureVIP(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ReturnID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             MainUI.Instance.ToggleUIBlock("VIPShow");
         }
@@ -418,7 +418,7 @@ public class SoulCatchView : MonoBehaviour {
 
     private void OnConfirmHireCatcher(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ReturnID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             Module<TattooModule>.Instance.DoHireCatcher();
             // Ticked box suppresses the hire confirmation; a No answer re-enables it.
@@ -451,7 +451,7 @@ public class SoulCatchView : MonoBehaviour {
 
     private void OnConfirmConvertSoul(UIMsgBox.Result result)
     {
-        if (result.ResultID == UIMsgBox.ReturnID.YES)
+        if (result.ResultID == UIMsgBox.ResultType.YES)
         {
             Module<TattooModule>.Instance.DoConvertSouls();
             // Same don't-ask-again rule as hiring.

@@ -1,3 +1,4 @@
+using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.PackModule;
 using Assets.GameLogic.GameModules.TattooModule;
 using System;

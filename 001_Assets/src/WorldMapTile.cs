@@ -791,7 +791,14 @@ public class WorldMapTile : MonoBehaviour
 
 
     //state 0 不能占领  1 可以占领 2 被挑战
-    public void ResetPVPTile(int state,PVPMapInfo info=null)
+    public static class MapTileState
+    {
+        public const int NONE = 0;
+        public const int OWN = 1;
+        public const int NEAR = 2;
+    }
+
+    public void ResetPVPTile(int state = MapTileState.NONE, PVPMapInfo info = null)
     {
         // A null info keeps the previous _pvpInfo, but InitialBar still receives the null value
         // passed in.

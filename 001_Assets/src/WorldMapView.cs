@@ -759,7 +759,7 @@ public class WorldMapView : MonoBehaviour {
     }
 
     private void EnsureSP(UIMsgBox.Result result) {
-        if (result.ResultID == UIMsgBox.Result.ID.YES) {
+        if (result.ResultID == UIMsgBox.ResultType.YES) {
             MasterInfoView.Instance.AddSP();
         }
     }
@@ -842,7 +842,7 @@ public class WorldMapView : MonoBehaviour {
     }
 
     private void OnMsgBoxResult(UIMsgBox.Result result) {
-        if (result.ResultID == UIMsgBox.Result.ID.YES) {
+        if (result.ResultID == UIMsgBox.ResultType.YES) {
             if (_isUseGold) {
                 if (_currentSelectedMapTile == null) {
                     Assets.Core.Module<WorldmapModule>.Instance.AutoBattle(1, 4, 0);

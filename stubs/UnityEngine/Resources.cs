@@ -73,6 +73,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
+        internal Material()
+        {
+        }
+
         public Material(Shader shader)
         {
             this.shader = shader;
@@ -89,6 +93,17 @@ namespace UnityEngine
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
         public int renderQueue { get; set; }
+
+        private System.Collections.Generic.Dictionary<string, Texture> _textures = new System.Collections.Generic.Dictionary<string, Texture>();
+
+        public void SetTexture(string propertyName, Texture texture)
+        {
+            _textures[propertyName] = texture;
+            if (propertyName == "_MainTex")
+            {
+                mainTexture = texture;
+            }
+        }
     }
 
     public class AudioClip : Object

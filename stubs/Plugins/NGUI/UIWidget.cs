@@ -139,6 +139,7 @@ public class UITexture : UIWidget
 {
     public Texture mainTexture;
     public Material material;
+    public Rect uvRect = new Rect(0f, 0f, 1f, 1f);
 }
 
 public class UIAtlas : MonoBehaviour

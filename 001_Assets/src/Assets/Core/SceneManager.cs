@@ -8,6 +8,10 @@ namespace Assets.Core
     /// </summary>
     public class SceneManager
     {
+        public delegate void SceneLoadedEventHandler(string sceneName);
+
+        public event SceneLoadedEventHandler SceneLoadedEvent;
+
         private static SceneManager _instance;
 
         public static SceneManager Instance
@@ -40,6 +44,10 @@ namespace Assets.Core
         public void LoadLevelScene(string name, bool additive)
         {
             Application.LoadLevel(name);
+            if (SceneLoadedEvent != null)
+            {
+                SceneLoadedEvent(name);
+            }
         }
     }
 }

@@ -15,6 +15,21 @@ namespace Assets.Core
             get { return _instance ?? (_instance = new StateManager()); }
         }
 
+        public class State
+        {
+            public string Name;
+
+            public bool IsState(string name)
+            {
+                return Name == name;
+            }
+        }
+
+        public State CurrentState()
+        {
+            return _states.Count > 0 ? new State { Name = _states.Peek() } : null;
+        }
+
         public string CurrentStateName
         {
             get { return _states.Count > 0 ? _states.Peek() : null; }

@@ -47,9 +47,17 @@ namespace Assets.GameLogic
             }
 
             public static int BaseForgeSuccessRate = 500;
+            public static int OneGold = 20000;
+            public static int OneMoney = 20;
+            public static int HireCatcherCost = 50;
+            public static int HireCatcherID = 4;
             public static int TavernCost1 = 20;
             public static int TavernCost2 = 100;
             public static int TavernFreeCount = 5;
+            public static int practiceCoin = 5000;
+            public static int practiceGold1 = 5;
+            public static int practiceGold2 = 20;
+            public static int practiceGold3 = 50;
         }
 
         public static readonly string[] OcupationName =

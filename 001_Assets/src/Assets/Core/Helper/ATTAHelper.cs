@@ -34,7 +34,17 @@ namespace Assets.Core.Helper
             return DRAVEVANHelper.ConvertToString(bytes);
         }
 
+        public static void SetLayer(UnityEngine.GameObject go, int layer)
+        {
+            DRAVEVANHelper.SetLayer(go, layer);
+        }
+
         public static UnityEngine.Transform GetChildRecursively(UnityEngine.GameObject root, string name)
+        {
+            return DRAVEVANHelper.GetChildRecursively(root, name);
+        }
+
+        public static UnityEngine.Transform GetChildRecursivelyIncludeInActive(UnityEngine.GameObject root, string name)
         {
             return DRAVEVANHelper.GetChildRecursively(root, name);
         }

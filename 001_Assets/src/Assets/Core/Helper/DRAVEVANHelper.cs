@@ -26,6 +26,13 @@ namespace Assets.Core.Helper
             return null;
         }
 
+        public static void SetMaterialShader(GameObject go, string shaderName, int renderQueue)
+        {
+            Material material = go.renderer.material;
+            material.shader = Shader.Find(shaderName);
+            material.renderQueue = renderQueue;
+        }
+
         public static void SetLayer(GameObject go, int layer)
         {
             go.layer = layer;

@@ -4,7 +4,7 @@ namespace Assets.GameLogic.Net
     {
         public enum ePackType
         {
-            MAINPACK = 0,
+            MAINPACK = 1,
         }
     }
 }

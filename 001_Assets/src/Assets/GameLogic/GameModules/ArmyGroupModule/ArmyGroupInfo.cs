@@ -15,6 +15,7 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
         public int AGLevel;
         public string LeaderName;
         public int MemberCount;
+        public int JuLongCount;
         public List<GangRole> memberList = new List<GangRole>();
         public List<GangRole> JoinList = new List<GangRole>();
 

@@ -50,6 +50,12 @@ namespace Assets.GameLogic.GameModules.GameSettingModule
         /// <summary>
         /// Whether opening a paid gift pack of this crystal cost asks first; kept per cost.
         /// </summary>
+        public bool WorldMapHint
+        {
+            get { return PlayerPrefs.GetInt("WorldMapHint", 1) == 1; }
+            set { PlayerPrefs.SetInt("WorldMapHint", value ? 1 : 0); }
+        }
+
         public bool WingUpgradeConsumeHint
         {
             get { return PlayerPrefs.GetInt("WingUpgradeConsumeHint", 1) == 1; }

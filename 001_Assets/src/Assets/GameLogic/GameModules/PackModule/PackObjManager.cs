@@ -14,6 +14,7 @@ namespace Assets.GameLogic.GameModules.PackModule
         private DataManager<EquipData> _equipData = new DataManager<EquipData>();
         private DataManager<GiftItemData> _giftItemData = new DataManager<GiftItemData>();
         private DataManager<drugData> _drugData = new DataManager<drugData>();
+        private DataManager<TattooData> _tattooData = new DataManager<TattooData>();
 
         public static PackObjManager Instance
         {
@@ -26,6 +27,7 @@ namespace Assets.GameLogic.GameModules.PackModule
             _equipData.Load("Data/EquipData");
             _giftItemData.Load("Data/GiftItemData");
             _drugData.Load("Data/DrugData");
+            _tattooData.Load("Data/TattooData");
             RegisterContainerMsg();
         }
 
@@ -49,6 +51,11 @@ namespace Assets.GameLogic.GameModules.PackModule
         public GiftItemData GetGiftItemData(short id)
         {
             return _giftItemData.GetData(id) as GiftItemData;
+        }
+
+        public TattooData GetTattooData(short id)
+        {
+            return _tattooData.GetData(id) as TattooData;
         }
 
         public drugData GetDrugData(short id)

@@ -15,6 +15,9 @@ namespace Assets.GameLogic.GameModules.TeachingModule
         _activity,
         _tactics,
         _formation,
+        _tattoo,
+        _assemble,
+        _elite,
     }
 
     public enum ArrowLocation

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Assets.GameLogic.GameModules.Worldmap;
+
+/// <summary>
+/// The elite dungeon's hole on the world map: open when the shown region has an elite stage the player may enter.
+/// </summary>
+public class EliteCopyTile : MonoBehaviour
+{
+    public bool bOldElite = true;
+
+    public bool ResetLockState()
+    {
+        bool open = WorldmapModule.Instance.EliteCopyInst.HasOpenStage(bOldElite);
+        gameObject.SetActiveRecursively(open);
+        return open;
+    }
+}

@@ -1,0 +1,5 @@
+public enum MapRegional
+{
+    oldmap,
+    newmap,
+}

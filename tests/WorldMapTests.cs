@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using Assets.Core;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.Worldmap;
+using CProto;
+using GameServerStandIn;
+using UnityEngine;
+using Xunit;
+using Host = UnityPlayer.Player;
+
+public class WorldMapTests : IDisposable
+{
+    private const string Path = "UI Root/Default/";
+
+    private StandInServer _server;
+
+    private void Start(string replies)
+    {
+        EngineLoop.Reset();
+        _server = new StandInServer(0, "{ " + replies + " }", null);
+        _server.Start();
+        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
+        Host.Boot();
+    }
+
+    public void Dispose()
+    {
+        PlaceholderPrefab.Built -= ShapePractice;
+        GameOnlineManager.MainConnection.Close();
+        EngineLoop.Reset();
+        _server.Dispose();
+    }
+
+    private static void Frames(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            System.Threading.Thread.Sleep(10);
+            EngineLoop.Frame();
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void J48_EliteChapter()
+    {
+        Start("'CMD_WORLDMAP_ELITEINFOCS': [ { 'class': 'CMD_WORLDMAP_ELITEINFOSC', 'fields': { 'm_adwMapIDs': [ 20004, 20010 ], "
+            + "'m_adwMonGrpIDs': [ 301, 303 ], 'm_adwQualities': [ 2, 4 ], 'm_adwAvail': [ 1, 0 ], 'm_adwSweep': [ 1, 0 ] } } ]");
+        Host.Execute("open EliteDungeonUI");
+        EliteChapterView chapter = Host.Find(Path + "EliteDungeonUI").GetComponentInChildren<EliteChapterView>();
+        Frames(() => chapter.item1.label.text == "Stone Golem");
+        Assert.Equal(new[] { "Stone Golem", "Shadow Lord", "" }, new[] { chapter.item1, chapter.item2, chapter.item3 }.Select(i => i.label.text));
+        Assert.Equal(Assets.GameLogic.GameDefines.QualityTextColor(4), chapter.item2.label.color);
+        Assert.True(chapter.item1.bAvail);
+        Assert.Equal(20010u, chapter.item2.MapId);
+        Assert.Equal("DRAVEVAN/Grayed Texture (SoftClip)", chapter.tex2.material.shader.name);
+        Assert.True(chapter.sprite1.gameObject.activeSelf);
+        Assert.False(chapter.sprite2.gameObject.activeSelf);
+    }
+
+    private static void ShapePractice(GameObject root)
+    {
+        if (root.GetComponent<Practice>() == null)
+        {
+            return;
+        }
+        foreach (Practice.PracticeMode mode in Enum.GetValues(typeof(Practice.PracticeMode)))
+        {
+            GameObject go = new GameObject(mode.ToString());
+            go.transform.parent = root.transform;
+            ModeCell cell = go.AddComponent<ModeCell>();
+            cell.practiceMode = mode;
+            cell.managerTarget = root;
+            cell.bg = go.AddComponent<UISlicedSprite>();
+            cell.nameLabel = new GameObject("nameLabel").AddComponent<UILabel>();
+            cell.nameLabel.transform.parent = go.transform;
+            cell.consumeLabel = new GameObject("consumeLabel").AddComponent<UILabel>();
+            cell.consumeLabel.transform.parent = go.transform;
+        }
+    }
+
+    [Fact]
+    public void J49_PracticeModes()
+    {
+        PlaceholderPrefab.Built += ShapePractice;
+        Start("");
+        Host.Execute("open PracticeUI");
+        EngineLoop.Frames(2);
+        ModeCell knight = Host.Find(Path + "PracticeUI/Normal").GetComponent<ModeCell>();
+        ModeCell noble = Host.Find(Path + "PracticeUI/Dream").GetComponent<ModeCell>();
+        Assert.Equal(Localization.instance.Get("practice_knightMode"), knight.nameLabel.text);
+        Assert.Equal(Assets.GameLogic.GameDefines.CSConfig.practiceGold1.ToString(), knight.consumeLabel.text);
+        Assert.Equal(Assets.GameLogic.GameDefines.CSConfig.practiceCoin.ToString(), Host.Find(Path + "PracticeUI/Dan1/consumeLabel").GetComponent<UILabel>().text);
+
+        Host.Execute("click " + Path + "PracticeUI/Normal");
+        Practice practice = Host.Find(Path + "PracticeUI").GetComponent<Practice>();
+        Assert.Equal(Practice.PracticeMode.Normal, practice.CurrentMode);
+        Assert.Equal("radio2_2", knight.bg.spriteName);
+        Host.Execute("click " + Path + "PracticeUI/Dream");
+        Assert.Equal(Practice.PracticeMode.Dream, practice.CurrentMode);
+        Assert.Equal(("radio2_1", "radio2_2"), (knight.bg.spriteName, noble.bg.spriteName));
+    }
+}
