@@ -57,16 +57,6 @@ public class DestinyTacticsTests : IDisposable
         return _server.Requests.OfType<T>().LastOrDefault();
     }
 
-    private static GameObject StarMapPrefab()
-    {
-        GameObject map = PlaceholderPrefab.Build("StarMap", typeof(StarMap));
-        foreach (StarNode node in map.GetComponent<StarMap>().Nodes)
-        {
-            node.gameObject.AddComponent<BoxCollider>();
-        }
-        return map;
-    }
-
     private static string TacticsObj(int id, int level, int feats, int updateLevel)
     {
         return "{ 'm_wTacticsID': " + id + ", 'm_wLevel': " + level + ", 'm_dwFeats': " + feats + ", 'm_wUpdateLevel': " + updateLevel + " }";
@@ -84,8 +74,6 @@ public class DestinyTacticsTests : IDisposable
 
         Host.Execute("open Tactics");
         TacticsView view = TacticsView.Instance;
-        view.StarManager.Prefabs[0] = StarMapPrefab();
-        view.StarManager.Prefabs[1] = StarMapPrefab();
         Frames(() => view.TacticsGrid.transform.childCount == 2);
         TacticsItem[] items = view.TacticsGrid.GetComponentsInChildren<TacticsItem>();
         Assert.Equal(new[] { "Iron Wall", "Sharp Blade" }, items.Select(i => i.Name.text));

@@ -101,4 +101,47 @@ public class WorldMapTests : IDisposable
         Assert.Equal(Practice.PracticeMode.Dream, practice.CurrentMode);
         Assert.Equal(("radio2_1", "radio2_2"), (knight.bg.spriteName, noble.bg.spriteName));
     }
+
+    [Fact]
+    public void WarpAndSweepAnswersDriveTheMapState()
+    {
+        Start("'onConnect': [ { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } } ], "
+            + "'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwResult': 3, 'm_dwMapID': 20010 } } ], "
+            + "'CMD_WORLDMAP_AUTOBATTLECS': [ { 'class': 'CMD_WORLDMAP_AUTOBATTLESC', 'fields': { 'm_byAction': 0, 'm_byResult': 0, 'm_dwLeftSeconds': 120 } } ]");
+        WorldmapModule module = WorldmapModule.Instance;
+        Frames(() => module.InMainCity());
+        Assert.Equal(new[] { (true, false), (true, true), (false, false) }, module.SceneMaps.OrderBy(m => m.Id).Select(m => (m.Open, m.Sweepable)));
+        uint result = 0;
+        WorldmapModule.WarpHandler handler = (r, id) => result = r;
+        module.warpHandle += handler;
+        module.Warp(20010, 0, 0, 0);
+        Frames(() => result == 3);
+        module.warpHandle -= handler;
+        Assert.True(module.InMainCity());
+
+        module.AutoBattle(20004, 0, 6);
+        Frames(() => module.IsAutoBattle);
+        CMD_WORLDMAP_AUTOBATTLECS sent = _server.Requests.OfType<CMD_WORLDMAP_AUTOBATTLECS>().Single();
+        Assert.Equal((20004u, (byte)0, (ushort)6), (sent.m_dwMapID, sent.m_byAction, sent.m_wRepeat));
+        Assert.InRange(module.GetCostTime(), 119, 120);
+        module.IsAutoBattle = false;
+    }
+
+    [Fact]
+    public void J47_BossAdvice()
+    {
+        Start("'onConnect': [ { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 102, 'm_adwOpenMapIDs': [ ] } } ], "
+            + "'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwResult': 0, 'm_dwMapID': 20001 } } ]");
+        Frames(() => WorldmapModule.Instance.CurrentMap != null && WorldmapModule.Instance.CurrentMap.Id == 102);
+        Host.Execute("open RecommendBossUI");
+        RecommendBossUIView view = RecommendBossUIView.Instance;
+        Assert.Equal(("Practice the counter drill", "Light the defence stars", "The Swamp Witch poisons the front row"),
+            (view.PracticeLabel.text, view.TacticeLabel.text, view.BossTips.text));
+
+        Host.Execute("click " + Path + "RecommendBossUI/WarpBtn");
+        Frames(() => _server.Requests.OfType<CMD_WORLDMAP_WARPCS>().Any());
+        Assert.Equal(20001u, _server.Requests.OfType<CMD_WORLDMAP_WARPCS>().Single().m_dwMapID);
+        Assert.False(MainUI.Instance.GetUIBlock("RecommendBossUI").Opened);
+        Frames(() => WorldmapModule.Instance.InMainCity());
+    }
 }

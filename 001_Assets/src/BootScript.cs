@@ -23,6 +23,8 @@ public class BootScript : MonoBehaviour
         _ = Module<Assets.GameLogic.GameModules.BuddyModule.BuddyManager>.Instance;
         _ = Module<Assets.GameLogic.GameModules.DestinyModule.DestinyManager>.Instance;
         _ = Module<Assets.GameLogic.GameModules.MiracleModule.MiracleMgr>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.QuestModule.QuestModule>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance;
         Module<GameOnlineManager>.Instance.ConnectServer();
     }
 
@@ -83,6 +85,11 @@ public class BootScript : MonoBehaviour
         {
             Child(buttons, block, typeof(BoxCollider), typeof(UIToggleButton)).GetComponent<UIToggleButton>().ToggleUIName = block;
         }
+        buttons.AddComponent<FunctionView>();
+        Child(root, "IconFlyin", typeof(IconFlyin));
+        GameObject tyro = Child(root, "TyroUI", typeof(TyroUI));
+        Child(tyro, "sprites", typeof(UISprite));
+        Child(tyro, "Label", typeof(UILabel));
     }
 
     private static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -10,8 +10,6 @@ public class EliteCopyTile : MonoBehaviour
 
     public bool ResetLockState()
     {
-        bool open = WorldmapModule.Instance.EliteCopyInst.HasOpenStage(bOldElite);
-        gameObject.SetActiveRecursively(open);
-        return open;
+        return WorldmapModule.Instance.EliteCopyInst.HasOpenStage(bOldElite);
     }
 }

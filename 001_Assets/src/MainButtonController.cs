@@ -15,4 +15,21 @@ public class MainButtonController : MonoBehaviour
     {
         Instance = this;
     }
+
+    public void EnableCollider(bool enable)
+    {
+        foreach (Collider collider in GetComponentsInChildren<Collider>(true))
+        {
+            collider.enabled = enable;
+        }
+    }
+
+    public void FoldButtons(bool fold)
+    {
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            transform.GetChild(i).gameObject.SetActive(!fold);
+        }
+        EnableCollider(!fold);
+    }
 }

@@ -28,7 +28,11 @@ public class MainUI : MonoBehaviour
     private static readonly Dictionary<string, Type[]> _blockViews = new Dictionary<string, Type[]>
     {
         { "CharactorDetail", new[] { typeof(CharactorDetail) } },
+        { "StageUI", new[] { typeof(StageUI) } },
+        { "OperaUI", new[] { typeof(OperaUI) } },
+        { "BlackUI", new[] { typeof(BlackUI) } },
         { "EliteDungeonUI", new[] { typeof(EliteDungeonView) } },
+        { "RecommendBossUI", new[] { typeof(RecommendBossUIView) } },
         { "PracticeUI", new[] { typeof(Practice) } },
         { "CharactorValueUI", new[] { typeof(CharactorValueUIView) } },
         { "GiftCode", new[] { typeof(GiftCode) } },
@@ -55,22 +59,35 @@ public class MainUI : MonoBehaviour
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
     // the row prefab a list copies, into a prefab of its own that carries them; "Path#N" fills the
     // array field named by Path's last part with N blank children; "Path>" moves the child at Path
-    // to the block's root; "Path+" adds a blank child at Path.
+    // to the block's root; "Path+" adds a blank child at Path; "Path#N=Type" fills a GameObject array
+    // with N prefabs carrying Type.
     private static readonly Dictionary<string, string[]> _blockParts = new Dictionary<string, string[]>
     {
         { "Activity", new[] { "ActList:UIDraggablePanel", "ActList/ActItemObj=ActItem" } },
+        { "BulletinBoard", new[] { "ResetCountLabel:UILabel", "ResetBtn:UIDisableButton", "QuestList+", "QuestList:RandomQuestList", "QuestList/questItem+", "QuestList/questItem=RandomQuest" } },
+        { "RandomQuest", new[] { "QuestItem+", "QuestItem/Label+", "QuestItem/Label:UILabel", "QuestItem/Background+", "QuestItem/Background:UISlicedSprite", "QuestItem/star1+", "QuestItem/star2+", "QuestItem/star3+", "QuestItem/star4+", "QuestItem/star5+", "QuestItem/awardIcon1+", "QuestItem/awardIcon1:UISprite", "QuestItem/awardIcon2+", "QuestItem/awardIcon2:UISprite", "QuestItem/awardLabel1+", "QuestItem/awardLabel1:UILabel", "QuestItem/awardLabel2+", "QuestItem/awardLabel2:UILabel", "Button+", "Button:UIDisableButton,UIButtonMessage" } },
+        { "StageUI", new[] { "Scene+", "Scene:TweenPosition", "Scene/Background+", "Scene/Background:MeshRenderer", "LeftObject+", "LeftObject:TweenPosition,TweenColor,TweenScale", "RightObject+", "RightObject:TweenColor,TweenScale", "Button+", "Button/Label+", "Button/Label:UILabel", "Button/Background+", "Dialogue+", "Dialogue:UILabel", "LeftName:UILabel" } },
+        { "OperaUI", new[] { "leftLabel+", "leftLabel:UILabel", "rightLabel+", "rightLabel:UILabel", "Button+", "Button/Label+", "Button/Label:UILabel", "Button/Background+" } },
+        { "BlackUI", new[] { "info:UILabel", "Stage+", "Stage/Plane+", "Stage/Plane:MeshRenderer", "Sprite+", "Sprite:UISprite", "textTip+", "textTip:UILabel" } },
         { "ActivityDelayedReward", new[] { "Tips#3", "DelayedRewardList:UIDraggablePanel", "DelayedRewardList/ActItemObj=DelayedRewardActivityItem" } },
         { "DelayedRewardActivityItem", new[] { "Rewards#5" } },
         { "TransitionActivityBoardUI", new[] { "ActivityBoardList/ActivityBoardItem=ActivityBoardItem", "ContentList/ContentItem=UILabel", "ContentList/RewardCell=ContentCell" } },
         { "PVPImperialAGBattleUI", new[] { "rankList#5", "BuffCtl/PVPBuff=PVPBuff" } },
         { "PVPImperialRankUI", new[] { "Top5#5" } },
         { "FormationUI", new[] { "TeamTable/CellObject=TeamBuddyCell" } },
+        { "Tactics", new[] { "StarManager/Prefabs#12=StarMap" } },
+        { "StarMap", new[] { "Nodes0:BoxCollider", "Nodes1:BoxCollider", "Nodes2:BoxCollider", "Nodes3:BoxCollider", "Nodes4:BoxCollider", "Nodes5:BoxCollider", "Nodes6:BoxCollider", "Nodes7:BoxCollider", "Nodes8:BoxCollider", "Nodes9:BoxCollider" } },
     };
 
     // "path:Function"; with a path "child/button" the button calls the function on that child's components.
     private static readonly Dictionary<string, string[]> _blockButtons = new Dictionary<string, string[]>
     {
         { "GiftCode", new[] { "BtnSubmit:OnSubmitCode" } },
+        { "BulletinBoard", new[] { "ResetBtn:OnReset" } },
+        { "StageUI", new[] { "Button:doNextInstruction" } },
+        { "OperaUI", new[] { "Button:doNextInstruction" } },
+        { "BlackUI", new[] { "Button:doNextInstruction" } },
+        { "RecommendBossUI", new[] { "WarpBtn:Warp", "CloseBtn:CloseUI", "PracticeBtn:OpenPractice", "TattooBtn:OpenTattoo", "FormationBtn:OpenFormation", "TacticeBtn:OpenTactice", "ForgeBtn:OpenForge" } },
         { "Activity", new[] { "DelayedRewardBtn:OnDelayedRewardClick" } },
         { "ActivityDelayedReward", new[] { "FreeBtn:OnFreeClick" } },
         { "DelayedRewardActivityItem", new[] { "PerfectBtn:OnPerfectClick" } },
@@ -84,6 +101,11 @@ public class MainUI : MonoBehaviour
         { "RelationshipUI", new[] { "BtnFriends:OnFriends", "BtnEnemies:OnEnemies", "BtnBlacklist:OnBlacklist", "BtnRecent:OnRecentContacts", "BtnAdd:OnAddFriend", "box/BtnOK:OnBtnOKClick", "box/BtnCancel:OnBtnCancelClick" } },
         { "TrumpetUI", new[] { "BtnSubmit:OnSubmit", "BtnClose:OnClose" } },
     };
+
+    public MainButtonController ButtonController
+    {
+        get { return MainButtonController.Instance; }
+    }
 
     public static IEnumerable<string> BlockNames
     {
@@ -244,7 +266,8 @@ public class MainUI : MonoBehaviour
         {
             if (part.IndexOf('#') >= 0)
             {
-                FillArray(prefab, part.Split('#')[0], int.Parse(part.Split('#')[1]));
+                string[] countAndType = part.Split('#')[1].Split('=');
+                FillArray(prefab, part.Split('#')[0], int.Parse(countAndType[0]), countAndType.Length > 1 ? countAndType[1] : null);
                 continue;
             }
             if (part.EndsWith("+"))
@@ -286,7 +309,7 @@ public class MainUI : MonoBehaviour
         }
     }
 
-    private static void FillArray(GameObject prefab, string path, int count)
+    private static void FillArray(GameObject prefab, string path, int count, string rowType)
     {
         int slash = path.LastIndexOf('/');
         Transform holder = slash < 0 ? prefab.transform : prefab.transform.Find(path.Substring(0, slash));
@@ -300,6 +323,13 @@ public class MainUI : MonoBehaviour
                 Array array = Array.CreateInstance(element, count);
                 for (int i = 0; i < count; i++)
                 {
+                    if (rowType != null && element == typeof(GameObject))
+                    {
+                        GameObject row = PlaceholderPrefab.Build(name + i, Type.GetType(rowType));
+                        BuildParts(row, rowType);
+                        array.SetValue(row, i);
+                        continue;
+                    }
                     GameObject child = element == typeof(GameObject) ? new GameObject() : PlaceholderPrefab.Build(name + i, element);
                     child.name = name + i;
                     child.transform.parent = holder;

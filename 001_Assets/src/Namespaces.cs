@@ -40,6 +40,10 @@ namespace Assets.GameLogic.GameData
 {
 }
 
+namespace Assets.GameLogic.GameModules.TicDownModule
+{
+}
+
 namespace Assets.Core.Module
 {
 }
@@ -341,5 +345,45 @@ namespace Assets.GameLogic.GameModules.BarrackCampModule
 }
 
 namespace Assets.GameLogic.GameModules.TattooModule.DataModel
+{
+}
+
+namespace Assets.GameLogic.GameModules.VipModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.Charactor
+{
+}
+
+namespace Assets.GameLogic.GameModules.CopySenceModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.DrCenter
+{
+}
+
+namespace Assets.GameLogic.GameModules.GameProgressModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.Guide
+{
+}
+
+namespace Assets.GameLogic.GameModules.InstanceModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.Inventory
+{
+}
+
+namespace Assets.GameLogic.GameModules.PropsModule
+{
+}
+
+namespace Assets.GameLogic.GameModules.SoundModule
 {
 }

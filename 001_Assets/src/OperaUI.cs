@@ -8,7 +8,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.Core;
 using Assets.Core.Helper;
 using Assets.Core.Module;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 
 /// <summary>
 /// Cutscene dialogue screen: one 3D portrait rendered to a shared texture beside a letter-by-letter

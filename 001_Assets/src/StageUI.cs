@@ -4,7 +4,7 @@ using UnityEngine;
 using Assets.Core;
 using Assets.GameLogic;
 using Assets.GameLogic.GameModules.OperaModule;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.Core.Helper;
 using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.CharacterModule;

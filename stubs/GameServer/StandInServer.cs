@@ -160,7 +160,7 @@ namespace GameServerStandIn
                 if (value is Array array)
                 {
                     if (length != null)
-                        length.SetValue(record, (short)array.Length);
+                        length.SetValue(record, Convert.ChangeType(array.Length, length.FieldType));
                     foreach (object item in array)
                     {
                         if (item != null && item.GetType().Namespace == "CProto")

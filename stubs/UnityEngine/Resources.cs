@@ -158,6 +158,13 @@ namespace UnityEngine
             {
                 return new TextAsset { name = Path.GetFileName(path), bytes = File.ReadAllBytes(file) };
             }
+            string image = Root == null ? null : Path.Combine(Root, path + ".png");
+            if (image != null && File.Exists(image) && systemTypeInstance.IsAssignableFrom(typeof(Texture2D)))
+            {
+                var texture = new Texture2D(0, 0) { name = Path.GetFileName(path) };
+                texture.LoadImage(File.ReadAllBytes(image));
+                return texture;
+            }
             if (systemTypeInstance == typeof(TextAsset))
             {
                 return null;
@@ -180,6 +187,10 @@ namespace UnityEngine
         }
 
         public static void UnloadUnusedAssets()
+        {
+        }
+
+        public static void UnloadAsset(Object assetToUnload)
         {
         }
     }

@@ -44,6 +44,36 @@ namespace Assets.Core.Helper
             return DRAVEVANHelper.GetChildRecursively(root, name);
         }
 
+        public static bool LowMemWaring
+        {
+            get { return DRAVEVANHelper.LowMemWaring; }
+        }
+
+        public static bool LowMemDevice
+        {
+            get { return DRAVEVANHelper.LowMemDevice; }
+        }
+
+        public static void UnloadUnuseAndGC()
+        {
+            DRAVEVANHelper.UnloadUnuseAndGC();
+        }
+
+        public static void UnlitMaterial(UnityEngine.GameObject go)
+        {
+            DRAVEVANHelper.UnlitMaterial(go);
+        }
+
+        public static void DoAction(UnityEngine.Animation animation, string action, bool loop, bool crossFade)
+        {
+            DRAVEVANHelper.DoAction(animation, action, loop, crossFade);
+        }
+
+        public static void SetLayerRecursively(UnityEngine.GameObject go, int layer)
+        {
+            DRAVEVANHelper.SetLayerRecursively(go, layer);
+        }
+
         public static UnityEngine.Transform GetChildRecursivelyIncludeInActive(UnityEngine.GameObject root, string name)
         {
             return DRAVEVANHelper.GetChildRecursively(root, name);

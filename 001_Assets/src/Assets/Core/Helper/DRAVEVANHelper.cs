@@ -55,7 +55,7 @@ namespace Assets.Core.Helper
             return System.Text.Encoding.UTF8.GetString(bytes).TrimEnd('\0');
         }
 
-        public static void UnlitMaterial(GameObject go)
+        public static void UnlitMaterial(this GameObject go)
         {
             Shader unlit = Shader.Find("Unlit/Texture");
             foreach (Renderer r in go.GetComponentsInChildren<Renderer>(true))
@@ -114,7 +114,7 @@ namespace Assets.Core.Helper
         /// <summary>
         /// Plays an action on a model, looping or once, cross-faded from the current one or at once.
         /// </summary>
-        public static void DoAction(Animation animation, string action, bool loop, bool crossFade)
+        public static void DoAction(this Animation animation, string action, bool loop = true, bool crossFade = false)
         {
             animation.wrapMode = loop ? WrapMode.Loop : WrapMode.Once;
             if (crossFade)
@@ -141,6 +141,32 @@ namespace Assets.Core.Helper
         }
 
         public static bool LowMemWaring;
+
+        public static bool LowMemDevice;
+
+        public static void UnloadUnuseAndGC()
+        {
+            Resources.UnloadUnusedAssets();
+            System.GC.Collect();
+        }
+
+        public static string deviceUniqueIdentifier
+        {
+            get { return Md5Sum(System.Environment.MachineName); }
+        }
+
+        /// <summary>
+        /// The address with the data as its query: url?key=value&amp;key=value, values escaped.
+        /// </summary>
+        public static string DataToUrl(string url, System.Collections.Generic.Dictionary<string, string> data)
+        {
+            System.Collections.Generic.List<string> pairs = new System.Collections.Generic.List<string>();
+            foreach (System.Collections.Generic.KeyValuePair<string, string> pair in data)
+            {
+                pairs.Add(pair.Key + "=" + System.Uri.EscapeDataString(pair.Value));
+            }
+            return url + "?" + string.Join("&", pairs);
+        }
 
         public static string GetTimeDateMDayString()
         {

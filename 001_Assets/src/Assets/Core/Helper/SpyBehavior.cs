@@ -3,7 +3,7 @@ using Assets.Core;
 using Assets.Core.ResMgr;
 using Assets.GameLogic;
 using Assets.GameLogic.DataDefines;
-using Assets.GameLogic.GameDefines;
+using static Assets.GameLogic.GameDefines;
 using Assets.GameLogic.GameModules.Account;
 using Assets.GameLogic.GameModules.Charactor;
 using Assets.GameLogic.GameModules.CopySenceModule;

@@ -8,6 +8,7 @@ namespace Assets.Core.ResMgr
     public class UrlMgr
     {
         public const string BulletinSetting = "BULLETIN_URL";
+        public const string SpyBehaviorSetting = "SPY_BEHAVIOR";
 
         private static UrlMgr _instance;
 
@@ -18,12 +19,14 @@ namespace Assets.Core.ResMgr
 
         public string strBulletinDetailUrl;
         public string strBulletinListUrl;
+        public string strSpyBehavior;
         public bool CanShowActivityBulletin;
 
         private UrlMgr()
         {
             strBulletinDetailUrl = Environment.GetEnvironmentVariable(BulletinSetting) ?? "http://127.0.0.1/bulletin/";
             strBulletinListUrl = strBulletinDetailUrl + "list.json";
+            strSpyBehavior = Environment.GetEnvironmentVariable(SpyBehaviorSetting) ?? "0";
             CanShowActivityBulletin = Environment.GetEnvironmentVariable(BulletinSetting) != null;
         }
     }

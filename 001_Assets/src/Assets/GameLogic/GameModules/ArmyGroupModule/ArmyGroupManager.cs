@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using Assets.Core.DataManager;
+using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
 
@@ -23,6 +25,7 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
         public bool OpenAGList;
         public List<ArmyGroupInfo> new_AGInfos = new List<ArmyGroupInfo>();
         public ArmyGroupInfo CurrentAGInfo;
+        private DataManager<GangBuffData> _gangBuffData;
 
         public static ArmyGroupManager Instance
         {
@@ -41,6 +44,30 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
             msg.Cmd = (UInt16)CmdID.NTF_GANG_LIST;
             msg.m_dwStart = page == 0 ? 0u : (uint)AGInfos_Count;
             GameOnlineManager.MainConnection.SendMsg(msg);
+        }
+
+        public void OnWelfareBuff()
+        {
+            if (_gangBuffData == null)
+            {
+                _gangBuffData = new DataManager<GangBuffData>();
+                _gangBuffData.Load("Data/GangBuffData");
+            }
+            RefreshInfo();
+        }
+
+        /// <summary>
+        /// The daily quest experience perk of guild gangId, once the master's guild has reached the
+        /// level the perk's ID names; null otherwise.
+        /// </summary>
+        public string GetQuestBuff(int gangId)
+        {
+            GangBuffData buff = _gangBuffData == null ? null : _gangBuffData.GetData((short)CONSTANT.GANG_BUFF_DAILYQUEST_EXP) as GangBuffData;
+            if (buff == null || CurrentAGInfo == null || CurrentAGInfo.ID != gangId || CurrentAGInfo.AGLevel < buff.ID)
+            {
+                return null;
+            }
+            return buff.description;
         }
 
         public void RefreshInfo()

@@ -103,6 +103,24 @@ namespace Assets.GameLogic.GameModules.CharacterModule
         }
 
         /// <summary>
+        /// A figure shown on its own (dialogue portraits): a holder under root with the model as its
+        /// "Appearance" child, on root's layer, wearing wing wingId when it is above zero.
+        /// </summary>
+        public GameObject CreateCharacterAppearance(Transform root, string figure, bool keepShadow, short wingId)
+        {
+            GameObject holder = new GameObject(figure);
+            holder.transform.parent = root;
+            holder.transform.localPosition = Vector3.zero;
+            holder.layer = root.gameObject.layer;
+            GameObject model = GenerateCharacterChildren(holder.transform, figure, holder.layer, keepShadow);
+            if (wingId > 0)
+            {
+                CreateMiracleWing(model.transform, wingId);
+            }
+            return holder;
+        }
+
+        /// <summary>
         /// Builds a character's model from its prefab as the "Appearance" child of parent, on the given
         /// layer; without keepShadow its "Shadow" child is dropped.
         /// </summary>

@@ -31,6 +31,13 @@ namespace Assets.GameLogic.GameModules.DungeonModule
 
         public LinkEvent ExecutingEvent { get; private set; }
 
+        public UnityEngine.GameObject Current { get; set; }
+
+        public LinkEvent[] GetLinkEventsByQuestId(int questId)
+        {
+            return LinkEvents.FindAll(e => e.QuestId == questId).ToArray();
+        }
+
         public LinkEvent GetLinkEventByType(int type)
         {
             return LinkEvents.Find(e => e.EventType == type);

@@ -11,6 +11,14 @@ namespace Assets.GameLogic.GameModules.QuestModule
     /// </summary>
     public class Quest
     {
+        public enum Status
+        {
+            Completed = 0,
+            Failed = 1,
+            InCompleted = 2,
+            Unaccepted = 3,
+        }
+
         //interface
         private IQuestTarget _target;
         private Assets.GameLogic.Data.QuestData _questData;

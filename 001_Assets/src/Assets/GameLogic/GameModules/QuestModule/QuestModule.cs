@@ -5,6 +5,11 @@ namespace Assets.GameLogic.GameModules.QuestModule
     /// </summary>
     public class QuestModule
     {
+        public static QuestModule Instance
+        {
+            get { return Assets.Core.Module<QuestModule>.Instance; }
+        }
+
         public QuestManager QuestMgr { get; private set; }
 
         private QuestModule()

@@ -46,6 +46,8 @@ namespace Assets.GameLogic.GameModules.TeachingModule
 
         public PromptType Prompt { get; set; }
 
+        public bool CheckBlackUI { get; set; }
+
         public void showHorizonPrompt(GameObject target, int offsetX, showMode mode, int offsetY = 0, ArrowLocation arrow = ArrowLocation.noSpecify)
         {
             if (target == null)

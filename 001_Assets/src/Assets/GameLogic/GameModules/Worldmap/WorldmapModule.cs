@@ -223,7 +223,7 @@ namespace Assets.GameLogic.GameModules.Worldmap
             }
             SceneMaps = maps.ToArray();
             MainCity = GetSceneMap(info.m_dwMainCityID);
-            CurrentMap = GetSceneMap(info.m_dwCurMapID);
+            CurrentMap = GetSceneMap(info.m_dwCurMapID) ?? new SceneMap { Id = info.m_dwCurMapID };
         }
 
         private void OnWarp(ref byte[] data, int msgLen)

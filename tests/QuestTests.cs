@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using Assets.Core;
+using Assets.GameLogic.GameModules.CharacterModule;
+using Assets.GameLogic.GameModules.DungeonModule;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.QuestModule;
+using Assets.GameLogic.GameModules.TeachingModule;
+using CProto;
+using GameServerStandIn;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+using Host = UnityPlayer.Player;
+
+public partial class QuestTests : IDisposable
+{
+    private StandInServer _server;
+
+    private static string Master(uint level)
+    {
+        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
+        attr[(int)CONSTANT.LIFEATT_LEVEL] = level;
+        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
+            + JsonConvert.SerializeObject(attr) + " } } }";
+    }
+
+    private static string QuestList(params (int id, int type, int baseId, int count)[] quests)
+    {
+        return "{ 'class': 'CMD_QUEST_LISTSC', 'fields': { 'm_QuestList': [ " + string.Join(", ", quests.Select(q => "{ 'm_dwQuestID': " + q.id
+            + ", 'm_QuestTarget': { 'bTargetType': " + q.type + ", 'killMonster': { 'm_dwBaseID': " + q.baseId + ", 'm_dwCount': " + q.count
+            + " }, 'exchangeItem': { 'm_dwBaseID': " + q.baseId + ", 'm_dwCount': " + q.count + " } }, 'm_QuestAward': { 'm_experience': 100 } }"))
+            + " ], 'm_SubmittedIDs': [] } }";
+    }
+
+    private void Start(uint level, string onConnect, string replies = null)
+    {
+        EngineLoop.Reset();
+        Module<QuestModule>.Instance.QuestMgr.clear();
+        _server = new StandInServer(0, "{ 'onConnect': [ " + Master(level) + ", " + onConnect + " ]" + (replies != null ? ", " + replies : "") + " }", null);
+        _server.Start();
+        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
+        Host.Boot();
+        Frames(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7 && Module<QuestModule>.Instance.QuestMgr.isAcceptedQuest(101));
+    }
+
+    public void Dispose()
+    {
+        GameOnlineManager.MainConnection.Close();
+        EngineLoop.Reset();
+        _server?.Dispose();
+    }
+
+    private static void Frames(Func<bool> done)
+    {
+        for (int i = 0; i < 300 && !done(); i++)
+        {
+            Host.Execute("wait 1");
+            System.Threading.Thread.Sleep(5);
+        }
+    }
+
+    private static string Text(string path)
+    {
+        return Host.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void J42_Quests()
+    {
+        Start(6, QuestList((101, 0, 301, 3), (201, 8, 5, 2)) + ", { 'class': 'CMD_QUEST_TARGETSC', 'fields': { 'm_dwQuestID': 101, "
+            + "'m_QuestTarget': { 'bTargetType': 0, 'killMonster': { 'm_dwBaseID': 301, 'm_dwCount': 3 } }, 'm_dwAccomplishCount': 5 } }");
+        Frames(() => Module<QuestModule>.Instance.QuestMgr.isAccomplishedQuest(101));
+
+        QuestInquiry inquiry = new QuestInquiry();
+        Assert.Equal(_HouseState._submitable, inquiry.getQuestStateByHouse(8));
+        Assert.Equal(_HouseState._acceptable, inquiry.getQuestStateByHouse(5));
+        Assert.Equal("Stone Golem    3/3", Module<QuestModule>.Instance.QuestMgr.getQuestbyID(101).Target.getTarget());
+        Assert.False(Module<QuestModule>.Instance.QuestMgr.isAccomplishedQuest(201));
+    }
+
+    [Fact]
+    public void QuestChain_HeldFollowUpHidesEarlierQuest_AndLevelLimitApplies()
+    {
+        Start(4, QuestList((101, 0, 301, 3)));
+        Assert.Equal(_HouseState._none, new QuestInquiry().getQuestStateByHouse(7));
+        Assert.Equal(_HouseState._unsubmitable, new QuestInquiry().getQuestStateByHouse(8));
+
+        Dispose();
+        Start(5, QuestList((101, 0, 301, 3)));
+        Assert.Equal(_HouseState._acceptable, new QuestInquiry().getQuestStateByHouse(7));
+    }
+
+    [Fact]
+    public void J44_DialogueAndCutscenes()
+    {
+        Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
+        string stage = "UI Root/Default/StageUI/";
+        Frames(() => Host.Find(stage + "Dialogue") != null && Text(stage + "Dialogue") == "Who goes there?");
+        Assert.Equal("Who goes there?", Text(stage + "Dialogue"));
+        Assert.Equal("Guard", Text(stage + "LeftName"));
+
+        Host.Execute("click " + stage + "Button");
+        Frames(() => Text(stage + "Dialogue") == "A friend. The mine needs you.");
+        Assert.Equal("Hero", Text(stage + "LeftName"));
+
+        Host.Execute("click " + stage + "Button");
+        Assert.False(MainUI.Instance.GetUIBlock("StageUI").Opened);
+        Assert.False(Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance.operaMgr.IsShowing);
+    }
+
+    [Fact]
+    public void BlackUI_PromptAnnouncesOpenedFunction()
+    {
+        Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 3 } }");
+        string black = "UI Root/Default/BlackUI/";
+        Frames(() => Host.Find(black + "info") != null && Text(black + "info") == "A new feature is open!");
+        Host.Execute("click " + black + "Button");
+        Assert.Equal("icn_bag", Host.Find(black + "Sprite").GetComponent<UISprite>().spriteName);
+        Assert.Equal("function_openhint", Text(black + "textTip"));
+
+        Host.Execute("click " + black + "Button");
+        Assert.False(MainUI.Instance.GetUIBlock("BlackUI").Opened);
+        Assert.Contains(IconFlyin.FlyTarget.Bag, FunctionView.Instance.AllOpenedFunctions);
+        Assert.Equal("icn_bag", Host.Find("UI Root/IconFlyin/Bag").GetComponent<UISprite>().spriteName);
+    }
+
+    [Fact]
+    public void J45_Tutorial()
+    {
+        Start(6, QuestList((101, 0, 301, 3)));
+        GameObject current = new GameObject("Current");
+        GameObject widget = new GameObject("Widget");
+        widget.transform.position = new Vector3(2f, 0f, 10f);
+        DungeonModule.Instance.State = new DungeonState { Current = current };
+        DungeonModule.Instance.State.LinkEvents.Add(new LinkEvent { QuestId = 101, Importance = 1, Widget = widget });
+        TyroUI.Instance.ShowTyro(true);
+        Host.Execute("wait 1");
+
+        Vector3 arrow = Host.Find("UI Root/TyroUI/sprites").transform.localRotation * Vector3.right;
+        Assert.Equal(0f, arrow.x, 3);
+        Assert.Equal(1f, arrow.y, 3);
+        Assert.False(Host.Find("UI Root/TyroUI/Label").activeSelf);
+
+        GameObject setting = new GameObject("SettingBtn");
+        setting.transform.parent = Host.Find("UI Root/MainButtons").transform;
+        setting.AddComponent<SettingController>();
+        TeachingManager.Instance.Prompt = PromptType._weixin;
+        Host.Execute("wait 1");
+        Host.Execute("open GiftCode");
+        Assert.Equal("teach_click", setting.transform.Find("HorizonPrompt").GetComponent<UILabel>().text);
+        MainUI.Instance.ShowUIBlock("GiftCode", false);
+        Host.Execute("wait 1");
+        Assert.Null(setting.transform.Find("HorizonPrompt"));
+    }
+}
