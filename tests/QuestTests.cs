@@ -37,6 +37,7 @@ public partial class QuestTests : IDisposable
     {
         EngineLoop.Reset();
         Module<QuestModule>.Instance.QuestMgr.clear();
+        Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance.operaMgr.IsShowing = false;
         _server = new StandInServer(0, "{ 'onConnect': [ " + Master(level) + ", " + onConnect + " ]" + (replies != null ? ", " + replies : "") + " }", null);
         _server.Start();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
@@ -107,6 +108,36 @@ public partial class QuestTests : IDisposable
         Host.Execute("click " + stage + "Button");
         Assert.False(MainUI.Instance.GetUIBlock("StageUI").Opened);
         Assert.False(Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance.operaMgr.IsShowing);
+    }
+
+    [Fact]
+    public void StageUI_HorizontalSwipeSkipsDrama_VerticalDoesNot()
+    {
+        Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
+        Frames(() => MainUI.Instance.GetUIBlock("StageUI") != null && MainUI.Instance.GetUIBlock("StageUI").Opened);
+        StageUI stage = MainUI.Instance.GetUIBlock("StageUI").GetComponent<StageUI>();
+        stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Up);
+        Assert.True(MainUI.Instance.GetUIBlock("StageUI").Opened);
+        stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Left);
+        Assert.False(MainUI.Instance.GetUIBlock("StageUI").Opened);
+    }
+
+    [Fact]
+    public void OperaUI_LineBesideSpeakerName_ThenBlackScreenLine()
+    {
+        Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 2 } }");
+        string opera = "UI Root/Default/OperaUI/";
+        Frames(() => Host.Find(opera + "leftLabel") != null && Text(opera + "leftLabel") == "Bandit:\r\n        Who goes there?");
+        Assert.Equal("Bandit:\r\n        Who goes there?", Text(opera + "leftLabel"));
+        Assert.Equal("", Text(opera + "rightLabel"));
+
+        Host.Execute("click " + opera + "Button");
+        Frames(() => Text(opera + "Button/Label") == "A friend. The mine needs you.");
+        Assert.True(Host.Find(opera + "Button/Background").activeSelf);
+        Assert.Equal("", Text(opera + "rightLabel"));
+
+        Host.Execute("click " + opera + "Button");
+        Assert.False(MainUI.Instance.GetUIBlock("OperaUI").Opened);
     }
 
     [Fact]

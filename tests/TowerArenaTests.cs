@@ -54,7 +54,7 @@ public class TowerArenaTests : IDisposable
     [Fact]
     public void J21_Tower()
     {
-        Start("'CMD_BABEL_INFOCS': [ { 'class': 'CMD_BABEL_INFOSC', 'fields': { 'm_dwCurrentTower': 8, 'm_dwMonsterGroupId': 3, "
+        Start("'CMD_BABEL_INFOCS': [ { 'class': 'CMD_BABEL_INFOSC', 'fields': { 'm_dwCurrentTower': 8, 'm_dwMonsterGroupId': 301, "
             + "'m_dwRevivalLeft': 1, 'm_dwMyRecord': 12, 'm_dwGemAward': [ 1, 0 ] } } ]");
         Host.Execute("open BabelUI");
         BabelFloorList list = BabelUIView.Instance.FloorList;
@@ -67,13 +67,15 @@ public class TowerArenaTests : IDisposable
         Assert.Equal(new[] { "babel_have", "babel_current", "babel_lock", "babel_lock", "babel_lock" }, cells.Select(c => c.Icon.spriteName));
         Assert.Same(cells[1], list.CurrentCell);
         Assert.Equal(0, list.GetCurrentIndex());
+        BabelBossPanel boss = BabelUIView.Instance.BossPanel;
+        Assert.Equal(("Stone Golem", "Monster/golem"), (boss.NameLabel.text, boss.AppearanceRoot.transform.GetChild(0).name));
 
         UICamera.Click(cells[0].gameObject);
         Host.Execute("click UI Root/Default/BabelUI/BtnFight");
         CMD_BABEL_AWARDCS award = Request<CMD_BABEL_AWARDCS>();
         Assert.Equal((0, 1), (award.m_dwType, award.m_dwTower));
         CMD_BABEL_FIGHTCS fight = Request<CMD_BABEL_FIGHTCS>();
-        Assert.Equal((8, 3), (fight.m_dwCurrentTower, fight.m_dwMonsterGroupId));
+        Assert.Equal((8, 301), (fight.m_dwCurrentTower, fight.m_dwMonsterGroupId));
     }
 
     [Fact]

@@ -36,12 +36,10 @@ public class BabelBossPanel : MonoBehaviour
             Transform r = mod.transform.Find("Appearance");
             if (r != null)
             {
-                // _haveAnimation is set even when no Animation component exists, so Update relies
-                // on _animation being non-null here.
                 _animation = r.animation;
-                _haveAnimation = true;
                 if (_animation)
                 {
+                    _haveAnimation = true;
                     // The intro attack plays once and the clip is set to "ready", so Update can
                     // switch to the looping idle when it ends.
                     _animation["attack01"].wrapMode = WrapMode.Once;

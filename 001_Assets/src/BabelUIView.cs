@@ -1,10 +1,12 @@
 using UnityEngine;
 using Assets.Core;
+using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.BabelModule;
+using Assets.GameLogic.GameModules.DataModule;
 
 /// <summary>
-/// The babel tower screen: the floor pages, the current tower and best record, and the revive panel
-/// shown while the role lies dead.
+/// The babel tower screen: the floor pages, the current tower and best record, the boss of the
+/// current tower, and the revive panel shown while the role lies dead.
 /// </summary>
 public class BabelUIView : MonoBehaviour
 {
@@ -12,6 +14,7 @@ public class BabelUIView : MonoBehaviour
 
     public BabelFloorList FloorList;
     public BabelRevivePanel RevivePanel;
+    public BabelBossPanel BossPanel;
     public UILabel TowerLabel;
     public UILabel RecordLabel;
 
@@ -49,6 +52,16 @@ public class BabelUIView : MonoBehaviour
         TowerLabel.text = string.Format(Localization.GetString("babel_tower"), info.TowerIndex);
         RecordLabel.text = string.Format(Localization.GetString("babel_rankrecord"), info.BestRecord);
         FloorList.RefreshView(info);
+        MonsterGroupData boss = Module<MonsterGroupMgr>.Instance.GetMonsterGroupData((short)info.MonsterIndex);
+        if (boss != null)
+        {
+            BossPanel.NameLabel.text = boss.name;
+            BossPanel.RefreshPanel(boss.resPath);
+        }
+        else
+        {
+            BossPanel.DestroyBoss();
+        }
         EnableRevivePanel(info.IsDead);
     }
 
