@@ -56,7 +56,7 @@ public class TowerArenaTests : IDisposable
     {
         Start("'CMD_BABEL_INFOCS': [ { 'class': 'CMD_BABEL_INFOSC', 'fields': { 'm_dwCurrentTower': 8, 'm_dwMonsterGroupId': 301, "
             + "'m_dwRevivalLeft': 1, 'm_dwMyRecord': 12, 'm_dwGemAward': [ 1, 0 ] } } ]");
-        Host.Execute("open BabelUI");
+        UICamera.Click(Host.Find("UI Root/MainButtons/BabelUI"));
         BabelFloorList list = BabelUIView.Instance.FloorList;
         list.PanelGrid.AddComponent<UIGrid>();
         list.PageController.PageContainer = list.PanelGrid.AddComponent<UICenterOnChild>();
