@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Assets.Core;
+using Assets.GameLogic.GameModules.ActivityModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
 using GameServerStandIn;
@@ -55,6 +56,93 @@ public class ActivityTests : IDisposable
     private static string Text(string path)
     {
         return Player.Find(path).GetComponent<UILabel>().text;
+    }
+
+    private const string Activities = @"'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [
+            { 'm_BaseID': 1, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1, 'm_cStart': 1 },
+            { 'm_BaseID': 2, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 0 } ] } } ]";
+
+    [Fact]
+    public void J14_ActivityList()
+    {
+        Start("{ " + Activities + @", 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
+                      'm_astActIdList': [ { 'm_ActID': 1, 'm_dwRestTime': 4000 } ] } } ],
+                  'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1, 'm_Result': 0 } } ] }");
+        ActivityManager.Instance.QueryActInfo();
+        Player.Execute("open Activity");
+        Transform list = Player.Find("UI Root/Default/Activity/ActList").transform;
+        Until(() => list.childCount == 2 && ActivityView.AvtivityTimeInfo.Count == 1);
+        Player.Execute("wait 2");
+
+        ActItem boss = list.GetChild(0).GetComponent<ActItem>();
+        ActItem tower = list.GetChild(1).GetComponent<ActItem>();
+        Assert.Equal(new[] { "World Boss", "activity_open", "act_boss" }, new[] { boss.name.text, boss.opened.text, boss.icon.spriteName });
+        Assert.Equal(new[] { "Tower", "activity_close" }, new[] { tower.name.text, tower.opened.text });
+        Assert.Equal(Color.white, boss.opened.color);
+        Assert.Equal(Color.red, tower.opened.color);
+        Assert.StartsWith("Time_Color_1- 01:06:", boss.transform.Find("1").GetComponent<UILabel>().text);
+
+        UICamera.Click(boss.gameObject);
+        Assert.Equal(1, Request<CMD_WORLDMAP_WARPCS>().m_dwActivityID);
+        Until(() => !MainUI.Instance.GetUIBlock("Activity").Opened);
+        Assert.Equal(1, ActivityManager.Instance.GetActivityId());
+    }
+
+    [Fact]
+    public void J16_MissedRewards()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GOLD, 100) + @" ], 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYCS': [ { 'class': 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYSC', 'fields': {
+                      'm_activityRewardRecoveryInfo': [ { 'm_BaseID': 1, 'm_cState': 2, 'm_dwStartTime': 1930, 'm_dwEndTime': 2030 },
+                                                        { 'm_BaseID': 2, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ],
+                  'CMD_QUERY_GET_ACTIVITY_REWARDCS': [ { 'class': 'CMD_QUERY_GET_ACTIVITY_REWARDSC', 'fields': { 'm_cType': 1, 'm_nGold': 5000,
+                      'm_activityRewardRecoveryInfo': [ { 'm_BaseID': 1, 'm_cState': 2, 'm_cHasGot': 1 }, { 'm_BaseID': 2, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ] }");
+        Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
+        Player.Execute("open ActivityDelayedReward");
+        string path = "UI Root/Default/ActivityDelayedReward/";
+        Transform list = Player.Find(path + "DelayedRewardList").transform;
+        Until(() => list.childCount == 2 && list.GetChild(1).GetComponent<DelayedRewardActivityItem>().RewardStatus.enabled);
+
+        DelayedRewardActivityItem boss = list.GetChild(0).GetComponent<DelayedRewardActivityItem>();
+        Assert.Equal("World Boss(19:30 - 20:30)", boss.Title.text);
+        Assert.Equal(new[] { "activity_delayedreward_coin*5000", "activity_delayedreward_exp*300", "Iron Sword*1", "", "" }, boss.Rewards.Select(r => r.text));
+        Assert.Equal("20", boss.CostCrystalCnt.text);
+        Assert.True(boss.PerfectBtn.Enabled);
+        Assert.Equal("activity_delayedreward_gotten", list.GetChild(1).GetComponent<DelayedRewardActivityItem>().RewardStatus.text);
+        Assert.True(Player.Find(path + "FreeBtn").GetComponent<UIDisableButton>().Enabled);
+
+        Player.Execute("click " + path + "DelayedRewardList/" + boss.name + "/PerfectBtn");
+        CMD_QUERY_GET_ACTIVITY_REWARDCS claim = Request<CMD_QUERY_GET_ACTIVITY_REWARDCS>();
+        Assert.Equal(new[] { 1, 1 }, new[] { claim.m_nActID, (int)claim.m_cType });
+        Until(() => !list.GetChild(0).GetComponent<DelayedRewardActivityItem>().PerfectBtn.Enabled);
+        Assert.True(UIMsgCenter.IsTextInBubble("activity_delayedreward_notify_perfectreward"));
+        Assert.False(Player.Find(path + "FreeBtn").GetComponent<UIDisableButton>().Enabled);
+    }
+
+    [Fact]
+    public void J19_BossHUDs()
+    {
+        Assets.GameLogic.GameModules.DungeonModule.DungeonModule.Instance.DungeonOwner = 0;
+        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GUID, 7) + @" ],
+                  'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1 } },
+                      { 'class': 'CMD_DUNGEON_WORLDBOSS_INFOSC', 'fields': { 'm_wMyRank': 1, 'm_dwMyDamage': 123456, 'm_wMyRatio': 6250, 'm_players': [
+                          { 'm_szName': 'Arthur', 'm_dwDamage': 123456, 'm_wRatio': 6250 }, { 'm_szName': 'Bob', 'm_dwDamage': 74000, 'm_wRatio': 3750 } ] } },
+                      { 'class': 'CMD_DUNGEON_LORDBOSS_INFOSC', 'fields': { 'm_dwCountdown': 90 } } ] }");
+        Player.Execute("open PVPWorldBossUI");
+        Player.Execute("open PVPLordBossUI");
+        PVPWorldBossUIView world = MainUI.Instance.GetUIBlock("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
+        PVPLordBossUIView lord = MainUI.Instance.GetUIBlock("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
+        ActivityManager.Instance.RequestEnterActivity(1);
+        Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3 && lord.TimeLabel.text != "");
+
+        Assert.Equal(new[] { "1 Arthur 123456 62.5%", "2 Bob 74000 37.5%" }, world.List.GetComponentsInChildren<UILabel>(true).Skip(1).Select(l => l.text));
+        Assert.Equal(new[] { "1", "12pvpwb_tenthousand", "62.5%" }, new[] { world.SelfRankLabel.text, world.SelfDamageLabel.text, world.SelfRatioLabel.text });
+        Assert.StartsWith("00:01:", lord.TimeLabel.text);
+        Assert.False(lord.SeekHelpBtn.activeSelf);
+
+        Assets.GameLogic.GameModules.DungeonModule.DungeonModule.Instance.DungeonOwner = 7;
+        Player.Execute("wait 31");
+        Player.Execute("click UI Root/Default/PVPLordBossUI/SeekHelpBtn");
+        Assert.Equal(0, Request<CMD_RELATION_INVITATIONCS>().m_bType);
     }
 
     [Fact]

@@ -1,8 +1,12 @@
 using System;
 using System.Linq;
 using Assets.Core;
+using Assets.GameLogic;
 using Assets.GameLogic.GameModules.CharacterModule;
+using Assets.GameLogic.GameModules.EquipModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.ItemBagModule;
+using Assets.GameLogic.GameModules.PackModule;
 using CProto;
 using GameServerStandIn;
 using Newtonsoft.Json;
@@ -10,7 +14,7 @@ using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public partial class CharacterTests : IDisposable
+public class CharacterTests : IDisposable
 {
     private StandInServer _server;
 
@@ -75,12 +79,112 @@ public partial class CharacterTests : IDisposable
     [Fact]
     public void J07_CharacterPanelAndDetails()
     {
-        Start(MasterInfo((CONSTANT.LIFEATT_GOLD, 1234), (CONSTANT.LIFEATT_COPPER, 250000)));
+        Start(MasterInfo((CONSTANT.LIFEATT_GOLD, 1234), (CONSTANT.LIFEATT_COPPER, 250000), (CONSTANT.LIFEATT_STRENGTH, 31), (CONSTANT.LIFEATT_HP, 80),
+            (CONSTANT.LIFEATT_HPMAX, 120), (CONSTANT.LIFEATT_COMBATCAPACITY, 4321), (CONSTANT.LIFEATT_CRIHIT_VALUE, 2550)), Pack(2, 6, (101, 0, 1)));
 
         Host.Execute("open CharactorValueUI");
         CharactorValueItem[] items = MainUI.Instance.GetUIBlock("CharactorValueUI").GetComponentsInChildren<CharactorValueItem>();
         Assert.Equal(new[] { "Crystal", "Copper" }, items.Select(i => i.NameLabel.text));
         Assert.Equal(new[] { "1234", "25W" }, items.Select(i => i.CountLabel.text));
+
+        Host.Execute("open ItemBagUI");
+        CharactorPanel panel = CharactorView.Instance.Panel;
+        Assert.EndsWith("]Arthur", panel.Name.text);
+        Assert.Equal("ocupation_warrior", panel.OcupationName.text);
+        Assert.Equal(new[] { "31", "80", "120" }, new[] { panel.Strength.text, panel.HP.text, panel.MaxHP.text });
+        Assert.Equal("Charge:Rushes the enemy.", panel.SkillName.text);
+        Assert.Equal("item_101", ((WearEquipCell)panel.EquipTable.GetCell(0)).IconSprite.spriteName);
+
+        Host.Execute("click UI Root/Default/ItemBagUI/DetailButton");
+        CharactorDetail detail = MainUI.Instance.GetUIBlock("CharactorDetail").GetComponent<CharactorDetail>();
+        Assert.Equal("4321", detail.CombatCapacity.text);
+        Assert.Equal("26%", detail.CriticalHitValueLevel.text);
+    }
+
+    [Fact]
+    public void J08_EquipForge()
+    {
+        Start(MasterInfo((CONSTANT.LIFEATT_COPPER, 10000), (CONSTANT.LIFEATT_GOLD, 100)), Pack(2, 6, (101, 0, 1)),
+            "'CMD_EQUIP_FORGECS': [ { 'class': 'CMD_EQUIP_FORGESC', 'fields': { 'm_bResult': 0, 'm_dwObjectID': 7, 'm_bConType': 2, 'm_bConPos': 0 } } ]");
+
+        Host.Execute("open EquipForge");
+        Host.Execute("wait 2");
+        ForgePanel forge = EquipForge.Instance.ForgePanel;
+        Assert.Equal("Iron Sword    [D7CA00]Lv. 1", forge.EquipName.text);
+        Assert.Equal("equip_effectcurtips_attack+55", forge.Effect.text);
+        Assert.Equal(new[] { "300", "3" }, new[] { forge.CostGold.text, forge.CostCrystal.text });
+        Host.Execute("click UI Root/Default/EquipForge/ForgePanel/UseMoney");
+        Assert.Equal("100%", forge.SucessRate.text);
+
+        Host.Execute("click UI Root/Default/EquipForge/ForgePanel/ForgeBtn");
+        CMD_EQUIP_FORGECS request = Request<CMD_EQUIP_FORGECS>();
+        Assert.Equal((7u, 2, 0), (request.m_dwObjectID, (int)request.m_bConType, (int)request.m_bConPos));
+        Frames(() => forge.EquipName.text.EndsWith("Lv. 2"));
+        Assert.Equal("Iron Sword    [D7CA00]Lv. 2", forge.EquipName.text);
+        Assert.Equal("450", forge.CostGold.text);
+    }
+
+    [Fact]
+    public void J09_BagCellsDragAndTips()
+    {
+        Start(MasterInfo(), Pack(1, 10, (201, 0, 5), (102, 1, 0)), "'CMD_PACKOBJ_MOVECS': [ " + Pack(1, 10, (201, 3, 5), (102, 1, 0)) + " ]");
+
+        Host.Execute("open ItemBagUI");
+        ItemBagCell[] cells = ItemBagView.Instance.BagTable.GetComponentsInChildren<ItemBagCell>();
+        Assert.Equal(10, cells.Length);
+        Assert.Equal(("item_201", true, "5"), (cells[0].IconSprite.spriteName, cells[0].CountLabel.enabled, cells[0].CountLabel.text));
+        Assert.Equal(GameDefines.QualityBGColor(1), cells[1].QualityBG.color);
+        Assert.False(cells[1].CountLabel.enabled);
+
+        Host.Execute("click " + Path(cells[0].gameObject));
+        Host.Execute("wait 30");
+        Assert.StartsWith("[" + NGUITools.EncodeColor(GameDefines.QualityTextColor(1)) + "]Iron Ore\n\n[CC6600]Forging material.", UITextTip.Instance.Text.text);
+
+        cells[3].SendMessage("OnDropedIn", cells[0]);
+        CMD_PACKOBJ_MOVECS move = Request<CMD_PACKOBJ_MOVECS>();
+        Assert.Equal((0, 3), ((int)move.m_bSrcPos, (int)move.m_bDstPos));
+        Frames(() => cells[3].CellObject != null);
+        Assert.Equal("item_201", cells[3].IconSprite.spriteName);
+        Assert.False(cells[0].IconSprite.enabled);
+    }
+
+    [Fact]
+    public void ForgeFailure_WarnsSeventyPercentOfTheFeeAndKeepsTheLevel()
+    {
+        Start(MasterInfo((CONSTANT.LIFEATT_COPPER, 10000)), Pack(2, 6, (101, 0, 1)),
+            "'CMD_EQUIP_FORGECS': [ { 'class': 'CMD_EQUIP_FORGESC', 'fields': { 'm_bResult': 1, 'm_dwObjectID': 7, 'm_bConType': 2, 'm_bConPos': 0 } } ]");
+        Host.Execute("open EquipForge");
+        Host.Execute("wait 2");
+
+        Host.Execute("click UI Root/Default/EquipForge/ForgePanel/ForgeBtn");
+        Frames(() => UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
+        Assert.True(UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
+        Assert.Equal("Iron Sword    [D7CA00]Lv. 1", EquipForge.Instance.ForgePanel.EquipName.text);
+    }
+
+    [Fact]
+    public void ForgeCost_RankEightCostsRankSevenAndUnknownLevelsAreFree()
+    {
+        EquipManager forge = EquipManager.Instance;
+        Assert.Equal((700, 7), (forge.GetForeMoney(1, 8), forge.GetForeCrystal(1, 8)));
+        Assert.Equal((1050, 14), (forge.GetForeMoney(2, 6), forge.GetForeCrystal(2, 6)));
+        Assert.Equal((0, 0), (forge.GetForeMoney(9, 0), forge.GetForeCrystal(2, 9)));
+    }
+
+    [Fact]
+    public void BagItemUse_SendsTheRequestUnlessTheCurrencyWouldPassTheCap()
+    {
+        Start(MasterInfo((CONSTANT.LIFEATT_LEVEL, 5), (CONSTANT.LIFEATT_COPPER, 2099999500)), Pack(1, 10, (301, 2, 1)));
+        ItemObj pouch = (ItemObj)ItemBag.Instance.Container.GetObject(2);
+
+        pouch.Use();
+        Host.Execute("wait 2");
+        Assert.True(UIMsgCenter.IsTextInBubble("notify_money_toomuch"));
+
+        CharacterManager.Instance.MasterPlayer().RoleDynamicInfo.m_adwAttr[(int)CONSTANT.LIFEATT_COPPER] = 0;
+        pouch.Use();
+        CMD_PACKOBJ_USECS use = Request<CMD_PACKOBJ_USECS>();
+        Assert.Equal((2, 1), ((int)use.m_bPos, (int)use.m_bNum));
     }
 
     private static string Path(GameObject go)

@@ -3,9 +3,11 @@ using System.Linq;
 using System.Text;
 using System.IO;
 using Assets.Core;
+using Assets.GameLogic;
 using Assets.Core.ResMgr;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.GameSettingModule;
+using Assets.GameLogic.GameModules.ServerTime;
 using CProto;
 using GameServerStandIn;
 using UnityEngine;
@@ -27,6 +29,8 @@ public class SettingsTests : IDisposable
 
     public void Dispose()
     {
+        PlaceholderPrefab.Built -= ShapeSetting;
+        GetServerTimeManager.PlacardInfo.Clear();
         GameOnlineManager.MainConnection.Close();
         EngineLoop.Reset();
         _server.Dispose();
@@ -116,7 +120,7 @@ public class SettingsTests : IDisposable
     }
 
     [Fact]
-    public void J53_NoticesAndServerTime()
+    public void Bulletin_LoadsListAndSelectedPage()
     {
         Start("{}");
         string dir = Directory.CreateTempSubdirectory().FullName + "/";
@@ -143,6 +147,80 @@ public class SettingsTests : IDisposable
         Assert.True(Player.Find("UI Root/Default/Bulletin/_waitForDownload").activeSelf);
         Player.Execute("open Bulletin");
         Assert.False(WebMediator.IsVisible());
+    }
+
+    private static void ShapeSetting(GameObject prefab)
+    {
+        GameSettingView view = prefab.GetComponent<GameSettingView>();
+        if (view != null)
+        {
+            view.chech_vip.transform.GetChild(2).gameObject.AddComponent<UILabel>();
+            view.chech_vip.radioButtonRoot = null;
+            view.chech_vip.eventReceiver = prefab;
+            view.chech_vip.functionName = "onCheckVIP";
+            view.videoSlider.eventReceiver = prefab;
+            view.videoSlider.functionName = "VideoQualitySetting";
+            view.lable_btnWechat.gameObject.AddComponent<UILocalize>();
+        }
+    }
+
+    [Fact]
+    public void J50_Settings()
+    {
+        PlaceholderPrefab.Built += ShapeSetting;
+        Start(@"{ 'onConnect': [ { 'class': 'CMD_HIDE_VIP_STATUSSC', 'fields': { 'm_bHideStatus': 1 } } ],
+                  'CMD_QUERY_GAME_SETTINGCS': [ { 'class': 'CMD_QUERY_GAME_SETTINGSC', 'fields': { 'm_OpenFunction': [ 1, 0, 0, 0, 0, 1 ] } } ] }");
+        Until(() => GameSettingView.c_VIP == 1);
+        Player.Execute("open Setting");
+        GameSettingView view = GameSettingView.Instance;
+        Assert.True(view.chech_vip.isChecked);
+        Assert.Equal("setting_onVIP", view.chech_vip.transform.GetChild(2).GetComponent<UILabel>().text);
+        Request<CMD_QUERY_GAME_SETTINGCS>();
+        Until(() => Module<GameSettingModule>.Instance.OpenFunction[5] == 1);
+        Player.Execute("open Setting");
+        Player.Execute("open Setting");
+        Assert.Equal((true, false, true), (view.BtnCode.activeSelf, view.BtnWechat.activeSelf, view.QQObj.activeSelf));
+        Assert.Equal(new Vector3(0, 80, 0), view.BtnCode.transform.localPosition);
+
+        Player.Execute("click UI Root/Default/Setting/chech_vip");
+        Until(() => _server.Requests.OfType<CMD_HIDE_VIPCS>().Any(r => r.m_bHide == 0));
+        Assert.Equal("setting_offVIP", view.chech_vip.transform.GetChild(2).GetComponent<UILabel>().text);
+
+        view.videoSlider.sliderValue = 0.5f;
+        Assert.Equal("Fast", view.videoLabel.text);
+        Player.Execute("open Setting");
+        Assert.Equal(1, QualitySettings.GetQualityLevel());
+        Assert.Equal(1, PlayerPrefs.GetInt("VideoValue", -1));
+    }
+
+    [Fact]
+    public void J53_NoticesAndServerTime()
+    {
+        Start(@"{ 'onConnect': [ { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 1, 'm_szMessage': 'Maintenance at 5' } },
+                                 { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 2, 'm_szMessage': 'Double exp' } } ],
+                  'CMD_SYNC_ACTIVITY_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_TIMESC', 'fields': { 'm_dwTimeStamp': 3723 } },
+                                                { 'class': 'CMD_STOP_BULLETIN_BOARDSC', 'fields': { 'm_messageId': 2 } } ] }");
+        Until(() => GetServerTimeManager.PlacardInfo.Count == 2);
+        Player.Execute("open Bulletin");
+        Placard placard = MainUI.Instance.GetUIBlock("Bulletin").GetComponent<Placard>();
+        placard.PlacardEvent(true);
+        Assert.Equal("chat_TIP(2)", placard.Tip.text);
+        NGUITools.AddChild(placard.btn);
+        NGUITools.AddChild(placard.btn).AddComponent<BoxCollider>();
+        placard.bg.AddComponent<TweenPosition>();
+        placard.btnArrow.gameObject.AddComponent<TweenPosition>();
+
+        Player.Execute("click UI Root/Default/Bulletin/btn");
+        Assert.Equal(("Double exp", "1/2"), (placard.Desc.text, placard.index.text));
+        Player.Execute("click UI Root/Default/Bulletin/right");
+        Assert.Equal(("Maintenance at 5", "2/2"), (placard.Desc.text, placard.index.text));
+
+        GetServerTimeManager.SendServerTimeMsg();
+        Until(() => GetServerTimeManager.PlacardInfo.Count == 1);
+        Assert.Equal(("Maintenance at 5", "1/1", "chat_TIP(1)"), (placard.Desc.text, placard.index.text, placard.Tip.text));
+        EngineLoop.Frame();
+        string month = ((GameDefines.Date)DateTime.Now.Month).ToString();
+        Assert.Matches("^Server_Time   " + month + "-" + DateTime.Now.ToString("dd") + " 01:02:0", MainUI.Instance.GetUIBlock("Bulletin").GetComponent<ShowServerTime>().ShowTime.text);
     }
 
     [Fact]

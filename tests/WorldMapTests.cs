@@ -6,6 +6,7 @@ using Assets.GameLogic.GameModules.Worldmap;
 using CProto;
 using GameServerStandIn;
 using UnityEngine;
+using Newtonsoft.Json;
 using Xunit;
 using Host = UnityPlayer.Player;
 
@@ -27,6 +28,7 @@ public class WorldMapTests : IDisposable
     public void Dispose()
     {
         PlaceholderPrefab.Built -= ShapePractice;
+        PlaceholderPrefab.Built -= ShapeWorldMap;
         GameOnlineManager.MainConnection.Close();
         EngineLoop.Reset();
         _server.Dispose();
@@ -143,5 +145,101 @@ public class WorldMapTests : IDisposable
         Assert.Equal(20001u, _server.Requests.OfType<CMD_WORLDMAP_WARPCS>().Single().m_dwMapID);
         Assert.False(MainUI.Instance.GetUIBlock("RecommendBossUI").Opened);
         Frames(() => WorldmapModule.Instance.InMainCity());
+    }
+
+    private static string MasterInfo()
+    {
+        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
+        attr[(int)CONSTANT.Version] = 12;
+        attr[(int)CONSTANT.OBJNPC] = 40;
+        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
+            + JsonConvert.SerializeObject(attr) + " } } }";
+    }
+
+    private static GameObject Child(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    private static void ShapeWorldMap(GameObject root)
+    {
+        WorldMapView view = root.GetComponent<WorldMapView>();
+        if (view == null)
+        {
+            return;
+        }
+        for (int i = 0; i < view.OldObjt.Length; i++)
+        {
+            view.OldObjt[i] = Child(root, "Old" + i);
+        }
+        for (int i = 0; i < view.NewObjt.Length; i++)
+        {
+            view.NewObjt[i] = Child(root, "New" + i);
+        }
+        int[] ids = { 0, 20004, 20010 };
+        for (int i = 0; i < view.MapTiles.Length; i++)
+        {
+            if (i < ids.Length)
+            {
+                view.MapTiles[i].mapID = ids[i];
+                view.MapTiles[i].managerTarget = root;
+                view.MapTiles[i].gameObject.AddComponent<MeshRenderer>();
+                view.MapTiles[i].name = "MapTile" + ids[i];
+            }
+            else
+            {
+                UnityEngine.Object.DestroyImmediate(view.MapTiles[i].gameObject);
+                view.MapTiles[i] = null;
+            }
+        }
+        view.blackHole.AddComponent<EliteCopyTile>();
+        foreach (GameObject tips in new[] { view.tipsUp, view.tipsDown })
+        {
+            WorldMapTips t = tips.AddComponent<WorldMapTips>();
+            t.nameLabel = Child(tips, "nameLabel").AddComponent<UILabel>();
+            t.describeLabel = Child(tips, "describeLabel").AddComponent<UILabel>();
+            tips.AddComponent<BoxCollider>();
+        }
+        AutoBattle auto = view.AutoDoAll.AddComponent<AutoBattle>();
+        auto.mapLabel = Child(view.AutoDoAll, "mapLabel").AddComponent<UILabel>();
+        auto.bagLabel = Child(view.AutoDoAll, "bagLabel").AddComponent<UILabel>();
+        auto.timeLabel = Child(view.AutoDoAll, "timeLabel").AddComponent<UILabel>();
+        auto.headSprite = Child(view.AutoDoAll, "headSprite").AddComponent<UISprite>();
+        foreach (GameObject ship in new[] { view.AirShipMap, view.AirShipMapOld })
+        {
+            TweenPosition move = ship.AddComponent<TweenPosition>();
+            move.eventReceiver = root;
+            move.callWhenFinished = "RefreshAirShipState";
+            ship.AddComponent<TweenScale>();
+            ship.AddComponent<Animation>();
+        }
+        view.CameraTW.eventReceiver = root;
+        view.CameraTW.callWhenFinished = "RefreshAnimation";
+    }
+
+    [Fact]
+    public void J46_WorldMapTravel()
+    {
+        PlaceholderPrefab.Built += ShapeWorldMap;
+        Start("'onConnect': [ " + MasterInfo() + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, "
+            + "'m_adwOpenMapIDs': [ 20004 ] } } ], "
+            + "'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwResult': 0, 'm_dwMapID': 20004 } } ]");
+        Frames(() => WorldmapModule.Instance.CurrentMap != null && Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.OBJNPC) == 40);
+        Host.Execute("open WorldMap");
+        EngineLoop.Frames(2);
+        WorldMapView view = WorldMapView.Instance;
+        Assert.Equal("newMapGray", view.NewMapPic.spriteName);
+        Assert.Equal(Color.gray, Host.Find(Path + "WorldMap/MapTile20010").renderer.material.color);
+
+        Host.Execute("click " + Path + "WorldMap/MapTile20004");
+        WorldMapTips tips = view.tipsUp.activeSelf ? view.tipsUp.GetComponent<WorldMapTips>() : view.tipsDown.GetComponent<WorldMapTips>();
+        Assert.Equal("Misty Forest", tips.nameLabel.text);
+        Host.Execute("click " + Path + "WorldMap/EnterBtn");
+        Frames(() => _server.Requests.OfType<CMD_WORLDMAP_WARPCS>().Any());
+        Assert.Equal(20004u, _server.Requests.OfType<CMD_WORLDMAP_WARPCS>().Single().m_dwMapID);
+        Frames(() => !view.Opened());
+        Assert.Equal(20004u, WorldmapModule.Instance.CurrentMap.Id);
     }
 }

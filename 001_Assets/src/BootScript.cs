@@ -4,6 +4,8 @@ using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.MessageModule;
 using Assets.GameLogic.GameModules.PackModule;
+using Assets.GameLogic.GameModules.VIPModule;
+using Assets.GameLogic.GameModules.ServerTime;
 using Assets.GameLogic.GameModules.RelationshipModule;
 using UnityEngine;
 
@@ -19,6 +21,7 @@ public class BootScript : MonoBehaviour
         BuildUIRoot();
         _ = Module<CharacterManager>.Instance;
         _ = Module<PackObjManager>.Instance;
+        _ = Module<GetServerTimeManager>.Instance;
         _ = Module<RelationshipManager>.Instance;
         _ = Module<Assets.GameLogic.GameModules.BuddyModule.BuddyManager>.Instance;
         _ = Module<Assets.GameLogic.GameModules.DestinyModule.DestinyManager>.Instance;
@@ -26,6 +29,9 @@ public class BootScript : MonoBehaviour
         _ = Module<Assets.GameLogic.GameModules.QuestModule.QuestModule>.Instance;
         _ = Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance;
         Module<GameOnlineManager>.Instance.ConnectServer();
+        Module<VIPManager>.Instance.InitialInfoData();
+        Module<CharacterManager>.Instance.PlayerInfoChangeEvent -= Module<VIPManager>.Instance.RefreshVipLevel;
+        Module<CharacterManager>.Instance.PlayerInfoChangeEvent += Module<VIPManager>.Instance.RefreshVipLevel;
     }
 
     void Update()

@@ -22,6 +22,8 @@ public class EquipAssemble : MonoBehaviour
 {
     public static EquipAssemble Instance;
 
+    public bool AutoBattle;
+
     public UILabel DrawingName;
     public UILabel EquipName;
 

@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.DailyGoalModule;
 using CProto;
@@ -26,5 +28,23 @@ public class GoalItem : MonoBehaviour
             ValueLabel.text = "+" + _data.value;
         }
         ProgressLabel.text = quest.m_uiHasCompNums + "/" + quest.m_uiCompNums;
+    }
+
+    void OnClick()
+    {
+        if (_data == null)
+        {
+            return;
+        }
+        ClickFunction function = new ClickFunction(_data.uiName);
+        MethodInfo method = typeof(ClickFunction).GetMethod(_data.uiName, Type.EmptyTypes);
+        if (method != null)
+        {
+            method.Invoke(function, null);
+        }
+        else
+        {
+            function.OpenUI();
+        }
     }
 }

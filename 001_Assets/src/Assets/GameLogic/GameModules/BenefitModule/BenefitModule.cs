@@ -71,6 +71,24 @@ namespace Assets.GameLogic.GameModules.BenefitModule
             MainUI.Instance.ShowUIBlock("SignIn");
         }
 
+        public void CheckAndOpenWelfareBox()
+        {
+            DailyReward welfare = _rewards.Find(r => r.Type == RewardType.Welfare);
+            if (_openWelfareBox && welfare != null && SignInView.Instance != null)
+            {
+                _openWelfareBox = false;
+                SignInView.Instance.CurrentReward = welfare;
+                SignInView.Instance.Box.Show(welfare);
+            }
+        }
+
+        public void BenefitGet()
+        {
+            CMD_BENEFIT_GETCS msg = new CMD_BENEFIT_GETCS();
+            msg.m_cType = (byte)SignInView.Instance.CurrentReward.Type;
+            Send(msg, CmdID.NTF_BENEFIT_GET);
+        }
+
         public void BenefitInfo()
         {
             Send(new CMD_BENEFIT_INFOCS(), CmdID.NTF_BENEFIT_INFO);
@@ -133,6 +151,7 @@ namespace Assets.GameLogic.GameModules.BenefitModule
                 }
             }
             FireRefreshListEvent();
+            CheckAndOpenWelfareBox();
         }
 
         private void OnBenefitGet(ref byte[] data, int msgLen)

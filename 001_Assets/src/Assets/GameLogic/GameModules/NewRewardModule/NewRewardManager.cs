@@ -62,6 +62,18 @@ namespace Assets.GameLogic.GameModules.NewRewardModule
         {
             Reward = info.m_stReward;
             CoolDownTime = (uint)(Time.realtimeSinceStartup + info.m_dwCoolDown);
+            if (NewRewardUI.Instance != null)
+            {
+                if (info.m_cResult == (byte)CONSTANT.SC_NEW_AWARD_END)
+                {
+                    NewRewardUI.Instance.HideUI();
+                }
+                else
+                {
+                    NewRewardUI.Instance.RefreshCD();
+                    NewRewardUI.Instance.RefreshView();
+                }
+            }
         }
     }
 }
