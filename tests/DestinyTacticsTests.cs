@@ -4,6 +4,9 @@ using Assets.Core;
 using Assets.GameLogic.GameModules.BuddyModule;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.DestinyModule;
+using Assets.GameLogic.GameModules.TattooModule;
+using Assets.GameLogic.GameModules.MiracleModule;
+using Assets.GameLogic.GameModules.ItemBagModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
 using GameServerStandIn;
@@ -120,5 +123,124 @@ public class DestinyTacticsTests : IDisposable
             && Module<DestinyManager>.Instance.CurrentDestinyInfo.DestinyStoneInfo[7].m_destinyStoneAstrolabe[0].m_items[0].m_dwObjID == 5003);
         DestinyStonePkg stones = Assert.Single(Module<DestinyManager>.Instance.CurrentDestinyInfo.DestinyStoneInfo).Value;
         Assert.Equal(5003u, stones.m_destinyStoneAstrolabe[0].m_items[0].m_dwObjID);
+    }
+
+    private static string Bag(params (int id, int pos, int num)[] items)
+    {
+        return "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10, 'm_astPackObj': [ "
+            + string.Join(", ", items.Select(i => "{ 'm_dwBaseID': " + i.id + ", 'm_bPos': " + i.pos + ", 'm_bNum': " + i.num + " }")) + " ] } }";
+    }
+
+    private static string StoneSlot(int obj, int attr, int value)
+    {
+        return "{ 'm_dwObjID': " + obj + ", 'm_wAttr': " + attr + ", 'm_wAttrAddValue': " + value + " }";
+    }
+
+    private static GameObject Button(GameObject parent, GameObject target, string function)
+    {
+        GameObject button = NGUITools.AddChild(parent);
+        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+        message.target = target;
+        message.functionName = function;
+        return button;
+    }
+
+    [Fact]
+    public void J25_DestinyStones()
+    {
+        string empty = StoneSlot(0, 0, 0);
+        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 3000)) + ", " + Bag((5002, 0, 2)) + ","
+            + " { 'class': 'CMD_DESTINY_STONE_INFOSC', 'fields': { 'm_dwRoleID': 7, 'm_stDestinyStonePkg': { 'm_destinyStoneAstrolabe': [ { 'm_items': [ "
+            + StoneSlot(5001, 0, 15) + ", " + empty + ", " + empty + ", " + empty + ", " + empty + " ] } ] } } } ],"
+            + " 'CMD_DESTINY_STONE_REMOVECS': [ { 'class': 'CMD_DESTINY_STONE_REMOVESC', 'fields': { 'm_dwRoleID': 7 } } ] }");
+        Frames(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null && ItemBag.Instance.GetItemCountByID(5002) == 2);
+
+        Host.Execute("open Destiny");
+        DestinyUIView view = MainUI.Instance.GetUIBlock("Destiny").GetComponent<DestinyUIView>();
+        Assert.Equal(("Arthur", "item5001", "role_physicAttack: 15", "Dstone3", "3000"),
+            (view.Gr.GetComponentInChildren<DestinyUICell>().Name.text, view.stone_0.spriteName, view.stone_vales[0].text, view.bgstone[0].spriteName, view.ShowNumber.text));
+
+        GameObject mosaic = NGUITools.AddChild(view.gameObject, PlaceholderPrefab.Build("Mosaic", typeof(DestinyUIMosaic)));
+        view.Mosaic = mosaic;
+        Host.Execute("click UI Root/Default/Destiny/Slot0");
+        Assert.Equal(("2", "item5002", false), (mosaic.GetComponent<DestinyUIMosaic>().lable_1.text, mosaic.GetComponent<DestinyUIMosaic>().uisprite_1.spriteName, mosaic.GetComponent<DestinyUIMosaic>().uisprite_0.gameObject.activeSelf));
+        UICamera.Click(Button(mosaic, mosaic, "Remove"));
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Frames(() => !view.stone_0.enabled);
+        CMD_DESTINY_STONE_REMOVECS remove = Request<CMD_DESTINY_STONE_REMOVECS>();
+        Assert.Equal((7u, 0, 0), (remove.m_dwRoleID, remove.m_bDestinyStoneAstrolabeType, remove.m_bDestinyStoneItemPosition));
+        Assert.Equal(("", "Dstone1"), (view.stone_vales[0].text, view.bgstone[0].spriteName));
+    }
+
+    [Fact]
+    public void DestinyShop_BuysOnlyWithEnoughStones()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 1200)) + " ],"
+            + " 'CMD_DESTINY_STONE_COMPOUNDCS': [ { 'class': 'CMD_DESTINY_STONE_COMPOUNDSC', 'fields': { 'm_bResult': 0 } } ] }");
+        Frames(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_DESTINY_STONE_COUNT) != 0);
+
+        Host.Execute("open DestinyShop");
+        DestinyShopUIView shop = MainUI.Instance.GetUIBlock("DestinyShop").GetComponent<DestinyShopUIView>();
+        Assert.Equal(3, shop.Gr.GetComponentsInChildren<DestinyShopUICell>().Length);
+        Assert.Equal(("1000", "250", "role_physicAttack:10 - 20\n"), (shop.buyValue.text, shop.SellValue.text, shop.Att.text));
+        Host.Execute("click UI Root/Default/DestinyShop/BtnBuy");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Frames(() => UIMsgCenter.IsTextInBubble("buy_success"));
+        Assert.Equal(5001u, Request<CMD_DESTINY_STONE_COMPOUNDCS>().m_dwObjectID);
+
+        DestinyShopUIView._curitemId = 5003;
+        Host.Execute("click UI Root/Default/DestinyShop/BtnBuy");
+        Assert.True(UIMsgCenter.IsTextInBubble("Destiny_Shop_NOT"));
+        Assert.Single(_server.Requests.OfType<CMD_DESTINY_STONE_COMPOUNDCS>());
+    }
+
+    [Fact]
+    public void J29_WingUpgrade()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", " + Bag((5101, 0, 5)) + ","
+            + " { 'class': 'CMD_MIRACLE_INFOSC', 'fields': { 'm_bType': 1, 'm_bWingID': 1, 'm_bWingStar': 2, 'm_wWingMerit': 25, 'm_petRoleBase': { 'm_szName': '' } } } ],"
+            + " 'CMD_MIRACLE_WING_UPGRADECS': [ { 'class': 'CMD_MIRACLE_WING_UPGRADESC', 'fields': { 'm_bType': 1, 'm_bWingID': 2, 'm_bResult': 7 } } ] }");
+        Frames(() => MiracleMgr.Instance.WingMgr.WingData != null && ItemBag.Instance.GetItemCountByID(5101) == 5);
+        CharacterManager.Instance.Master.transform.Find("Appearance").gameObject.AddComponent<Animation>();
+
+        Host.Execute("open WingUpgrade");
+        Host.Execute("open WingUpgrade");
+        Host.Execute("open WingUpgrade");
+        WingUpgradeView view = MainUI.Instance.GetUIBlock("WingUpgrade").GetComponent<WingUpgradeView>();
+        Assert.Equal(("Feather Wing", "Flame Wing", "25.00%"), (view.curWingName.text, view.nextWingName.text, view.rationText.text));
+        Host.Execute("click UI Root/Default/WingUpgrade/BtnUpgrade");
+        Frames(() => view.succBox.activeSelf);
+        CMD_MIRACLE_WING_UPGRADECS upgrade = Request<CMD_MIRACLE_WING_UPGRADECS>();
+        Assert.Equal((1, 25, 2), (upgrade.m_bWingID, upgrade.m_wWingMerit, upgrade.m_bCurrency));
+        Assert.Equal(("Flame Wing", "Storm Wing"), (view.curWingName.text, view.nextWingName.text));
+    }
+
+    [Fact]
+    public void J27_TattooBag()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ","
+            + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 3, 'm_bCapacity': 4, 'm_astPackObj': [ { 'm_dwBaseID': 6001, 'm_bPos': 0, 'm_bNum': 3 } ] } },"
+            + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 4, 'm_dwObjectID': 7, 'm_bCapacity': 1 } } ],"
+            + " 'CMD_TATTOO_WEARCS': [ { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 3, 'm_bCapacity': 4 } },"
+            + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 4, 'm_dwObjectID': 7, 'm_bCapacity': 1, 'm_astPackObj': [ { 'm_dwBaseID': 6001, 'm_bPos': 0, 'm_bNum': 3 } ] } } ] }");
+        Frames(() => TattooModule.Instance.TattooBag.Container.GetObjectCount() == 1);
+
+        Host.Execute("open TattooBag");
+        TattooBagView view = TattooBagView.Instance;
+        view.BagTable.MaxColumns = 3;
+        view.BagTable.MaxRows = 2;
+        Host.Execute("open TattooBag");
+        Host.Execute("open TattooBag");
+        TattooBagCell[] bag = view.BagTable.GetComponentsInChildren<TattooBagCell>();
+        Assert.Equal(("Tiger", "Lv.3", false, "icon_lock"), (bag[0].NameLabel.text, bag[0].level.text, bag[1].IconSprite.enabled, bag[5].IconSprite.spriteName));
+        Assert.Equal((false, "tactics_lock"), (view.WearTable.cells[0].IconSprite.enabled, view.WearTable.cells[1].IconSprite.spriteName));
+
+        UICamera.Click(bag[0].gameObject);
+        UICamera.Click(bag[0].gameObject);
+        Frames(() => view.WearTable.cells[0].IconSprite.enabled);
+        CMD_TATTOO_WEARCS wear = Request<CMD_TATTOO_WEARCS>();
+        Assert.Equal((1, 0, 0, 7u), (wear.m_bOn, wear.m_bBagPos, wear.m_bWearPos, wear.m_dwRoleID));
+        Assert.Equal(("Tiger", "+18"), (view.WearTable.cells[0].NameLabel.text, view.WearTable.cells[0].LevelLabel.text));
+        Assert.Null(bag[0].CellObject);
     }
 }

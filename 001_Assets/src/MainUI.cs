@@ -70,6 +70,11 @@ public class MainUI : MonoBehaviour
         { "TrumpetUI", new[] { typeof(TrumpetUI) } },
         { "ChatView", new[] { typeof(ChatView) } },
         { "FormationUI", new[] { typeof(BuddyTeamView), typeof(FormationView) } },
+        { "Destiny", new[] { typeof(DestinyUIView) } },
+        { "DestinyShop", new[] { typeof(DestinyShopUIView) } },
+        { "WingUpgrade", new[] { typeof(WingUpgradeView) } },
+        { "TattooBag", new[] { typeof(TattooBagView) } },
+        { "SoulCatch", new[] { typeof(SoulCatchView) } },
     };
 
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
@@ -100,6 +105,10 @@ public class MainUI : MonoBehaviour
         { "FormationUI", new[] { "TeamTable/CellObject=TeamBuddyCell" } },
         { "Tactics", new[] { "StarManager/Prefabs#12=StarMap" } },
         { "StarMap", new[] { "Nodes0:BoxCollider", "Nodes1:BoxCollider", "Nodes2:BoxCollider", "Nodes3:BoxCollider", "Nodes4:BoxCollider", "Nodes5:BoxCollider", "Nodes6:BoxCollider", "Nodes7:BoxCollider", "Nodes8:BoxCollider", "Nodes9:BoxCollider" } },
+        { "Destiny", new[] { "stone_vales#5", "bgstone#5", "HightLight#5", "Clone=DestinyUICell", "CharactorDetailObj=CharactorDetail" } },
+        { "DestinyShop", new[] { "Clone=DestinyShopUICell" } },
+        { "WingUpgrade", new[] { "curChar/Ground+", "curChar:Camera,UITexture", "nextChar/Ground+", "nextChar:Camera,UITexture" } },
+        { "TattooBag", new[] { "BagTable/CellObject=TattooBagCell", "WearTable/cells#2" } },
     };
 
     // "path:Function"; with a path "child/button" the button calls the function on that child's components.
@@ -133,6 +142,9 @@ public class MainUI : MonoBehaviour
         { "ArmyGroupUI", new[] { "DisableCancleBtn:CancelAG", "DisableApplyBtn:OpenApplyInfo", "BtnBag:OpenAGBag" } },
         { "RelationshipUI", new[] { "BtnFriends:OnFriends", "BtnEnemies:OnEnemies", "BtnBlacklist:OnBlacklist", "BtnRecent:OnRecentContacts", "BtnAdd:OnAddFriend", "box/BtnOK:OnBtnOKClick", "box/BtnCancel:OnBtnCancelClick" } },
         { "TrumpetUI", new[] { "BtnSubmit:OnSubmit", "BtnClose:OnClose" } },
+        { "Destiny", new[] { "Slot0:OpenInster", "Slot1:OpenInster", "Slot2:OpenInster", "Slot3:OpenInster", "Slot4:OpenInster" } },
+        { "DestinyShop", new[] { "BtnBuy:OnBuyItem" } },
+        { "WingUpgrade", new[] { "BtnUpgrade:OnUpgrade", "BtnConUpgrade:OnConUpgrade" } },
     };
 
     public MainButtonController ButtonController

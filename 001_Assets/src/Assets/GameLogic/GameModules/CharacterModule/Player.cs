@@ -52,6 +52,11 @@ namespace Assets.GameLogic.GameModules.CharacterModule
             return _roleDynamicInfo.m_dwBaseID;
         }
 
+        public PackObjContainer TattooContainer
+        {
+            get { return Module<PackObjManager>.Instance.GetContainer(TattooModule.TattooModule.TattooWearContainer, GetRoleID(), true); }
+        }
+
         /// <summary>
         /// The tip shown for the role: its name and level.
         /// </summary>

@@ -69,6 +69,13 @@ namespace Assets.GameLogic.GameModules.PackModule
             {
                 return null;
             }
+            if (GetTattooData(id) != null)
+            {
+                TattooObj tattoo = new TattooObj();
+                tattoo.Initialize(data);
+                tattoo.Level = num;
+                return tattoo;
+            }
             if (GetEquipData(id) != null)
             {
                 EquipObj equip = new EquipObj();
