@@ -13,6 +13,8 @@ using Host = UnityPlayer.Player;
 
 public class TowerArenaTests : IDisposable
 {
+    private const string Bag = "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 20 } }";
+
     private StandInServer _server;
 
     private void Start(string replies, string pushed = null)
@@ -144,5 +146,63 @@ public class TowerArenaTests : IDisposable
         Frames(() => all != null && all.Last().DeName == "F6");
         Assert.Equal(new[] { "F2", "F3", "F4", "F5", "F6" }, all.Select(l => l.DeName));
         Assert.Equal(new[] { "F2", "F5" }, own.Skip(own.Count - 2).Select(l => l.DeName));
+    }
+
+    [Fact]
+    public void J22_Arena()
+    {
+        Start("'CMD_ABATTOIR_FIGHICS': [ { 'class': 'CMD_ABATTOIR_FIGHISC', 'fields': { 'm_sCoolDate': 30 } }, "
+            + "{ 'class': 'CMD_ABATTOIR_INFOSC', 'fields': { 'm_dwFightCount': 4, 'm_dwWinningStreak': 2, 'm_dwGold': 300, 'm_dwItemId': 201, "
+            + "'m_dwToalGolds': 1200, 'm_dwItemToal': 3 } }, { 'class': 'CMD_ABATTOIR_FIGHT_REPORTSC', 'fields': { 'm_stFightRecord': { "
+            + "'m_szAttackName': 'Arthur', 'm_dwAttackWinningStreaks': 1, 'm_szDefenceName': 'Bob', 'm_bIsAttackerWin': 1, 'm_szReplayUUID': 'R1' } } } ]", Bag);
+        Host.Execute("open QUAinshowUI");
+        QUAinshowUI view = MainUI.Instance.GetUIBlock("QUAinshowUI").GetComponent<QUAinshowUI>();
+        for (int i = 0; i < 5; i++)
+        {
+            view.Poster_lab.Add(NGUITools.AddChild(view.gameObject).AddComponent<UILabel>());
+        }
+        GameObject cd = new GameObject("ArenaCD");
+        ArenaCD arenaCD = cd.AddComponent<ArenaCD>();
+        arenaCD.Label = cd.AddComponent<UILabel>();
+
+        Host.Execute("click UI Root/Default/QUAinshowUI/BtnJoin");
+        Assert.Equal(1, Request<CMD_ABATTOIR_FIGHICS>().m_bPlaceholder);
+        Frames(() => view.Poster_lab[0].text != "");
+        Assert.Equal("QUA_Show_LOgWin1", view.Poster_lab[0].text);
+        Assert.Equal("BattleState", StateManager.Instance.CurrentStateName);
+        cd.SetActive(false);
+        cd.SetActive(true);
+        Host.Execute("wait 2");
+        Assert.Equal("00:00:29", arenaCD.Label.text);
+
+        Host.Execute("open QUAinshowUI");
+        Host.Execute("open QUAinshowUI");
+        Assert.Equal(("1200", "3", "item0201"), (view.reward1_lab.text, view.reward3_lab.text, view.reward2_sp.spriteName));
+    }
+
+    [Fact]
+    public void J23_Lottery()
+    {
+        string prizes = string.Join(", ", new[] { 101, 102, 201, 301, 5001, 5002 }.Select(id => "{ 'm_dwTreasureType': 1, 'm_dwItemId': " + id + " }"));
+        Start("'CMD_LOTTERY_HUNTCS': [ { 'class': 'CMD_LOTTERY_HUNTSC', 'fields': { 'm_dwResult': 0, 'm_dwItemId': 201 } } ]",
+            Bag + ", { 'class': 'CMD_LOTTERY_INFOSC', 'fields': { 'm_astTreasure': [ " + prizes + " ], 'm_adwGoldPerTime': [ 10, 20, 30, 40 ], "
+            + "'m_dwHeroKeyID': 301, 'm_dwDragonKeyID': 5003 } }");
+        Frames(() => Assets.GameLogic.GameModules.LotteryManager.LotteryManager.Instance.getTreasureItem1().Length == 6);
+        Host.Execute("open LotteryUI_Main");
+        LotteryUI_Main menu = MainUI.Instance.GetUIBlock("LotteryUI_Main").GetComponent<LotteryUI_Main>();
+        Assert.Equal(("500", "0"), (menu.CystalLabel.text, menu.HeroKeyLabel.text));
+
+        Host.Execute("click UI Root/Default/LotteryUI_Main/BtnPlace_Hero");
+        LotteryUI_Content wheel = MainUI.Instance.GetUIBlock("LotteryUI_Content").GetComponent<LotteryUI_Content>();
+        Assert.Equal(6, wheel.picker.getElementCount());
+        wheel.targetCycler.notifyTarget = wheel.gameObject;
+        wheel.targetCycler.onStopMessage = "LotteryStopedListener";
+        Host.Execute("click UI Root/Default/LotteryUI_Content/BtnOne");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Assert.Equal((1u, 0u), (Request<CMD_LOTTERY_HUNTCS>().m_dwType, Request<CMD_LOTTERY_HUNTCS>().m_dwTimes));
+        Frames(() => wheel.LabelOne.text == "worldmap_stop");
+        Host.Execute("click UI Root/Default/LotteryUI_Content/BtnOne");
+        Frames(() => wheel.DialogResult.activeSelf);
+        Assert.Equal(("Iron Ore", "Iron Ore", "lottery_onetime"), (wheel.DialogResult_Name.text, wheel.picker.CurrentLabelTitle, wheel.LabelOne.text));
     }
 }

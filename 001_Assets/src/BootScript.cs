@@ -21,6 +21,7 @@ public class BootScript : MonoBehaviour
         BuildUIRoot();
         _ = Module<CharacterManager>.Instance;
         _ = Module<PackObjManager>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.LotteryManager.LotteryManager>.Instance;
         _ = Module<GetServerTimeManager>.Instance;
         _ = Module<RelationshipManager>.Instance;
         _ = Module<Assets.GameLogic.GameModules.BuddyModule.BuddyManager>.Instance;

@@ -75,6 +75,9 @@ public class MainUI : MonoBehaviour
         { "WingUpgrade", new[] { typeof(WingUpgradeView) } },
         { "TattooBag", new[] { typeof(TattooBagView) } },
         { "SoulCatch", new[] { typeof(SoulCatchView) } },
+        { "QUAinshowUI", new[] { typeof(QUAinshowUI) } },
+        { "LotteryUI_Main", new[] { typeof(LotteryUI_Main) } },
+        { "LotteryUI_Content", new[] { typeof(LotteryUI_Content) } },
     };
 
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
@@ -145,6 +148,9 @@ public class MainUI : MonoBehaviour
         { "Destiny", new[] { "Slot0:OpenInster", "Slot1:OpenInster", "Slot2:OpenInster", "Slot3:OpenInster", "Slot4:OpenInster" } },
         { "DestinyShop", new[] { "BtnBuy:OnBuyItem" } },
         { "WingUpgrade", new[] { "BtnUpgrade:OnUpgrade", "BtnConUpgrade:OnConUpgrade" } },
+        { "QUAinshowUI", new[] { "BtnJoin:JoinWar", "MyLog:MyLog", "BtnClose:OnClose", "BtnRankClose:CloseRank" } },
+        { "LotteryUI_Main", new[] { "BtnPlace_Hero:goToPlaceHero", "BtnPlace_Dragon:goToPlaceDragon", "BtnPlace_God:goToPlaceGod", "BtnPlace_GodCountry:goToPlaceGodCountry" } },
+        { "LotteryUI_Content", new[] { "BtnOne:OnOneTime", "BtnBack:OnBack", "BtnClose:OnClose", "BtnContinue:OnContinue" } },
     };
 
     public MainButtonController ButtonController
