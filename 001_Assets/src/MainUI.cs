@@ -41,6 +41,7 @@ public class MainUI : MonoBehaviour
         { "EquipForge", new[] { typeof(EquipForge) } },
         { "ItemBagUI", new[] { typeof(CharactorView), typeof(ItemBagView) } },
         { "GiftCode", new[] { typeof(GiftCode) } },
+        { "BulletinBoard", new[] { typeof(BulletinBoard) } },
         { "DailyGoalUI", new[] { typeof(DailyGoalUI) } },
         { "NewRewardUI", new[] { typeof(NewRewardUI) } },
         { "LogInRewardUI", new[] { typeof(LogInRewardView) } },
