@@ -28,7 +28,8 @@ public class FriendsTests : IDisposable
 
     public void Dispose()
     {
-        foreach (string block in new[] { "RelationshipUI", "PlayersNearby", "TrumpetUI", "ChatView" })
+        InvitationUIView.SetInvitation(null);
+        foreach (string block in new[] { "RelationshipUI", "PlayersNearby", "TrumpetUI", "ChatView", "InvitationUI" })
         {
             MainUI.Instance.ShowUIBlock(block, false);
         }
@@ -76,7 +77,8 @@ public class FriendsTests : IDisposable
     [Fact]
     public void J30_FriendsAndInvitations()
     {
-        Start(@"{ 'CMD_RELATION_LISTCS': [ { 'class': 'CMD_RELATION_LISTSC', 'fields': { 'm_bType': 0, 'm_astList': [
+        Start(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 11, 'm_wInvID': 5, 'm_bType': 1, 'm_dwMapID': 20004, 'm_szName': 'Bors' } } ],
+                  'CMD_RELATION_LISTCS': [ { 'class': 'CMD_RELATION_LISTSC', 'fields': { 'm_bType': 0, 'm_astList': [
                     { 'm_dwGUID': 12, 'm_szName': 'Kay', 'm_wLevel': 25, 'm_dwBaseID': 1, 'm_szGangName': 'Table', 'm_szMood': 'Tired', 'm_bOnline': 0, 'm_bFriendType': 2 },
                     { 'm_dwGUID': 13, 'm_szName': 'Lancelot', 'm_wLevel': 41, 'm_dwBaseID': 1, 'm_szGangName': 'Lake', 'm_szMood': '', 'm_bOnline': 1, 'm_bFriendType': 2 },
                     { 'm_dwGUID': 11, 'm_szName': 'Bors', 'm_wLevel': 30, 'm_dwBaseID': 1, 'm_szGangName': 'Table', 'm_szMood': 'Ready', 'm_bOnline': 1, 'm_bFriendType': 1 } ] } } ],
@@ -114,6 +116,14 @@ public class FriendsTests : IDisposable
         UICamera.Click(rows[0].gameObject);
         ClickTipButton(4);
         Assert.Equal((true, "Bors"), (ChatView.Instance.Opened(), ChatView.Instance.privateName.text));
+
+        Player.Execute("open InvitationUI");
+        InvitationUIView invitation = MainUI.Instance.GetUIBlock("InvitationUI").GetComponent<InvitationUIView>();
+        Assert.Equal(("Invitation from Bors", "Join me in Misty Forest: we both earn the reward."), (invitation.from.text, invitation.body.text));
+        Player.Execute("click UI Root/Default/InvitationUI/BtnAccept");
+        CMD_RELATION_INVITATION_ACKCS ack = Request<CMD_RELATION_INVITATION_ACKCS>(r => true);
+        Assert.Equal((11u, (ushort)5, (byte)CONSTANT.RELATION_RE_ACCEPT), (ack.m_dwGUID, ack.m_wInvID, ack.m_bReply));
+        Assert.False(MainUI.Instance.GetUIBlock("InvitationUI").Opened);
     }
 
     [Fact]
@@ -188,5 +198,22 @@ public class FriendsTests : IDisposable
         }
         manager.RefreshNearbyListEventHandler -= handler;
         Assert.Equal((2, 2, 1, 2), (fired, shown.Count, manager.CurNearbyPage, manager.NearbyPageCnt));
+    }
+
+    [Fact]
+    public void Invitation_ClearedByClosing_SendsNoAnswer()
+    {
+        Start(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 11, 'm_wInvID': 6, 'm_bType': 0, 'm_dwMapID': 999, 'm_szName': 'Kay' } } ] }");
+        Until(() => InvitationUIView.invitation != null);
+        Player.Execute("open InvitationUI");
+        InvitationUIView view = MainUI.Instance.GetUIBlock("InvitationUI").GetComponent<InvitationUIView>();
+        Assert.Equal(("Invitation from Kay", ""), (view.from.text, view.body.text));
+        Player.Execute("click UI Root/Default/InvitationUI/BtnDeny");
+        Assert.Equal((byte)CONSTANT.RELATION_RE_DENY, Request<CMD_RELATION_INVITATION_ACKCS>(r => true).m_bReply);
+        Player.Execute("open InvitationUI");
+        Player.Execute("click UI Root/Default/InvitationUI/BtnIgnore");
+        Player.Execute("wait 20");
+        Assert.Single(_server.Requests.OfType<CMD_RELATION_INVITATION_ACKCS>());
+        Assert.False(MainUI.Instance.GetUIBlock("InvitationUI").Opened);
     }
 }

@@ -37,6 +37,7 @@ namespace Assets.GameLogic.GameModules.RelationshipModule
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_RELATION_OP, OnRelationOp);
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_RELATION_LIST, OnRelationList);
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_RELATION_GETNEAR, OnPlayersNearby);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_RELATION_INVITATION_ACK, OnInvitation);
         }
 
         public void RequestPlayerInfos(string name, string receiver)
@@ -149,6 +150,13 @@ namespace Assets.GameLogic.GameModules.RelationshipModule
             {
                 RefreshNearbyListEventHandler(_nearby, reply.m_wPage == 0);
             }
+        }
+
+        private void OnInvitation(ref byte[] data, int msgLen)
+        {
+            CMD_RELATION_INVITATION_ACKSC invitation = new CMD_RELATION_INVITATION_ACKSC();
+            invitation.Decode(ref data, 0, msgLen);
+            InvitationUIView.SetInvitation(invitation);
         }
     }
 }
