@@ -36,7 +36,7 @@ public partial class GuildTests
         Host.Execute("open ArmyGroupUI");
         ArmyGroupUIView view = MainUI.Instance.GetUIBlock("ArmyGroupUI").GetComponent<ArmyGroupUIView>();
         PrepareAddButton(view);
-        Frames(() => view.State2.activeSelf);
+        Frames(() => view.State2.activeSelf && view.ManagerList.GetComponentsInChildren<AGManagerItem>().Length == 2 && view.ApplyLabel.text != "");
 
         AGManagerItem[] rows = view.ManagerList.GetComponentsInChildren<AGManagerItem>();
         Assert.Equal(new[] { "[FFFFFF]Arthur", "[7F7F7F]Gawain" }, rows.Select(r => r.NameLabel.text));

@@ -5,6 +5,7 @@ using System.IO;
 using Assets.Core;
 using Assets.GameLogic;
 using Assets.Core.ResMgr;
+using Assets.GameLogic.GameModules.ChatModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.GameSettingModule;
 using Assets.GameLogic.GameModules.ServerTime;
@@ -162,6 +163,33 @@ public class SettingsTests : IDisposable
             view.videoSlider.functionName = "VideoQualitySetting";
             view.lable_btnWechat.gameObject.AddComponent<UILocalize>();
         }
+    }
+
+    [Fact]
+    public void J52_SystemMessages()
+    {
+        Start("{}");
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(PlaceholderPrefab.Build("SystemMessage", typeof(SystemMessageView)));
+        EngineLoop.Frame();
+        SystemMessageView view = go.GetComponent<SystemMessageView>();
+        for (int i = Module<ChatManager>.Instance.SystemMessages.Count; i >= 0; i--)
+        {
+            view.ShowNextMsg();
+        }
+        view.SystemMsg.SetActiveRecursively(false);
+
+        view.HintNewRole(12);
+        view.HintNewRole(12);
+        EngineLoop.Frames(3);
+        Assert.True(view.SystemMsg.activeSelf);
+        Assert.Equal(Localization.GetString("client_message_15"), view.SystemLabel.text);
+        Assert.Single(Module<ChatManager>.Instance.SystemMessages, m => m.content == view.SystemLabel.text);
+
+        UIMsgCenter.SystemNotify("Server restarts soon", true);
+        Assert.Equal(Localization.GetString("client_message_15"), view.SystemLabel.text);
+        view.ShowNextMsg();
+        Assert.Equal("Server restarts soon", view.SystemLabel.text);
+        UnityEngine.Object.Destroy(go);
     }
 
     [Fact]

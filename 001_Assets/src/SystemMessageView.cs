@@ -224,8 +224,8 @@ public class SystemMessageView : MonoBehaviour
 		if (level != _oldLevel)
 		{
 			// 玩家升级
-			Dictionary<object, RoleBaseParam> datas = Assets.Core.Module<CharacterManager>.Instance.GetPlayerDatas().Data;
-			foreach (KeyValuePair<object, RoleBaseParam> param in datas)
+			Dictionary<Int16, RoleBaseParam> datas = Assets.Core.Module<CharacterManager>.Instance.GetPlayerDatas().Data;
+			foreach (KeyValuePair<Int16, RoleBaseParam> param in datas)
 			{
 				if (param.Value.recruitLevel > _oldLevel
 					&& param.Value.recruitLevel <= level)

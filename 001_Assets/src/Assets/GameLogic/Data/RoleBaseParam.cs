@@ -19,6 +19,7 @@ namespace Assets.GameLogic.Data
         public Int16 skillID;
         public Int16 offsetY;
         public Int16 orthographicSize;
+        public Int16 recruitLevel;
 
         public Int16 Key()
         {
@@ -36,6 +37,7 @@ namespace Assets.GameLogic.Data
             skillID = TableReader.Int16(s);
             offsetY = TableReader.Int16(s);
             orthographicSize = TableReader.Int16(s);
+            recruitLevel = TableReader.Int16(s);
         }
     }
 }

@@ -11,6 +11,8 @@ namespace Assets.GameLogic.GameModules.ChatModule
         private const int ClientMessageType = 0;
 
         private readonly List<ChatMessage> _systemMessages = new List<ChatMessage>();
+        private int _shownCount;
+        private bool _showing;
 
         public List<ChatMessage> SystemMessages
         {
@@ -20,6 +22,19 @@ namespace Assets.GameLogic.GameModules.ChatModule
         public void OnClientMessage(string msg, string name, int channel)
         {
             _systemMessages.Add(new ChatMessage(ClientMessageType, channel, name, msg));
+            if (!_showing)
+            {
+                ShowNextMsg();
+            }
+        }
+
+        public void ShowNextMsg()
+        {
+            _showing = _shownCount < _systemMessages.Count && SystemMessageView.Instance != null;
+            if (_showing)
+            {
+                SystemMessageView.Instance.ShowSystemMsg(_systemMessages[_shownCount++].content);
+            }
         }
 
         public void SendMessage(ChatMessage chat)

@@ -1,12 +1,18 @@
+using System.Collections.Generic;
+
 namespace Assets.GameLogic.GameModules.MessageModule
 {
     public class MessageModule
     {
         public MessageManager MessageMgr { get; private set; }
+        public List<DisplayerMessage> LeftList { get; private set; }
+        public List<DisplayerMessage> RightList { get; private set; }
 
         private MessageModule()
         {
             MessageMgr = new MessageManager();
+            LeftList = new List<DisplayerMessage>();
+            RightList = new List<DisplayerMessage>();
         }
 
         public void Update()
