@@ -205,4 +205,33 @@ public class ActivityTests : IDisposable
         Assert.Equal("Lions", PVPImperialRankUIView.PVPImperial_Winer);
         Assert.Equal("2 Lions 30", rank.SelfItem.Ranking.text + " " + rank.SelfItem.Name.text + " " + rank.SelfItem.Score.text);
     }
+
+    [Fact]
+    public void J18_CountDown()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GOLD, 100) + " ] }");
+        Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap = new Assets.GameLogic.GameModules.Worldmap.SceneMap { Id = 102 };
+        Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
+        PVPImperialAGBattleUIView.isPVPImperial = false;
+        Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
+        CountDownView.SetCountDownTime(30, 3);
+        Player.Execute("open CountDownUI");
+        Player.Execute("wait 165");
+        string path = "UI Root/Default/CountDownUI/";
+        CountDownView view = Player.Find(path).GetComponent<CountDownView>();
+        Assert.Equal(("00:00:24", "countdown_revive", true), (view.label_time.text, view.spt_reason.spriteName, view.funcQuickRevive.activeSelf));
+
+        Player.Execute("click " + path + "funcQuickRevive");
+        UIMsgBox box = UIMsgCenter.Instance.MessageBox;
+        Assert.True(box.gameObject.activeInHierarchy);
+        UICamera.Click(box.CheckBox.gameObject);
+        UICamera.Click(box.YesButton);
+        CMD_DUNGEON_QUICK_REVIVECS revive = Request<CMD_DUNGEON_QUICK_REVIVECS>();
+        Assert.Equal((102u, (byte)1), (revive.m_dwMapID, revive.m_bCurr));
+        Assert.False(Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint);
+
+        Player.Execute("click " + path + "funcQuickRevive");
+        Until(() => _server.Requests.OfType<CMD_DUNGEON_QUICK_REVIVECS>().Count() == 2);
+        Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
+    }
 }

@@ -80,6 +80,7 @@ public class MainUI : MonoBehaviour
         { "QUAinshowUI", new[] { typeof(QUAinshowUI) } },
         { "LotteryUI_Main", new[] { typeof(LotteryUI_Main) } },
         { "LotteryUI_Content", new[] { typeof(LotteryUI_Content) } },
+        { "CountDownUI", new[] { typeof(CountDownView) } },
     };
 
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
@@ -154,6 +155,7 @@ public class MainUI : MonoBehaviour
         { "QUAinshowUI", new[] { "BtnJoin:JoinWar", "MyLog:MyLog", "BtnClose:OnClose", "BtnRankClose:CloseRank" } },
         { "LotteryUI_Main", new[] { "BtnPlace_Hero:goToPlaceHero", "BtnPlace_Dragon:goToPlaceDragon", "BtnPlace_God:goToPlaceGod", "BtnPlace_GodCountry:goToPlaceGodCountry" } },
         { "LotteryUI_Content", new[] { "BtnOne:OnOneTime", "BtnBack:OnBack", "BtnClose:OnClose", "BtnContinue:OnContinue" } },
+        { "CountDownUI", new[] { "funcQuickRevive:OnQuickRevive" } },
     };
 
     public MainButtonController ButtonController

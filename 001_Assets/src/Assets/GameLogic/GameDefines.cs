@@ -51,6 +51,7 @@ namespace Assets.GameLogic
             public static int OneMoney = 20;
             public static int HireCatcherCost = 50;
             public static int HireCatcherID = 4;
+            public static int reviveItemID = 401;
             public static int TavernCost1 = 20;
             public static int TavernCost2 = 100;
             public static int TavernFreeCount = 5;
