@@ -4,18 +4,6 @@ namespace Assets.Core.Log
 {
 }
 
-namespace Assets.GameLogic.GameStates
-{
-}
-
-namespace Assets.GameLogic.GameModules.ServerTime
-{
-}
-
-namespace Assets.GameLogic.GameModules.Account
-{
-}
-
 namespace Dao
 {
 }
@@ -41,10 +29,6 @@ namespace Assets.GameLogic.GameData
 }
 
 namespace Assets.GameLogic.GameModules.TicDownModule
-{
-}
-
-namespace Assets.Core.Module
 {
 }
 
@@ -160,18 +144,6 @@ namespace Assets.Core.SceneLoader
 {
 }
 
-namespace Assets.GameLogic.GameModules.VIPModule
-{
-}
-
-namespace Assets.GameLogic.GameModules.ItemModule
-{
-}
-
-namespace Assets.GameLogic.GameModules.ItemBagModule
-{
-}
-
 namespace Assets.Core.UIManager
 {
 }
@@ -216,10 +188,6 @@ namespace Assets.GameLogic.Enemies
 {
 }
 
-namespace Assets.GameLogic.GameModules.ArmyGroupModule
-{
-}
-
 namespace Assets.GameLogic.GameModules.BroadCastModule
 {
 }
@@ -257,10 +225,6 @@ namespace Assets.GameLogic.GameModules.TriggerModule
 }
 
 namespace Assets.GameLogic.Modules.CityScene
-{
-}
-
-namespace Assets.GameLogic.Pioneer
 {
 }
 
