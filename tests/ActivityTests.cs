@@ -234,4 +234,32 @@ public class ActivityTests : IDisposable
         Until(() => _server.Requests.OfType<CMD_DUNGEON_QUICK_REVIVECS>().Count() == 2);
         Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
     }
+
+    [Fact]
+    public void J17_MultiplayerRooms()
+    {
+        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.Version, 40) + @", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10 } } ],
+                  'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS': [ { 'class': 'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOSC', 'fields': { 'm_DungeonList': [ 20004 ], 'm_DailyCount': 196609 } } ],
+                  'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS': [ { 'class': 'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTSC', 'fields': { 'm_RoomList': [
+                      { 'm_RoomID': 11, 'm_PlayerList': [ { 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_cArmyRank': 2 } ] } ] } } ] }");
+        Player.Execute("open MultiplayerUIScene");
+        Player.Execute("wait 1");
+        ActivityManager.Instance.SendMulityplayerGetInfoCS(8);
+        MultiplayerDate.ActiveID = 8;
+        Transform dungeons = Player.Find("UI Root/Default/MultiplayerUIScene/uiGrid").transform;
+        Until(() => dungeons.childCount == 1 && MultiplayerDate.mapName.Count == 1);
+        Assert.Equal("Goblin Chief  mainui_Multiplayer_Level32", dungeons.GetChild(0).GetComponentInChildren<UILabel>().text);
+        Assert.Contains("mainui_Multiplayer_freeNumber", Text("UI Root/Default/MultiplayerUIScene/warNumber"));
+
+        Player.Execute("click UI Root/Default/MultiplayerUIScene/uiGrid/0");
+        Assert.Equal(0u, Request<CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS>().m_nDungeonIdx);
+        Until(() => Player.Find("UI Root/Default/MultiplayerUIScene/tGrid/11") != null);
+        Assert.True(dungeons.GetChild(0).GetComponent<Multiplayer_ChoiseLevel>().AppearanceRoot.Find("goblin/Appearance").animation.isPlaying);
+        Assert.Equal(new[] { "Arthur", "Sergeant" }, new[] { Text("UI Root/Default/MultiplayerUIScene/tGrid/11/Slot/Info/Name"),
+            Text("UI Root/Default/MultiplayerUIScene/tGrid/11/Slot/Info/Rank") });
+
+        Player.Execute("click UI Root/Default/MultiplayerUIScene/BtnCreate");
+        CMD_ACTIVITY_CREATE_ROOMCS create = Request<CMD_ACTIVITY_CREATE_ROOMCS>();
+        Assert.Equal(new uint[] { 8, 0 }, new[] { create.m_ActivityID, create.m_nDungeonIdx });
+    }
 }

@@ -81,15 +81,18 @@ public class MainUI : MonoBehaviour
         { "LotteryUI_Main", new[] { typeof(LotteryUI_Main) } },
         { "LotteryUI_Content", new[] { typeof(LotteryUI_Content) } },
         { "CountDownUI", new[] { typeof(CountDownView) } },
+        { "MultiplayerUIScene", new[] { typeof(MultiplayerUI), typeof(MultiplayeritemUI) } },
     };
 
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
     // the row prefab a list copies, into a prefab of its own that carries them; "Path#N" fills the
     // array field named by Path's last part with N blank children; "Path>" moves the child at Path
     // to the block's root; "Path+" adds a blank child at Path; "Path#N=Type" fills a GameObject array
-    // with N prefabs carrying Type.
+    // with N prefabs carrying Type; "Path!Types" is "Path=Types" with the new child left in place.
     private static readonly Dictionary<string, string[]> _blockParts = new Dictionary<string, string[]>
     {
+        { "MultiplayerUIScene", new[] { "CloneRoot!Multiplayer_ChoiseLevel", "tGrid:UIGrid", "Template:UIGrid", "Template/Slot+", "Template/Slot/Frame+", "Template/Slot/Frame/Base+", "Template/Slot/Frame/Base:UISlicedSprite", "Template/Slot/Frame/Light+", "Template/Slot/Frame/Light:UISlicedSprite", "Template/Slot/Info+", "Template/Slot/Info/Name+", "Template/Slot/Info/Name:UILabel", "Template/Slot/Info/Rank+", "Template/Slot/Info/Rank:UILabel", "Template/Slot/Info/Badge+", "Template/Slot/Info/Badge:UISlicedSprite" } },
+        { "Multiplayer_ChoiseLevel", new[] { "Name+", "Name:UILabel" } },
         { "VIPShow", new[] { "PanelGrid:UIGrid,UICenterOnChild", "MainInfoPanel=VipPanel" } },
         { "Recharge", new[] { "List/RechargeShopItem=RechargeShopItem", "List/TimeLabel>" } },
         { "DailyGoalUI", new[] { "Pages/GoalItem=GoalItem", "ActivityLabels/L0+", "ActivityLabels/L0:UILabel", "CheckSprites/C0+", "CheckSprites/C0:UISprite", "ActivityLabels/L1+", "ActivityLabels/L1:UILabel", "CheckSprites/C1+", "CheckSprites/C1:UISprite", "ActivityLabels/L2+", "ActivityLabels/L2:UILabel", "CheckSprites/C2+", "CheckSprites/C2:UISprite", "ActivityLabels/L3+", "ActivityLabels/L3:UILabel", "CheckSprites/C3+", "CheckSprites/C3:UISprite" } },
@@ -120,6 +123,7 @@ public class MainUI : MonoBehaviour
     // "path:Function"; with a path "child/button" the button calls the function on that child's components.
     private static readonly Dictionary<string, string[]> _blockButtons = new Dictionary<string, string[]>
     {
+        { "MultiplayerUIScene", new[] { "CloneRoot:SendRoomList", "BtnCreate:SendMessageCreateRoom", "BtnQuickJoin:SendMessageSpeadAddRoom", "BtnLeave:SendLeaveRoom", "BtnStart:SendStartGame" } },
         { "VipPanel", new[] { "BtnGift:GetGift", "BtnSalary:GetSalary" } },
         { "RechargeShopItem", new[] { "BtnBuy:BuyProduct" } },
         { "GiftCode", new[] { "BtnSubmit:OnSubmitCode" } },
@@ -339,10 +343,10 @@ public class MainUI : MonoBehaviour
                 prefab.transform.Find(part.TrimEnd('>')).parent = prefab.transform;
                 continue;
             }
-            string[] pathAndTypes = part.Split(':', '=');
+            string[] pathAndTypes = part.Split(':', '=', '!');
             Type[] types = Array.ConvertAll(pathAndTypes[1].Split(','), t => Type.GetType(t) ?? typeof(UIWidget).Assembly.GetType(t) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + t));
             Transform child = prefab.transform.Find(pathAndTypes[0]);
-            if (part.IndexOf('=') < 0)
+            if (part.IndexOf('=') < 0 && part.IndexOf('!') < 0)
             {
                 foreach (Type type in types)
                 {
@@ -360,6 +364,10 @@ public class MainUI : MonoBehaviour
                 {
                     field.SetValue(holder, field.FieldType == typeof(Transform) ? (object)row.transform : row);
                 }
+            }
+            if (part.IndexOf('!') >= 0)
+            {
+                row.transform.parent = child.parent;
             }
             DestroyImmediate(child.gameObject);
         }

@@ -121,6 +121,29 @@ namespace Assets.GameLogic.GameModules.CharacterModule
         }
 
         /// <summary>
+        /// A figure its CharacterAppearance builds on GenerateAppearance: a holder under root, named after
+        /// the figure's last path part, with an empty "Appearance" child whose Animation an NPC readies
+        /// with its "ready" stance.
+        /// </summary>
+        public GameObject CreateCharacterAppearance(Transform root, string figure, bool isNpc)
+        {
+            GameObject holder = new GameObject(figure.Substring(figure.LastIndexOf('/') + 1));
+            holder.transform.parent = root;
+            holder.transform.localPosition = Vector3.zero;
+            holder.layer = root.gameObject.layer;
+            GameObject appearance = new GameObject("Appearance");
+            appearance.transform.parent = holder.transform;
+            appearance.transform.localPosition = Vector3.zero;
+            Animation animation = appearance.AddComponent<Animation>();
+            if (isNpc)
+            {
+                animation.AddClip(new AnimationClip { name = "ready" }, "ready");
+            }
+            holder.AddComponent<CharacterAppearance>().Figure = figure;
+            return holder;
+        }
+
+        /// <summary>
         /// Builds a character's model from its prefab as the "Appearance" child of parent, on the given
         /// layer; without keepShadow its "Shadow" child is dropped.
         /// </summary>
