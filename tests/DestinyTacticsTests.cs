@@ -223,7 +223,8 @@ public class DestinyTacticsTests : IDisposable
             + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 4, 'm_dwObjectID': 7, 'm_bCapacity': 1 } } ],"
             + " 'CMD_TATTOO_WEARCS': [ { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 3, 'm_bCapacity': 4 } },"
             + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 4, 'm_dwObjectID': 7, 'm_bCapacity': 1, 'm_astPackObj': [ { 'm_dwBaseID': 6001, 'm_bPos': 0, 'm_bNum': 3 } ] } } ] }");
-        Frames(() => TattooModule.Instance.TattooBag.Container.GetObjectCount() == 1);
+        Frames(() => TattooModule.Instance.TattooBag.Container.GetObjectCount() == 1
+            && Module<Assets.GameLogic.GameModules.CharacterModule.CharacterManager>.Instance.MasterPlayer().TattooContainer.Capacity == 1);
 
         Host.Execute("open TattooBag");
         TattooBagView view = TattooBagView.Instance;
