@@ -191,6 +191,7 @@ public class ActivityTests : IDisposable
         PVPImperialAGBattleUIView hud = PVPImperialAGBattleUIView.Instance;
         GameOnlineManager.MainConnection.SendMsg(new CMD_WORLDMAP_WARPCS { m_dwActivityID = 10, Cmd = (int)CmdID.NTF_WORLDMAP_WARP });
         Until(() => MainUI.Instance.GetUIBlock("PVPImperialRankUI") != null && MainUI.Instance.GetUIBlock("PVPImperialRankUI").Opened);
+        EngineLoop.Frame();
 
         Assert.Equal(new[] { "Tigers", "1", "120", "Lions", "2", "80", "" },
             new[] { hud.rankList[0].name.text, hud.rankList[0].rank.text, hud.rankList[0].score.text,

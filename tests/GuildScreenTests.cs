@@ -84,9 +84,6 @@ public partial class GuildTests
         view.List.AGShopItem = PlaceholderPrefab.Build("AGShopItem", typeof(ShopItem));
         view.List.ShopItem = PlaceholderPrefab.Build("ShopItem", typeof(ShopItem));
         view.List.gameObject.AddComponent<UIDraggablePanel>();
-        Host.Execute("wait 1");
-        Host.Execute("open AGShopUI");
-        Host.Execute("open AGShopUI");
         Frames(() => view.List.transform.childCount == 2);
 
         ShopItem[] rows = view.List.GetComponentsInChildren<ShopItem>();

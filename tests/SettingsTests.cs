@@ -134,8 +134,8 @@ public class SettingsTests : IDisposable
         string path = "UI Root/Default/Bulletin/_bulletinList";
         Player.Find(path).AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 400, 400);
         Player.Find(path + "/BulletinItem").AddComponent<BoxCollider>();
-        Assert.True(WebMediator.IsVisible());
         EngineLoop.Frames(3);
+        Assert.True(WebMediator.IsVisible());
         BulletinItem[] items = Player.Find(path).GetComponentsInChildren<BulletinItem>();
         Assert.Equal(new[] { "Patch 1.2", "Events" }, items.Select(i => i.Name.text));
         Assert.Equal(new[] { "tactics_itemHL", "tactics_itemNormal" }, items.Select(i => i.sprite.spriteName));

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// A screen that MainUI opens and closes on its stack. Opening or closing sends OnUIToggle(UIBlock)
-/// to the components on its object.
+/// to the components on its object; the first opening sends it once they have started.
 /// </summary>
 public class UIBlock : MonoBehaviour
 {
@@ -12,17 +12,30 @@ public class UIBlock : MonoBehaviour
     public bool IsPopUpUI;
 
     private bool _opened;
+    private bool _started;
 
     public bool Opened
     {
         get { return _opened; }
     }
 
+    void Start()
+    {
+        _started = true;
+        if (_opened)
+        {
+            SendMessage("OnUIToggle", this, SendMessageOptions.DontRequireReceiver);
+        }
+    }
+
     public void Open()
     {
         _opened = true;
         gameObject.SetActive(true);
-        SendMessage("OnUIToggle", this, SendMessageOptions.DontRequireReceiver);
+        if (_started)
+        {
+            SendMessage("OnUIToggle", this, SendMessageOptions.DontRequireReceiver);
+        }
     }
 
     public void Close()
