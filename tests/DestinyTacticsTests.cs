@@ -105,10 +105,7 @@ public class DestinyTacticsTests : IDisposable
 
         Host.Execute("open FormationUI");
         BuddyTeamView view = MainUI.Instance.GetUIBlock("FormationUI").GetComponent<BuddyTeamView>();
-        view.TeamTable.MaxColumns = 4;
-        view.TeamTable.MaxRows = 1;
-        Host.Execute("open FormationUI");
-        Host.Execute("open FormationUI");
+        EngineLoop.Frame();
         TeamBuddyCell[] cells = view.TeamTable.GetComponentsInChildren<TeamBuddyCell>();
         Assert.Equal(new[] { "role_12", "role_13" }, cells.Select(c => c.IconSprite.spriteName));
         Assert.Equal(new uint[] { 21, 22 }, cells.Select(c => c.RoleID));

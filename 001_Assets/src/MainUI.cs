@@ -88,7 +88,8 @@ public class MainUI : MonoBehaviour
     // the row prefab a list copies, into a prefab of its own that carries them; "Path#N" fills the
     // array field named by Path's last part with N blank children; "Path>" moves the child at Path
     // to the block's root; "Path+" adds a blank child at Path; "Path#N=Type" fills a GameObject array
-    // with N prefabs carrying Type; "Path!Types" is "Path=Types" with the new child left in place.
+    // with N prefabs carrying Type; "Path!Types" is "Path=Types" with the new child left in place;
+    // "Path.Member=Value" sets a field or property of the child's components ("x y z w" for a Vector4).
     private static readonly Dictionary<string, string[]> _blockParts = new Dictionary<string, string[]>
     {
         { "MultiplayerUIScene", new[] { "CloneRoot!Multiplayer_ChoiseLevel", "tGrid:UIGrid", "Template:UIGrid", "Template/Slot+", "Template/Slot/Frame+", "Template/Slot/Frame/Base+", "Template/Slot/Frame/Base:UISlicedSprite", "Template/Slot/Frame/Light+", "Template/Slot/Frame/Light:UISlicedSprite", "Template/Slot/Info+", "Template/Slot/Info/Name+", "Template/Slot/Info/Name:UILabel", "Template/Slot/Info/Rank+", "Template/Slot/Info/Rank:UILabel", "Template/Slot/Info/Badge+", "Template/Slot/Info/Badge:UISlicedSprite" } },
@@ -111,7 +112,7 @@ public class MainUI : MonoBehaviour
         { "TransitionActivityBoardUI", new[] { "ActivityBoardList/ActivityBoardItem=ActivityBoardItem", "ContentList/ContentItem=UILabel", "ContentList/RewardCell=ContentCell" } },
         { "PVPImperialAGBattleUI", new[] { "rankList#5", "BuffCtl/PVPBuff=PVPBuff" } },
         { "PVPImperialRankUI", new[] { "Top5#5" } },
-        { "FormationUI", new[] { "TeamTable/CellObject=TeamBuddyCell" } },
+        { "FormationUI", new[] { "TeamTable/CellObject=TeamBuddyCell", "TeamTable.MaxColumns=4", "TeamTable.MaxRows=1" } },
         { "Tactics", new[] { "StarManager/Prefabs#12=StarMap" } },
         { "StarMap", new[] { "Nodes0:BoxCollider", "Nodes1:BoxCollider", "Nodes2:BoxCollider", "Nodes3:BoxCollider", "Nodes4:BoxCollider", "Nodes5:BoxCollider", "Nodes6:BoxCollider", "Nodes7:BoxCollider", "Nodes8:BoxCollider", "Nodes9:BoxCollider" } },
         { "Destiny", new[] { "stone_vales#5", "bgstone#5", "HightLight#5", "Clone=DestinyUICell", "CharactorDetailObj=CharactorDetail" } },
@@ -343,6 +344,11 @@ public class MainUI : MonoBehaviour
                 prefab.transform.Find(part.TrimEnd('>')).parent = prefab.transform;
                 continue;
             }
+            if (part.IndexOf('.') >= 0)
+            {
+                SetField(prefab, part.Substring(0, part.IndexOf('.')), part.Substring(part.IndexOf('.') + 1).Split('='));
+                continue;
+            }
             string[] pathAndTypes = part.Split(':', '=', '!');
             Type[] types = Array.ConvertAll(pathAndTypes[1].Split(','), t => Type.GetType(t) ?? typeof(UIWidget).Assembly.GetType(t) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + t));
             Transform child = prefab.transform.Find(pathAndTypes[0]);
@@ -371,6 +377,36 @@ public class MainUI : MonoBehaviour
             }
             DestroyImmediate(child.gameObject);
         }
+    }
+
+    private static void SetField(GameObject prefab, string path, string[] fieldAndValue)
+    {
+        Transform child = path.Length == 0 ? prefab.transform : prefab.transform.Find(path);
+        foreach (Component component in child.GetComponents<Component>())
+        {
+            FieldInfo field = component.GetType().GetField(fieldAndValue[0]);
+            PropertyInfo property = component.GetType().GetProperty(fieldAndValue[0]);
+            Type type = field != null ? field.FieldType : property != null ? property.PropertyType : null;
+            if (type == null)
+            {
+                continue;
+            }
+            object value = type.IsEnum ? Enum.Parse(type, fieldAndValue[1]) : type == typeof(Vector4) ? (object)ParseVector(fieldAndValue[1]) : Convert.ChangeType(fieldAndValue[1], type, System.Globalization.CultureInfo.InvariantCulture);
+            if (field != null)
+            {
+                field.SetValue(component, value);
+            }
+            else
+            {
+                property.SetValue(component, value);
+            }
+        }
+    }
+
+    private static Vector4 ParseVector(string text)
+    {
+        float[] v = Array.ConvertAll(text.Split(' '), t => float.Parse(t, System.Globalization.CultureInfo.InvariantCulture));
+        return new Vector4(v[0], v[1], v[2], v[3]);
     }
 
     private static void FillArray(GameObject prefab, string path, int count, string rowType)
