@@ -18,7 +18,7 @@ public partial class QuestTests
         Module<VIPManager>.Instance.CurrentVipInfo = new VIPInfo(false, false, new VipData { refreshActivity = 1 }, null);
         Host.Execute("open BulletinBoard");
         GameObject board = Host.Find("UI Root/Default/BulletinBoard");
-        Frames(() => board.GetComponentsInChildren<RandomQuest>().Length == 2);
+        Until(() => board.GetComponentsInChildren<RandomQuest>().Length == 2);
 
         RandomQuest[] rows = board.GetComponentsInChildren<RandomQuest>();
         Transform first = rows[0].transform.Find("QuestItem");
@@ -30,7 +30,7 @@ public partial class QuestTests
         Assert.Equal("quest_reset_count", board.transform.Find("ResetCountLabel").GetComponent<UILabel>().text);
 
         Host.Execute("click UI Root/Default/BulletinBoard/ResetBtn");
-        Frames(() => _server.Requests.OfType<CMD_RANDOMQUEST_RESETCS>().Any());
+        Until(() => _server.Requests.OfType<CMD_RANDOMQUEST_RESETCS>().Any());
         Assert.Single(_server.Requests.OfType<CMD_RANDOMQUEST_RESETCS>());
     }
 }

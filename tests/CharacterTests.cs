@@ -4,45 +4,20 @@ using Assets.Core;
 using Assets.GameLogic;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.EquipModule;
-using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.ItemBagModule;
 using Assets.GameLogic.GameModules.PackModule;
 using CProto;
-using GameServerStandIn;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public class CharacterTests : IDisposable
+public class CharacterTests : GameTest
 {
-    private StandInServer _server;
-
-    private static string MasterInfo(params (CONSTANT att, uint value)[] values)
-    {
-        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
-        foreach (var v in values)
-        {
-            attr[(int)v.att] = v.value;
-        }
-        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
-            + JsonConvert.SerializeObject(attr) + " } } }";
-    }
-
     private static string Pack(int conType, int capacity, params (int id, int pos, int num)[] objs)
     {
         return "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': " + conType + ", 'm_dwObjectID': " + (conType == 2 ? 7 : 0)
             + ", 'm_bCapacity': " + capacity + ", 'm_astPackObj': [ "
             + string.Join(", ", objs.Select(o => "{ 'm_dwBaseID': " + o.id + ", 'm_bPos': " + o.pos + ", 'm_bNum': " + o.num + " }")) + " ] } }";
-    }
-
-    private T Request<T>() where T : ProtocolHead
-    {
-        for (int i = 0; i < 300 && !_server.Requests.OfType<T>().Any(); i++)
-        {
-            System.Threading.Thread.Sleep(10);
-        }
-        return Assert.Single(_server.Requests.OfType<T>());
     }
 
     /// <summary>
@@ -51,29 +26,9 @@ public class CharacterTests : IDisposable
     /// </summary>
     private void Start(string master, string onConnect = null, string replies = null)
     {
-        EngineLoop.Reset();
-        _server = new StandInServer(0, "{ 'onConnect': [ " + (onConnect != null ? onConnect + ", " : "") + master + " ]"
-            + (replies != null ? ", " + replies : "") + " }", null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Host.Boot();
-        Frames(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7);
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server?.Dispose();
-    }
-
-    private static void Frames(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Host.Execute("wait 1");
-            System.Threading.Thread.Sleep(5);
-        }
+        Boot("{ 'onConnect': [ " + (onConnect != null ? onConnect + ", " : "") + master + " ]"
+            + (replies != null ? ", " + replies : "") + " }");
+        Until(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7);
     }
 
     [Fact]
@@ -119,7 +74,7 @@ public class CharacterTests : IDisposable
         Host.Execute("click UI Root/Default/EquipForge/ForgePanel/ForgeBtn");
         CMD_EQUIP_FORGECS request = Request<CMD_EQUIP_FORGECS>();
         Assert.Equal((7u, 2, 0), (request.m_dwObjectID, (int)request.m_bConType, (int)request.m_bConPos));
-        Frames(() => forge.EquipName.text.EndsWith("Lv. 2"));
+        Until(() => forge.EquipName.text.EndsWith("Lv. 2"));
         Assert.Equal("Iron Sword    [D7CA00]Lv. 2", forge.EquipName.text);
         Assert.Equal("450", forge.CostGold.text);
     }
@@ -143,7 +98,7 @@ public class CharacterTests : IDisposable
         cells[3].SendMessage("OnDropedIn", cells[0]);
         CMD_PACKOBJ_MOVECS move = Request<CMD_PACKOBJ_MOVECS>();
         Assert.Equal((0, 3), ((int)move.m_bSrcPos, (int)move.m_bDstPos));
-        Frames(() => cells[3].CellObject != null);
+        Until(() => cells[3].CellObject != null);
         Assert.Equal("item_201", cells[3].IconSprite.spriteName);
         Assert.False(cells[0].IconSprite.enabled);
     }
@@ -157,7 +112,7 @@ public class CharacterTests : IDisposable
         Host.Execute("wait 2");
 
         Host.Execute("click UI Root/Default/EquipForge/ForgePanel/ForgeBtn");
-        Frames(() => UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
+        Until(() => UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
         Assert.True(UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
         Assert.Equal("Iron Sword    [D7CA00]Lv. 1", EquipForge.Instance.ForgePanel.EquipName.text);
     }

@@ -5,32 +5,20 @@ using Assets.GameLogic.GameModules.ChatModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.MessageModule;
 using CProto;
-using GameServerStandIn;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
-public class MessageCenterTests : IDisposable
+public class MessageCenterTests : GameTest
 {
-    private readonly StandInServer _server = new StandInServer(0, @"{ 'CMD_ACTIVITY_CREATE_ROOMCS': [
-        { 'class': 'CMD_ACTIVITY_CREATE_ROOMSC', 'fields': { 'm_createResult': 1 } } ] }", null);
     private readonly UIMsgCenter _center;
 
     public MessageCenterTests()
     {
-        EngineLoop.Reset();
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Player.Boot();
+        Boot(@"{ 'CMD_ACTIVITY_CREATE_ROOMCS': [
+        { 'class': 'CMD_ACTIVITY_CREATE_ROOMSC', 'fields': { 'm_createResult': 1 } } ] }");
         _center = UIMsgCenter.Instance;
         EngineLoop.Frame();
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
     }
 
     private UILabel[] Bubbles()

@@ -3,28 +3,15 @@ using System.Linq;
 using Assets.Core;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.DungeonModule;
-using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.QuestModule;
 using Assets.GameLogic.GameModules.TeachingModule;
 using CProto;
-using GameServerStandIn;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public partial class QuestTests : IDisposable
+public partial class QuestTests : GameTest
 {
-    private StandInServer _server;
-
-    private static string Master(uint level)
-    {
-        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
-        attr[(int)CONSTANT.LIFEATT_LEVEL] = level;
-        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
-            + JsonConvert.SerializeObject(attr) + " } } }";
-    }
-
     private static string QuestList(params (int id, int type, int baseId, int count)[] quests)
     {
         return "{ 'class': 'CMD_QUEST_LISTSC', 'fields': { 'm_QuestList': [ " + string.Join(", ", quests.Select(q => "{ 'm_dwQuestID': " + q.id
@@ -35,30 +22,10 @@ public partial class QuestTests : IDisposable
 
     private void Start(uint level, string onConnect, string replies = null)
     {
-        EngineLoop.Reset();
         Module<QuestModule>.Instance.QuestMgr.clear();
         Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance.operaMgr.IsShowing = false;
-        _server = new StandInServer(0, "{ 'onConnect': [ " + Master(level) + ", " + onConnect + " ]" + (replies != null ? ", " + replies : "") + " }", null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Host.Boot();
-        Frames(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7 && Module<QuestModule>.Instance.QuestMgr.isAcceptedQuest(101));
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server?.Dispose();
-    }
-
-    private static void Frames(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Host.Execute("wait 1");
-            System.Threading.Thread.Sleep(5);
-        }
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, level)) + ", " + onConnect + " ]" + (replies != null ? ", " + replies : "") + " }");
+        Until(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7 && Module<QuestModule>.Instance.QuestMgr.isAcceptedQuest(101));
     }
 
     private static string Text(string path)
@@ -71,7 +38,7 @@ public partial class QuestTests : IDisposable
     {
         Start(6, QuestList((101, 0, 301, 3), (201, 8, 5, 2)) + ", { 'class': 'CMD_QUEST_TARGETSC', 'fields': { 'm_dwQuestID': 101, "
             + "'m_QuestTarget': { 'bTargetType': 0, 'killMonster': { 'm_dwBaseID': 301, 'm_dwCount': 3 } }, 'm_dwAccomplishCount': 5 } }");
-        Frames(() => Module<QuestModule>.Instance.QuestMgr.isAccomplishedQuest(101));
+        Until(() => Module<QuestModule>.Instance.QuestMgr.isAccomplishedQuest(101));
 
         QuestInquiry inquiry = new QuestInquiry();
         Assert.Equal(_HouseState._submitable, inquiry.getQuestStateByHouse(8));
@@ -97,12 +64,12 @@ public partial class QuestTests : IDisposable
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
         string stage = "UI Root/Default/StageUI/";
-        Frames(() => Host.Find(stage + "Dialogue") != null && Text(stage + "Dialogue") == "Who goes there?");
+        Until(() => Host.Find(stage + "Dialogue") != null && Text(stage + "Dialogue") == "Who goes there?");
         Assert.Equal("Who goes there?", Text(stage + "Dialogue"));
         Assert.Equal("Guard", Text(stage + "LeftName"));
 
         Host.Execute("click " + stage + "Button");
-        Frames(() => Text(stage + "Dialogue") == "A friend. The mine needs you.");
+        Until(() => Text(stage + "Dialogue") == "A friend. The mine needs you.");
         Assert.Equal("Hero", Text(stage + "LeftName"));
 
         Host.Execute("click " + stage + "Button");
@@ -114,7 +81,7 @@ public partial class QuestTests : IDisposable
     public void StageUI_HorizontalSwipeSkipsDrama_VerticalDoesNot()
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
-        Frames(() => MainUI.Instance.GetUIBlock("StageUI") != null && MainUI.Instance.GetUIBlock("StageUI").Opened);
+        Until(() => MainUI.Instance.GetUIBlock("StageUI") != null && MainUI.Instance.GetUIBlock("StageUI").Opened);
         StageUI stage = MainUI.Instance.GetUIBlock("StageUI").GetComponent<StageUI>();
         stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Up);
         Assert.True(MainUI.Instance.GetUIBlock("StageUI").Opened);
@@ -127,12 +94,12 @@ public partial class QuestTests : IDisposable
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 2 } }");
         string opera = "UI Root/Default/OperaUI/";
-        Frames(() => Host.Find(opera + "leftLabel") != null && Text(opera + "leftLabel") == "Bandit:\r\n        Who goes there?");
+        Until(() => Host.Find(opera + "leftLabel") != null && Text(opera + "leftLabel") == "Bandit:\r\n        Who goes there?");
         Assert.Equal("Bandit:\r\n        Who goes there?", Text(opera + "leftLabel"));
         Assert.Equal("", Text(opera + "rightLabel"));
 
         Host.Execute("click " + opera + "Button");
-        Frames(() => Text(opera + "Button/Label") == "A friend. The mine needs you.");
+        Until(() => Text(opera + "Button/Label") == "A friend. The mine needs you.");
         Assert.True(Host.Find(opera + "Button/Background").activeSelf);
         Assert.Equal("", Text(opera + "rightLabel"));
 
@@ -145,7 +112,7 @@ public partial class QuestTests : IDisposable
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 3 } }");
         string black = "UI Root/Default/BlackUI/";
-        Frames(() => Host.Find(black + "info") != null && Text(black + "info") == "A new feature is open!");
+        Until(() => Host.Find(black + "info") != null && Text(black + "info") == "A new feature is open!");
         Host.Execute("click " + black + "Button");
         Assert.Equal("icn_bag", Host.Find(black + "Sprite").GetComponent<UISprite>().spriteName);
         Assert.Equal("function_openhint", Text(black + "textTip"));
