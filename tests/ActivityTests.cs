@@ -4,58 +4,24 @@ using Assets.Core;
 using Assets.GameLogic.GameModules.ActivityModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
-using GameServerStandIn;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
-public class ActivityTests : IDisposable
+public class ActivityTests : GameTest
 {
-    private StandInServer _server;
-
-    private void Start(string replies)
-    {
-        EngineLoop.Reset();
-        _server = new StandInServer(0, replies, null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Player.Boot();
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
-    }
-
-    private static string MasterInfo(CONSTANT att, uint value)
-    {
-        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
-        attr[(int)att] = value;
-        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': ["
-            + string.Join(",", attr) + "] } } }";
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            System.Threading.Thread.Sleep(10);
-            EngineLoop.Frame();
-        }
-        Assert.True(done());
-    }
-
-    private T Request<T>(Func<T, bool> match = null) where T : ProtocolHead
-    {
-        Until(() => _server.Requests.OfType<T>().Any(r => match == null || match(r)));
-        return _server.Requests.OfType<T>().Last(r => match == null || match(r));
-    }
-
     private static string Text(string path)
     {
         return Player.Find(path).GetComponent<UILabel>().text;
+    }
+
+    private static void EnterFirstActivity()
+    {
+        ActivityManager.Instance.QueryActInfo();
+        Player.Execute("open Activity");
+        Transform list = Player.Find("UI Root/Default/Activity/ActList").transform;
+        Until(() => list.childCount > 0);
+        Player.Execute("click UI Root/Default/Activity/ActList/" + list.GetChild(0).name);
     }
 
     private const string Activities = @"'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [
@@ -65,7 +31,7 @@ public class ActivityTests : IDisposable
     [Fact]
     public void J14_ActivityList()
     {
-        Start("{ " + Activities + @", 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
+        Boot("{ " + Activities + @", 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
                       'm_astActIdList': [ { 'm_ActID': 1, 'm_dwRestTime': 4000 } ] } } ],
                   'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1, 'm_Result': 0 } } ] }");
         ActivityManager.Instance.QueryActInfo();
@@ -91,7 +57,7 @@ public class ActivityTests : IDisposable
     [Fact]
     public void J16_MissedRewards()
     {
-        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GOLD, 100) + @" ], 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYCS': [ { 'class': 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYSC', 'fields': {
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 100)) + @" ], 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYCS': [ { 'class': 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYSC', 'fields': {
                       'm_activityRewardRecoveryInfo': [ { 'm_BaseID': 1, 'm_cState': 2, 'm_dwStartTime': 1930, 'm_dwEndTime': 2030 },
                                                         { 'm_BaseID': 2, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ],
                   'CMD_QUERY_GET_ACTIVITY_REWARDCS': [ { 'class': 'CMD_QUERY_GET_ACTIVITY_REWARDSC', 'fields': { 'm_cType': 1, 'm_nGold': 5000,
@@ -122,7 +88,7 @@ public class ActivityTests : IDisposable
     public void J19_BossHUDs()
     {
         Assets.GameLogic.GameModules.DungeonModule.DungeonModule.Instance.DungeonOwner = 0;
-        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GUID, 7) + @" ],
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GUID, 7)) + " ], " + Activities + @",
                   'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1 } },
                       { 'class': 'CMD_DUNGEON_WORLDBOSS_INFOSC', 'fields': { 'm_wMyRank': 1, 'm_dwMyDamage': 123456, 'm_wMyRatio': 6250, 'm_players': [
                           { 'm_szName': 'Arthur', 'm_dwDamage': 123456, 'm_wRatio': 6250 }, { 'm_szName': 'Bob', 'm_dwDamage': 74000, 'm_wRatio': 3750 } ] } },
@@ -131,12 +97,13 @@ public class ActivityTests : IDisposable
         Player.Execute("open PVPLordBossUI");
         PVPWorldBossUIView world = MainUI.Instance.GetUIBlock("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
         PVPLordBossUIView lord = MainUI.Instance.GetUIBlock("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
-        ActivityManager.Instance.RequestEnterActivity(1);
+        EnterFirstActivity();
         Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3 && lord.TimeLabel.text != "");
 
         Assert.Equal(new[] { "1 Arthur 123456 62.5%", "2 Bob 74000 37.5%" }, world.List.GetComponentsInChildren<UILabel>(true).Skip(1).Select(l => l.text));
         Assert.Equal(new[] { "1", "12pvpwb_tenthousand", "62.5%" }, new[] { world.SelfRankLabel.text, world.SelfDamageLabel.text, world.SelfRatioLabel.text });
         Assert.StartsWith("00:01:", lord.TimeLabel.text);
+        Assert.True(world.gameObject.activeInHierarchy && lord.gameObject.activeInHierarchy);
         Assert.False(lord.SeekHelpBtn.activeSelf);
 
         Assets.GameLogic.GameModules.DungeonModule.DungeonModule.Instance.DungeonOwner = 7;
@@ -149,7 +116,7 @@ public class ActivityTests : IDisposable
     public void J15_ActivityBoard()
     {
         ActivityBoardUIView.SelectActivityBoard = null;
-        Start(@"{ 'CMD_ACTIVITYBOARD_LISTCS': [ { 'class': 'CMD_ACTIVITYBOARD_LISTSC', 'fields': { 'm_list': [
+        Boot(@"{ 'CMD_ACTIVITYBOARD_LISTCS': [ { 'class': 'CMD_ACTIVITYBOARD_LISTSC', 'fields': { 'm_list': [
                       { 'm_dwActivityID': 7, 'm_szName': 'Double drop' }, { 'm_dwActivityID': 8, 'm_szName': 'Boss week' } ] } } ],
                   'CMD_ACTIVITYBOARD_DETAILCS': [ { 'class': 'CMD_ACTIVITYBOARD_DETAILSC', 'fields': { 'm_blocks': [
                       { 'm_szDesc': 'Kill bosses', 'm_szGoal': 'Win 3 times', 'm_rewards': [ 101 ], 'm_rewardsCount': [ 2 ] } ] } } ],
@@ -179,7 +146,7 @@ public class ActivityTests : IDisposable
     public void J20_GuildBattle()
     {
         _ = Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance;
-        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GANG_ID, 5) + @",
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5)) + @",
                       { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions' } } } ],
                   'CMD_WORLDMAP_WARPCS': [
                       { 'class': 'CMD_DUNGEON_BATTLEFIELD_INFOSC', 'fields': { 'm_bType': 2, 'm_fightBuff': [ 1, 0, 0, 2, 0 ] } },
@@ -197,6 +164,7 @@ public class ActivityTests : IDisposable
             new[] { hud.rankList[0].name.text, hud.rankList[0].rank.text, hud.rankList[0].score.text,
                     hud.rankList[1].name.text, hud.rankList[1].rank.text, hud.rankList[1].score.text, hud.rankList[2].name.text });
         Assert.Equal(new[] { "Lions", "2", "30" }, new[] { hud.selfRank.name.text, hud.selfRank.rank.text, hud.selfRank.score.text });
+        Assert.True(hud.gameObject.activeInHierarchy);
         PVPBuff[] buffs = hud.BuffCtl.GetComponentsInChildren<PVPBuff>(true);
         Assert.Equal(new[] { "buff_food:1", "buff_defend:2" }, buffs.Select(b => b.Icon.spriteName + ":" + b.Level.text));
         Assert.True(UIMsgCenter.IsTextInBubble("dungeon_fightbuff_lessfood"));
@@ -210,13 +178,12 @@ public class ActivityTests : IDisposable
     [Fact]
     public void J18_CountDown()
     {
-        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.LIFEATT_GOLD, 100) + " ] }");
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 100)) + ", { 'class': 'CMD_DUNGEON_COUNTDOWNSC', 'fields': { 'm_dwTime': 30, 'm_bType': 3 } } ] }");
         Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap = new Assets.GameLogic.GameModules.Worldmap.SceneMap { Id = 102 };
         Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
         PVPImperialAGBattleUIView.isPVPImperial = false;
         Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
-        CountDownView.SetCountDownTime(30, 3);
-        Player.Execute("open CountDownUI");
+        Until(() => MainUI.Instance.GetUIBlock("CountDownUI") != null);
         Player.Execute("wait 165");
         string path = "UI Root/Default/CountDownUI/";
         CountDownView view = Player.Find(path).GetComponent<CountDownView>();
@@ -236,31 +203,62 @@ public class ActivityTests : IDisposable
         Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
     }
 
+    private static string Room(uint id, params string[] players)
+    {
+        return "{ 'm_RoomID': " + id + ", 'm_PlayerList': [ " + string.Join(", ", players.Select(p => "{ 'm_dwBaseID': 1, 'm_szName': '" + p + "', 'm_cArmyRank': 2 }")) + " ] }";
+    }
+
+    private static string Update(uint id, params string[] players)
+    {
+        return "{ 'class': 'CMD_ACTIVITY_UPDATE_ROOMSC', 'fields': { 'm_RoomID': " + id + ", 'm_RoomInfo': " + Room(id, players) + " } }";
+    }
+
     [Fact]
     public void J17_MultiplayerRooms()
     {
-        Start("{ 'onConnect': [ " + MasterInfo(CONSTANT.Version, 40) + @", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10 } } ],
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 40)) + @", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10 } } ],
+                  'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 3, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1 } ] } } ],
                   'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS': [ { 'class': 'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOSC', 'fields': { 'm_DungeonList': [ 20004 ], 'm_DailyCount': 196609 } } ],
-                  'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS': [ { 'class': 'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTSC', 'fields': { 'm_RoomList': [
-                      { 'm_RoomID': 11, 'm_PlayerList': [ { 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_cArmyRank': 2 } ] } ] } } ] }");
-        Player.Execute("open MultiplayerUIScene");
-        Player.Execute("wait 1");
-        ActivityManager.Instance.SendMulityplayerGetInfoCS(8);
-        MultiplayerDate.ActiveID = 8;
-        Transform dungeons = Player.Find("UI Root/Default/MultiplayerUIScene/uiGrid").transform;
-        Until(() => dungeons.childCount == 1 && MultiplayerDate.mapName.Count == 1);
-        Assert.Equal("Goblin Chief  mainui_Multiplayer_Level32", dungeons.GetChild(0).GetComponentInChildren<UILabel>().text);
-        Assert.Contains("mainui_Multiplayer_freeNumber", Text("UI Root/Default/MultiplayerUIScene/warNumber"));
+                  'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS': [ { 'class': 'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTSC', 'fields': { 'm_RoomList': [ " + Room(11, "Bob") + @" ] } } ],
+                  'CMD_ACTIVITY_JOIN_ROOMCS': [ { 'class': 'CMD_ACTIVITY_JOIN_ROOMSC', 'fields': { 'm_RoomID': 11 } }, " + Update(11, "Bob", "Arthur") + @" ],
+                  'CMD_ACTIVITY_LEAVE_ROOMCS': [ { 'class': 'CMD_ACTIVITY_LEAVE_ROOMSC' }, " + Update(11, "Bob") + @" ],
+                  'CMD_ACTIVITY_CREATE_ROOMCS': [ { 'class': 'CMD_ACTIVITY_CREATE_ROOMSC', 'fields': { 'm_RoomID': 12 } },
+                      { 'class': 'CMD_ACTIVITY_ADD_ROOMSC', 'fields': { 'm_RoomInfo': " + Room(12, "Arthur") + " } }, " + Update(12, "Arthur", "Cid") + @" ],
+                  'CMD_ACTIVITY_KICK_PLAYERCS': [ " + Update(12, "Arthur") + @" ],
+                  'CMD_ACTIVITY_START_DUNGEONCS': [ { 'class': 'CMD_ACTIVITY_START_DUNGEONSC', 'fields': { 'm_RoomID': 12 } } ] }");
+        EnterFirstActivity();
+        Assert.Equal(3u, Request<CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS>().m_ActivityID);
+        string ui = "UI Root/Default/MultiplayerUIScene/", rooms = ui + "itemRoot/tGrid/";
+        Until(() => Player.Find(ui + "uiGrid/0") != null);
+        Assert.Equal("Goblin Chief  mainui_Multiplayer_Level32", Text(ui + "uiGrid/0/Name"));
+        Assert.StartsWith("mainui_Multiplayer_freeNumber：[5c9920]1/3", Text(ui + "warNumber"));
 
-        Player.Execute("click UI Root/Default/MultiplayerUIScene/uiGrid/0");
+        Player.Execute("click " + ui + "uiGrid/0");
         Assert.Equal(0u, Request<CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS>().m_nDungeonIdx);
-        Until(() => Player.Find("UI Root/Default/MultiplayerUIScene/tGrid/11") != null);
-        Assert.True(dungeons.GetChild(0).GetComponent<Multiplayer_ChoiseLevel>().AppearanceRoot.Find("goblin/Appearance").animation.isPlaying);
-        Assert.Equal(new[] { "Arthur", "Sergeant" }, new[] { Text("UI Root/Default/MultiplayerUIScene/tGrid/11/Slot/Info/Name"),
-            Text("UI Root/Default/MultiplayerUIScene/tGrid/11/Slot/Info/Rank") });
+        Until(() => Player.Find(rooms + "11") != null);
+        Assert.Equal(new[] { "Bob", "Sergeant", "mainui_Multiplayer_PointJoin" }, new[] { Text(rooms + "11/0/Info/Name"), Text(rooms + "11/0/Info/Rank"), Text(rooms + "11/1/Info/Name") });
 
-        Player.Execute("click UI Root/Default/MultiplayerUIScene/BtnCreate");
+        Player.Execute("click " + rooms + "11/1");
+        Assert.Equal(11u, Request<CMD_ACTIVITY_JOIN_ROOMCS>().m_RoomID);
+        Until(() => Text(rooms + "11/1/Info/Name") == "Arthur");
+        Player.Execute("click " + ui + "itemRoot/BtnLeave");
+        Assert.Equal(11u, Request<CMD_ACTIVITY_LEAVE_ROOMCS>().m_RoomID);
+        Until(() => Text(rooms + "11/1/Info/Name") == "mainui_Multiplayer_PointJoin");
+
+        Player.Execute("click " + ui + "itemRoot/BtnCreate");
         CMD_ACTIVITY_CREATE_ROOMCS create = Request<CMD_ACTIVITY_CREATE_ROOMCS>();
-        Assert.Equal(new uint[] { 8, 0 }, new[] { create.m_ActivityID, create.m_nDungeonIdx });
+        Assert.Equal(new uint[] { 3, 0 }, new[] { create.m_ActivityID, create.m_nDungeonIdx });
+        Until(() => Player.Find(rooms + "12") != null && Text(rooms + "12/1/Info/Name") == "Cid");
+        Player.Execute("click " + rooms + "12/1");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        CMD_ACTIVITY_KICK_PLAYERCS kick = Request<CMD_ACTIVITY_KICK_PLAYERCS>();
+        Assert.Equal(new uint[] { 12, 1 }, new[] { kick.m_RoomID, kick.m_PlayerIndex });
+        Until(() => Text(rooms + "12/1/Info/Name") == "mainui_Multiplayer_PointJoin");
+
+        Player.Execute("click " + ui + "itemRoot/BtnStart");
+        Assert.Equal(12u, Request<CMD_ACTIVITY_START_DUNGEONCS>().m_RoomID);
+        CMD_ENTER_ACTIVITYCS enter = Request<CMD_ENTER_ACTIVITYCS>();
+        Assert.Equal(new uint[] { 3, 12 }, new uint[] { enter.m_ActivityID, enter.m_RoomID });
+        Until(() => !MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened);
     }
 }

@@ -9,57 +9,12 @@ using Assets.GameLogic.GameModules.MiracleModule;
 using Assets.GameLogic.GameModules.ItemBagModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
-using GameServerStandIn;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public class DestinyTacticsTests : IDisposable
+public class DestinyTacticsTests : GameTest
 {
-    private StandInServer _server;
-
-    private static string MasterInfo(params (CONSTANT att, uint value)[] values)
-    {
-        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
-        foreach (var v in values)
-        {
-            attr[(int)v.att] = v.value;
-        }
-        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
-            + JsonConvert.SerializeObject(attr) + " } } }";
-    }
-
-    private void Start(string replies)
-    {
-        EngineLoop.Reset();
-        _server = new StandInServer(0, replies, null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Host.Boot();
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
-    }
-
-    private static void Frames(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Host.Execute("wait 1");
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
-    private T Request<T>() where T : ProtocolHead
-    {
-        return _server.Requests.OfType<T>().LastOrDefault();
-    }
-
     private static string TacticsObj(int id, int level, int feats, int updateLevel)
     {
         return "{ 'm_wTacticsID': " + id + ", 'm_wLevel': " + level + ", 'm_dwFeats': " + feats + ", 'm_wUpdateLevel': " + updateLevel + " }";
@@ -68,16 +23,16 @@ public class DestinyTacticsTests : IDisposable
     [Fact]
     public void J26_Tactics()
     {
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + " ],"
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + " ],"
             + " 'CMD_TACTICS_INFOCS': [ { 'class': 'CMD_TACTICS_INFOSC', 'fields': { 'm_dwFeats': 5000, 'm_astTactics': [ "
             + TacticsObj(1, 3, 200, 20) + ", " + TacticsObj(2, 0, 100, 40) + " ] } } ],"
             + " 'CMD_TACTICS_UPGRADECS': [ { 'class': 'CMD_TACTICS_UPGRADESC', 'fields': { 'm_dwFeats': 4800, 'm_dwCDTime': 60, 'm_stTactics': "
             + TacticsObj(1, 4, 250, 20) + " } } ] }");
-        Frames(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_LEVEL) != 0);
+        Until(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_LEVEL) != 0);
 
         Host.Execute("open Tactics");
         TacticsView view = TacticsView.Instance;
-        Frames(() => view.TacticsGrid.transform.childCount == 2);
+        Until(() => view.TacticsGrid.transform.childCount == 2);
         TacticsItem[] items = view.TacticsGrid.GetComponentsInChildren<TacticsItem>();
         Assert.Equal(new[] { "Iron Wall", "Sharp Blade" }, items.Select(i => i.Name.text));
         Assert.Equal(new[] { "+60", "" }, items.Select(i => i.Attribute.text));
@@ -86,7 +41,7 @@ public class DestinyTacticsTests : IDisposable
         StarNode next = view.StarManager.CurrentStarNode;
         Assert.Equal((3, 2), (next.NodeIndex, next.State));
         UICamera.Click(next.gameObject);
-        Frames(() => view.TacticsInfo.TacticsLevel.text == "Lv.4");
+        Until(() => view.TacticsInfo.TacticsLevel.text == "Lv.4");
         Assert.Equal(1, Request<CMD_TACTICS_UPGRADECS>().m_wTacticsID);
         Assert.Equal(("4800tips_feats", 4), (view.StarManager.Have.text, view.StarManager.CurrentStarNode.NodeIndex));
     }
@@ -99,13 +54,13 @@ public class DestinyTacticsTests : IDisposable
     [Fact]
     public void J28_BuddyTeam()
     {
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", { 'class': 'CMD_BARRACK_TEAM_INFOSC', 'fields': { 'm_astRole': [ "
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", { 'class': 'CMD_BARRACK_TEAM_INFOSC', 'fields': { 'm_astRole': [ "
             + Role(21, 2, "Robin") + ", " + Role(22, 3, "Merlin") + " ] } } ] }");
-        Frames(() => BuddyManager.Instance.BuddyTeam.GetBuddys().Count == 2);
+        Until(() => BuddyManager.Instance.BuddyTeam.GetBuddys().Count == 2);
 
         Host.Execute("open FormationUI");
         BuddyTeamView view = MainUI.Instance.GetUIBlock("FormationUI").GetComponent<BuddyTeamView>();
-        EngineLoop.Frame();
+        Until(() => view.TeamTable.GetComponentsInChildren<TeamBuddyCell>().Length == 2);
         TeamBuddyCell[] cells = view.TeamTable.GetComponentsInChildren<TeamBuddyCell>();
         Assert.Equal(new[] { "role_12", "role_13" }, cells.Select(c => c.IconSprite.spriteName));
         Assert.Equal(new uint[] { 21, 22 }, cells.Select(c => c.RoleID));
@@ -115,8 +70,8 @@ public class DestinyTacticsTests : IDisposable
     public void DestinyInfo_RepeatedRoleReplacesItsStones()
     {
         string info = "{ 'class': 'CMD_DESTINY_STONE_INFOSC', 'fields': { 'm_dwRoleID': 7, 'm_stDestinyStonePkg': { 'm_destinyStoneAstrolabe': [ { 'm_items': [ { 'm_dwObjID': OBJ } ] } ] } } }";
-        Start("{ 'onConnect': [ " + info.Replace("OBJ", "5001") + ", " + info.Replace("OBJ", "5003") + " ] }");
-        Frames(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null
+        Boot("{ 'onConnect': [ " + info.Replace("OBJ", "5001") + ", " + info.Replace("OBJ", "5003") + " ] }");
+        Until(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null
             && Module<DestinyManager>.Instance.CurrentDestinyInfo.DestinyStoneInfo[7].m_destinyStoneAstrolabe[0].m_items[0].m_dwObjID == 5003);
         DestinyStonePkg stones = Assert.Single(Module<DestinyManager>.Instance.CurrentDestinyInfo.DestinyStoneInfo).Value;
         Assert.Equal(5003u, stones.m_destinyStoneAstrolabe[0].m_items[0].m_dwObjID);
@@ -133,38 +88,29 @@ public class DestinyTacticsTests : IDisposable
         return "{ 'm_dwObjID': " + obj + ", 'm_wAttr': " + attr + ", 'm_wAttrAddValue': " + value + " }";
     }
 
-    private static GameObject Button(GameObject parent, GameObject target, string function)
-    {
-        GameObject button = NGUITools.AddChild(parent);
-        UIButtonMessage message = button.AddComponent<UIButtonMessage>();
-        message.target = target;
-        message.functionName = function;
-        return button;
-    }
-
     [Fact]
     public void J25_DestinyStones()
     {
         string empty = StoneSlot(0, 0, 0);
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 3000)) + ", " + Bag((5002, 0, 2)) + ","
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 3000)) + ", " + Bag((5002, 0, 2)) + ","
             + " { 'class': 'CMD_DESTINY_STONE_INFOSC', 'fields': { 'm_dwRoleID': 7, 'm_stDestinyStonePkg': { 'm_destinyStoneAstrolabe': [ { 'm_items': [ "
             + StoneSlot(5001, 0, 15) + ", " + empty + ", " + empty + ", " + empty + ", " + empty + " ] } ] } } } ],"
             + " 'CMD_DESTINY_STONE_REMOVECS': [ { 'class': 'CMD_DESTINY_STONE_REMOVESC', 'fields': { 'm_dwRoleID': 7 } } ] }");
-        Frames(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null && ItemBag.Instance.GetItemCountByID(5002) == 2);
+        Until(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null && ItemBag.Instance.GetItemCountByID(5002) == 2);
 
         Host.Execute("open Destiny");
         DestinyUIView view = MainUI.Instance.GetUIBlock("Destiny").GetComponent<DestinyUIView>();
+        Until(() => view.ShowNumber.text != "");
         Assert.Equal(("Arthur", "item5001", "role_physicAttack: 15", "Dstone3", "3000"),
             (view.Gr.GetComponentInChildren<DestinyUICell>().Name.text, view.stone_0.spriteName, view.stone_vales[0].text, view.bgstone[0].spriteName, view.ShowNumber.text));
 
-        GameObject mosaic = NGUITools.AddChild(view.gameObject, PlaceholderPrefab.Build("Mosaic", typeof(DestinyUIMosaic)));
-        view.Mosaic = mosaic;
         Host.Execute("click UI Root/Default/Destiny/Slot0");
-        Assert.Equal(("2", "item5002", false), (mosaic.GetComponent<DestinyUIMosaic>().lable_1.text, mosaic.GetComponent<DestinyUIMosaic>().uisprite_1.spriteName, mosaic.GetComponent<DestinyUIMosaic>().uisprite_0.gameObject.activeSelf));
-        UICamera.Click(Button(mosaic, mosaic, "Remove"));
+        DestinyUIMosaic mosaic = view.Mosaic.GetComponent<DestinyUIMosaic>();
+        Assert.Equal(("2", "item5002", false), (mosaic.lable_1.text, mosaic.uisprite_1.spriteName, mosaic.uisprite_0.gameObject.activeSelf));
+        Host.Execute("click UI Root/Default/Destiny/Mosaic/BtnRemove");
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
-        Frames(() => !view.stone_0.enabled);
         CMD_DESTINY_STONE_REMOVECS remove = Request<CMD_DESTINY_STONE_REMOVECS>();
+        Until(() => !view.stone_0.enabled);
         Assert.Equal((7u, 0, 0), (remove.m_dwRoleID, remove.m_bDestinyStoneAstrolabeType, remove.m_bDestinyStoneItemPosition));
         Assert.Equal(("", "Dstone1"), (view.stone_vales[0].text, view.bgstone[0].spriteName));
     }
@@ -172,9 +118,9 @@ public class DestinyTacticsTests : IDisposable
     [Fact]
     public void DestinyShop_BuysOnlyWithEnoughStones()
     {
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 1200)) + " ],"
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 1200)) + " ],"
             + " 'CMD_DESTINY_STONE_COMPOUNDCS': [ { 'class': 'CMD_DESTINY_STONE_COMPOUNDSC', 'fields': { 'm_bResult': 0 } } ] }");
-        Frames(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_DESTINY_STONE_COUNT) != 0);
+        Until(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_DESTINY_STONE_COUNT) != 0);
 
         Host.Execute("open DestinyShop");
         DestinyShopUIView shop = MainUI.Instance.GetUIBlock("DestinyShop").GetComponent<DestinyShopUIView>();
@@ -182,7 +128,7 @@ public class DestinyTacticsTests : IDisposable
         Assert.Equal(("1000", "250", "role_physicAttack:10 - 20\n"), (shop.buyValue.text, shop.SellValue.text, shop.Att.text));
         Host.Execute("click UI Root/Default/DestinyShop/BtnBuy");
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
-        Frames(() => UIMsgCenter.IsTextInBubble("buy_success"));
+        Until(() => UIMsgCenter.IsTextInBubble("buy_success"));
         Assert.Equal(5001u, Request<CMD_DESTINY_STONE_COMPOUNDCS>().m_dwObjectID);
 
         DestinyShopUIView._curitemId = 5003;
@@ -194,19 +140,17 @@ public class DestinyTacticsTests : IDisposable
     [Fact]
     public void J29_WingUpgrade()
     {
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", " + Bag((5101, 0, 5)) + ","
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", " + Bag((5101, 0, 5)) + ","
             + " { 'class': 'CMD_MIRACLE_INFOSC', 'fields': { 'm_bType': 1, 'm_bWingID': 1, 'm_bWingStar': 2, 'm_wWingMerit': 25, 'm_petRoleBase': { 'm_szName': '' } } } ],"
             + " 'CMD_MIRACLE_WING_UPGRADECS': [ { 'class': 'CMD_MIRACLE_WING_UPGRADESC', 'fields': { 'm_bType': 1, 'm_bWingID': 2, 'm_bResult': 7 } } ] }");
-        Frames(() => MiracleMgr.Instance.WingMgr.WingData != null && ItemBag.Instance.GetItemCountByID(5101) == 5);
-        CharacterManager.Instance.Master.transform.Find("Appearance").gameObject.AddComponent<Animation>();
+        Until(() => MiracleMgr.Instance.WingMgr.WingData != null && ItemBag.Instance.GetItemCountByID(5101) == 5);
 
         Host.Execute("open WingUpgrade");
-        Host.Execute("open WingUpgrade");
-        Host.Execute("open WingUpgrade");
         WingUpgradeView view = MainUI.Instance.GetUIBlock("WingUpgrade").GetComponent<WingUpgradeView>();
+        Until(() => view.curWingName.text != "");
         Assert.Equal(("Feather Wing", "Flame Wing", "25.00%"), (view.curWingName.text, view.nextWingName.text, view.rationText.text));
         Host.Execute("click UI Root/Default/WingUpgrade/BtnUpgrade");
-        Frames(() => view.succBox.activeSelf);
+        Until(() => view.succBox.activeSelf);
         CMD_MIRACLE_WING_UPGRADECS upgrade = Request<CMD_MIRACLE_WING_UPGRADECS>();
         Assert.Equal((1, 25, 2), (upgrade.m_bWingID, upgrade.m_wWingMerit, upgrade.m_bCurrency));
         Assert.Equal(("Flame Wing", "Storm Wing"), (view.curWingName.text, view.nextWingName.text));
@@ -215,30 +159,54 @@ public class DestinyTacticsTests : IDisposable
     [Fact]
     public void J27_TattooBag()
     {
-        Start("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ","
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ","
             + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 3, 'm_bCapacity': 4, 'm_astPackObj': [ { 'm_dwBaseID': 6001, 'm_bPos': 0, 'm_bNum': 3 } ] } },"
             + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 4, 'm_dwObjectID': 7, 'm_bCapacity': 1 } } ],"
             + " 'CMD_TATTOO_WEARCS': [ { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 3, 'm_bCapacity': 4 } },"
             + " { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 4, 'm_dwObjectID': 7, 'm_bCapacity': 1, 'm_astPackObj': [ { 'm_dwBaseID': 6001, 'm_bPos': 0, 'm_bNum': 3 } ] } } ] }");
-        Frames(() => TattooModule.Instance.TattooBag.Container.GetObjectCount() == 1
+        Until(() => TattooModule.Instance.TattooBag.Container.GetObjectCount() == 1
             && Module<Assets.GameLogic.GameModules.CharacterModule.CharacterManager>.Instance.MasterPlayer().TattooContainer.Capacity == 1);
 
         Host.Execute("open TattooBag");
         TattooBagView view = TattooBagView.Instance;
-        view.BagTable.MaxColumns = 3;
-        view.BagTable.MaxRows = 2;
-        Host.Execute("open TattooBag");
-        Host.Execute("open TattooBag");
+        Until(() => view.BagTable.GetComponentsInChildren<TattooBagCell>().Length == 6);
         TattooBagCell[] bag = view.BagTable.GetComponentsInChildren<TattooBagCell>();
         Assert.Equal(("Tiger", "Lv.3", false, "icon_lock"), (bag[0].NameLabel.text, bag[0].level.text, bag[1].IconSprite.enabled, bag[5].IconSprite.spriteName));
         Assert.Equal((false, "tactics_lock"), (view.WearTable.cells[0].IconSprite.enabled, view.WearTable.cells[1].IconSprite.spriteName));
 
         UICamera.Click(bag[0].gameObject);
         UICamera.Click(bag[0].gameObject);
-        Frames(() => view.WearTable.cells[0].IconSprite.enabled);
+        Until(() => view.WearTable.cells[0].IconSprite.enabled);
         CMD_TATTOO_WEARCS wear = Request<CMD_TATTOO_WEARCS>();
         Assert.Equal((1, 0, 0, 7u), (wear.m_bOn, wear.m_bBagPos, wear.m_bWearPos, wear.m_dwRoleID));
         Assert.Equal(("Tiger", "+18"), (view.WearTable.cells[0].NameLabel.text, view.WearTable.cells[0].LevelLabel.text));
         Assert.Null(bag[0].CellObject);
+    }
+
+    [Fact]
+    public void J27_SoulCatch()
+    {
+        Boot("{ 'onConnect': [ { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 3, 'm_bCapacity': 4 } },"
+            + " { 'class': 'CMD_TATTOO_SOUL_INFOSC', 'fields': { 'm_bCatcher': 2, 'm_astSoul': [ { 'm_dwBaseID': 6001, 'm_bPos': 0, 'm_bNum': 1 } ] } }, "
+            + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + " ],"
+            + " 'CMD_TATTOO_CATCH_SOULCS': [ { 'class': 'CMD_TATTOO_CATCH_SOULSC', 'fields': { 'm_bCatcher': 3, 'm_stSoul': { 'm_dwBaseID': 6001, 'm_bPos': 1, 'm_bNum': 1 } } } ],"
+            + " 'CMD_TATTOO_DROP_SOULCS': [ { 'class': 'CMD_TATTOO_DROP_SOULSC', 'fields': { 'm_bPos': 0 } } ] }");
+        Until(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_LEVEL) != 0);
+
+        Host.Execute("open SoulCatch");
+        SoulCatchView view = SoulCatchView.Instance;
+        SoulCell[] cells = view.soulContainerView.GetComponentsInChildren<SoulCell>();
+        Until(() => cells[0].IconSprite.enabled);
+        Assert.Equal(("Adept", "item_6001", false), (view.catcherView.CatcherName.text, cells[0].IconSprite.spriteName, cells[1].IconSprite.enabled));
+
+        Host.Execute("click UI Root/Default/SoulCatch/catchFunc");
+        Assert.Equal(0, Request<CMD_TATTOO_CATCH_SOULCS>().m_bAll);
+        Until(() => cells[1].IconSprite.enabled);
+        Assert.Equal("Expert", view.catcherView.CatcherName.text);
+
+        Host.Find("UI Root/Default/SoulCatch/ForceSlot").SendMessage("OnDropedIn", cells[0]);
+        Assert.Equal(0, Request<CMD_TATTOO_DROP_SOULCS>().m_bPos);
+        Until(() => !cells[0].IconSprite.enabled);
+        Assert.Equal(1, TattooModule.Instance.SoulWorksInst.SoulCount);
     }
 }

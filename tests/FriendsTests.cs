@@ -1,57 +1,20 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Assets.Core;
 using CharacterManager = Assets.GameLogic.GameModules.CharacterModule.CharacterManager;
-using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.RelationshipModule;
 using CProto;
-using GameServerStandIn;
-using Newtonsoft.Json;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
-public class FriendsTests : IDisposable
+public class FriendsTests : GameTest
 {
-    private StandInServer _server;
-
-    private void Start(string replies)
-    {
-        EngineLoop.Reset();
-        _server = new StandInServer(0, replies, null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Player.Boot();
-    }
-
-    public void Dispose()
+    public override void Dispose()
     {
         InvitationUIView.SetInvitation(null);
-        foreach (string block in new[] { "RelationshipUI", "PlayersNearby", "TrumpetUI", "ChatView", "InvitationUI" })
-        {
-            MainUI.Instance.ShowUIBlock(block, false);
-        }
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
-    }
-
-    private static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            System.Threading.Thread.Sleep(10);
-            EngineLoop.Frame();
-        }
-        Assert.True(done());
-    }
-
-    private T Request<T>(Func<T, bool> match) where T : ProtocolHead
-    {
-        Until(() => _server.Requests.OfType<T>().Any(match));
-        return _server.Requests.OfType<T>().Last(match);
+        base.Dispose();
     }
 
     private static string Text(byte[] bytes)
@@ -77,7 +40,7 @@ public class FriendsTests : IDisposable
     [Fact]
     public void J30_FriendsAndInvitations()
     {
-        Start(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 11, 'm_wInvID': 5, 'm_bType': 1, 'm_dwMapID': 20004, 'm_szName': 'Bors' } } ],
+        Boot(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 11, 'm_wInvID': 5, 'm_bType': 1, 'm_dwMapID': 20004, 'm_szName': 'Bors' } } ],
                   'CMD_RELATION_LISTCS': [ { 'class': 'CMD_RELATION_LISTSC', 'fields': { 'm_bType': 0, 'm_astList': [
                     { 'm_dwGUID': 12, 'm_szName': 'Kay', 'm_wLevel': 25, 'm_dwBaseID': 1, 'm_szGangName': 'Table', 'm_szMood': 'Tired', 'm_bOnline': 0, 'm_bFriendType': 2 },
                     { 'm_dwGUID': 13, 'm_szName': 'Lancelot', 'm_wLevel': 41, 'm_dwBaseID': 1, 'm_szGangName': 'Lake', 'm_szMood': '', 'm_bOnline': 1, 'm_bFriendType': 2 },
@@ -85,7 +48,6 @@ public class FriendsTests : IDisposable
                   'CMD_RELATION_OPCS': [ { 'class': 'CMD_RELATION_OPSC', 'fields': { 'm_bResult': 0 } } ] }");
         UICamera.Click(Player.Find("UI Root/MainButtons/RelationshipUI"));
         string path = "UI Root/Default/RelationshipUI/";
-        Player.Find(path + "list").AddComponent<UIDraggablePanel>();
         Until(() => Player.Find(path + "list").GetComponentsInChildren<RelationshipItem>().Length == 3);
 
         RelationshipItem[] rows = Player.Find(path + "list").GetComponentsInChildren<RelationshipItem>();
@@ -129,7 +91,7 @@ public class FriendsTests : IDisposable
     [Fact]
     public void J31_PlayersNearby()
     {
-        Start(@"{ 'CMD_RELATION_GETNEARCS': [
+        Boot(@"{ 'CMD_RELATION_GETNEARCS': [
                     { 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 0, 'm_wPage': 0, 'm_wPageCnt': 2, 'm_astList': [
                         { 'm_szName': 'Percival', 'm_wLevel': 40, 'm_szGangName': 'Grail', 'm_dwArenaRank': 3, 'm_wIconID': 2 },
                         { 'm_szName': 'Tristan', 'm_wLevel': 35, 'm_szGangName': '', 'm_dwArenaRank': 12, 'm_wIconID': 1 } ] } },
@@ -137,10 +99,6 @@ public class FriendsTests : IDisposable
                         { 'm_szName': 'Gawain', 'm_wLevel': 38, 'm_szGangName': 'Orkney', 'm_dwArenaRank': 7, 'm_wIconID': 1 } ] } } ] }");
         UICamera.Click(Player.Find("UI Root/MainButtons/PlayersNearby"));
         string path = "UI Root/Default/PlayersNearby/list";
-        PlayersNearbyList list = Player.Find(path).GetComponent<PlayersNearbyList>();
-        list.gameObject.AddComponent<UIDraggablePanel>();
-        UnityEngine.Object.DestroyImmediate(list.PlayersNearbyItem);
-        list.PlayersNearbyItem = PlaceholderPrefab.Build("PlayersNearbyItem", typeof(PlayersNearbyItem));
         Until(() => Player.Find(path).GetComponentsInChildren<PlayersNearbyItem>().Length == 3);
 
         PlayersNearbyItem[] rows = Player.Find(path).GetComponentsInChildren<PlayersNearbyItem>();
@@ -159,9 +117,7 @@ public class FriendsTests : IDisposable
     [Fact]
     public void J32_Trumpet()
     {
-        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
-        Start("{ 'onConnect': [ { 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
-            + JsonConvert.SerializeObject(attr) + " } } } ] }");
+        Boot("{ 'onConnect': [ " + MasterInfo() + " ] }");
         Until(() => CharacterManager.Instance.MasterPlayer().Name == "Arthur");
         Player.Execute("open TrumpetUI");
         string path = "UI Root/Default/TrumpetUI/";
@@ -182,7 +138,7 @@ public class FriendsTests : IDisposable
     public void PlayersNearby_SkipsFailedAndRepeatedPages()
     {
         string page = "{ 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 0, 'm_wPage': 1, 'm_wPageCnt': 2, 'm_astList': [ { 'm_szName': 'Gawain' } ] } }";
-        Start("{ 'CMD_RELATION_GETNEARCS': [ " + page.Replace("'m_wPage': 1", "'m_wPage': 0") + ", " + page + ", " + page
+        Boot("{ 'CMD_RELATION_GETNEARCS': [ " + page.Replace("'m_wPage': 1", "'m_wPage': 0") + ", " + page + ", " + page
             + ", { 'class': 'CMD_RELATION_GETNEARSC', 'fields': { 'm_bResult': 1, 'm_wPage': 0 } } ] }");
         RelationshipManager manager = Module<RelationshipManager>.Instance;
         int fired = 0;
@@ -203,7 +159,7 @@ public class FriendsTests : IDisposable
     [Fact]
     public void Invitation_ClearedByClosing_SendsNoAnswer()
     {
-        Start(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 11, 'm_wInvID': 6, 'm_bType': 0, 'm_dwMapID': 999, 'm_szName': 'Kay' } } ] }");
+        Boot(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 11, 'm_wInvID': 6, 'm_bType': 0, 'm_dwMapID': 999, 'm_szName': 'Kay' } } ] }");
         Until(() => InvitationUIView.invitation != null);
         Player.Execute("open InvitationUI");
         InvitationUIView view = MainUI.Instance.GetUIBlock("InvitationUI").GetComponent<InvitationUIView>();

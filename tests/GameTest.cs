@@ -27,6 +27,13 @@ public abstract class GameTest : IDisposable
 
     public virtual void Dispose()
     {
+        foreach (string name in MainUI.BlockNames)
+        {
+            if (MainUI.Instance != null)
+            {
+                MainUI.Instance.ShowUIBlock(name, false);
+            }
+        }
         GameOnlineManager.MainConnection.Close();
         EngineLoop.Reset();
         if (_server != null)

@@ -1,12 +1,5 @@
-using System;
 using System.Linq;
-using Assets.Core;
-using Assets.GameLogic.GameModules.ArmyGroupModule;
-using Assets.GameLogic.GameModules.CharacterModule;
-using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
-using GameServerStandIn;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
@@ -19,24 +12,13 @@ public partial class GuildTests
         + "{ 'm_dwRoleId': 8, 'm_szRoleName': 'Gawain', 'm_dwRoleLvl': 35, 'm_dwRank': 2, 'm_dwContribution': 300, 'm_dwReputation': 20, 'm_dwCombat': 9000, 'm_chState': 1 } ], "
         + "'m_stJoinRoles': [ { 'm_dwRoleId': 11, 'm_szRoleName': 'Kay' } ], 'm_stRoleTimes': [ { 'm_dwRoleId': 8, 'm_szLastLoginTime': '2026-12-01' } ] } } ]";
 
-    private static void PrepareAddButton(ArmyGroupUIView view)
-    {
-        view.addArmy.AddComponent<BoxCollider>();
-        view.addArmy.AddComponent<UIImageButton>();
-        NGUITools.AddChild(view.addArmy).AddComponent<UISprite>();
-        view.ManagerList.occupy.AddComponent<UILocalize>();
-        view.ManagerList.occupy.transform.parent = view.transform;
-        view.ManagerList.AGManagerItem.transform.parent = view.transform;
-    }
-
     [Fact]
     public void J10_GuildScreen()
     {
         Start(5, GangList + ", " + GangInfo);
         Host.Execute("open ArmyGroupUI");
         ArmyGroupUIView view = MainUI.Instance.GetUIBlock("ArmyGroupUI").GetComponent<ArmyGroupUIView>();
-        PrepareAddButton(view);
-        Frames(() => view.State2.activeSelf && view.ManagerList.GetComponentsInChildren<AGManagerItem>().Length == 2 && view.ApplyLabel.text != "");
+        Until(() => view.State2.activeSelf && view.ManagerList.GetComponentsInChildren<AGManagerItem>().Length == 2 && view.ApplyLabel.text != "");
 
         AGManagerItem[] rows = view.ManagerList.GetComponentsInChildren<AGManagerItem>();
         Assert.Equal(new[] { "[FFFFFF]Arthur", "[7F7F7F]Gawain" }, rows.Select(r => r.NameLabel.text));
@@ -44,7 +26,7 @@ public partial class GuildTests
         Assert.Equal("2026-12-01", rows[1].Occupybel.text);
         Assert.Equal("armygroup_function_3(1)", view.ApplyLabel.text);
 
-        UICamera.Click(rows[1].gameObject);
+        Host.Execute("click " + Path + "ArmyGroupUI/ManagerList/AGManagerItem(Clone)[1]");
         GameObject promote = UIRelationshipTip.Instance.Panel.GetComponentsInChildren<UILabel>()
             .First(l => l.text == "armygroup_position_elite").transform.parent.gameObject;
         UICamera.Click(promote);
@@ -60,7 +42,7 @@ public partial class GuildTests
         Start(0, GangList);
         Host.Execute("open ArmyGroupUI");
         ArmyGroupUIView view = MainUI.Instance.GetUIBlock("ArmyGroupUI").GetComponent<ArmyGroupUIView>();
-        Frames(() => view.State1.activeSelf);
+        Until(() => view.State1.activeSelf);
 
         Assert.True(view.Top1.activeSelf);
         Assert.Equal(new[] { "Lions", "Wolves" }, view.AGList.GetComponentsInChildren<ArmyGroupItem>().Select(r => r.NameLabel.text));
@@ -77,27 +59,21 @@ public partial class GuildTests
             + "{ 'class': 'CMD_SHOP_LISTSC', 'fields': { 'm_bShopType': 6, 'm_adwBaseID': [ 201 ] } } ]");
         UICamera.Click(Host.Find("UI Root/MainButtons/AGShopUI"));
         AGShopView view = MainUI.Instance.GetUIBlock("AGShopUI").GetComponent<AGShopView>();
-        NGUITools.AddChild(view.ShopBtn).AddComponent<UISprite>();
-        NGUITools.AddChild(view.RepurchaseBtn).AddComponent<UISprite>();
-        UnityEngine.Object.DestroyImmediate(view.List.AGShopItem);
-        UnityEngine.Object.DestroyImmediate(view.List.ShopItem);
-        view.List.AGShopItem = PlaceholderPrefab.Build("AGShopItem", typeof(ShopItem));
-        view.List.ShopItem = PlaceholderPrefab.Build("ShopItem", typeof(ShopItem));
-        view.List.gameObject.AddComponent<UIDraggablePanel>();
-        Frames(() => view.List.transform.childCount == 2);
+        Until(() => view.List.transform.childCount == 2);
 
         ShopItem[] rows = view.List.GetComponentsInChildren<ShopItem>();
         Assert.Equal(new[] { "Iron Sword", "Leather Armor" }, rows.Select(r => r.NameLabel.text));
         Assert.Equal(new[] { "500", "300" }, rows.Select(r => r.PriceLabel.text));
         Assert.Equal(("1200", "340"), (view.CountLabel.text, view.FeatsCountLabel.text));
 
-        UICamera.Click(rows[1].gameObject);
+        Host.Execute("click " + Path + "AGShopUI/List/AGShopItem(Clone)[1]");
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
         Assert.Equal(102u, Request<CMD_SHOP_BUYCS>().m_dwBaseID);
 
         Host.Execute("click " + Path + "AGShopUI/RepurchaseBtn");
-        Frames(() => view.List.transform.childCount == 1);
+        Until(() => view.List.transform.childCount == 1);
         Assert.Equal("Iron Ore", view.List.GetComponentInChildren<ShopItem>().NameLabel.text);
+        Assert.Equal("autobattle_timehl", view.RepurchaseBtn.GetComponentInChildren<UISprite>().spriteName);
         Assert.Equal(new byte[] { 4, 6 }, _server.Requests.OfType<CMD_SHOP_LISTCS>().Select(r => r.m_bShopType));
     }
 }

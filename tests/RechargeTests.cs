@@ -1,72 +1,43 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text;
 using Assets.Core;
+using Assets.Core.ResMgr;
 using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.VIPModule;
 using CProto;
-using GameServerStandIn;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public class RechargeTests : IDisposable
+public class RechargeTests : GameTest
 {
-    private StandInServer _server;
-
-    private static string Master(uint vip)
-    {
-        uint[] attr = new uint[46];
-        attr[(int)CONSTANT.LIFEATT_GOLD] = 1234;
-        attr[(int)CONSTANT.LIFEATT_CHARGE_GOLD] = 320;
-        attr[(int)CONSTANT.LIFEATT_VIP] = vip;
-        attr[(int)CONSTANT.LIFEATT_VIP_GIFT] = 2;
-        return "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Ann', 'm_adwAttr': [ "
-            + string.Join(", ", attr) + " ] } } }";
-    }
-
     private void Start(string onConnect, string replies, uint vip = 3)
     {
-        EngineLoop.Reset();
         TalkingDataGA.Records.Clear();
         IAP.Purchases.Clear();
-        _server = new StandInServer(0, "{ 'onConnect': [ " + Master(vip) + onConnect + " ], " + replies + " }", null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.BingAccount = 0;
-        Host.Boot();
-        Frames(() => Module<CharacterManager>.Instance.MasterPlayer().Name == "Ann");
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 1234), (CONSTANT.LIFEATT_CHARGE_GOLD, 320), (CONSTANT.LIFEATT_VIP, vip),
+            (CONSTANT.LIFEATT_VIP_GIFT, 2)) + onConnect + " ], " + replies + " }");
+        Until(() => Module<CharacterManager>.Instance.MasterPlayer().Name == "Arthur");
     }
 
-    public void Dispose()
+    public override void Dispose()
     {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
-    }
-
-    private static void Frames(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Host.Execute("wait 1");
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
-    private T Request<T>() where T : ProtocolHead
-    {
-        Frames(() => _server.Requests.OfType<T>().Any());
-        return _server.Requests.OfType<T>().Last();
+        MolData.BtnShow = 10;
+        UrlMgr.Instance.strSpyBehavior = "0";
+        base.Dispose();
     }
 
     [Fact]
     public void J33_VIPShow()
     {
         Start("", "'CMD_BENEFIT_SALARY_INFOCS': [ { 'class': 'CMD_BENEFIT_SALARY_INFOSC', 'fields': { 'm_bVIPSalaryStatus': 1 } } ]");
-        Frames(() => VIPManager.Instance.GetVipInfo(3).GetVipSalary);
+        Until(() => VIPManager.Instance.GetVipInfo(3).GetVipSalary);
         Host.Execute("open VIPShow");
+        Host.Execute("wait 1");
 
         VipRechargeInfo info = VIPShowView.Instance.infoPanel;
         Assert.Equal(("3", "320/500"), (info.CurrentLevel.text, info.ratio.text));
@@ -79,8 +50,10 @@ public class RechargeTests : IDisposable
 
         VipPanel level2 = grid.GetChild(1).GetComponent<VipPanel>();
         Assert.True(level2.DisableGift.Enabled);
+        UICamera.Click(level3.transform.Find("BtnGift").gameObject);
         UICamera.Click(level2.transform.Find("BtnGift").gameObject);
-        Assert.Equal(2, Request<CMD_BENEFIT_GIFTCS>().m_dwVipLvl);
+        Request<CMD_BENEFIT_GIFTCS>();
+        Assert.Equal(new[] { 2 }, _server.Requests.OfType<CMD_BENEFIT_GIFTCS>().Select(r => r.m_dwVipLvl));
     }
 
     private const string Products = ", { 'class': 'CMD_TRADE_IAP_INFOSC', 'fields': { 'm_oItems': [ "
@@ -91,9 +64,10 @@ public class RechargeTests : IDisposable
     public void J34_Recharge()
     {
         Start(Products, "'x': []");
-        Frames(() => VIPManager.Instance.ProductList.Count == 2);
+        Until(() => VIPManager.Instance.ProductList.Count == 2);
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.BingAccount = 1;
         Host.Execute("open Recharge");
+        Host.Execute("wait 1");
 
         Assert.Equal("1234", RechargeView.Instance.goldLabel.text);
         RechargeShopItem[] items = RechargeView.Instance.List.GetComponentsInChildren<RechargeShopItem>();
@@ -112,17 +86,23 @@ public class RechargeTests : IDisposable
     [Fact]
     public void J35_MOL()
     {
+        MolData.BtnShow = 1;
         Start(", { 'class': 'CMD_TRADE_MOL_WALLET_INFOSC', 'fields': { 'm_oMolWalletItemsUSD': [ "
             + "{ 'm_szProductId': 'USD010', 'm_szCurrencyName': 'USD', 'm_dwPrice': 10, 'm_dwGold': 100, 'm_dwGift': 5 } ] } }",
             "'CMD_TRADE_MOL_ORDERCS': [ { 'class': 'CMD_TRADE_MOL_ORDERSC', 'fields': { 'm_dwSDK': 41, 'm_szOrderId': 'M-1', 'm_dwAmount': 10, "
             + "'m_szProductId': 'USD010', 'm_szPayType': 'Wallet', 'm_szThirdId': 'USD' } } ]");
-        Frames(() => MolData.molInfoList.Count == 13);
-        Assert.Equal("USD010", Encoding.UTF8.GetString(MolData.molInfoList[0][0].m_szProductId));
+        Until(() => MolData.molInfoList.Count == 13);
+        Host.Execute("open Recharge");
+        Host.Execute("wait 1");
+        string mol = "UI Root/Default/Recharge/MolRoot/";
+        Host.Execute("click " + mol + "MolOpenBtn");
+        Host.Execute("wait 1");
 
-        GameObject choice = (GameObject)UnityEngine.Object.Instantiate(PlaceholderPrefab.Build("MolChoice", typeof(MolMessage)));
-        choice.GetComponent<MolMessage>().MolW();
-        GameObject pay = (GameObject)UnityEngine.Object.Instantiate(PlaceholderPrefab.Build("MolPay", typeof(MolPayMessage)));
-        pay.SendMessage("SendProduct");
+        Assert.False(Host.Find(mol + "BtnList").activeSelf);
+        Assert.StartsWith("[FFFF00]10[DBDB70]", Host.Find(mol + "mol_root/check").GetComponent<UILabel>().text);
+        Host.Execute("click " + mol + "mol_root/MolChoise/BtnWallet");
+        Assert.True(Host.Find(mol + "mol_root/MolItemtype").activeSelf);
+        Host.Execute("click " + mol + "mol_root/MolItemtype/BtnPay");
         CMD_TRADE_MOL_ORDERCS order = Request<CMD_TRADE_MOL_ORDERCS>();
         Assert.Equal(((int)CONSTANT.ACCOUNT_OPT_MOL, "USD010", "USD", "Wallet"), (order.m_dwSDK, Encoding.UTF8.GetString(order.m_szProductId),
             Encoding.UTF8.GetString(order.m_szCurrencyCode), Encoding.UTF8.GetString(order.m_szPayType)));
@@ -133,11 +113,28 @@ public class RechargeTests : IDisposable
     {
         Start(", { 'class': 'CMD_CONSUMESTAT_CONSUMESC', 'fields': { 'm_szConsumePoint': 'buy_sp', 'm_nCount': 2, 'm_nPrice': 50 } }"
             + ", { 'class': 'CMD_CONSUMESTAT_CHARGEOKSC', 'fields': { 'm_szOrderId': 'O-9', 'm_szItemName': 'com.cylabex.uph.usd5', 'm_szPayType': 'gplay', "
-            + "'m_szCurrencyCode': 'USD', 'm_nCurrency': 5, 'm_nVCurrency': 330 } }", "'x': []");
-        Frames(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-9"));
+            + "'m_szCurrencyCode': 'USD', 'm_nCurrency': 5, 'm_nVCurrency': 330 } }"
+            + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ ] } }", "'x': []");
+        Until(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-9") && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap.Id == 20001);
 
         Assert.Contains("OnPurchase:buy_sp,2,50", TalkingDataGA.Records);
         Assert.Contains("OnChargeRequest:O-9,com.cylabex.uph.usd5,30,RMB,330,gplay", TalkingDataGA.Records);
+
+        UrlMgr.Instance.strSpyBehavior = "1";
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            Host.Execute("open WorldMap");
+            Host.Execute("wait 1");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("hehavior.html?uuid=", log.ToString());
+        Assert.Contains("&step=WorldMapOpen&a1=&a2=&qst=", log.ToString());
     }
 
     [Fact]
@@ -145,6 +142,7 @@ public class RechargeTests : IDisposable
     {
         Start("", "'x': []", 11);
         Host.Execute("open VIPShow");
+        Host.Execute("wait 1");
 
         VipRechargeInfo info = VIPShowView.Instance.infoPanel;
         Assert.Equal(("11", "vip_max", "320/100000"), (info.CurrentLevel.text, info.NextLevel.text, info.ratio.text));
@@ -154,11 +152,11 @@ public class RechargeTests : IDisposable
     public void Recharge_UnboundAccountAsksToRegisterAndBuysNothing()
     {
         Start(Products, "'x': []");
-        Frames(() => VIPManager.Instance.ProductList.Count == 2);
+        Until(() => VIPManager.Instance.ProductList.Count == 2);
         Host.Execute("open Recharge");
+        Host.Execute("wait 1");
 
-        RechargeShopItem item = RechargeView.Instance.List.GetComponentsInChildren<RechargeShopItem>()[0];
-        UICamera.Click(item.transform.Find("BtnBuy").gameObject);
+        Host.Execute("click UI Root/Default/Recharge/List/RechargeShopItem(Clone)/BtnBuy");
         Request<CMD_AGAINST_IAP_CHEATCS>();
         Assert.Equal("login_reg_noreg", UIMsgCenter.Instance.MessageBox.MessageLabel.text);
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
@@ -171,7 +169,7 @@ public class RechargeTests : IDisposable
         Start(", { 'class': 'CMD_CONSUMESTAT_CHARGEOKSC', 'fields': { 'm_szOrderId': 'O-1', 'm_szItemName': 'other.item', 'm_szPayType': 'gplay', 'm_nVCurrency': 10 } }"
             + ", { 'class': 'CMD_CONSUMESTAT_CHARGEOKSC', 'fields': { 'm_szOrderId': 'O-2', 'm_szItemName': 'MYR020', 'm_szPayType': 'mol', "
             + "'m_szCurrencyCode': 'MYR', 'm_nCurrency': 20, 'm_nVCurrency': 200 } }", "'x': []");
-        Frames(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-2"));
+        Until(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-2"));
 
         Assert.Contains("OnChargeRequest:O-2,MYR020,20,MYR,200,mol", TalkingDataGA.Records);
         Assert.DoesNotContain(TalkingDataGA.Records, r => r.Contains("O-1"));

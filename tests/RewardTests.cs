@@ -1,58 +1,17 @@
-using System;
 using System.Linq;
 using System.Text;
-using Assets.Core;
 using Assets.GameLogic.GameModules.BenefitModule;
-using Assets.GameLogic.GameModules.GameOnlineModule;
-using Assets.GameLogic.GameModules.NewRewardModule;
 using CProto;
-using GameServerStandIn;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
-public class RewardTests : IDisposable
+public class RewardTests : GameTest
 {
-    private StandInServer _server;
-
-    private void Start(string replies)
-    {
-        EngineLoop.Reset();
-        _server = new StandInServer(0, replies, null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Player.Boot();
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
-    }
-
-    private T Request<T>() where T : ProtocolHead
-    {
-        for (int i = 0; i < 1000 && !_server.Requests.OfType<T>().Any(); i++)
-        {
-            System.Threading.Thread.Sleep(10);
-        }
-        return Assert.Single(_server.Requests.OfType<T>());
-    }
-
-    private static void Frames(Func<bool> done)
-    {
-        for (int i = 0; i < 1000 && !done(); i++)
-        {
-            System.Threading.Thread.Sleep(5);
-            EngineLoop.Frame();
-        }
-    }
-
     [Fact]
     public void J37_SignIn()
     {
-        Start(@"{ 'CMD_BENEFIT_INFOCS': [ { 'class': 'CMD_BENEFIT_INFOSC', 'fields': { 'm_stAward': [
+        Boot(@"{ 'CMD_BENEFIT_INFOCS': [ { 'class': 'CMD_BENEFIT_INFOSC', 'fields': { 'm_stAward': [
               { 'm_cType': 1, 'm_cState': 1, 'm_dwCoin': 5000 },
               { 'm_cType': 2, 'm_cState': 2 },
               { 'm_cType': 3, 'm_cState': 1, 'm_dwCoin': 20000, 'm_dwTimes': 3, 'm_dwGold': 20 } ] } } ],
@@ -60,33 +19,32 @@ public class RewardTests : IDisposable
         Player.Execute("open SignIn");
         string path = "UI Root/Default/SignIn/";
         Transform list = Player.Find(path + "List").transform;
-        Frames(() => list.childCount == 3);
+        Until(() => list.childCount == 3);
         Assert.Equal(new[] { "signin_stateok", "signin_stateed", "signin_stateok" },
             list.Cast<Transform>().Select(t => t.Find("State").GetComponent<UILabel>().text));
 
         Player.Execute("click " + path + "List/SignInItem(Clone)");
         Assert.Equal("5000", Player.Find(path + "Box/gainLabel").GetComponent<UILabel>().text);
         Player.Execute("click " + path + "Box/Button1");
-        Frames(() => _server.Requests.OfType<CMD_BENEFIT_GETCS>().Any());
-        Assert.Equal(1, _server.Requests.OfType<CMD_BENEFIT_GETCS>().Single().m_cType);
+        Assert.Equal(1, Request<CMD_BENEFIT_GETCS>().m_cType);
         Player.Execute("click " + path + "BtnClose");
     }
 
     [Fact]
     public void J38_LogInReward()
     {
-        Start(@"{ 'CMD_BENEFIT_DETAILCS': [ { 'class': 'CMD_BENEFIT_DETAILSC', 'fields': { 'm_dwDay': 3 } } ],
+        Boot(@"{ 'CMD_BENEFIT_DETAILCS': [ { 'class': 'CMD_BENEFIT_DETAILSC', 'fields': { 'm_dwDay': 3 } } ],
             'CMD_BENEFIT_LOGINCS': [ { 'class': 'CMD_BENEFIT_LOGINSC', 'fields': { 'm_cResult': 0 } } ] }");
         BenefitModule.Instance.LogIned = false;
         Player.Execute("open LogInRewardUI");
         Transform list = Player.Find("UI Root/Default/LogInRewardUI/List").transform;
-        Frames(() => list.childCount == 7);
+        Until(() => list.childCount == 7);
         Assert.Equal(new[] { "signin_stateed", "signin_stateed", "signin_stateok", "signin_statewill" },
             list.Cast<Transform>().Take(4).Select(t => t.Find("BtnLabel").GetComponent<UILabel>().text));
         Assert.Equal("sp", list.GetChild(2).Find("Objts1").GetComponent<UISprite>().spriteName);
 
         UICamera.Click(list.GetChild(2).Find("Button").gameObject);
-        Frames(() => !MainUI.Instance.GetUIBlock("LogInRewardUI").Opened);
+        Until(() => !MainUI.Instance.GetUIBlock("LogInRewardUI").Opened);
         Assert.Single(_server.Requests.OfType<CMD_BENEFIT_LOGINCS>());
         Assert.True(UIMsgCenter.IsTextInBubble("signin_loginsuccess"));
     }
@@ -94,20 +52,18 @@ public class RewardTests : IDisposable
     [Fact]
     public void J39_NewReward()
     {
-        Start(@"{ 'CMD_NEW_AWARD_INFOCS': [ { 'class': 'CMD_NEW_AWARD_INFOSC', 'fields': { 'm_cResult': 1, 'm_dwCoolDown': 0,
+        Boot(@"{ 'CMD_NEW_AWARD_INFOCS': [ { 'class': 'CMD_NEW_AWARD_INFOSC', 'fields': { 'm_cResult': 1, 'm_dwCoolDown': 0,
               'm_stReward': [ { 'm_bType': 1, 'm_nID': 201, 'm_nVal': 3 }, { 'm_bType': 2, 'm_nID': 0, 'm_nVal': 500 }, { 'm_bType': 1, 'm_nID': 101, 'm_nVal': 1 } ] } } ],
             'CMD_NEW_AWARD_GETCS': [ { 'class': 'CMD_NEW_AWARD_GETSC', 'fields': { 'm_cResult': 1, 'm_dwCoolDown': 600,
               'm_stReward': [ { 'm_bType': 1, 'm_nID': 301, 'm_nVal': 1 } ] } } ] }");
-        UICamera.Click(Player.Find("UI Root/MainButtons/NewRewardUI"));
+        Player.Execute("open NewRewardUI");
         string path = "UI Root/Default/NewRewardUI/";
         CellTable table = Player.Find(path + "Table").GetComponent<CellTable>();
-        table.MaxColumns = NewRewardManager.BagCapacity;
-        table.MaxRows = 1;
-        Frames(() => table.transform.childCount == 4 && ((SimpleItemCell)table.GetCell(1)).IconSprite.spriteName == "item_101");
+        Until(() => table.transform.childCount == 4 && ((SimpleItemCell)table.GetCell(1)).IconSprite.spriteName == "item_101");
         Assert.Equal("item_201", ((SimpleItemCell)table.GetCell(0)).IconSprite.spriteName);
 
         Player.Execute("click " + path + "Button");
-        Frames(() => ((SimpleItemCell)table.GetCell(0)).IconSprite.spriteName == "item_301");
+        Until(() => ((SimpleItemCell)table.GetCell(0)).IconSprite.spriteName == "item_301");
         Player.Execute("wait 1");
         Assert.StartsWith("00:09:5", Player.Find(path + "Button").GetComponent<UILabel>().text);
         Player.Execute("click " + path + "BtnClose");
@@ -116,13 +72,13 @@ public class RewardTests : IDisposable
     [Fact]
     public void J40_DailyGoal()
     {
-        Start(@"{ 'CMD_ENLIVEN_QUEST_QUERYCS': [ { 'class': 'CMD_ENLIVEN_QUEST_QUERYSC', 'fields': { 'm_uiEnlivenValue': 45,
+        Boot(@"{ 'CMD_ENLIVEN_QUEST_QUERYCS': [ { 'class': 'CMD_ENLIVEN_QUEST_QUERYSC', 'fields': { 'm_uiEnlivenValue': 45,
               'm_stQuest': [ { 'm_uiID': 1, 'm_uiCompNums': 1, 'm_uiHasCompNums': 1 }, { 'm_uiID': 2, 'm_uiCompNums': 3, 'm_uiHasCompNums': 1 } ],
               'm_stAward': [ { 'm_uiID': 1, 'm_uiAwardValue': 30 }, { 'm_uiID': 2, 'm_uiAwardValue': 60 } ] } } ] }");
         Player.Execute("open DailyGoalUI");
         string path = "UI Root/Default/DailyGoalUI/";
         DailyGoalUI view = Player.Find(path).GetComponent<DailyGoalUI>();
-        Frames(() => view.Pages.CellCount == 2);
+        Until(() => view.Pages.CellCount == 2);
         Assert.Equal("45/100", view.EnlivenLabel.text);
         Assert.Equal(new[] { "1/1", "1/3" }, Enumerable.Range(0, 2).Select(i => view.Pages.GetCell(i).ProgressLabel.text));
         Assert.Equal(new[] { "30", "60", "", "" }, view.ActivityLabels.GetComponentsInChildren<UILabel>().Select(l => l.text));
@@ -132,7 +88,7 @@ public class RewardTests : IDisposable
     [Fact]
     public void J41_GiftCode()
     {
-        Start("{}");
+        Boot("{}");
         Player.Execute("open GiftCode");
         string path = "UI Root/Default/GiftCode/";
         Assert.Null(Player.Execute("type " + path + "inputCode [ff0000]ABCD-1234[-] "));
@@ -146,7 +102,7 @@ public class RewardTests : IDisposable
     [Fact]
     public void GiftCode_OnlySymbols_SendsNothing()
     {
-        Start("{}");
+        Boot("{}");
         Player.Execute("open GiftCode");
         Player.Execute("type UI Root/Default/GiftCode/inputCode [00ff00][-] ");
         Player.Execute("click UI Root/Default/GiftCode/BtnSubmit");

@@ -2,63 +2,42 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Reflection;
 using Assets.Core;
 using Assets.GameLogic;
 using Assets.Core.ResMgr;
 using Assets.GameLogic.GameModules.ChatModule;
-using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.MessageModule;
 using Assets.GameLogic.GameModules.GameSettingModule;
 using Assets.GameLogic.GameModules.ServerTime;
 using CProto;
-using GameServerStandIn;
 using UnityEngine;
 using UnityPlayer;
 using Xunit;
 
-public class SettingsTests : IDisposable
+public class SettingsTests : GameTest
 {
-    private StandInServer _server;
-
-    private void Start(string replies)
+    public override void Dispose()
     {
-        EngineLoop.Reset();
-        _server = new StandInServer(0, replies, null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Player.Boot();
-    }
-
-    public void Dispose()
-    {
-        PlaceholderPrefab.Built -= ShapeSetting;
         GetServerTimeManager.PlacardInfo.Clear();
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
+        base.Dispose();
     }
 
-    private static void Until(Func<bool> done)
+    private static void FreshMessages()
     {
-        for (int i = 0; i < 300 && !done(); i++)
+        foreach (Type module in new[] { typeof(Module<ChatManager>), typeof(Module<MessageModule>) })
         {
-            System.Threading.Thread.Sleep(10);
-            EngineLoop.Frame();
+            module.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
-        Assert.True(done());
-    }
-
-    private T Request<T>() where T : ProtocolHead
-    {
-        Until(() => _server.Requests.OfType<T>().Any());
-        return _server.Requests.OfType<T>().Last();
     }
 
     [Fact]
     public void J51_PhoneRegistration()
     {
-        Start(@"{ 'CMD_BIND_PHONECS': [ { 'class': 'CMD_BIND_PHONESC', 'fields': { 'm_cResult': 0 } } ],
+        Boot(@"{ 'CMD_BIND_PHONECS': [ { 'class': 'CMD_BIND_PHONESC', 'fields': { 'm_cResult': 0 } } ],
                   'CMD_BIND_PHONE_CODECS': [ { 'class': 'CMD_BIND_PHONE_CODESC', 'fields': { 'm_cResult': 0 } } ] }");
         Player.Execute("open RegPhone");
+        Player.Execute("wait 1");
         string path = "UI Root/Default/RegPhone/";
         Assert.False(Player.Find(path + "CodeBtn").GetComponent<UIDisableButton>().Enabled);
         Assert.False(Player.Find(path + "CoolDown").activeSelf);
@@ -82,7 +61,7 @@ public class SettingsTests : IDisposable
     [Fact]
     public void J54_BattleHUD()
     {
-        Start("{}");
+        Boot("{}");
         BattleHUD hud = new GameObject("HUD").AddComponent<BattleHUD>();
         hud.Duration = 0.5f;
         hud.HitColor = Color.red;
@@ -123,18 +102,16 @@ public class SettingsTests : IDisposable
     [Fact]
     public void Bulletin_LoadsListAndSelectedPage()
     {
-        Start("{}");
+        Boot("{}");
         string dir = Directory.CreateTempSubdirectory().FullName + "/";
         File.WriteAllText(dir + "list.json", "[ { 'bulletinName': 'Patch 1.2', 'bulletinUrl': 'patch.html' }, { 'bulletinName': 'Events', 'bulletinUrl': 'events.html' } ]");
         File.WriteAllText(dir + "patch.html", "<p>patch</p>");
         UrlMgr.Instance.strBulletinListUrl = "file://" + dir + "list.json";
         UrlMgr.Instance.strBulletinDetailUrl = "file://" + dir;
 
-        UICamera.Click(Player.Find("UI Root/MainButtons/Bulletin"));
+        Player.Execute("open Bulletin");
         string path = "UI Root/Default/Bulletin/_bulletinList";
-        Player.Find(path).AddComponent<UIPanel>().clipRange = new Vector4(0, 0, 400, 400);
-        Player.Find(path + "/BulletinItem").AddComponent<BoxCollider>();
-        EngineLoop.Frames(3);
+        Player.Execute("wait 2");
         Assert.True(WebMediator.IsVisible());
         BulletinItem[] items = Player.Find(path).GetComponentsInChildren<BulletinItem>();
         Assert.Equal(new[] { "Patch 1.2", "Events" }, items.Select(i => i.Name.text));
@@ -143,63 +120,50 @@ public class SettingsTests : IDisposable
         Assert.False(Player.Find("UI Root/Default/Bulletin/_waitForDownload").activeSelf);
 
         UICamera.Click(items[1].gameObject);
-        EngineLoop.Frames(2);
+        Player.Execute("wait 2");
         Assert.StartsWith("file://" + dir + "events.html?p=", WebMediator.Url);
         Assert.True(Player.Find("UI Root/Default/Bulletin/_waitForDownload").activeSelf);
         Player.Execute("open Bulletin");
         Assert.False(WebMediator.IsVisible());
     }
 
-    private static void ShapeSetting(GameObject prefab)
-    {
-        GameSettingView view = prefab.GetComponent<GameSettingView>();
-        if (view != null)
-        {
-            view.chech_vip.transform.GetChild(2).gameObject.AddComponent<UILabel>();
-            view.chech_vip.radioButtonRoot = null;
-            view.chech_vip.eventReceiver = prefab;
-            view.chech_vip.functionName = "onCheckVIP";
-            view.videoSlider.eventReceiver = prefab;
-            view.videoSlider.functionName = "VideoQualitySetting";
-            view.lable_btnWechat.gameObject.AddComponent<UILocalize>();
-        }
-    }
-
     [Fact]
     public void J52_SystemMessages()
     {
-        Start("{}");
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(PlaceholderPrefab.Build("SystemMessage", typeof(SystemMessageView)));
-        EngineLoop.Frame();
-        SystemMessageView view = go.GetComponent<SystemMessageView>();
-        for (int i = Module<ChatManager>.Instance.SystemMessages.Count; i >= 0; i--)
-        {
-            view.ShowNextMsg();
-        }
-        view.SystemMsg.SetActiveRecursively(false);
-
-        view.HintNewRole(12);
-        view.HintNewRole(12);
-        EngineLoop.Frames(3);
+        FreshMessages();
+        Boot(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 9, 'm_wInvID': 3 } } ],
+                  'CMD_QUERY_ACTIVITY_REWARD_RECOVERYCS': [ { 'class': 'CMD_ACTIVITY_BOSSHITCOUNTSC', 'fields': { 'm_BossHitCount': 7 } } ] }");
+        SystemMessageView view = SystemMessageView.Instance;
+        Until(() => view.SystemLabel.text == Localization.GetString("client_message_14"));
         Assert.True(view.SystemMsg.activeSelf);
-        Assert.Equal(Localization.GetString("client_message_15"), view.SystemLabel.text);
-        Assert.Single(Module<ChatManager>.Instance.SystemMessages, m => m.content == view.SystemLabel.text);
 
-        UIMsgCenter.SystemNotify("Server restarts soon", true);
-        Assert.Equal(Localization.GetString("client_message_15"), view.SystemLabel.text);
-        view.ShowNextMsg();
-        Assert.Equal("Server restarts soon", view.SystemLabel.text);
-        UnityEngine.Object.Destroy(go);
+        Player.Execute("open Activity");
+        Until(() => Module<ChatManager>.Instance.SystemMessages.Count == 2);
+        Assert.Equal(Localization.GetString("client_message_14"), view.SystemLabel.text);
+        Until(() => view.SystemLabel.text == string.Format(Localization.GetString("activity_gangbossleftcount"), 3));
+    }
+
+    [Fact]
+    public void NewRoleHint_OneNoticePerLevelUp()
+    {
+        FreshMessages();
+        Boot("{}");
+        SystemMessageView view = SystemMessageView.Instance;
+        view.HintNewRole(12);
+        view.HintNewRole(12);
+        Until(() => view.SystemLabel.text == Localization.GetString("client_message_15"));
+        Player.Execute("wait 3");
+        Assert.Single(Module<ChatManager>.Instance.SystemMessages);
     }
 
     [Fact]
     public void J50_Settings()
     {
-        PlaceholderPrefab.Built += ShapeSetting;
-        Start(@"{ 'onConnect': [ { 'class': 'CMD_HIDE_VIP_STATUSSC', 'fields': { 'm_bHideStatus': 1 } } ],
+        Boot(@"{ 'onConnect': [ { 'class': 'CMD_HIDE_VIP_STATUSSC', 'fields': { 'm_bHideStatus': 1 } } ],
                   'CMD_QUERY_GAME_SETTINGCS': [ { 'class': 'CMD_QUERY_GAME_SETTINGSC', 'fields': { 'm_OpenFunction': [ 1, 0, 0, 0, 0, 1 ] } } ] }");
         Until(() => GameSettingView.c_VIP == 1);
         Player.Execute("open Setting");
+        Player.Execute("wait 1");
         GameSettingView view = GameSettingView.Instance;
         Assert.True(view.chech_vip.isChecked);
         Assert.Equal("setting_onVIP", view.chech_vip.transform.GetChild(2).GetComponent<UILabel>().text);
@@ -224,19 +188,16 @@ public class SettingsTests : IDisposable
     [Fact]
     public void J53_NoticesAndServerTime()
     {
-        Start(@"{ 'onConnect': [ { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 1, 'm_szMessage': 'Maintenance at 5' } },
+        Boot(@"{ 'onConnect': [ { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 1, 'm_szMessage': 'Maintenance at 5' } },
                                  { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 2, 'm_szMessage': 'Double exp' } } ],
                   'CMD_SYNC_ACTIVITY_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_TIMESC', 'fields': { 'm_dwTimeStamp': 3723 } },
                                                 { 'class': 'CMD_STOP_BULLETIN_BOARDSC', 'fields': { 'm_messageId': 2 } } ] }");
         Until(() => GetServerTimeManager.PlacardInfo.Count == 2);
         Player.Execute("open Bulletin");
+        Player.Execute("wait 1");
         Placard placard = MainUI.Instance.GetUIBlock("Bulletin").GetComponent<Placard>();
         placard.PlacardEvent(true);
         Assert.Equal("chat_TIP(2)", placard.Tip.text);
-        NGUITools.AddChild(placard.btn);
-        NGUITools.AddChild(placard.btn).AddComponent<BoxCollider>();
-        placard.bg.AddComponent<TweenPosition>();
-        placard.btnArrow.gameObject.AddComponent<TweenPosition>();
 
         Player.Execute("click UI Root/Default/Bulletin/btn");
         Assert.Equal(("Double exp", "1/2"), (placard.Desc.text, placard.index.text));
@@ -254,7 +215,7 @@ public class SettingsTests : IDisposable
     [Fact]
     public void ColorSelect_GivesItsColourToTheEmblem()
     {
-        Start("{}");
+        Boot("{}");
         AGInfoView info = new GameObject("AGInfo").AddComponent<AGInfoView>();
         info.IconName = "flag3";
         info.BgIconName = "flagbg3";

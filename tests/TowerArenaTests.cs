@@ -5,52 +5,18 @@ using Assets.Core;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using Assets.GameLogic.GameModules.QUAinshowModule;
 using CProto;
-using GameServerStandIn;
-using Newtonsoft.Json;
 using UnityEngine;
 using Xunit;
 using Host = UnityPlayer.Player;
 
-public class TowerArenaTests : IDisposable
+public class TowerArenaTests : GameTest
 {
     private const string Bag = "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 20 } }";
 
-    private StandInServer _server;
-
     private void Start(string replies, string pushed = null)
     {
-        uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];
-        attr[(int)CONSTANT.LIFEATT_GOLD] = 500;
-        string master = "{ 'class': 'CMD_MASTER_INFOSC', 'fields': { 'm_stRole': { 'm_dwRoleID': 7, 'm_dwBaseID': 1, 'm_szName': 'Arthur', 'm_adwAttr': "
-            + JsonConvert.SerializeObject(attr) + " } } }";
-        EngineLoop.Reset();
-        _server = new StandInServer(0, "{ 'onConnect': [ " + master + (pushed != null ? ", " + pushed : "") + " ], " + replies + " }", null);
-        _server.Start();
-        Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
-        Host.Boot();
-        Frames(() => Module<Assets.GameLogic.GameModules.CharacterModule.CharacterManager>.Instance.MasterPlayer().RoleBaseInfo != null);
-    }
-
-    public void Dispose()
-    {
-        GameOnlineManager.MainConnection.Close();
-        EngineLoop.Reset();
-        _server.Dispose();
-    }
-
-    private static void Frames(Func<bool> done)
-    {
-        for (int i = 0; i < 300 && !done(); i++)
-        {
-            Host.Execute("wait 1");
-            System.Threading.Thread.Sleep(5);
-        }
-    }
-
-    private T Request<T>() where T : ProtocolHead
-    {
-        Frames(() => _server.Requests.OfType<T>().Any());
-        return Assert.Single(_server.Requests.OfType<T>());
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 500)) + (pushed != null ? ", " + pushed : "") + " ], " + replies + " }");
+        Until(() => Module<Assets.GameLogic.GameModules.CharacterModule.CharacterManager>.Instance.MasterPlayer().RoleBaseInfo != null);
     }
 
     [Fact]
@@ -60,10 +26,7 @@ public class TowerArenaTests : IDisposable
             + "'m_dwRevivalLeft': 1, 'm_dwMyRecord': 12, 'm_dwGemAward': [ 1, 0 ] } } ]");
         UICamera.Click(Host.Find("UI Root/MainButtons/BabelUI"));
         BabelFloorList list = BabelUIView.Instance.FloorList;
-        list.PanelGrid.AddComponent<UIGrid>();
-        list.PageController.PageContainer = list.PanelGrid.AddComponent<UICenterOnChild>();
-        list.MainInfoPanel = PlaceholderPrefab.Build("MainInfoPanel", typeof(BabelFloorPanel));
-        Frames(() => list.CurrentCell != null);
+        Until(() => list.CurrentCell != null);
 
         BabelFloorCell[] cells = list.PanelGrid.transform.GetChild(0).GetComponent<BabelFloorPanel>().Cells;
         Assert.Equal(new[] { "babel_have", "babel_current", "babel_lock", "babel_lock", "babel_lock" }, cells.Select(c => c.Icon.spriteName));
@@ -72,7 +35,7 @@ public class TowerArenaTests : IDisposable
         BabelBossPanel boss = BabelUIView.Instance.BossPanel;
         Assert.Equal(("Stone Golem", "Monster/golem"), (boss.NameLabel.text, boss.AppearanceRoot.transform.GetChild(0).name));
 
-        UICamera.Click(cells[0].gameObject);
+        Host.Execute("click UI Root/Default/BabelUI/FloorList/PanelGrid/MainInfoPanel(Clone)/Cells0");
         Host.Execute("click UI Root/Default/BabelUI/BtnFight");
         CMD_BABEL_AWARDCS award = Request<CMD_BABEL_AWARDCS>();
         Assert.Equal((0, 1), (award.m_dwType, award.m_dwTower));
@@ -87,21 +50,14 @@ public class TowerArenaTests : IDisposable
             + "'CMD_TAVERN_OPEN_CARDCS': [ { 'class': 'CMD_TAVERN_OPEN_CARDSC', 'fields': { 'm_dwGetCard': 12, 'm_adwMissCard': [ 1, 5, 600, 2 ] } } ]");
         Host.Execute("open Tavern");
         TavernView view = TavernView.Instance;
-        view.TokenFly.gameObject.AddComponent<UISprite>();
-        TarotCard[] cards = Enumerable.Range(0, 5).Select(i =>
-        {
-            GameObject card = NGUITools.AddChild(view.Cards.gameObject, PlaceholderPrefab.Build("Card" + i, typeof(TarotCard), typeof(BoxCollider)));
-            card.GetComponent<TarotCard>().Index = i;
-            return card.GetComponent<TarotCard>();
-        }).ToArray();
-        Host.Execute("open Tavern");
-        Host.Execute("open Tavern");
-        Frames(() => view.FreeInfo.text == "tavern_intro13_2");
+        Until(() => view.FreeInfo.text == "tavern_intro13_2");
         Host.Execute("click UI Root/Default/Tavern/BtnFree");
         Host.Execute("wait 30");
-        Host.Execute("click UI Root/Default/Tavern/Cards/Card2(Clone)");
-        Assert.Equal((0u, (byte)0), (Request<CMD_TAVERN_OPEN_CARDCS>().m_dwType, Request<CMD_TAVERN_OPEN_CARDCS>().m_bTenfold));
-        Frames(() => cards[0].Label.text != "");
+        Host.Execute("click UI Root/Default/Tavern/Cards/Card2");
+        CMD_TAVERN_OPEN_CARDCS open = Request<CMD_TAVERN_OPEN_CARDCS>();
+        Assert.Equal((0u, (byte)0), (open.m_dwType, open.m_bTenfold));
+        TarotCard[] cards = view.Cards.GetComponentsInChildren<TarotCard>();
+        Until(() => cards.All(c => c.BG.spriteName == "tavern_card_front"));
         Assert.Equal(new[] { "1", "5", "12", "600", "2" }, cards.Select(c => c.Label.text));
         Assert.Equal(new[] { "callup_0", "callup_1", "callup_3", "callup_3", "callup_0" }, cards.Select(c => c.Icon.spriteName));
     }
@@ -115,7 +71,7 @@ public class TowerArenaTests : IDisposable
             + "'m_RoleArmyRank': 3, 'm_dwTower': 9 } ], 'm_stSelfInfo': { 'm_szName': 'Arthur', 'm_RoleArmyRank': 1, 'm_dwTower': 5 }, 'm_stSelfRank': 4 } } ]");
         Host.Execute("open EveningUI");
         EveningUIView evening = MainUI.Instance.GetUIBlock("EveningUI").GetComponent<EveningUIView>();
-        Frames(() => evening.ReviveLabel.text != "");
+        Until(() => evening.ReviveLabel.text != "");
         Assert.Equal(("Moonless Stair", "2", "1/2"), (evening.TowerLabel.text, evening.ReviveLabel.text, evening.ResetLabel.text));
         Host.Execute("click UI Root/Default/EveningUI/BtnFight");
         CMD_GODSTREASURE_TOWER_FIGHTCS fight = Request<CMD_GODSTREASURE_TOWER_FIGHTCS>();
@@ -123,7 +79,7 @@ public class TowerArenaTests : IDisposable
 
         Host.Execute("click UI Root/Default/EveningUI/BtnRank");
         BabelRankUIView rank = MainUI.Instance.GetUIBlock("BabelRankUI").GetComponent<BabelRankUIView>();
-        Frames(() => rank.SelfItem.NameLabel.text != "");
+        Until(() => rank.SelfItem.NameLabel.text != "");
         BabelRankTheme top = rank.List.GetComponentInChildren<BabelRankTheme>();
         Assert.Equal(("Cora", "1", "armyrank_3"), (top.NameLabel.text, top.RankLabel.text, top.ArmyRankIcon.spriteName));
         Assert.Equal(("Arthur", "4"), (rank.SelfItem.NameLabel.text, rank.SelfItem.RankLabel.text));
@@ -143,7 +99,7 @@ public class TowerArenaTests : IDisposable
         List<QUAinshowLogClass> all = null, own = null;
         QUAinshowManager.Instance.QUAinshowLogInfoEvent += (a, m) => (all, own) = (a, m);
         QUAinshowManager.Instance.SendOpenUIMessage();
-        Frames(() => all != null && all.Last().DeName == "F6");
+        Until(() => all != null && all.Last().DeName == "F6");
         Assert.Equal(new[] { "F2", "F3", "F4", "F5", "F6" }, all.Select(l => l.DeName));
         Assert.Equal(new[] { "F2", "F5" }, own.Skip(own.Count - 2).Select(l => l.DeName));
     }
@@ -156,27 +112,21 @@ public class TowerArenaTests : IDisposable
             + "'m_dwToalGolds': 1200, 'm_dwItemToal': 3 } }, { 'class': 'CMD_ABATTOIR_FIGHT_REPORTSC', 'fields': { 'm_stFightRecord': { "
             + "'m_szAttackName': 'Arthur', 'm_dwAttackWinningStreaks': 1, 'm_szDefenceName': 'Bob', 'm_bIsAttackerWin': 1, 'm_szReplayUUID': 'R1' } } } ]", Bag);
         Host.Execute("open QUAinshowUI");
+        Host.Execute("wait 1");
         QUAinshowUI view = MainUI.Instance.GetUIBlock("QUAinshowUI").GetComponent<QUAinshowUI>();
-        for (int i = 0; i < 5; i++)
-        {
-            view.Poster_lab.Add(NGUITools.AddChild(view.gameObject).AddComponent<UILabel>());
-        }
-        GameObject cd = new GameObject("ArenaCD");
-        ArenaCD arenaCD = cd.AddComponent<ArenaCD>();
-        arenaCD.Label = cd.AddComponent<UILabel>();
+        ArenaCD arenaCD = view.GetComponentInChildren<ArenaCD>();
+        Assert.Equal("mainui_arena", arenaCD.Label.text);
 
         Host.Execute("click UI Root/Default/QUAinshowUI/BtnJoin");
         Assert.Equal(1, Request<CMD_ABATTOIR_FIGHICS>().m_bPlaceholder);
-        Frames(() => view.Poster_lab[0].text != "");
+        Until(() => view.Poster_lab[0].text != "");
         Assert.Equal("QUA_Show_LOgWin1", view.Poster_lab[0].text);
         Assert.Equal("BattleState", StateManager.Instance.CurrentStateName);
-        cd.SetActive(false);
-        cd.SetActive(true);
-        Host.Execute("wait 2");
-        Assert.Equal("00:00:29", arenaCD.Label.text);
 
         Host.Execute("open QUAinshowUI");
         Host.Execute("open QUAinshowUI");
+        Host.Execute("wait 2");
+        Assert.Equal("00:00:29", arenaCD.Label.text);
         Assert.Equal(("1200", "3", "item0201"), (view.reward1_lab.text, view.reward3_lab.text, view.reward2_sp.spriteName));
     }
 
@@ -187,22 +137,21 @@ public class TowerArenaTests : IDisposable
         Start("'CMD_LOTTERY_HUNTCS': [ { 'class': 'CMD_LOTTERY_HUNTSC', 'fields': { 'm_dwResult': 0, 'm_dwItemId': 201 } } ]",
             Bag + ", { 'class': 'CMD_LOTTERY_INFOSC', 'fields': { 'm_astTreasure': [ " + prizes + " ], 'm_adwGoldPerTime': [ 10, 20, 30, 40 ], "
             + "'m_dwHeroKeyID': 301, 'm_dwDragonKeyID': 5003 } }");
-        Frames(() => Assets.GameLogic.GameModules.LotteryManager.LotteryManager.Instance.getTreasureItem1().Length == 6);
+        Until(() => Assets.GameLogic.GameModules.LotteryManager.LotteryManager.Instance.getTreasureItem1().Length == 6);
         Host.Execute("open LotteryUI_Main");
         LotteryUI_Main menu = MainUI.Instance.GetUIBlock("LotteryUI_Main").GetComponent<LotteryUI_Main>();
         Assert.Equal(("500", "0"), (menu.CystalLabel.text, menu.HeroKeyLabel.text));
 
         Host.Execute("click UI Root/Default/LotteryUI_Main/BtnPlace_Hero");
         LotteryUI_Content wheel = MainUI.Instance.GetUIBlock("LotteryUI_Content").GetComponent<LotteryUI_Content>();
-        Assert.Equal(6, wheel.picker.getElementCount());
-        wheel.targetCycler.notifyTarget = wheel.gameObject;
-        wheel.targetCycler.onStopMessage = "LotteryStopedListener";
+        Until(() => wheel.picker.getElementCount() == 6);
         Host.Execute("click UI Root/Default/LotteryUI_Content/BtnOne");
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
-        Assert.Equal((1u, 0u), (Request<CMD_LOTTERY_HUNTCS>().m_dwType, Request<CMD_LOTTERY_HUNTCS>().m_dwTimes));
-        Frames(() => wheel.LabelOne.text == "worldmap_stop");
+        CMD_LOTTERY_HUNTCS hunt = Request<CMD_LOTTERY_HUNTCS>();
+        Assert.Equal((1u, 0u), (hunt.m_dwType, hunt.m_dwTimes));
+        Until(() => wheel.LabelOne.text == "worldmap_stop");
         Host.Execute("click UI Root/Default/LotteryUI_Content/BtnOne");
-        Frames(() => wheel.DialogResult.activeSelf);
+        Until(() => wheel.DialogResult.activeSelf);
         Assert.Equal(("Iron Ore", "Iron Ore", "lottery_onetime"), (wheel.DialogResult_Name.text, wheel.picker.CurrentLabelTitle, wheel.LabelOne.text));
     }
 }

@@ -1,3 +1,5 @@
+using Assets.GameLogic.GameModules.Worldmap;
+
 /// <summary>
 /// The army group battle entry: once the PVP map information arrives, shows the world map where
 /// the battle is fought.
@@ -6,6 +8,7 @@ public class AGBattle
 {
     public void RefreshData()
     {
+        WorldmapModule.Instance.InPVP = true;
         MainUI.Instance.ShowUIBlock("WorldMap", true);
     }
 }

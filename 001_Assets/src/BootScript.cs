@@ -29,6 +29,9 @@ public class BootScript : MonoBehaviour
         _ = Module<Assets.GameLogic.GameModules.MiracleModule.MiracleMgr>.Instance;
         _ = Module<Assets.GameLogic.GameModules.QuestModule.QuestModule>.Instance;
         _ = Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.Worldmap.WorldmapModule>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.TattooModule.TattooModule>.Instance;
+        _ = Module<Assets.GameLogic.GameModules.DungeonModule.DungeonModule>.Instance;
         Module<GameOnlineManager>.Instance.ConnectServer();
         Module<VIPManager>.Instance.InitialInfoData();
         Module<CharacterManager>.Instance.PlayerInfoChangeEvent -= Module<VIPManager>.Instance.RefreshVipLevel;
@@ -46,6 +49,7 @@ public class BootScript : MonoBehaviour
         var root = new GameObject("UI Root");
         root.AddComponent<Camera>().orthographic = true;
         root.AddComponent<UICamera>();
+        root.AddComponent<DragController>();
         root.AddComponent<MainUI>();
         root.AddComponent<UILoadTriggle>();
         foreach (MainUI.UIAreas area in Enum.GetValues(typeof(MainUI.UIAreas)))
@@ -72,6 +76,11 @@ public class BootScript : MonoBehaviour
         center.NotifyColor = Color.white;
         center.TextSize = new Vector2(24f, 24f);
         center.MessageBox.Show(false);
+        var systemMessage = (GameObject)Instantiate(PlaceholderPrefab.Build("SystemMessage", typeof(SystemMessageView)));
+        systemMessage.name = "SystemMessage";
+        systemMessage.transform.parent = root.transform;
+        systemMessage.GetComponent<SystemMessageView>().moveTween.eventReceiver = systemMessage;
+        systemMessage.GetComponent<SystemMessageView>().moveTween.callWhenFinished = "ShowNextMsg";
         var tip = (GameObject)Instantiate(PlaceholderPrefab.Build("UIRelationshipTip", typeof(UIRelationshipTip)));
         tip.name = "UIRelationshipTip";
         tip.transform.parent = root.transform;
@@ -94,6 +103,8 @@ public class BootScript : MonoBehaviour
         }
         buttons.AddComponent<FunctionView>();
         Child(root, "IconFlyin", typeof(IconFlyin));
+        root.GetComponent<MainUI>().revert = Child(root, "Revert", typeof(RevertFlash));
+        root.GetComponent<MainUI>().revert.SetActive(false);
         GameObject tyro = Child(root, "TyroUI", typeof(TyroUI));
         Child(tyro, "sprites", typeof(UISprite));
         Child(tyro, "Label", typeof(UILabel));

@@ -50,11 +50,11 @@ public class MainUI : MonoBehaviour
         { "Bulletin", new[] { typeof(BulletinView), typeof(Placard), typeof(ShowServerTime) } },
         { "Setting", new[] { typeof(GameSettingView) } },
         { "TransitionActivityBoardUI", new[] { typeof(ActivityBoardUIView), typeof(ActivityBoardTextUIView) } },
-        { "PVPImperialAGBattleUI", new[] { typeof(PVPImperialAGBattleUIView) } },
+        { "PVPImperialAGBattleUI", new[] { typeof(PVPImperialAGBattleUIView), typeof(UIBlock) } },
         { "Activity", new[] { typeof(ActivityView) } },
         { "ActivityDelayedReward", new[] { typeof(DelayedRewardView) } },
-        { "PVPWorldBossUI", new[] { typeof(PVPWorldBossUIView) } },
-        { "PVPLordBossUI", new[] { typeof(PVPLordBossUIView) } },
+        { "PVPWorldBossUI", new[] { typeof(PVPWorldBossUIView), typeof(UIBlock) } },
+        { "PVPLordBossUI", new[] { typeof(PVPLordBossUIView), typeof(UIBlock) } },
         { "PVPImperialRankUI", new[] { typeof(PVPImperialRankUIView) } },
         { "BabelUI", new[] { typeof(BabelUIView) } },
         { "EveningUI", new[] { typeof(EveningUIView) } },
@@ -81,23 +81,28 @@ public class MainUI : MonoBehaviour
         { "LotteryUI_Main", new[] { typeof(LotteryUI_Main) } },
         { "LotteryUI_Content", new[] { typeof(LotteryUI_Content) } },
         { "CountDownUI", new[] { typeof(CountDownView) } },
-        { "MultiplayerUIScene", new[] { typeof(MultiplayerUI), typeof(MultiplayeritemUI) } },
+        { "MultiplayerUIScene", new[] { typeof(MultiplayerUI) } },
     };
 
     // "Path:Types" adds the components to the child at Path; "Path=Types" turns the child at Path,
     // the row prefab a list copies, into a prefab of its own that carries them; "Path#N" fills the
-    // array field named by Path's last part with N blank children; "Path>" moves the child at Path
+    // array or list field named by Path's last part with N blank children; "Path>" moves the child at Path
     // to the block's root; "Path+" adds a blank child at Path; "Path#N=Type" fills a GameObject array
     // with N prefabs carrying Type; "Path!Types" is "Path=Types" with the new child left in place;
-    // "Path.Member=Value" sets a field or property of the child's components ("x y z w" for a Vector4).
+    // "Path.Member=Value" sets a field or property of the child's components ("x y z w" for a Vector4,
+    // "@Other" for the object at path Other, "@" for the root, "" for none). An array the code sizes
+    // keeps its size under "Path#N", its slots after N left empty; "Path-" removes the child at Path.
     private static readonly Dictionary<string, string[]> _blockParts = new Dictionary<string, string[]>
     {
-        { "MultiplayerUIScene", new[] { "CloneRoot!Multiplayer_ChoiseLevel", "tGrid:UIGrid", "Template:UIGrid", "Template/Slot+", "Template/Slot/Frame+", "Template/Slot/Frame/Base+", "Template/Slot/Frame/Base:UISlicedSprite", "Template/Slot/Frame/Light+", "Template/Slot/Frame/Light:UISlicedSprite", "Template/Slot/Info+", "Template/Slot/Info/Name+", "Template/Slot/Info/Name:UILabel", "Template/Slot/Info/Rank+", "Template/Slot/Info/Rank:UILabel", "Template/Slot/Info/Badge+", "Template/Slot/Info/Badge:UISlicedSprite" } },
+        { "MultiplayerUIScene", new[] { "CloneRoot!Multiplayer_ChoiseLevel", "itemRoot!MultiplayeritemUI" } },
+        { "MultiplayeritemUI", new[] { "tGrid:UIGrid", "Template:UIGrid", "Template/0+", "Template/0/Frame+", "Template/0/Frame/Base+", "Template/0/Frame/Base:UISlicedSprite", "Template/0/Frame/Light+", "Template/0/Frame/Light:UISlicedSprite", "Template/0/Info+", "Template/0/Info/Name+", "Template/0/Info/Name:UILabel", "Template/0/Info/Rank+", "Template/0/Info/Rank:UILabel", "Template/0/Info/Badge+", "Template/0/Info/Badge:UISlicedSprite", "Template/1+", "Template/1/Frame+", "Template/1/Frame/Base+", "Template/1/Frame/Base:UISlicedSprite", "Template/1/Frame/Light+", "Template/1/Frame/Light:UISlicedSprite", "Template/1/Info+", "Template/1/Info/Name+", "Template/1/Info/Name:UILabel", "Template/1/Info/Rank+", "Template/1/Info/Rank:UILabel", "Template/1/Info/Badge+", "Template/1/Info/Badge:UISlicedSprite", "Template/2+", "Template/2/Frame+", "Template/2/Frame/Base+", "Template/2/Frame/Base:UISlicedSprite", "Template/2/Frame/Light+", "Template/2/Frame/Light:UISlicedSprite", "Template/2/Info+", "Template/2/Info/Name+", "Template/2/Info/Name:UILabel", "Template/2/Info/Rank+", "Template/2/Info/Rank:UILabel", "Template/2/Info/Badge+", "Template/2/Info/Badge:UISlicedSprite", "Template/3+", "Template/3/Frame+", "Template/3/Frame/Base+", "Template/3/Frame/Base:UISlicedSprite", "Template/3/Frame/Light+", "Template/3/Frame/Light:UISlicedSprite", "Template/3/Info+", "Template/3/Info/Name+", "Template/3/Info/Name:UILabel", "Template/3/Info/Rank+", "Template/3/Info/Rank:UILabel", "Template/3/Info/Badge+", "Template/3/Info/Badge:UISlicedSprite", "Template/4+", "Template/4/Frame+", "Template/4/Frame/Base+", "Template/4/Frame/Base:UISlicedSprite", "Template/4/Frame/Light+", "Template/4/Frame/Light:UISlicedSprite", "Template/4/Info+", "Template/4/Info/Name+", "Template/4/Info/Name:UILabel", "Template/4/Info/Rank+", "Template/4/Info/Rank:UILabel", "Template/4/Info/Badge+", "Template/4/Info/Badge:UISlicedSprite" } },
         { "Multiplayer_ChoiseLevel", new[] { "Name+", "Name:UILabel" } },
         { "VIPShow", new[] { "PanelGrid:UIGrid,UICenterOnChild", "MainInfoPanel=VipPanel" } },
-        { "Recharge", new[] { "List/RechargeShopItem=RechargeShopItem", "List/TimeLabel>" } },
+        { "VipPanel", new[] { "BtnGift+", "BtnGift:UIDisableButton", ".DisableGift=@BtnGift", "BtnSalary+", "BtnSalary:UIDisableButton", ".DisableSalary=@BtnSalary" } },
+        { "Recharge", new[] { "List/RechargeShopItem=RechargeShopItem", "List/TimeLabel>", "MolRoot/MolOpenBtn/Background+", "MolRoot/MolOpenBtn/Label+", "MolRoot/MolOpenBtn/Label:UILabel", "MolRoot.openMolBtn=@MolRoot/MolOpenBtn/Label", "MolRoot/mol_root!MolMessage", "MolRoot.MolChoise=@MolRoot/mol_root/MolChoise", "MolRoot.MolChoiseBack=@MolRoot/mol_root/ChoiseBack", "MolRoot.MolItemtype=@MolRoot/mol_root/MolItemtype" } },
+        { "MolMessage", new[] { "CheckBack#1", "MolChoise+", "ChoiseBack+", "MolItemtype+", "MolItemtype:MolPayMessage" } },
         { "DailyGoalUI", new[] { "Pages/GoalItem=GoalItem", "ActivityLabels/L0+", "ActivityLabels/L0:UILabel", "CheckSprites/C0+", "CheckSprites/C0:UISprite", "ActivityLabels/L1+", "ActivityLabels/L1:UILabel", "CheckSprites/C1+", "CheckSprites/C1:UISprite", "ActivityLabels/L2+", "ActivityLabels/L2:UILabel", "CheckSprites/C2+", "CheckSprites/C2:UISprite", "ActivityLabels/L3+", "ActivityLabels/L3:UILabel", "CheckSprites/C3+", "CheckSprites/C3:UISprite" } },
-        { "NewRewardUI", new[] { "Button:UILabel", "Table/CellObject=SimpleItemCell" } },
+        { "NewRewardUI", new[] { "Button:UILabel", "Table/CellObject=SimpleItemCell", "Table.MaxColumns=4", "Table.MaxRows=1" } },
         { "LogInRewardItem", new[] { "Objts#7", "Objts0:UISprite,UILabel", "Objts1:UISprite,UILabel", "Objts2:UISprite,UILabel", "Objts3:UISprite,UILabel", "Objts4:UISprite,UILabel", "Objts5:UISprite,UILabel", "Objts6:UISprite,UILabel" } },
         { "LogInRewardUI", new[] { "List/LogInRewardItem=LogInRewardItem" } },
         { "SignIn", new[] { "List:UIDraggablePanel", "List/UIClose>", "List/BtnClose>", "List/SignInItem=SignInItem,BoxCollider" } },
@@ -110,23 +115,47 @@ public class MainUI : MonoBehaviour
         { "ActivityDelayedReward", new[] { "Tips#3", "DelayedRewardList:UIDraggablePanel", "DelayedRewardList/ActItemObj=DelayedRewardActivityItem" } },
         { "DelayedRewardActivityItem", new[] { "Rewards#5" } },
         { "TransitionActivityBoardUI", new[] { "ActivityBoardList/ActivityBoardItem=ActivityBoardItem", "ContentList/ContentItem=UILabel", "ContentList/RewardCell=ContentCell" } },
-        { "PVPImperialAGBattleUI", new[] { "rankList#5", "BuffCtl/PVPBuff=PVPBuff" } },
+        { "PVPImperialAGBattleUI", new[] { "rankList#5", "BuffCtl/PVPBuff=PVPBuff", ".Stack=None" } },
+        { "PVPWorldBossUI", new[] { ".Stack=None" } },
+        { "PVPLordBossUI", new[] { ".Stack=None" } },
         { "PVPImperialRankUI", new[] { "Top5#5" } },
         { "FormationUI", new[] { "TeamTable/CellObject=TeamBuddyCell", "TeamTable.MaxColumns=4", "TeamTable.MaxRows=1" } },
-        { "Tactics", new[] { "StarManager/Prefabs#12=StarMap" } },
+        { "Tactics", new[] { "StarManager/Prefabs#12=StarMap", "StarManager/CurrentStarMap=StarMap" } },
         { "StarMap", new[] { "Nodes0:BoxCollider", "Nodes1:BoxCollider", "Nodes2:BoxCollider", "Nodes3:BoxCollider", "Nodes4:BoxCollider", "Nodes5:BoxCollider", "Nodes6:BoxCollider", "Nodes7:BoxCollider", "Nodes8:BoxCollider", "Nodes9:BoxCollider" } },
-        { "Destiny", new[] { "stone_vales#5", "bgstone#5", "HightLight#5", "Clone=DestinyUICell", "CharactorDetailObj=CharactorDetail" } },
+        { "Destiny", new[] { "stone_vales#5", "bgstone#5", "HightLight#5", "Clone=DestinyUICell", "CharactorDetailObj=CharactorDetail", "Mosaic!DestinyUIMosaic" } },
         { "DestinyShop", new[] { "Clone=DestinyShopUICell" } },
         { "WingUpgrade", new[] { "curChar/Ground+", "curChar:Camera,UITexture", "nextChar/Ground+", "nextChar:Camera,UITexture" } },
-        { "TattooBag", new[] { "BagTable/CellObject=TattooBagCell", "WearTable/cells#2" } },
+        { "TattooBag", new[] { "BagTable/CellObject=TattooBagCell", "BagTable.MaxColumns=3", "BagTable.MaxRows=2", "WearTable/cells#2" } },
+        { "DestinyUIMosaic", new[] { "0+", "0/Icon+", "0/Icon:UISprite", ".uisprite_0=@0/Icon", "1+", "1/Icon+", "1/Icon:UISprite", ".uisprite_1=@1/Icon", "2+", "2/Icon+", "2/Icon:UISprite", ".uisprite_2=@2/Icon" } },
+        { "BabelUI", new[] { "FloorList/PanelGrid:UIGrid,UICenterOnChild", "FloorList/MainInfoPanel=BabelFloorPanel", "FloorList/PageController.PageContainer=@FloorList/PanelGrid" } },
+        { "Tavern", new[] { "TokenFly:UISprite", "TokenFly.eventReceiver=@", "TokenFly.callWhenFinished=OnFlyOver", "Cards/Card0+", "Cards/Card0!TarotCard,BoxCollider", "Cards/Card0.Index=0", "Cards/Card1+", "Cards/Card1!TarotCard,BoxCollider", "Cards/Card1.Index=1", "Cards/Card2+", "Cards/Card2!TarotCard,BoxCollider", "Cards/Card2.Index=2", "Cards/Card3+", "Cards/Card3!TarotCard,BoxCollider", "Cards/Card3.Index=3", "Cards/Card4+", "Cards/Card4!TarotCard,BoxCollider", "Cards/Card4.Index=4" } },
+        { "BabelRankUI", new[] { "List:UIPanel,SpringPanel", "List.uipanel=@List", "List.sp_panel=@List", "List/uipanel>", "List/sp_panel>", "List/BabelRankTheme=BabelRankTheme" } },
+        { "TarotCard", new[] { "TweenScale.eventReceiver=@", "TweenScale.callWhenFinished=OnTweenScaleOver", "TweenPosition.eventReceiver=@", "TweenPosition.callWhenFinished=OnTweenPosOver" } },
+        { "QUAinshowUI", new[] { "Poster_lab#5", "ArenaCD+", "ArenaCD!ArenaCD" } },
+        { "LotteryUI_Main", new[] { "BtnPlace_Hero/title1+", "BtnPlace_Dragon/title2+", "BtnPlace_God/title3+" } },
+        { "LotteryUI_Content", new[] { "targetCycler.notifyTarget=@", "targetCycler.onStopMessage=LotteryStopedListener" } },
+        { "SoulCatch", new[] { "soulContainerView:CellTable", "soulContainerView/Soul0+", "soulContainerView/Soul0!SoulCell", "soulContainerView/Soul1+", "soulContainerView/Soul1!SoulCell", "soulContainerView/Soul2+", "soulContainerView/Soul2!SoulCell", "soulContainerView/Soul3+", "soulContainerView/Soul3!SoulCell", "soulContainerView/Soul4+", "soulContainerView/Soul4!SoulCell", "soulContainerView/Soul5+", "soulContainerView/Soul5!SoulCell", "soulContainerView/Soul6+", "soulContainerView/Soul6!SoulCell", "soulContainerView/Soul7+", "soulContainerView/Soul7!SoulCell", "soulContainerView/Soul8+", "soulContainerView/Soul8!SoulCell", "soulContainerView/Soul9+", "soulContainerView/Soul9!SoulCell", "soulContainerView/Soul10+", "soulContainerView/Soul10!SoulCell", "soulContainerView/Soul11+", "soulContainerView/Soul11!SoulCell", "ForceSlot+", "ForceSlot!SoulForceDropSlot,BoxCollider", "catchAllFunc/Label+", "catchAllFunc/Label:UILabel" } },
+        { "ArmyGroupUI", new[] { "addArmy:BoxCollider,UIImageButton", "addArmy/Sprite+", "addArmy/Sprite:UISprite", "ManagerList/occupy:UILocalize", "ManagerList/occupy>", "ManagerList/AGManagerItem=AGManagerItem" } },
+        { "BiddingUI", new[] { "List/BiddingItem=BiddingItem" } },
+        { "AGShopUI", new[] { "ShopBtn/Sprite+", "ShopBtn/Sprite:UISprite", "RepurchaseBtn/Sprite+", "RepurchaseBtn/Sprite:UISprite", "List:UIDraggablePanel", "List/AGShopItem=ShopItem", "List/ShopItem=ShopItem" } },
+        { "RelationshipUI", new[] { "list:UIDraggablePanel", "list/RelationshipItem=RelationshipItem" } },
+        { "PlayersNearby", new[] { "list:UIDraggablePanel", "list/PlayersNearbyItem=PlayersNearbyItem" } },
+        { "WorldMap", new[] { "_currentSelectedMapTile-", "MapTiles#3", "MapTiles0:MeshRenderer", "MapTiles0.managerTarget=@", "MapTiles1:MeshRenderer", "MapTiles1.mapID=20004", "MapTiles1.managerTarget=@", "MapTiles2:MeshRenderer", "MapTiles2.mapID=20010", "MapTiles2.managerTarget=@", "OldObjt#30", "NewObjt#12", "blackHole:EliteCopyTile", "tipsUp:WorldMapTips,BoxCollider", "tipsUp/nameLabel+", "tipsUp/nameLabel:UILabel", "tipsUp/describeLabel+", "tipsUp/describeLabel:UILabel", "tipsUp.nameLabel=@tipsUp/nameLabel", "tipsUp.describeLabel=@tipsUp/describeLabel", "tipsUp.worldMapView=@", "tipsDown:WorldMapTips,BoxCollider", "tipsDown/nameLabel+", "tipsDown/nameLabel:UILabel", "tipsDown/describeLabel+", "tipsDown/describeLabel:UILabel", "tipsDown.nameLabel=@tipsDown/nameLabel", "tipsDown.describeLabel=@tipsDown/describeLabel", "tipsDown.worldMapView=@", "AutoDoAll!AutoBattle", "AirShipMap:TweenPosition", "AirShipMap.eventReceiver=@", "AirShipMap.callWhenFinished=RefreshAirShipState", "AirShipMap:TweenScale,Animation", "AirShipMapOld:TweenPosition", "AirShipMapOld.eventReceiver=@", "AirShipMapOld.callWhenFinished=RefreshAirShipState", "AirShipMapOld:TweenScale,Animation", "CameraTW.eventReceiver=@", "CameraTW.callWhenFinished=RefreshAnimation" } },
+        { "PracticeUI", new[] { "Dan1+", "Dan1!ModeCell", "Dan1.managerTarget=@", "Normal+", "Normal!ModeCell", "Normal.practiceMode=Normal", "Normal.managerTarget=@", "Dan2+", "Dan2!ModeCell", "Dan2.practiceMode=Dan2", "Dan2.managerTarget=@", "Dream+", "Dream!ModeCell", "Dream.practiceMode=Dream", "Dream.managerTarget=@" } },
+        { "Setting", new[] { "chech_vip/eventReceiver:UILabel", "chech_vip.radioButtonRoot=", "chech_vip.eventReceiver=@", "chech_vip.functionName=onCheckVIP", "videoSlider.eventReceiver=@", "videoSlider.functionName=VideoQualitySetting", "lable_btnWechat:UILocalize" } },
+        { "Bulletin", new[] { "_bulletinList:UIPanel", "_bulletinList.clipRange=0 0 400 400", "_bulletinList/BulletinItem=BulletinItem,BoxCollider", "btn/Background+", "btn/Button+", "btn/Button:BoxCollider", "bg:TweenPosition", "btnArrow:TweenPosition" } },
     };
 
-    // "path:Function"; with a path "child/button" the button calls the function on that child's components.
+    // "path:Function"; with a path "child/button" the button calls the function on that child's components,
+    // or on the nearest parent whose components have it (a row slot calling its list's view).
     private static readonly Dictionary<string, string[]> _blockButtons = new Dictionary<string, string[]>
     {
-        { "MultiplayerUIScene", new[] { "CloneRoot:SendRoomList", "BtnCreate:SendMessageCreateRoom", "BtnQuickJoin:SendMessageSpeadAddRoom", "BtnLeave:SendLeaveRoom", "BtnStart:SendStartGame" } },
+        { "MultiplayerUIScene", new[] { "CloneRoot:SendRoomList" } },
+        { "MultiplayeritemUI", new[] { "BtnCreate:SendMessageCreateRoom", "BtnQuickJoin:SendMessageSpeadAddRoom", "BtnLeave:SendLeaveRoom", "BtnStart:SendStartGame", "Template/0:SendMessageAddRoom", "Template/1:SendMessageAddRoom", "Template/2:SendMessageAddRoom", "Template/3:SendMessageAddRoom", "Template/4:SendMessageAddRoom" } },
         { "VipPanel", new[] { "BtnGift:GetGift", "BtnSalary:GetSalary" } },
         { "RechargeShopItem", new[] { "BtnBuy:BuyProduct" } },
+        { "Recharge", new[] { "MolRoot/MolOpenBtn:molOpen", "MolRoot/mol_root/MolChoise/BtnPin:Change", "MolRoot/mol_root/MolChoise/BtnWallet:Change", "MolRoot/mol_root/ChoiseBack/BtnBack:Change" } },
+        { "MolMessage", new[] { "MolChoise/BtnPin:MolPoint", "MolChoise/BtnWallet:MolW", "MolItemtype/BtnPay:SendProduct" } },
         { "GiftCode", new[] { "BtnSubmit:OnSubmitCode" } },
         { "WorldMap", new[] { "EnterBtn:OnEnterMap", "MsgBtnClose:CloseWorldMap", "NewBtn:OpenNewmap", "OldBtn:OpenOldmap", "AutoDoAllUpBtn:OnAutoDoAll", "AutoDoAllDownBtn:OnAutoDoAll" } },
         { "DailyGoalUI", new[] { "BtnClose:CloseUI" } },
@@ -160,6 +189,8 @@ public class MainUI : MonoBehaviour
         { "QUAinshowUI", new[] { "BtnJoin:JoinWar", "MyLog:MyLog", "BtnClose:OnClose", "BtnRankClose:CloseRank" } },
         { "LotteryUI_Main", new[] { "BtnPlace_Hero:goToPlaceHero", "BtnPlace_Dragon:goToPlaceDragon", "BtnPlace_God:goToPlaceGod", "BtnPlace_GodCountry:goToPlaceGodCountry" } },
         { "LotteryUI_Content", new[] { "BtnOne:OnOneTime", "BtnBack:OnBack", "BtnClose:OnClose", "BtnContinue:OnContinue" } },
+        { "DestinyUIMosaic", new[] { "0:clickStone", "1:clickStone", "2:clickStone", "BtnRemove:Remove" } },
+        { "SoulCatch", new[] { "catchFunc:OnCatchSoul", "catchAllFunc:OnCatchSoulAll", "BtnCatchOneClick:OnCatchOneClick", "BtnHire:OnHireCatcher", "convertFunc:OnConvertSoul", "ToTattoo:OnOpenTattooBag" } },
         { "CountDownUI", new[] { "funcQuickRevive:OnQuickRevive" } },
     };
 
@@ -309,6 +340,10 @@ public class MainUI : MonoBehaviour
                     child = NGUITools.AddChild(owner).transform;
                     child.name = pathAndFunction[0].Substring(slash + 1);
                 }
+                while (owner != prefab && !Array.Exists(owner.GetComponents<MonoBehaviour>(), c => c.GetType().GetMember(pathAndFunction[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Length > 0))
+                {
+                    owner = owner.transform.parent.gameObject;
+                }
                 UIButtonMessage message = child.gameObject.AddComponent<UIButtonMessage>();
                 message.target = owner;
                 message.functionName = pathAndFunction[1];
@@ -342,6 +377,11 @@ public class MainUI : MonoBehaviour
             if (part.EndsWith(">"))
             {
                 prefab.transform.Find(part.TrimEnd('>')).parent = prefab.transform;
+                continue;
+            }
+            if (part.EndsWith("-"))
+            {
+                DestroyImmediate(prefab.transform.Find(part.TrimEnd('-')).gameObject);
                 continue;
             }
             if (part.IndexOf('.') >= 0)
@@ -391,7 +431,7 @@ public class MainUI : MonoBehaviour
             {
                 continue;
             }
-            object value = type.IsEnum ? Enum.Parse(type, fieldAndValue[1]) : type == typeof(Vector4) ? (object)ParseVector(fieldAndValue[1]) : Convert.ChangeType(fieldAndValue[1], type, System.Globalization.CultureInfo.InvariantCulture);
+            object value = fieldAndValue[1].StartsWith("@") ? Reference(prefab, fieldAndValue[1].Substring(1), type) : fieldAndValue[1].Length == 0 && typeof(UnityEngine.Object).IsAssignableFrom(type) ? null : type.IsEnum ? Enum.Parse(type, fieldAndValue[1]) : type == typeof(Vector4) ? (object)ParseVector(fieldAndValue[1]) : Convert.ChangeType(fieldAndValue[1], type, System.Globalization.CultureInfo.InvariantCulture);
             if (field != null)
             {
                 field.SetValue(component, value);
@@ -401,6 +441,12 @@ public class MainUI : MonoBehaviour
                 property.SetValue(component, value);
             }
         }
+    }
+
+    private static object Reference(GameObject prefab, string path, Type type)
+    {
+        Transform target = path.Length == 0 ? prefab.transform : prefab.transform.Find(path);
+        return type == typeof(GameObject) ? (object)target.gameObject : target.GetComponent(type);
     }
 
     private static Vector4 ParseVector(string text)
@@ -417,10 +463,18 @@ public class MainUI : MonoBehaviour
         foreach (MonoBehaviour component in holder.GetComponents<MonoBehaviour>())
         {
             FieldInfo field = component.GetType().GetField(name);
-            if (field != null && field.FieldType.IsArray)
+            if (field != null && (field.FieldType.IsArray || field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
             {
-                Type element = field.FieldType.GetElementType();
-                Array array = Array.CreateInstance(element, count);
+                Type element = field.FieldType.IsArray ? field.FieldType.GetElementType() : field.FieldType.GetGenericArguments()[0];
+                Array old = field.GetValue(component) as Array ?? new object[0];
+                foreach (object item in old)
+                {
+                    if ((item as Component) != null)
+                    {
+                        DestroyImmediate(((Component)item).gameObject);
+                    }
+                }
+                Array array = Array.CreateInstance(element, Math.Max(count, old.Length));
                 for (int i = 0; i < count; i++)
                 {
                     if (rowType != null && element == typeof(GameObject))
@@ -435,7 +489,7 @@ public class MainUI : MonoBehaviour
                     child.transform.parent = holder;
                     array.SetValue(element == typeof(GameObject) ? (object)child : child.GetComponent(element), i);
                 }
-                field.SetValue(component, array);
+                field.SetValue(component, field.FieldType.IsArray ? array : Activator.CreateInstance(field.FieldType, array));
             }
         }
     }

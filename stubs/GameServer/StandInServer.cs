@@ -74,6 +74,9 @@ namespace GameServerStandIn
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         private void Serve(TcpClient client)

@@ -1,7 +1,8 @@
 // Stand-in for the Unity player: does the host's part. It creates the boot object with BootScript,
 // runs frames, and takes a player's commands from standard input:
 //   open NAME        clicks the UIToggleButton whose ToggleUIName is NAME
-//   click PATH       the OnPress/OnClick that NGUI sends on a tap of the object at PATH
+//   click PATH       the OnPress/OnClick that NGUI sends on a tap of the object at PATH; a part
+//                    Name[N] of a PATH is the N-th child of that name, counted from 0
 //   type PATH TEXT   puts TEXT into the input at PATH
 //   wait N           runs N frames
 //   show [PATH]      prints the active objects under PATH with each widget's text or sprite
@@ -108,13 +109,21 @@ namespace UnityPlayer
 
         public static GameObject Find(string path)
         {
-            string[] names = path.Trim('/').Split(new[] { '/' }, 2);
+            string[] names = path.Trim('/').Split('/');
             GameObject root = EngineLoop.RootObjects().FirstOrDefault(r => r.name == names[0] && r.activeInHierarchy);
-            if (root == null || names.Length == 1)
+            Transform t = root != null ? root.transform : null;
+            for (int i = 1; i < names.Length && t != null; i++)
             {
-                return root;
+                string name = names[i];
+                int index = 0;
+                int bracket = name.LastIndexOf('[');
+                if (bracket > 0 && name.EndsWith("]"))
+                {
+                    index = int.Parse(name.Substring(bracket + 1, name.Length - bracket - 2));
+                    name = name.Substring(0, bracket);
+                }
+                t = t.Cast<Transform>().Where(c => c.name == name).Skip(index).FirstOrDefault();
             }
-            Transform t = root.transform.Find(names[1]);
             return t != null ? t.gameObject : null;
         }
 
@@ -161,9 +170,12 @@ namespace UnityPlayer
                 }
             }
             text.Append('\n');
+            var seen = new System.Collections.Generic.Dictionary<string, int>();
             foreach (Transform child in t)
             {
-                Print(child, path + "/" + child.name, text);
+                int index;
+                seen[child.name] = index = seen.TryGetValue(child.name, out index) ? index + 1 : 0;
+                Print(child, path + "/" + child.name + (index > 0 ? "[" + index + "]" : ""), text);
             }
         }
     }

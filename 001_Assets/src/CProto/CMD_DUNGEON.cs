@@ -75,6 +75,27 @@ namespace CProto
     }
 
     /// <summary>
+    /// A countdown on the map: its seconds and its CONSTANT.COUNTDOWNTYPE_ACTIVITY_* type.
+    /// </summary>
+    public class CMD_DUNGEON_COUNTDOWNSC : ActivityMsg
+    {
+        public uint m_dwTime;
+        public byte m_bType;
+
+        protected override void PackBody(Protocol.TPackBuffer tpack, ref byte[] buffer, int buffersize)
+        {
+            tpack.PackInt((int)m_dwTime);
+            tpack.PackByte(m_bType);
+        }
+
+        protected override void UnpackBody(Protocol.TUnpackBuffer tpack, ref byte[] buffer, int tailIndex)
+        {
+            m_dwTime = (uint)tpack.UnPackInt();
+            m_bType = tpack.UnPackByte();
+        }
+    }
+
+    /// <summary>
     /// Seconds left before the lord boss leaves.
     /// </summary>
     public class CMD_DUNGEON_LORDBOSS_INFOSC : ActivityMsg

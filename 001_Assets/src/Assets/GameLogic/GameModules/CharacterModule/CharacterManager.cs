@@ -28,7 +28,7 @@ namespace Assets.GameLogic.GameModules.CharacterModule
         public DataManager<AttributeboardData> AttributeDataManager { get; private set; }
 
         /// <summary>
-        /// The master's object, made on first use with an empty player and an "Appearance" child.
+        /// The master's object, made on first use with an empty player and an "Appearance" child that stands.
         /// </summary>
         public GameObject Master
         {
@@ -37,7 +37,9 @@ namespace Assets.GameLogic.GameModules.CharacterModule
                 if (!_master)
                 {
                     _master = new GameObject("Master");
-                    new GameObject("Appearance").transform.parent = _master.transform;
+                    Animation appearance = new GameObject("Appearance").AddComponent<Animation>();
+                    appearance.AddClip(new AnimationClip { name = "stand" }, "stand");
+                    appearance.transform.parent = _master.transform;
                     _master.AddComponent<Player>();
                     UnityEngine.Object.DontDestroyOnLoad(_master);
                 }

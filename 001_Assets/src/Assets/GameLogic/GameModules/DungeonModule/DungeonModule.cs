@@ -1,3 +1,7 @@
+using System;
+using Assets.GameLogic.GameModules.GameOnlineModule;
+using CProto;
+
 namespace Assets.GameLogic.GameModules.DungeonModule
 {
     public class DungeonModule
@@ -5,6 +9,19 @@ namespace Assets.GameLogic.GameModules.DungeonModule
         public static DungeonModule Instance
         {
             get { return Assets.Core.Module<DungeonModule>.Instance; }
+        }
+
+        private DungeonModule()
+        {
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_DUNGEON_COUNTDOWN, OnCountDown);
+        }
+
+        private void OnCountDown(ref byte[] data, int msgLen)
+        {
+            CMD_DUNGEON_COUNTDOWNSC msg = new CMD_DUNGEON_COUNTDOWNSC();
+            msg.Decode(ref data, 0, msgLen);
+            CountDownView.SetCountDownTime(msg.m_dwTime, msg.m_bType);
+            MainUI.Instance.ShowUIBlock("CountDownUI", true);
         }
 
         public UnityEngine.Camera LastCamera { get; set; }
