@@ -76,12 +76,7 @@ public class MessageCenterTests : GameTest
         Assert.True(_center.ModalState.Mask.activeSelf);
 
         GameOnlineManager.MainConnection.SendMsg(new CMD_ACTIVITY_CREATE_ROOMCS { Cmd = reply });
-        for (int i = 0; i < 200 && !UIMsgCenter.IsWaitForNetMsg(reply); i++)
-        {
-            System.Threading.Thread.Sleep(10);
-            EngineLoop.Frame();
-        }
-        Assert.False(UIMsgCenter.IsWaitAnyNetMsg());
+        Until(() => !UIMsgCenter.IsWaitAnyNetMsg());
         EngineLoop.Frame();
         Assert.False(_center.ModalState.Mask.activeSelf);
 

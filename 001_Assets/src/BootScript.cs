@@ -79,8 +79,9 @@ public class BootScript : MonoBehaviour
         var systemMessage = (GameObject)Instantiate(PlaceholderPrefab.Build("SystemMessage", typeof(SystemMessageView)));
         systemMessage.name = "SystemMessage";
         systemMessage.transform.parent = root.transform;
-        systemMessage.GetComponent<SystemMessageView>().moveTween.eventReceiver = systemMessage;
-        systemMessage.GetComponent<SystemMessageView>().moveTween.callWhenFinished = "ShowNextMsg";
+        TweenPosition scroll = systemMessage.GetComponent<SystemMessageView>().moveTween;
+        scroll.eventReceiver = systemMessage;
+        scroll.callWhenFinished = "ShowNextMsg";
         var tip = (GameObject)Instantiate(PlaceholderPrefab.Build("UIRelationshipTip", typeof(UIRelationshipTip)));
         tip.name = "UIRelationshipTip";
         tip.transform.parent = root.transform;
@@ -103,8 +104,9 @@ public class BootScript : MonoBehaviour
         }
         buttons.AddComponent<FunctionView>();
         Child(root, "IconFlyin", typeof(IconFlyin));
-        root.GetComponent<MainUI>().revert = Child(root, "Revert", typeof(RevertFlash));
-        root.GetComponent<MainUI>().revert.SetActive(false);
+        GameObject revert = Child(root, "Revert", typeof(RevertFlash));
+        revert.SetActive(false);
+        root.GetComponent<MainUI>().revert = revert;
         GameObject tyro = Child(root, "TyroUI", typeof(TyroUI));
         Child(tyro, "sprites", typeof(UISprite));
         Child(tyro, "Label", typeof(UILabel));

@@ -333,7 +333,7 @@ public class MainUI : MonoBehaviour
             {
                 string[] pathAndFunction = button.Split(':');
                 int slash = pathAndFunction[0].LastIndexOf('/');
-                GameObject owner = slash < 0 ? prefab : prefab.transform.Find(pathAndFunction[0].Substring(0, slash)).gameObject;
+                GameObject owner = Part(prefab, slash < 0 ? "" : pathAndFunction[0].Substring(0, slash)).gameObject;
                 Transform child = prefab.transform.Find(pathAndFunction[0]);
                 if (child == null)
                 {
@@ -370,7 +370,7 @@ public class MainUI : MonoBehaviour
             {
                 string path = part.TrimEnd('+');
                 int slash = path.LastIndexOf('/');
-                GameObject holder = slash < 0 ? prefab : prefab.transform.Find(path.Substring(0, slash)).gameObject;
+                GameObject holder = Part(prefab, slash < 0 ? "" : path.Substring(0, slash)).gameObject;
                 NGUITools.AddChild(holder).name = path.Substring(slash + 1);
                 continue;
             }
@@ -421,7 +421,7 @@ public class MainUI : MonoBehaviour
 
     private static void SetField(GameObject prefab, string path, string[] fieldAndValue)
     {
-        Transform child = path.Length == 0 ? prefab.transform : prefab.transform.Find(path);
+        Transform child = Part(prefab, path);
         foreach (Component component in child.GetComponents<Component>())
         {
             FieldInfo field = component.GetType().GetField(fieldAndValue[0]);
@@ -443,9 +443,14 @@ public class MainUI : MonoBehaviour
         }
     }
 
+    private static Transform Part(GameObject prefab, string path)
+    {
+        return path.Length == 0 ? prefab.transform : prefab.transform.Find(path);
+    }
+
     private static object Reference(GameObject prefab, string path, Type type)
     {
-        Transform target = path.Length == 0 ? prefab.transform : prefab.transform.Find(path);
+        Transform target = Part(prefab, path);
         return type == typeof(GameObject) ? (object)target.gameObject : target.GetComponent(type);
     }
 
@@ -458,7 +463,7 @@ public class MainUI : MonoBehaviour
     private static void FillArray(GameObject prefab, string path, int count, string rowType)
     {
         int slash = path.LastIndexOf('/');
-        Transform holder = slash < 0 ? prefab.transform : prefab.transform.Find(path.Substring(0, slash));
+        Transform holder = Part(prefab, slash < 0 ? "" : path.Substring(0, slash));
         string name = path.Substring(slash + 1);
         foreach (MonoBehaviour component in holder.GetComponents<MonoBehaviour>())
         {

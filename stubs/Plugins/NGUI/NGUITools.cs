@@ -40,21 +40,16 @@ public static class NGUITools
 
     public static GameObject AddChild(GameObject parent)
     {
-        var go = new GameObject();
-        if (parent != null)
-        {
-            go.transform.parent = parent.transform;
-            go.transform.localPosition = Vector3.zero;
-            go.transform.localRotation = Quaternion.identity;
-            go.transform.localScale = Vector3.one;
-            go.layer = parent.layer;
-        }
-        return go;
+        return Attach(parent, new GameObject());
     }
 
     public static GameObject AddChild(GameObject parent, GameObject prefab)
     {
-        var go = (GameObject)Object.Instantiate(prefab);
+        return Attach(parent, (GameObject)Object.Instantiate(prefab));
+    }
+
+    private static GameObject Attach(GameObject parent, GameObject go)
+    {
         if (parent != null)
         {
             go.transform.parent = parent.transform;
