@@ -27,12 +27,9 @@ public abstract class GameTest : IDisposable
 
     public virtual void Dispose()
     {
-        foreach (string name in MainUI.BlockNames)
+        foreach (UIBlock block in EngineLoop.RootObjects().SelectMany(r => r.GetComponentsInChildren<UIBlock>(true)))
         {
-            if (MainUI.Instance != null)
-            {
-                MainUI.Instance.ShowUIBlock(name, false);
-            }
+            MainUI.Instance.ShowUIBlock(block, false);
         }
         GameOnlineManager.MainConnection.Close();
         EngineLoop.Reset();

@@ -12,17 +12,9 @@ public partial class CharactorView
 
     partial void WirePanel()
     {
-        if (!Panel.InFormation.GetComponent<UITipObject>())
-        {
-            Panel.InFormation.gameObject.AddComponent<UITipObject>();
-        }
-        UIButtonMessage message = DetailButton.GetComponent<UIButtonMessage>() ?? DetailButton.AddComponent<UIButtonMessage>();
+        UIButtonMessage message = DetailButton.AddComponent<UIButtonMessage>();
         message.target = Panel.gameObject;
         message.functionName = "OnPropertyDetail";
-        DestroyImmediate(Panel.EquipTable.CellObject);
-        Panel.EquipTable.CellObject = PlaceholderPrefab.Build("WearEquipCell", typeof(WearEquipCell));
-        Panel.EquipTable.MaxColumns = 2;
-        Panel.EquipTable.MaxRows = 3;
         Panel.EquipTable.SetCellCount(6);
     }
 

@@ -25,16 +25,6 @@ public class EquipForge : MonoBehaviour
         Listen(ForgePanel.uicheckbox_useMoney, "OnUseGold", true, ForgePanel.transform);
         Listen(ForgePanel.uicheckbox_useGold, "OnUseCrystal", false, ForgePanel.transform);
         Listen(ForgePanel.UseMoney, "OnUseMoney", false, null);
-        if (!RoleList.GetComponent<UIDraggablePanel>())
-        {
-            RoleList.gameObject.AddComponent<UIDraggablePanel>();
-        }
-        GameObject cell = PlaceholderPrefab.Build("RoleCell", typeof(IconCell));
-        NGUITools.AddChild(cell).AddComponent<UISprite>().name = "IconQuality";
-        DestroyImmediate(RoleList.CellTable.CellObject);
-        RoleList.CellTable.CellObject = cell;
-        RoleList.CellTable.MaxColumns = 1;
-        RoleList.CellTable.MaxRows = 6;
     }
 
     void OnDestroy()

@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// The bag: one cell per slot of the bag container, redrawn whenever the container changes; slots
-/// past the opened capacity up to MaxSize show locked. Awake makes the cell template and the tip.
+/// past the opened capacity up to MaxSize show locked.
 /// </summary>
 public class ItemBagView : MonoBehaviour
 {
@@ -19,10 +19,6 @@ public class ItemBagView : MonoBehaviour
     void Awake()
     {
         Instance = this;
-        DestroyImmediate(BagTable.CellObject);
-        BagTable.CellObject = PlaceholderPrefab.Build("ItemBagCell", typeof(BoxCollider), typeof(ItemBagCell), typeof(ItemBagDropSlot));
-        BagTable.MaxColumns = 5;
-        BagTable.MaxRows = 5;
     }
 
     void OnDestroy()

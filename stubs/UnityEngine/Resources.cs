@@ -1,5 +1,6 @@
 // Stand-in for the engine's Resources and asset types: bytes under 001_Assets/Resources load as
-// TextAsset; any other asset that is missing loads as a blank placeholder of the asked type.
+// TextAsset, text layouts as prefabs (see Layout); any other asset that is missing loads as a blank
+// placeholder of the asked type.
 using System;
 using System.IO;
 using System.Text;
@@ -164,6 +165,11 @@ namespace UnityEngine
                 var texture = new Texture2D(0, 0) { name = Path.GetFileName(path) };
                 texture.LoadImage(File.ReadAllBytes(image));
                 return texture;
+            }
+            string layout = Layout.File(path);
+            if (layout != null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(GameObject)))
+            {
+                return Layout.Build(layout, Path.GetFileName(path));
             }
             if (systemTypeInstance == typeof(TextAsset))
             {
