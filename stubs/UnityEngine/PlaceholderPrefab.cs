@@ -3,7 +3,6 @@
 // the field, of the field's type (a GameObject field gets a child carrying the component whose class
 // has the field's name, where one exists); arrays and lists left null start empty and strings blank, as
 // the engine's serializer leaves them; a component array the code sizes gets a blank child per element.
-// Built lets a test give a placeholder what the real asset carries.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,8 +13,6 @@ namespace UnityEngine
 {
     public static class PlaceholderPrefab
     {
-        public static event Action<GameObject> Built;
-
         public static GameObject Build(string name, params Type[] components)
         {
             var root = new GameObject(name);
@@ -24,10 +21,6 @@ namespace UnityEngine
             foreach (Type type in components)
             {
                 Fill(root.AddComponent(type), new List<Type> { type }, 0);
-            }
-            if (Built != null)
-            {
-                Built(root);
             }
             return root;
         }
