@@ -12,7 +12,6 @@ public class CheckBoxControl : MonoBehaviour
         Result3,
     }
 
-    public UICheckbox checkBox1;
     public UICheckbox checkBox2;
     public UICheckbox checkBox3;
 

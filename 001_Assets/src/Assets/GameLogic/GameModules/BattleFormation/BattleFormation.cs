@@ -12,11 +12,6 @@ namespace Assets.GameLogic.GameModules.BattleFormation
             _roles = new uint[slotCount];
         }
 
-        public int SlotCount
-        {
-            get { return _roles.Length; }
-        }
-
         public uint GetRole(int index)
         {
             return _roles[index];

@@ -38,8 +38,6 @@ namespace Assets.GameLogic.GameModules.Worldmap
         public static class PVPState
         {
             public const int NONE = 0;
-            public const int BATTLE = 1;
-            public const int BID = 2;
             public const int REST = 3;
         }
 
