@@ -247,8 +247,8 @@ public class AGShopView : MonoBehaviour
     {
         // The player argument is ignored; the counters always show the local player.
         Player master = CharacterManager.Instance.MasterPlayer();
-        CountLabel.text = ATTAHelper.ShortenNumberString(master.GetAttribute(CONSTANT.LIFEATT_DADI));
-        FeatsCountLabel.text = ATTAHelper.ShortenNumberString(master.GetAttribute(CONSTANT.LIFEATT_FEATS));
+        CountLabel.text = DRAVEVANHelper.ShortenNumberString(master.GetAttribute(CONSTANT.LIFEATT_DADI));
+        FeatsCountLabel.text = DRAVEVANHelper.ShortenNumberString(master.GetAttribute(CONSTANT.LIFEATT_FEATS));
     }
 
     public void CloseUI()

@@ -95,18 +95,18 @@ public class ActItem : MonoBehaviour
 				if(ActivityView.AvtivityTimeInfo[i].m_dwRestTime != 90000)
 				{
 					goTime.GetComponent<UILabel>().text = Localization.GetString("Time_Color_1") + "- " 
-																  + ATTAHelper.Time2String(timeInfo);
+																  + DRAVEVANHelper.Time2String(timeInfo);
 					
 					if(timeInfo <= 3600 && timeInfo >= 600)
 					{
 					goTime.GetComponent<UILabel>().text = Localization.GetString("Time_Color_2") + "- " 
-																+ ATTAHelper.Time2String(timeInfo);
+																+ DRAVEVANHelper.Time2String(timeInfo);
 					}
 					
 					if(timeInfo <= 600 && timeInfo >= 1)
 					{
 						goTime.GetComponent<UILabel>().text = Localization.GetString("Time_Color_3") + "- " 
-																+ ATTAHelper.Time2String(timeInfo);
+																+ DRAVEVANHelper.Time2String(timeInfo);
 					}
 				}
 		

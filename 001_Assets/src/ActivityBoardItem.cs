@@ -25,7 +25,7 @@ public class ActivityBoardItem : MonoBehaviour
             return;
 
         _info = info;
-        DesLabel.text = ATTAHelper.ConvertToString(info.m_szName);
+        DesLabel.text = DRAVEVANHelper.ConvertToString(info.m_szName);
 
     }
 

@@ -50,7 +50,7 @@ public class ActivityBoardTextUIView : MonoBehaviour
 
     void RefreshTextList(CMD_ACTIVITYBOARD_TEXTSC info)
     {
-        lbl_title.text = ATTAHelper.ConvertToString(info.m_Title);
-        lbl_content.text = ATTAHelper.ConvertToString(info.m_szDesc);
+        lbl_title.text = DRAVEVANHelper.ConvertToString(info.m_Title);
+        lbl_content.text = DRAVEVANHelper.ConvertToString(info.m_szDesc);
     }
 }

@@ -37,7 +37,7 @@ public class ArenaCD : MonoBehaviour
             {
                 // Example: with _cdTime at 130.7 and the clock at 100.2, the label shows 30
                 // seconds, since the value is truncated.
-                Label.text = Assets.Core.Helper.ATTAHelper.Time2String((int)(_cdTime - currTime));
+                Label.text = Assets.Core.Helper.DRAVEVANHelper.Time2String((int)(_cdTime - currTime));
             }
             else
             {

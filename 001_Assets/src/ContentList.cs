@@ -30,7 +30,7 @@ public class ContentList : MonoBehaviour
             GameObject row = NGUITools.AddChild(gameObject, ContentItem);
             _rows.Add(row);
             row.transform.localPosition = new Vector3(0, -140 * j, 0);
-            row.GetComponent<UILabel>().text = ATTAHelper.ConvertToString(block.m_szDesc) + "\n" + ATTAHelper.ConvertToString(block.m_szGoal);
+            row.GetComponent<UILabel>().text = DRAVEVANHelper.ConvertToString(block.m_szDesc) + "\n" + DRAVEVANHelper.ConvertToString(block.m_szGoal);
             int count = Mathf.Min(block.m_rewards.Length, block.m_rewardsCount.Length);
             for (int i = 0; i < count; i++)
             {

@@ -57,7 +57,7 @@ public class CountDownView : MonoBehaviour
         // negative.
         if (secondRemain > 0)
         {
-            label_time.text = ATTAHelper.Time2String((int)secondRemain);
+            label_time.text = DRAVEVANHelper.Time2String((int)secondRemain);
         }
     }
 

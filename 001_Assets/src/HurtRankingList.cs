@@ -25,7 +25,7 @@ public class HurtRankingList : MonoBehaviour
             UILabel row = NGUITools.AddChild(gameObject, ItemLabel.gameObject).GetComponent<UILabel>();
             _rows.Add(row.gameObject);
             row.transform.localPosition = new Vector3(0, -30 * i, 0);
-            row.text = (i + 1) + " " + ATTAHelper.ConvertToString(players[i].m_szName) + " " + players[i].m_dwDamage + " " + players[i].m_wRatio / 100.0f + "%";
+            row.text = (i + 1) + " " + DRAVEVANHelper.ConvertToString(players[i].m_szName) + " " + players[i].m_dwDamage + " " + players[i].m_wRatio / 100.0f + "%";
             row.color = i + 1 == myRank ? Color.red : Color.white;
         }
     }

@@ -261,7 +261,7 @@ public class ItemBagCell : IconCell {
 					GameObject g = ItemBagView.Instance.gameObject;
 					if(g != null)
 					{
-						Transform btnClose = Assets.Core.Helper.ATTAHelper.GetChildRecursively(g, "btn_Close");
+						Transform btnClose = Assets.Core.Helper.DRAVEVANHelper.GetChildRecursively(g, "btn_Close");
 						Assets.Core.Module<Assets.GameLogic.GameModules.TeachingModule.TeachingManager>.Instance.showHorizonPrompt(btnClose.gameObject,130,Assets.GameLogic.GameModules.TeachingModule.showMode._left);
 						Assets.Core.Module<Assets.GameLogic.GameModules.TeachingModule.TeachingManager>.Instance.setHorizonText(Localization.GetString("teach_close"));
 						ItemBagView.Instance.isLearned = true;

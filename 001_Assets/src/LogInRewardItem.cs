@@ -145,7 +145,7 @@ public class LogInRewardItem : MonoBehaviour
                 objt.GetComponentInChildren<UISprite>().spriteName = "icn_money";
                 // Shown coins are data.coin times ver plus 20000; for example coin 500 at ver 3
                 // shows 21500 before shortening.
-                objt.GetComponentInChildren<UILabel>().text = ATTAHelper.ShortenNumberString((uint)(data.coin * ver + 20000));
+                objt.GetComponentInChildren<UILabel>().text = DRAVEVANHelper.ShortenNumberString((uint)(data.coin * ver + 20000));
                 break;
             case "gold":
                 objt.GetComponentInChildren<UISprite>().spriteName = "diamond";

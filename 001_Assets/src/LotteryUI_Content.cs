@@ -477,8 +477,8 @@ public class LotteryUI_Content : MonoBehaviour {
 	public void RefreshMoney()
 	{
 		Player player = CharacterManager.Instance.MasterPlayer();
-		GoldLabel.text = ATTAHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_COPPER));		
-		CrystalLabel.text = ATTAHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_GOLD));
+		GoldLabel.text = DRAVEVANHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_COPPER));		
+		CrystalLabel.text = DRAVEVANHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_GOLD));
 		
 		PackObjContainer container = ItemBag.Instance.Container;
 		// Key counts are cached here and read later by OnOneTime, so this must run before a spin

@@ -97,8 +97,8 @@ public class LotteryUI_Main : MonoBehaviour {
 	public void RefreshMoney()
 	{
 		Player player = CharacterManager.Instance.MasterPlayer();
-		GoldLabel.text = ATTAHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_COPPER));
-		CystalLabel.text = ATTAHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_GOLD));
+		GoldLabel.text = DRAVEVANHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_COPPER));
+		CystalLabel.text = DRAVEVANHelper.ShortenNumberString(player.GetAttribute(CProto.CONSTANT.LIFEATT_GOLD));
 		
 		PackObjContainer container = ItemBag.Instance.Container;
 		int Key_Hero_Num = container.GetSameItemCount((short)LotteryManager.Instance.getHeroKeyID());

@@ -105,7 +105,7 @@ public class PVPLordBossUIView : MonoBehaviour
             {
                 TimeLabel.enabled = true;
             }
-            TimeLabel.text = ATTAHelper.Time2String((int)countdown);
+            TimeLabel.text = DRAVEVANHelper.Time2String((int)countdown);
         }
         else
         {

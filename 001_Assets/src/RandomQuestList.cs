@@ -71,7 +71,7 @@ public class RandomQuestList : MonoBehaviour {
         if (labelTran != null)
         {
             UILabel labelMoney = labelTran.gameObject.GetComponent<UILabel>();
-            string labelStr = ATTAHelper.ShortenNumberString(num);
+            string labelStr = DRAVEVANHelper.ShortenNumberString(num);
             // Only the experience reward gets the army group buff text appended, as
             // "number(buff)", and only when a master character exists and the buff lookup returns
             // non-null.

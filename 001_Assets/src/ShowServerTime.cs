@@ -37,17 +37,17 @@ public class ShowServerTime : MonoBehaviour {
             // When the hour reads "24", the day has rolled over. For example, 86000 plus 400
             // seconds elapsed gives 86400. The clock then resets to midnight and the day string is
             // reloaded.
-            if (ATTAHelper.Time3String((int)(serverSecond + currentTime)).Substring(0, 2) != "24")
+            if (DRAVEVANHelper.Time3String((int)(serverSecond + currentTime)).Substring(0, 2) != "24")
             {
                 // The first two characters of Month are parsed as the month number, which is then
                 // turned into a name through the Date enum.
-                ShowTime.text = Localization.GetString("Server_Time") + "   " + System.Enum.GetName(typeof(Date), int.Parse(Month.Substring(0, 2))) + "-" + Day + " " + ATTAHelper.Time2String((int)(serverSecond + currentTime));
+                ShowTime.text = Localization.GetString("Server_Time") + "   " + System.Enum.GetName(typeof(Date), int.Parse(Month.Substring(0, 2))) + "-" + Day + " " + DRAVEVANHelper.Time2String((int)(serverSecond + currentTime));
             }
             else
             {
                 serverSecond = 0;
                 currentTime = 0;
-			    Day = ATTAHelper.GetTimeDateMDayString();
+			    Day = DRAVEVANHelper.GetTimeDateMDayString();
             }
         }
 	}
@@ -56,14 +56,14 @@ public class ShowServerTime : MonoBehaviour {
     {
         Debug.Log("装载时间事件");
 
-        Day = ATTAHelper.GetTimeDateString();
+        Day = DRAVEVANHelper.GetTimeDateString();
         // Each server time update re-bases the clock through GetTimeInfo.
         Module<GetServerTimeManager>.Instance.Event_ServerTime_Update += GetTimeInfo;
     }
 
     private void GetTimeInfo(uint Second)
     {
-		Month=ATTAHelper.GetTimeDateMDayString();
+		Month=DRAVEVANHelper.GetTimeDateMDayString();
         Debug.Log("客户端回收时间消息"+Second);
         // Day is the last two characters of the date string.
         Day = Month.Substring(Month.Length - 3).Substring(1,2);

@@ -46,7 +46,7 @@ public class SignInItem : MonoBehaviour
         }
 
         Icon.spriteName = reward.icon;
-        Coin.text = ATTAHelper.ShortenNumberString((uint)reward.CoinGain);
+        Coin.text = DRAVEVANHelper.ShortenNumberString((uint)reward.CoinGain);
 
         Conent.text = Reward.msg;
         nameLabel.text = Reward.name;

@@ -85,7 +85,7 @@ public class SoulCatchView : MonoBehaviour {
     {
         GameObject efGo = Instantiate(effectPrefab) as GameObject;
         efGo.transform.parent = seniorCatcher;
-        ATTAHelper.SetLayer(efGo, seniorCatcher.gameObject.layer);
+        DRAVEVANHelper.SetLayer(efGo, seniorCatcher.gameObject.layer);
         efGo.transform.localPosition = Vector3.zero;
         efGo.transform.localScale = Vector3.one;
     }
@@ -126,7 +126,7 @@ public class SoulCatchView : MonoBehaviour {
             {
                 // After a drop the tutorial moves on to the tattoo bag button; this assumes a
                 // child named "ToTattoo" exists.
-                Transform tr = ATTAHelper.GetChildRecursively(Instance.gameObject, "ToTattoo");
+                Transform tr = DRAVEVANHelper.GetChildRecursively(Instance.gameObject, "ToTattoo");
                 Module<TeachingManager>.Instance.showHorizonPrompt(tr.gameObject, 130, showMode._left);
                 teach.setHorizonText(Localization.GetString("teach_goto_tattoo_bag"));
             }

@@ -81,7 +81,7 @@ public class SoulForceDropSlot : IconDropSlot {
                 if (TattooModule.Instance.TattooBag.IsBagFull())
                 {
                     teach.UpdatePrompt();
-                    Transform tr = ATTAHelper.GetChildRecursively(SoulCatchView.Instance.gameObject, "ToTattoo");
+                    Transform tr = DRAVEVANHelper.GetChildRecursively(SoulCatchView.Instance.gameObject, "ToTattoo");
                     Module<TeachingManager>.Instance.showHorizonPrompt(tr.gameObject, 130, showMode._left);
                     teach.setHorizonText(Localization.GetString("teach_goto_tattoo_bag"));
                 }

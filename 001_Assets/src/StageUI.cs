@@ -119,7 +119,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     {
         OperaManager mgr = Module<OperaModule>.Instance.operaMgr;
         
-        Transform trans = ATTAHelper.GetChildRecursively(gameObject, "Scene");
+        Transform trans = DRAVEVANHelper.GetChildRecursively(gameObject, "Scene");
         Transform bgtrans = trans.FindChild("Background");
         String path = "scene/" + mgr.StageBackground;
         bgtrans.gameObject.renderer.material.mainTexture = (Texture)ResourceMgr.Load(path);
@@ -169,7 +169,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
             setBackground();
             openScreen();
             
-            Transform trans = ATTAHelper.GetChildRecursively(gameObject, "LeftObject");
+            Transform trans = DRAVEVANHelper.GetChildRecursively(gameObject, "LeftObject");
             // Returns the left panel to its start point, because the slide tween from the last
             // scene leaves it moved.
             trans.localPosition = new UnityEngine.Vector3(0, -86, -3);
@@ -179,7 +179,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
             // next Update.
             doNextInstruction();
             
-            Transform ffinger = ATTAHelper.GetChildRecursively(gameObject, "Finger");
+            Transform ffinger = DRAVEVANHelper.GetChildRecursively(gameObject, "Finger");
             ffinger.localPosition = new Vector3(519,-224,-5);
 
             TyroUI.Instance.ShowTyro(false);
@@ -192,7 +192,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
                 GameObject.Destroy(RightObject);
 									
             Module<OperaModule>.Instance.operaMgr.IsShowing = false;
-            Transform trans = ATTAHelper.GetChildRecursively(gameObject, "Scene");
+            Transform trans = DRAVEVANHelper.GetChildRecursively(gameObject, "Scene");
             // Parks the scene offscreen, so the slide-in at the next opening starts from the same
             // point.
             trans.localPosition = new UnityEngine.Vector3(-1400, 67, -1);
@@ -202,8 +202,8 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
             // avoid building up textures.
             Resources.UnloadAsset(bgtrans.gameObject.renderer.material.mainTexture);
             
-            if( ATTAHelper.LowMemWaring || ATTAHelper.LowMemDevice )
-                ATTAHelper.UnloadUnuseAndGC();
+            if( DRAVEVANHelper.LowMemWaring || DRAVEVANHelper.LowMemDevice )
+                DRAVEVANHelper.UnloadUnuseAndGC();
 									
             VirtualPad.UnregisterReceiver(this);
 
@@ -252,7 +252,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     public void onShowAppearance(string figure,string appearanceUI,Transform root, ref GameObject obj , string anim , short wingId)
     {
         
-        Transform Appearance = ATTAHelper.GetChildRecursively(gameObject, appearanceUI);
+        Transform Appearance = DRAVEVANHelper.GetChildRecursively(gameObject, appearanceUI);
         
         TweenColor tweenColor = Appearance.GetComponent<TweenColor>();
         tweenColor.Reset();
@@ -267,7 +267,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
             obj = Module<CharacterManager>.Instance.CreateCharacterAppearance(root, figure, false , wingId);
             playAnimation(obj, anim);
             
-            ATTAHelper.UnlitMaterial(obj);
+            DRAVEVANHelper.UnlitMaterial(obj);
         }
     }
     private void stopAnimation(GameObject obj)
@@ -284,7 +284,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
             // Looping is set before playing so the idle or talk pose repeats for the whole line.
             // This throws if the clip named anim is missing.
             ChildBody.animation[anim].wrapMode=WrapMode.Loop;
-            ATTAHelper.DoAction(ChildBody.animation, anim, true, false);
+            DRAVEVANHelper.DoAction(ChildBody.animation, anim, true, false);
         }
     }
     public void onshowRightAppearance()
@@ -299,7 +299,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     {
         
 		rightFigure = resPath;
-        Transform trans = ATTAHelper.GetChildRecursively(gameObject, "LeftObject");
+        Transform trans = DRAVEVANHelper.GetChildRecursively(gameObject, "LeftObject");
         TweenPosition towPos = trans.GetComponent<TweenPosition>();
     
         if (LeftObject == null)
@@ -335,14 +335,14 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     }
     private void scaleActorPanel( string panelName , bool mode )
     {
-        Transform trans = ATTAHelper.GetChildRecursively(gameObject, panelName);
+        Transform trans = DRAVEVANHelper.GetChildRecursively(gameObject, panelName);
         TweenScale towScale = trans.GetComponent<TweenScale>();
         towScale.Reset();
         towScale.Play(mode);
     }
     private void colorActorPanel( string panelName , bool mode )
     {
-        Transform trans = ATTAHelper.GetChildRecursively(gameObject, panelName);
+        Transform trans = DRAVEVANHelper.GetChildRecursively(gameObject, panelName);
         TweenColor towColor = trans.GetComponent<TweenColor>();
         towColor.Reset();
         towColor.Play(mode);
@@ -392,7 +392,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     private void textShowUpdate()
     {
         UILabel label = null;
-        Transform trans = ATTAHelper.GetChildRecursively(this.gameObject, "Button");
+        Transform trans = DRAVEVANHelper.GetChildRecursively(this.gameObject, "Button");
         Transform button = trans.Find("Label");
         if (button.gameObject.active)
         {
@@ -403,7 +403,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
         else
         {
             
-            Transform DialogueObj = ATTAHelper.GetChildRecursively(this.gameObject, "Dialogue");
+            Transform DialogueObj = DRAVEVANHelper.GetChildRecursively(this.gameObject, "Dialogue");
             label = DialogueObj.gameObject.GetComponent<UILabel>();
             
             
@@ -432,14 +432,14 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
         pos = 0;
         _interval = INTERVAL;
         
-        Transform trans = ATTAHelper.GetChildRecursively(this.gameObject, "Dialogue");
+        Transform trans = DRAVEVANHelper.GetChildRecursively(this.gameObject, "Dialogue");
         if (trans != null)
         {
             UILabel label = trans.gameObject.GetComponent<UILabel>();
             label.text = String.Empty;
         }
 
-        trans = ATTAHelper.GetChildRecursively(this.gameObject, "Button");
+        trans = DRAVEVANHelper.GetChildRecursively(this.gameObject, "Button");
         Transform button = trans.Find("Label");
         if (button.gameObject.active)
         {
@@ -462,7 +462,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     /// </summary>
     public void closeScreen()
     {
-        Transform trans = ATTAHelper.GetChildRecursively(this.gameObject, "Button");
+        Transform trans = DRAVEVANHelper.GetChildRecursively(this.gameObject, "Button");
         
         Transform backGround = trans.Find("Background");
         backGround.gameObject.SetActiveRecursively(true);
@@ -472,7 +472,7 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
     }
     public void openScreen()
     {
-        Transform trans = ATTAHelper.GetChildRecursively(this.gameObject, "Button");
+        Transform trans = DRAVEVANHelper.GetChildRecursively(this.gameObject, "Button");
 
         Transform backGround = trans.Find("Background");
         backGround.gameObject.SetActiveRecursively(false);

@@ -128,9 +128,9 @@ public class TyroUI : MonoBehaviour {
     public void SetTeachingLayer(bool bFrontLayer)
     {
         if (bFrontLayer == true)
-            ATTAHelper.SetLayerRecursively(gameObject, LayerMask.NameToLayer("FrontUI"));
+            DRAVEVANHelper.SetLayerRecursively(gameObject, LayerMask.NameToLayer("FrontUI"));
         else
-            ATTAHelper.SetLayerRecursively(gameObject, LayerMask.NameToLayer("Default"));
+            DRAVEVANHelper.SetLayerRecursively(gameObject, LayerMask.NameToLayer("Default"));
     }
 
 }

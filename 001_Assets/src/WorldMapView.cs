@@ -201,7 +201,7 @@ public class WorldMapView : MonoBehaviour {
 
     public void SetBlackholeEffShow(bool bShow) {
         if (this.gameObject.active) {
-            Transform blackhole = ATTAHelper.GetChildRecursivelyIncludeInActive(this.gameObject, "blackhold");
+            Transform blackhole = DRAVEVANHelper.GetChildRecursivelyIncludeInActive(this.gameObject, "blackhold");
             if (blackhole) {
                 blackhole.gameObject.SetActiveRecursively(bShow);
             }

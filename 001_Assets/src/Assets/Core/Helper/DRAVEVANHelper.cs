@@ -6,7 +6,12 @@ namespace Assets.Core.Helper
     {
         public static string Time2String(int seconds)
         {
-            return ATTAHelper.Time2String(seconds);
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", seconds / 3600, seconds % 3600 / 60, seconds % 60);
+        }
+
+        public static string Time3String(int seconds)
+        {
+            return string.Format("{0:D2}:{1:D2}", seconds / 3600, seconds % 3600 / 60);
         }
 
         public static Transform GetChildRecursively(GameObject root, string name)
@@ -24,6 +29,11 @@ namespace Assets.Core.Helper
                 }
             }
             return null;
+        }
+
+        public static Transform GetChildRecursivelyIncludeInActive(GameObject root, string name)
+        {
+            return GetChildRecursively(root, name);
         }
 
         public static void SetMaterialShader(GameObject go, string shaderName, int renderQueue)
@@ -93,7 +103,7 @@ namespace Assets.Core.Helper
         /// </summary>
         public static string DayTime2String3(int seconds)
         {
-            return (seconds >= 86400 ? seconds / 86400 + "d " : string.Empty) + ATTAHelper.Time2String(seconds % 86400);
+            return (seconds >= 86400 ? seconds / 86400 + "d " : string.Empty) + Time2String(seconds % 86400);
         }
 
         public static void EnableParticle(GameObject go, bool enable)
@@ -170,12 +180,12 @@ namespace Assets.Core.Helper
 
         public static string GetTimeDateMDayString()
         {
-            return ATTAHelper.GetTimeDateMDayString();
+            return System.DateTime.Now.ToString("MM-dd");
         }
 
         public static string GetTimeDateString()
         {
-            return ATTAHelper.GetTimeDateString();
+            return System.DateTime.Now.ToString("dd");
         }
 
         public static float Round(float value, int digits)

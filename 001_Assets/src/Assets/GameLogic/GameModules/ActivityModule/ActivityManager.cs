@@ -855,7 +855,7 @@ namespace Assets.GameLogic.GameModules.ActivityModule
                 {
                     // The player is matched by name, so the first ranked player with the same name
                     // is taken as the local one.
-                    if (ATTAHelper.ConvertToString(msg.m_stGangBossSettle.m_players[i].m_szName) == nsLeaderName)
+                    if (DRAVEVANHelper.ConvertToString(msg.m_stGangBossSettle.m_players[i].m_szName) == nsLeaderName)
                     {
                         msg.m_stGangBossSettle.m_wMyRank = (ushort)(i+1);
                         // m_settlement is indexed in step with m_players; both must have at least
@@ -884,7 +884,7 @@ namespace Assets.GameLogic.GameModules.ActivityModule
                 msg.m_stGangBossSettle.m_wMyRank = (ushort)(msg.m_stGangBossSettle.m_players_arraylen + 1);
                 for (int i = 0; i < msg.m_stGangBossSettle.m_players_arraylen; ++i)
                 {
-                    if (ATTAHelper.ConvertToString(msg.m_stGangBossSettle.m_players[i].m_szName) == nsLeaderName)
+                    if (DRAVEVANHelper.ConvertToString(msg.m_stGangBossSettle.m_players[i].m_szName) == nsLeaderName)
                     {
                         msg.m_stGangBossSettle.m_wMyRank = (ushort)(i + 1);
                         msg.m_stGangBossSettle.m_mySettlement.m_dwGoldCoin = msg.m_stGangBossSettle.m_settlement[i].m_dwGoldCoin;

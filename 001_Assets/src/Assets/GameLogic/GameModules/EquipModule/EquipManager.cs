@@ -246,7 +246,7 @@ namespace Assets.GameLogic.GameModules.EquipModule
                 // truncated toward zero; e.g. a fee of 1000 shows 700. The fee is looked up with
                 // the level the equipment already has, because the level only goes up on success.
                 int value = (int)(GetForeMoney(equip.Level, (byte)equip.EquipBaseData.rank) * 0.7f);
-                UIMsgCenter.Warning(equip.Data.name + Localization.GetString("equip_forgefail")+ ATTAHelper.ShortenNumberString((uint)value) );
+                UIMsgCenter.Warning(equip.Data.name + Localization.GetString("equip_forgefail")+ DRAVEVANHelper.ShortenNumberString((uint)value) );
                 AudioManager.Instance.PlayEffect("E5", false, 1f, 1f);
                 //刷新显示
                 EquipForge.Instance.RefreshEquip(equip);
