@@ -222,7 +222,7 @@ namespace Assets.GameLogic.GameModules.PackModule
             GiftItemData giftData = Module<PackObjManager>.Instance.GetGiftItemData(this.Data.ID);
             if (giftData != null && giftData.cost == (int)GameDefines.CostItemType.ITEM_COST_MONEY && hasmoney < giftData.costCystalCount)
             {
-                UIMsgCenter.MsgBox(Localization.GetString("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
+                UIMsgCenter.MsgBox(Localization.instance.Get("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
                 return;
             }
             CProto.CMD_PACKOBJ_USECS cmd = new CProto.CMD_PACKOBJ_USECS();
@@ -259,7 +259,7 @@ namespace Assets.GameLogic.GameModules.PackModule
             GiftItemData giftData = Module<PackObjManager>.Instance.GetGiftItemData(this.Data.ID);
             if (giftData != null && giftData.cost == (int)GameDefines.CostItemType.ITEM_COST_MONEY && hasmoney < giftData.costCystalCount)
             {
-                UIMsgCenter.MsgBox(Localization.GetString("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
+                UIMsgCenter.MsgBox(Localization.instance.Get("consume_notifynomoney"), UIMsgBox.ButtonType.YESNO, EnsureCharge, null, null, null, null);
                 return;
             }
             CProto.CMD_PACKOBJ_USE_TENCS cmd = new CProto.CMD_PACKOBJ_USE_TENCS();

@@ -93,28 +93,28 @@ namespace Assets.GameLogic.GameModules.VIPModule
        private VIPManager()
        {
 
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_MOL_WALLET_INFO, OnMol);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_IAP, OnWarp);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_IAP_INFO, OnProductInfo);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_MOL_WALLET_INFO, OnMol);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_IAP, OnWarp);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_IAP_INFO, OnProductInfo);
 
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BENEFIT_GIFT, OnGetGift);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BENEFIT_VIP_DAILY, OnGetSalary);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BENEFIT_SALARY_INFO, OnSalaryInfo);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_BENEFIT_GIFT, OnGetGift);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_BENEFIT_VIP_DAILY, OnGetSalary);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_BENEFIT_SALARY_INFO, OnSalaryInfo);
 
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_91_ORDER, On91ProductOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_PP_ORDER, OnPPProductOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_IPAY_ORDER, OnIAppPayProductOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_MELVERO_ORDER, OnMelveRoProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_91_ORDER, On91ProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_PP_ORDER, OnPPProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_IPAY_ORDER, OnIAppPayProductOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_MELVERO_ORDER, OnMelveRoProductOrder);
 
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_MOL_ORDER, OnMolOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_COMMON_ORDER, OnCommonOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_MOL_ORDER, OnMolOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_COMMON_ORDER, OnCommonOrder);
 
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_GPLAY_ORDER, OnGPlayOrder);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_TRADE_GPLAY_ORDER_CONFIRM, OnGPlayConfirm);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_GPLAY_ORDER, OnGPlayOrder);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_TRADE_GPLAY_ORDER_CONFIRM, OnGPlayConfirm);
 
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_CONSUMESTAT_CONSUME,OnConsumeStat);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_CONSUMESTAT_REWARD,OnConsumeReward);
-           GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_CONSUMESTAT_CHARGEOK,OnChargeOK);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_CONSUMESTAT_CONSUME,OnConsumeStat);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_CONSUMESTAT_REWARD,OnConsumeReward);
+           GameOnlineManager.MainConnection.RegisterMsg((Int32)CmdID.NTF_CONSUMESTAT_CHARGEOK,OnChargeOK);
 		   
 		   _vipDataMgr.Load("Data/VipData");
            _vipSalaryDataMgr.Load("Data/VipSalaryData");
