@@ -147,7 +147,7 @@ namespace Assets.Core.Helper
         /// </summary>
         public static string GetNormalTime(string unixSeconds)
         {
-            return System.DateTimeOffset.FromUnixTimeSeconds(long.Parse(unixSeconds)).LocalDateTime.ToString("yyyy-MM-dd HH:mm");
+            return new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddSeconds(long.Parse(unixSeconds)).ToLocalTime().ToString("yyyy-MM-dd HH:mm");
         }
 
         public static bool LowMemWaring;
@@ -213,8 +213,13 @@ namespace Assets.Core.Helper
 
         public static string Md5Sum(string text)
         {
-            byte[] hash = System.Security.Cryptography.MD5.HashData(System.Text.Encoding.UTF8.GetBytes(text));
-            return System.Convert.ToHexString(hash).ToLowerInvariant();
+            byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(text));
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (byte b in hash)
+            {
+                sb.Append(b.ToString("x2"));
+            }
+            return sb.ToString();
         }
     }
 }
