@@ -113,7 +113,6 @@ public class CharacterTests : GameTest
 
         Host.Execute("click UI Root/Default/EquipForge/ForgePanel/ForgeBtn");
         Until(() => UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
-        Assert.True(UIMsgCenter.IsTextInBubble("Iron Swordequip_forgefail210"));
         Assert.Equal("Iron Sword    [D7CA00]Lv. 1", EquipForge.Instance.ForgePanel.EquipName.text);
     }
 

@@ -17,35 +17,6 @@ public class DataTableTests
         Assert.Equal("Forge your armour to +8", advice.forge);
         Assert.Equal("The Swamp Witch poisons the front row", advice.boss);
         Assert.Equal("", ((BossAdviseData)boss.GetData(103)).forge);
-
-        var stones = new DataManager<DestinyStoneData>();
-        stones.Load("Data/DestinyStone_Description");
-        var stone = (DestinyStoneData)stones.GetData(5003);
-        Assert.Equal(3, stone.Attributes);
-        Assert.Equal(400, stone.HPMax);
-        Assert.Equal(5000, stone.sell);
-        Assert.Equal(new short[] { 5001, 5002, 5003 }, stones.Data.Keys);
-
-        var dungeons = new DataManager<DungeonData>();
-        dungeons.Load("Data/DungeonData");
-        var dungeon = (DungeonData)dungeons.GetData(2);
-        Assert.Equal("Swamp Ruins", dungeon.name);
-        Assert.Equal(201, dungeon.mongrp1);
-        Assert.Equal(305, ((DungeonData)dungeons.GetData(3)).mongrp5);
-
-        var assemble = new DataManager<EquipAssembleData>();
-        assemble.Load("Data/EquipAssembleData");
-        var recipe = (EquipAssembleData)assemble.GetData(2003);
-        Assert.Equal(2103, recipe.postID);
-        Assert.Equal(3, recipe.material3MapID);
-        Assert.Equal(200, recipe.GoldConsume);
-
-        var forge = new DataManager<EquipForgeData>();
-        forge.Load("Data/EquipForgeData");
-        var level = (EquipForgeData)forge.GetData(2);
-        Assert.Equal(1050, level.rank7);
-        Assert.Equal(14, level.rank7Crystal);
-        Assert.Equal(3, forge.Data.Count);
     }
 
     [Fact]

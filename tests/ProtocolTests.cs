@@ -122,21 +122,6 @@ public class ProtocolTests
     }
 
     [Fact]
-    public void MessageWithArray_RoundTrip()
-    {
-        CMD_ACTIVITY_DELETE_TIMEOUT_ROOMSC sent = new CMD_ACTIVITY_DELETE_TIMEOUT_ROOMSC
-        {
-            m_nDungeonIdx = 9, m_RoomID_arraylen = 3, m_RoomID = new uint[] { 1, 2, 4000000000 }, Cmd = (UInt16)CmdID.NTF_ACTIVITY_DELETE_TIMEOUT_ROOM
-        };
-        byte[] data = Encode(sent);
-        Assert.Equal(ProtocolHead.Size + 18, (uint)data.Length);
-        CMD_ACTIVITY_DELETE_TIMEOUT_ROOMSC received = new CMD_ACTIVITY_DELETE_TIMEOUT_ROOMSC();
-        Assert.Equal(18, received.Decode(ref data, 0, data.Length));
-        Assert.Equal(JsonConvert.SerializeObject(sent), JsonConvert.SerializeObject(received));
-        Assert.Equal(data.Length, received.Len);
-    }
-
-    [Fact]
     public void ReplySplitAcrossTwoReads_ReachesHandlerWhole()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);

@@ -27,7 +27,7 @@ public class RechargeTests : GameTest
     public override void Dispose()
     {
         MolData.BtnShow = 10;
-        UrlMgr.Instance.strSpyBehavior = "0";
+        Environment.SetEnvironmentVariable(UrlMgr.SpyBehaviorSetting, null);
         base.Dispose();
     }
 
@@ -120,7 +120,7 @@ public class RechargeTests : GameTest
         Assert.Contains("OnPurchase:buy_sp,2,50", TalkingDataGA.Records);
         Assert.Contains("OnChargeRequest:O-9,com.cylabex.uph.usd5,30,RMB,330,gplay", TalkingDataGA.Records);
 
-        UrlMgr.Instance.strSpyBehavior = "1";
+        Environment.SetEnvironmentVariable(UrlMgr.SpyBehaviorSetting, "1");
         TextWriter console = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);

@@ -20,6 +20,7 @@ public class SettingsTests : GameTest
     public override void Dispose()
     {
         GetServerTimeManager.PlacardInfo.Clear();
+        Environment.SetEnvironmentVariable(UrlMgr.BulletinSetting, null);
         base.Dispose();
     }
 
@@ -106,8 +107,7 @@ public class SettingsTests : GameTest
         string dir = Directory.CreateTempSubdirectory().FullName + "/";
         File.WriteAllText(dir + "list.json", "[ { 'bulletinName': 'Patch 1.2', 'bulletinUrl': 'patch.html' }, { 'bulletinName': 'Events', 'bulletinUrl': 'events.html' } ]");
         File.WriteAllText(dir + "patch.html", "<p>patch</p>");
-        UrlMgr.Instance.strBulletinListUrl = "file://" + dir + "list.json";
-        UrlMgr.Instance.strBulletinDetailUrl = "file://" + dir;
+        Environment.SetEnvironmentVariable(UrlMgr.BulletinSetting, "file://" + dir);
 
         Player.Execute("open Bulletin");
         string path = "UI Root/Default/Bulletin/_bulletinList";

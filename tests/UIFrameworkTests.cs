@@ -9,18 +9,19 @@ using Xunit;
 public class UIFrameworkTests : IDisposable
 {
     private readonly StandInServer _server = new StandInServer(0, "{}", null);
+    private readonly int _port = Assets.Core.Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port;
 
     public UIFrameworkTests()
     {
         EngineLoop.Reset();
         _server.Start();
-        Environment.SetEnvironmentVariable(ServerManager.AddressSetting, "127.0.0.1:" + _server.Port);
         Assets.Core.Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
     }
 
     public void Dispose()
     {
         GameOnlineManager.MainConnection.Close();
+        Assets.Core.Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _port;
         EngineLoop.Reset();
         _server.Dispose();
     }

@@ -17,17 +17,24 @@ namespace Assets.Core.ResMgr
             get { return _instance ?? (_instance = new UrlMgr()); }
         }
 
-        public string strBulletinDetailUrl;
-        public string strBulletinListUrl;
-        public string strSpyBehavior;
-        public bool CanShowActivityBulletin;
-
-        private UrlMgr()
+        public string strBulletinDetailUrl
         {
-            strBulletinDetailUrl = Environment.GetEnvironmentVariable(BulletinSetting) ?? "http://127.0.0.1/bulletin/";
-            strBulletinListUrl = strBulletinDetailUrl + "list.json";
-            strSpyBehavior = Environment.GetEnvironmentVariable(SpyBehaviorSetting) ?? "0";
-            CanShowActivityBulletin = Environment.GetEnvironmentVariable(BulletinSetting) != null;
+            get { return Environment.GetEnvironmentVariable(BulletinSetting) ?? "http://127.0.0.1/bulletin/"; }
+        }
+
+        public string strBulletinListUrl
+        {
+            get { return strBulletinDetailUrl + "list.json"; }
+        }
+
+        public string strSpyBehavior
+        {
+            get { return Environment.GetEnvironmentVariable(SpyBehaviorSetting) ?? "0"; }
+        }
+
+        public bool CanShowActivityBulletin
+        {
+            get { return Environment.GetEnvironmentVariable(BulletinSetting) != null; }
         }
     }
 }
