@@ -59,9 +59,9 @@ public class ActivityTests : GameTest
     {
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 100)) + @" ], 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYCS': [ { 'class': 'CMD_QUERY_ACTIVITY_REWARD_RECOVERYSC', 'fields': {
                       'm_activityRewardRecoveryInfo': [ { 'm_BaseID': 1, 'm_cState': 2, 'm_dwStartTime': 1930, 'm_dwEndTime': 2030 },
-                                                        { 'm_BaseID': 2, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ],
+                                                        { 'm_BaseID': 4, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ],
                   'CMD_QUERY_GET_ACTIVITY_REWARDCS': [ { 'class': 'CMD_QUERY_GET_ACTIVITY_REWARDSC', 'fields': { 'm_cType': 1, 'm_nGold': 5000,
-                      'm_activityRewardRecoveryInfo': [ { 'm_BaseID': 1, 'm_cState': 2, 'm_cHasGot': 1 }, { 'm_BaseID': 2, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ] }");
+                      'm_activityRewardRecoveryInfo': [ { 'm_BaseID': 1, 'm_cState': 2, 'm_cHasGot': 1 }, { 'm_BaseID': 4, 'm_cState': 2, 'm_cHasGot': 1 } ] } } ] }");
         Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
         Player.Execute("open ActivityDelayedReward");
         string path = "UI Root/Default/ActivityDelayedReward/";

@@ -37,8 +37,9 @@ public partial class QuestTests : GameTest
     public void J42_Quests()
     {
         Start(6, QuestList((101, 0, 301, 3), (201, 8, 5, 2)) + ", { 'class': 'CMD_QUEST_TARGETSC', 'fields': { 'm_dwQuestID': 101, "
-            + "'m_QuestTarget': { 'bTargetType': 0, 'killMonster': { 'm_dwBaseID': 301, 'm_dwCount': 3 } }, 'm_dwAccomplishCount': 5 } }");
-        Until(() => Module<QuestModule>.Instance.QuestMgr.isAccomplishedQuest(101));
+            + "'m_QuestTarget': { 'bTargetType': 0, 'killMonster': { 'm_dwBaseID': 301, 'm_dwCount': 3 } }, 'm_dwAccomplishCount': 5 } }, { 'class': 'CMD_QUEST_TARGETSC', 'fields': { 'm_dwQuestID': 201, "
+            + "'m_QuestTarget': { 'bTargetType': 8, 'exchangeItem': { 'm_dwBaseID': 5, 'm_dwCount': 2 } }, 'm_dwAccomplishCount': 1 } }");
+        Until(() => Module<QuestModule>.Instance.QuestMgr.isAccomplishedQuest(101) && UIMsgCenter.IsTextInBubble("Wolf Pelt    1/2"));
 
         QuestInquiry inquiry = new QuestInquiry();
         Assert.Equal(_HouseState._submitable, inquiry.getQuestStateByHouse(8));

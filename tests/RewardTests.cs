@@ -73,16 +73,17 @@ public class RewardTests : GameTest
     public void J40_DailyGoal()
     {
         Boot(@"{ 'CMD_ENLIVEN_QUEST_QUERYCS': [ { 'class': 'CMD_ENLIVEN_QUEST_QUERYSC', 'fields': { 'm_uiEnlivenValue': 45,
-              'm_stQuest': [ { 'm_uiID': 1, 'm_uiCompNums': 1, 'm_uiHasCompNums': 1 }, { 'm_uiID': 2, 'm_uiCompNums': 3, 'm_uiHasCompNums': 1 } ],
+              'm_stQuest': [ { 'm_uiID': 1, 'm_uiCompNums': 1, 'm_uiHasCompNums': 1 }, { 'm_uiID': 2, 'm_uiCompNums': 3, 'm_uiHasCompNums': 1 }, { 'm_uiID': 3, 'm_uiCompNums': 1 } ],
               'm_stAward': [ { 'm_uiID': 1, 'm_uiAwardValue': 30 }, { 'm_uiID': 2, 'm_uiAwardValue': 60 } ] } } ] }");
         Player.Execute("open DailyGoalUI");
         string path = "UI Root/Default/DailyGoalUI/";
         DailyGoalUI view = Player.Find(path).GetComponent<DailyGoalUI>();
-        Until(() => view.Pages.CellCount == 2);
+        Until(() => view.Pages.CellCount == 3);
         Assert.Equal("45/100", view.EnlivenLabel.text);
         Assert.Equal(new[] { "1/1", "1/3" }, Enumerable.Range(0, 2).Select(i => view.Pages.GetCell(i).ProgressLabel.text));
         Assert.Equal(new[] { "30", "60", "", "" }, view.ActivityLabels.GetComponentsInChildren<UILabel>().Select(l => l.text));
-        Player.Execute("click " + path + "BtnClose");
+        UICamera.Click(view.Pages.GetCell(2).gameObject);
+        Assert.True(MainUI.Instance.GetUIBlock("Tavern").Opened);
     }
 
     [Fact]
