@@ -27,7 +27,7 @@ public partial class QuestTests
         Assert.False(first.Find("star4").gameObject.activeSelf);
         Assert.True(first.Find("star3").gameObject.activeSelf);
         Assert.False(rows[1].transform.Find("Button").GetComponent<UIDisableButton>().Enabled);
-        Assert.Equal("quest_reset_count", board.transform.Find("ResetCountLabel").GetComponent<UILabel>().text);
+        Assert.Equal("quest_reset_count 7", board.transform.Find("ResetCountLabel").GetComponent<UILabel>().text);
 
         Host.Execute("click UI Root/Default/BulletinBoard/ResetBtn");
         Until(() => _server.Requests.OfType<CMD_RANDOMQUEST_RESETCS>().Any());

@@ -133,7 +133,7 @@ public class CharacterTests : GameTest
 
         pouch.Use();
         Host.Execute("wait 2");
-        Assert.True(UIMsgCenter.IsTextInBubble("notify_money_toomuch"));
+        Assert.True(UIMsgCenter.IsTextInBubble("notify_money_toomuch Copper Pouch"));
 
         CharacterManager.Instance.MasterPlayer().RoleDynamicInfo.m_adwAttr[(int)CONSTANT.LIFEATT_COPPER] = 0;
         pouch.Use();

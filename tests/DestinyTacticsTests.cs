@@ -148,7 +148,7 @@ public class DestinyTacticsTests : GameTest
         Host.Execute("open WingUpgrade");
         WingUpgradeView view = MainUI.Instance.GetUIBlock("WingUpgrade").GetComponent<WingUpgradeView>();
         Until(() => view.curWingName.text != "");
-        Assert.Equal(("Feather Wing", "Flame Wing", "25.00%"), (view.curWingName.text, view.nextWingName.text, view.rationText.text));
+        Assert.Equal(("Feather Wing", "Flame Wing", "25.00%", "miracle_prop_string2 14 12 8 7 6 5"), (view.curWingName.text, view.nextWingName.text, view.rationText.text, view.curWingDesc.text));
         Host.Execute("click UI Root/Default/WingUpgrade/BtnUpgrade");
         Until(() => view.succBox.activeSelf);
         CMD_MIRACLE_WING_UPGRADECS upgrade = Request<CMD_MIRACLE_WING_UPGRADECS>();

@@ -116,7 +116,7 @@ public partial class QuestTests : GameTest
         Until(() => Host.Find(black + "info") != null && Text(black + "info") == "A new feature is open!");
         Host.Execute("click " + black + "Button");
         Assert.Equal("icn_bag", Host.Find(black + "Sprite").GetComponent<UISprite>().spriteName);
-        Assert.Equal("function_openhint", Text(black + "textTip"));
+        Assert.Equal("function_openhint mainui_bag", Text(black + "textTip"));
 
         Host.Execute("click " + black + "Button");
         Assert.False(MainUI.Instance.GetUIBlock("BlackUI").Opened);

@@ -72,7 +72,7 @@ public class RechargeTests : GameTest
         Assert.Equal("1234", RechargeView.Instance.goldLabel.text);
         RechargeShopItem[] items = RechargeView.Instance.List.GetComponentsInChildren<RechargeShopItem>();
         Assert.Equal(new[] { "60 Diamonds", "330 Diamonds" }, items.Select(i => i.Name.text));
-        Assert.Equal(("330", "10%", "gem2"), (items[1].Gain.text, items[1].Discount.text, items[1].itemSprite.spriteName));
+        Assert.Equal(("330", "10%", "gem2", "recharge_meidao 4.99"), (items[1].Gain.text, items[1].Discount.text, items[1].itemSprite.spriteName, items[1].Cost.text));
         Assert.False(items[0].Discount.gameObject.activeSelf);
 
         UICamera.Click(items[1].transform.Find("BtnBuy").gameObject);

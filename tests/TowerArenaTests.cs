@@ -50,7 +50,7 @@ public class TowerArenaTests : GameTest
             + "'CMD_TAVERN_OPEN_CARDCS': [ { 'class': 'CMD_TAVERN_OPEN_CARDSC', 'fields': { 'm_dwGetCard': 12, 'm_adwMissCard': [ 1, 5, 600, 2 ] } } ]");
         Host.Execute("open Tavern");
         TavernView view = TavernView.Instance;
-        Until(() => view.FreeInfo.text == "tavern_intro13_2");
+        Until(() => view.FreeInfo.text == "tavern_intro13_2 3 5");
         Host.Execute("click UI Root/Default/Tavern/BtnFree");
         Host.Execute("wait 30");
         Host.Execute("click UI Root/Default/Tavern/Cards/Card2");
@@ -120,7 +120,7 @@ public class TowerArenaTests : GameTest
         Host.Execute("click UI Root/Default/QUAinshowUI/BtnJoin");
         Assert.Equal(1, Request<CMD_ABATTOIR_FIGHICS>().m_bPlaceholder);
         Until(() => view.Poster_lab[0].text != "");
-        Assert.Equal("QUA_Show_LOgWin1", view.Poster_lab[0].text);
+        Assert.Equal("QUA_Show_LOgWin1 Arthur Bob 2", view.Poster_lab[0].text);
         Assert.Equal("BattleState", StateManager.Instance.CurrentStateName);
 
         Host.Execute("open QUAinshowUI");
