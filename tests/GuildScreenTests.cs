@@ -34,6 +34,11 @@ public partial class GuildTests
 
         CMD_GANG_PROMOTECS request = Request<CMD_GANG_PROMOTECS>();
         Assert.Equal((8u, 1u), (request.m_dwRoleId, request.m_dwRoleType));
+
+        Host.Execute("click " + Path + "ArmyGroupUI/BtnWelfare");
+        AGWelfareCell[] cells = MainUI.Instance.GetUIBlock("AGWelfareUI").GetComponent<AGWelfareUIView>().Cells;
+        Until(() => cells[2].Info != null);
+        Assert.Equal(new[] { "icn_buff1 Battle EXP", "icn_buff2 Quest EXP", "icon_lock armygroup_welfare_nolevel 4" }, cells.Select(c => c.Icon.spriteName + " " + c.Label.text));
     }
 
     [Fact]

@@ -32,6 +32,11 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
             get { return Assets.Core.Module<ArmyGroupManager>.Instance; }
         }
 
+        public IEnumerable<GangBuffData> GangBuffs
+        {
+            get { return _gangBuffData.Data.Values; }
+        }
+
         private ArmyGroupManager()
         {
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_GANG_LIST, OnAGList);
