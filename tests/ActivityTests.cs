@@ -15,12 +15,12 @@ public class ActivityTests : GameTest
         return Player.Find(path).GetComponent<UILabel>().text;
     }
 
-    private static void EnterFirstActivity()
+    private static void EnterFirstActivity(string name)
     {
         ActivityManager.Instance.QueryActInfo();
         Player.Execute("open Activity");
         Transform list = Player.Find("UI Root/Default/Activity/ActList").transform;
-        Until(() => list.childCount > 0);
+        Until(() => list.childCount > 0 && list.GetChild(0).GetComponent<ActItem>().name.text == name);
         Player.Execute("click UI Root/Default/Activity/ActList/" + list.GetChild(0).name);
     }
 
@@ -97,7 +97,7 @@ public class ActivityTests : GameTest
         Player.Execute("open PVPLordBossUI");
         PVPWorldBossUIView world = MainUI.Instance.GetUIBlock("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
         PVPLordBossUIView lord = MainUI.Instance.GetUIBlock("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
-        EnterFirstActivity();
+        EnterFirstActivity("World Boss");
         Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3 && lord.TimeLabel.text != "");
 
         Assert.Equal(new[] { "1 Arthur 123456 62.5%", "2 Bob 74000 37.5%" }, world.List.GetComponentsInChildren<UILabel>(true).Skip(1).Select(l => l.text));
@@ -146,17 +146,27 @@ public class ActivityTests : GameTest
     public void J20_GuildBattle()
     {
         _ = Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance;
-        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5)) + @",
-                      { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions' } } } ],
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5), (CONSTANT.LIFEATT_GUID, 7)) + @",
+                      { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions', 'm_dwLvl': 1 }, 'm_stRoles': [ { 'm_dwRoleId': 7 } ] } },
+                      { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001 } } ],
+                  'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 101, 'm_cOpen': 1, 'm_cStart': 1 } ] } } ],
+                  'CMD_QUERY_PVP_IMPERIAL_MAP_INFOCS': [ { 'class': 'CMD_QUERY_PVP_IMPERIAL_MAP_INFOSC', 'fields': { 'm_stGangMaps': { 'm_stMaps': [ { 'm_dwMapID': 30124, 'm_dwOwnerGangID': 5 } ] } } } ],
                   'CMD_WORLDMAP_WARPCS': [
                       { 'class': 'CMD_DUNGEON_BATTLEFIELD_INFOSC', 'fields': { 'm_bType': 2, 'm_fightBuff': [ 1, 0, 0, 2, 0 ] } },
                       { 'class': 'CMD_DUNGEON_GANG_BATTLE_INFOSC', 'fields': { 'm_dwMyscore': 30, 'm_gangs': [
                           { 'm_szName': 'Tigers', 'm_dwScore': 120 }, { 'm_szName': 'Lions', 'm_dwScore': 80 } ] } },
                       { 'class': 'CMD_DUNGEON_GANG_BATTLE_RESULTSC', 'fields': { 'm_dwWinGangId': 5 } } ] }");
-        Until(() => Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance.GetAGInfo(5) != null);
-        Player.Execute("open PVPImperialAGBattleUI");
+        Until(() => Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance.GetAGInfo(5) != null && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.MainCity != null);
+        EnterFirstActivity("Imperial Battle");
+        Until(() => MainUI.Instance.GetUIBlock("WorldMap") != null && WorldMapView.Instance.IsPVPImperial);
+        Player.Execute("wait 1");
+        WorldMapBarImperial bar = Player.Find("UI Root/Default/WorldMap/MapTiles1").GetComponent<WorldMapTile>().BarImperial;
+        Assert.Equal(("Misty Outpost", "Lions"), (bar.nameLabel.text, bar.ownerLabel.text));
+        Player.Execute("click UI Root/Default/WorldMap/MapTiles1");
+        Player.Execute("click UI Root/Default/WorldMap/EnterBtn");
+        CMD_WORLDMAP_WARPCS warp = Request<CMD_WORLDMAP_WARPCS>();
+        Assert.Equal((30124u, 101), (warp.m_dwMapID, (int)warp.m_dwActivityID));
         PVPImperialAGBattleUIView hud = PVPImperialAGBattleUIView.Instance;
-        GameOnlineManager.MainConnection.SendMsg(new CMD_WORLDMAP_WARPCS { m_dwActivityID = 10, Cmd = (int)CmdID.NTF_WORLDMAP_WARP });
         Until(() => MainUI.Instance.GetUIBlock("PVPImperialRankUI") != null && MainUI.Instance.GetUIBlock("PVPImperialRankUI").Opened);
         EngineLoop.Frame();
 
@@ -226,7 +236,7 @@ public class ActivityTests : GameTest
                       { 'class': 'CMD_ACTIVITY_ADD_ROOMSC', 'fields': { 'm_RoomInfo': " + Room(12, "Arthur") + " } }, " + Update(12, "Arthur", "Cid") + @" ],
                   'CMD_ACTIVITY_KICK_PLAYERCS': [ " + Update(12, "Arthur") + @" ],
                   'CMD_ACTIVITY_START_DUNGEONCS': [ { 'class': 'CMD_ACTIVITY_START_DUNGEONSC', 'fields': { 'm_RoomID': 12 } } ] }");
-        EnterFirstActivity();
+        EnterFirstActivity("Trial");
         Assert.Equal(3u, Request<CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS>().m_ActivityID);
         string ui = "UI Root/Default/MultiplayerUIScene/", rooms = ui + "itemRoot/tGrid/";
         Until(() => Player.Find(ui + "uiGrid/0") != null);

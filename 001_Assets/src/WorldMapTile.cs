@@ -654,6 +654,7 @@ public class WorldMapTile : MonoBehaviour
                 // The Imperial mode warps straight to the real map ID from the table row, skipping
                 // the stamina check.
                 WorldmapModule.Instance.Warp(_pvpCurrentImperialMapID, 0, 101, 0);
+                MainUI.Instance.ShowUIBlock("PVPImperialAGBattleUI", true);
             }
             else
             {

@@ -76,4 +76,44 @@ namespace CProto
             return objsize;
         }
     }
+
+    public class CMD_QUERY_PVP_IMPERIAL_MAP_INFOCS : EmptyBodyMsg
+    {
+    }
+
+    /// <summary>
+    /// Answer to CMD_QUERY_PVP_IMPERIAL_MAP_INFOCS: the imperial maps and the guilds that hold them.
+    /// </summary>
+    public class CMD_QUERY_PVP_IMPERIAL_MAP_INFOSC : ProtocolHead
+    {
+        public GangMapsNew m_stGangMaps = new GangMapsNew();
+
+        public override void Encode(ref byte[] buffer, ref int buffersize, int startIndex)
+        {
+            var tpack = new Protocol.TPackBuffer(ref buffer, buffersize, startIndex + (int)ProtocolHead.Size);
+            int pointSave = tpack.GetCurrentPosition();
+            int objSize = buffersize - pointSave;
+            m_stGangMaps.Encode(ref buffer, ref objSize, pointSave);
+            tpack.SetPointOffset(objSize);
+
+            buffersize = tpack.GetSize();
+            Len = (UInt16)(buffersize + ProtocolHead.Size);
+            int headOffsetIndex = (int)ProtocolHead.Size;
+            buffersize = buffersize + (int)ProtocolHead.Size;
+            base.Encode(ref buffer, ref headOffsetIndex, 0);
+        }
+
+        public override int Decode(ref byte[] buffer, int startIndex, int tailIndex)
+        {
+            var tpack = new Protocol.TUnpackBuffer(ref buffer, startIndex + (int)ProtocolHead.Size, tailIndex);
+            m_stGangMaps = new GangMapsNew();
+            tpack.SetPointOffset(m_stGangMaps.Decode(ref buffer, tpack.GetCurrentPosition(), tailIndex));
+
+            var objsize = tpack.GetSize();
+            Len = (UInt16)(objsize + ProtocolHead.Size);
+            int headOffsetIndex = (int)ProtocolHead.Size;
+            base.Decode(ref buffer, 0, headOffsetIndex);
+            return objsize;
+        }
+    }
 }
