@@ -79,6 +79,7 @@ public partial class GuildTests
         Until(() => view.List.transform.childCount == 1);
         Assert.Equal("Iron Ore", view.List.GetComponentInChildren<ShopItem>().NameLabel.text);
         Assert.Equal("autobattle_timehl", view.RepurchaseBtn.GetComponentInChildren<UISprite>().spriteName);
+        Until(() => _server.Requests.OfType<CMD_SHOP_LISTCS>().Count() == 2);
         Assert.Equal(new byte[] { 4, 6 }, _server.Requests.OfType<CMD_SHOP_LISTCS>().Select(r => r.m_bShopType));
     }
 }

@@ -115,7 +115,8 @@ public class RechargeTests : GameTest
             + ", { 'class': 'CMD_CONSUMESTAT_CHARGEOKSC', 'fields': { 'm_szOrderId': 'O-9', 'm_szItemName': 'com.cylabex.uph.usd5', 'm_szPayType': 'gplay', "
             + "'m_szCurrencyCode': 'USD', 'm_nCurrency': 5, 'm_nVCurrency': 330 } }"
             + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ ] } }", "'x': []");
-        Until(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-9") && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap.Id == 20001);
+        Until(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-9") && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap != null
+            && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap.Id == 20001);
 
         Assert.Contains("OnPurchase:buy_sp,2,50", TalkingDataGA.Records);
         Assert.Contains("OnChargeRequest:O-9,com.cylabex.uph.usd5,30,RMB,330,gplay", TalkingDataGA.Records);
