@@ -41,6 +41,8 @@ public class CharacterTests : GameTest
         CharactorValueItem[] items = MainUI.Instance.GetUIBlock("CharactorValueUI").GetComponentsInChildren<CharactorValueItem>();
         Assert.Equal(new[] { "Crystal", "Copper" }, items.Select(i => i.NameLabel.text));
         Assert.Equal(new[] { "1234", "25W" }, items.Select(i => i.CountLabel.text));
+        Host.Execute("click " + Path(items[0].gameObject));
+        Assert.StartsWith(string.Format(Localization.GetString("value_name"), "Crystal"), UITextTip.Instance.Text.text);
 
         Host.Execute("open ItemBagUI");
         CharactorPanel panel = CharactorView.Instance.Panel;
@@ -82,7 +84,8 @@ public class CharacterTests : GameTest
     [Fact]
     public void J09_BagCellsDragAndTips()
     {
-        Start(MasterInfo(), Pack(1, 10, (201, 0, 5), (102, 1, 0)), "'CMD_PACKOBJ_MOVECS': [ " + Pack(1, 10, (201, 3, 5), (102, 1, 0)) + " ]");
+        Start(MasterInfo((CONSTANT.LIFEATT_LEVEL, 5)), Pack(1, 10, (201, 0, 5), (102, 1, 0), (301, 2, 1)),
+            "'CMD_PACKOBJ_MOVECS': [ " + Pack(1, 10, (201, 3, 5), (102, 1, 0), (301, 2, 1)) + " ]");
 
         Host.Execute("open ItemBagUI");
         ItemBagCell[] cells = ItemBagView.Instance.BagTable.GetComponentsInChildren<ItemBagCell>();
@@ -91,9 +94,11 @@ public class CharacterTests : GameTest
         Assert.Equal(GameDefines.QualityBGColor(1), cells[1].QualityBG.color);
         Assert.False(cells[1].CountLabel.enabled);
 
-        Host.Execute("click " + Path(cells[0].gameObject));
+        Host.Execute("click " + Path(cells[2].gameObject));
         Host.Execute("wait 30");
-        Assert.StartsWith("[" + NGUITools.EncodeColor(GameDefines.QualityTextColor(1)) + "]Iron Ore\n\n[CC6600]Forging material.", UITextTip.Instance.Text.text);
+        Assert.StartsWith("[" + NGUITools.EncodeColor(GameDefines.QualityTextColor(3)) + "]Copper Pouch\n\n[CC6600]Holds copper.", UITextTip.Instance.Text.text);
+        Host.Execute("click UI Root/UITextTip/Button");
+        Assert.Equal(2, Request<CMD_PACKOBJ_USECS>().m_bPos);
 
         cells[3].SendMessage("OnDropedIn", cells[0]);
         CMD_PACKOBJ_MOVECS move = Request<CMD_PACKOBJ_MOVECS>();
@@ -139,10 +144,5 @@ public class CharacterTests : GameTest
         pouch.Use();
         CMD_PACKOBJ_USECS use = Request<CMD_PACKOBJ_USECS>();
         Assert.Equal((2, 1), ((int)use.m_bPos, (int)use.m_bNum));
-    }
-
-    private static string Path(GameObject go)
-    {
-        return go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
     }
 }

@@ -64,6 +64,9 @@ public class DestinyTacticsTests : GameTest
         TeamBuddyCell[] cells = view.TeamTable.GetComponentsInChildren<TeamBuddyCell>();
         Assert.Equal(new[] { "role_12", "role_13" }, cells.Select(c => c.IconSprite.spriteName));
         Assert.Equal(new uint[] { 21, 22 }, cells.Select(c => c.RoleID));
+        Host.Execute("click " + Path(cells[1].gameObject));
+        Host.Execute("wait 10");
+        Assert.Equal("Merlin\nLv.0", UITextTip.Instance.Text.text);
     }
 
     [Fact]

@@ -55,6 +55,13 @@ public abstract class GameTest : IDisposable
         return _server.Requests.OfType<T>().Last(r => match == null || match(r));
     }
 
+    protected static string Path(GameObject go)
+    {
+        Transform parent = go.transform.parent;
+        return parent == null ? go.name
+            : Path(parent.gameObject) + "/" + go.name + "[" + parent.Cast<Transform>().Where(c => c.name == go.name).ToList().IndexOf(go.transform) + "]";
+    }
+
     protected static string MasterInfo(params (CONSTANT att, uint value)[] values)
     {
         uint[] attr = new uint[(int)CONSTANT.LIFEATT_COUNT];

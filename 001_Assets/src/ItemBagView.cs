@@ -13,7 +13,6 @@ public class ItemBagView : MonoBehaviour
     public static ItemBagView Instance;
 
     public CellTable BagTable;
-    public UITextTip TextTip;
     public bool isLearned;
 
     void Awake()
