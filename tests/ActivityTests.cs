@@ -31,6 +31,7 @@ public class ActivityTests : GameTest
     [Fact]
     public void J14_ActivityList()
     {
+        _ = ActivityManager.Instance;
         Boot("{ " + Activities + @", 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
                       'm_astActIdList': [ { 'm_ActID': 1, 'm_dwRestTime': 4000 } ] } } ],
                   'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1, 'm_Result': 0 } } ] }");
@@ -47,6 +48,7 @@ public class ActivityTests : GameTest
         Assert.Equal(Color.white, boss.opened.color);
         Assert.Equal(Color.red, tower.opened.color);
         Assert.StartsWith("Time_Color_1- 01:06:", boss.transform.Find("1").GetComponent<UILabel>().text);
+        Assert.Equal(("World Boss", "act_boss"), (Text("UI Root/MainButtons/Activity/_lable"), Player.Find("UI Root/MainButtons/Activity/Background").GetComponent<UISprite>().spriteName));
 
         UICamera.Click(boss.gameObject);
         Assert.Equal(1, Request<CMD_WORLDMAP_WARPCS>().m_dwActivityID);
@@ -97,7 +99,9 @@ public class ActivityTests : GameTest
         Player.Execute("open PVPLordBossUI");
         PVPWorldBossUIView world = MainUI.Instance.GetUIBlock("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
         PVPLordBossUIView lord = MainUI.Instance.GetUIBlock("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
-        EnterFirstActivity("World Boss");
+        ActivityManager.Instance.QueryActInfo();
+        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "World Boss");
+        Player.Execute("open Activity");
         Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3 && lord.TimeLabel.text != "");
 
         Assert.Equal(new[] { "1 Arthur 123456 62.5%", "2 Bob 74000 37.5%" }, world.List.GetComponentsInChildren<UILabel>(true).Skip(1).Select(l => l.text));
@@ -116,15 +120,19 @@ public class ActivityTests : GameTest
     public void J15_ActivityBoard()
     {
         ActivityBoardUIView.SelectActivityBoard = null;
-        Boot(@"{ 'CMD_ACTIVITYBOARD_LISTCS': [ { 'class': 'CMD_ACTIVITYBOARD_LISTSC', 'fields': { 'm_list': [
+        Boot(@"{ 'onConnect': [ { 'class': 'CMD_ACTIVITYBOARD_LISTSC', 'fields': { 'm_list': [ { 'm_dwActivityID': 7 } ] } } ],
+                  'CMD_ACTIVITYBOARD_LISTCS': [ { 'class': 'CMD_ACTIVITYBOARD_LISTSC', 'fields': { 'm_list': [
                       { 'm_dwActivityID': 7, 'm_szName': 'Double drop' }, { 'm_dwActivityID': 8, 'm_szName': 'Boss week' } ] } } ],
                   'CMD_ACTIVITYBOARD_DETAILCS': [ { 'class': 'CMD_ACTIVITYBOARD_DETAILSC', 'fields': { 'm_blocks': [
                       { 'm_szDesc': 'Kill bosses', 'm_szGoal': 'Win 3 times', 'm_rewards': [ 101 ], 'm_rewardsCount': [ 2 ] } ] } } ],
                   'CMD_ACTIVITYBOARD_TEXTCS': [ { 'class': 'CMD_ACTIVITYBOARD_TEXTSC', 'fields': { 'm_Title': 'News', 'm_szDesc': 'Festival' } } ] }");
+        string flash = "UI Root/MainButtons/TransitionActivityBoardUI/huodong(Clone)";
+        Until(() => Player.Find(flash) != null);
         Player.Execute("open TransitionActivityBoardUI");
         string path = "UI Root/Default/TransitionActivityBoardUI/";
         Transform list = Player.Find(path + "ActivityBoardList").transform;
         Until(() => list.childCount == 2 && Player.Find(path + "ContentList").transform.childCount == 1);
+        Assert.Null(Player.Find(flash));
 
         Assert.Equal(new[] { "Double drop", "Boss week" }, Enumerable.Range(0, 2).Select(i => list.GetChild(i).GetComponent<ActivityBoardItem>().DesLabel.text));
         Assert.Equal(7u, Request<CMD_ACTIVITYBOARD_DETAILCS>().m_dwActivityID);
@@ -146,6 +154,7 @@ public class ActivityTests : GameTest
     public void J20_GuildBattle()
     {
         _ = Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance;
+        _ = ActivityManager.Instance;
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5), (CONSTANT.LIFEATT_GUID, 7)) + @",
                       { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions', 'm_dwLvl': 1 }, 'm_stRoles': [ { 'm_dwRoleId': 7 } ] } },
                       { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001 } } ],
@@ -227,7 +236,7 @@ public class ActivityTests : GameTest
     public void J17_MultiplayerRooms()
     {
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 40)) + @", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10 } } ],
-                  'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 3, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1 } ] } } ],
+                  'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 3, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1, 'm_cAllDay': 1 } ] } } ],
                   'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS': [ { 'class': 'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOSC', 'fields': { 'm_DungeonList': [ 20004 ], 'm_DailyCount': 196609 } } ],
                   'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS': [ { 'class': 'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTSC', 'fields': { 'm_RoomList': [ " + Room(11, "Bob") + @" ] } } ],
                   'CMD_ACTIVITY_JOIN_ROOMCS': [ { 'class': 'CMD_ACTIVITY_JOIN_ROOMSC', 'fields': { 'm_RoomID': 11 } }, " + Update(11, "Bob", "Arthur") + @" ],

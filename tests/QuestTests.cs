@@ -141,15 +141,10 @@ public partial class QuestTests : GameTest
         Assert.Equal(1f, arrow.y, 3);
         Assert.False(Host.Find("UI Root/TyroUI/Label").activeSelf);
 
-        GameObject setting = new GameObject("SettingBtn");
-        setting.transform.parent = Host.Find("UI Root/MainButtons").transform;
-        setting.AddComponent<SettingController>();
         TeachingManager.Instance.Prompt = PromptType._weixin;
-        Host.Execute("wait 1");
         Host.Execute("open GiftCode");
-        Assert.Equal("teach_click", setting.transform.Find("HorizonPrompt").GetComponent<UILabel>().text);
-        MainUI.Instance.ShowUIBlock("GiftCode", false);
-        Host.Execute("wait 1");
-        Assert.Null(setting.transform.Find("HorizonPrompt"));
+        Assert.Equal("teach_click", Text("UI Root/MainButtons/Setting/HorizonPrompt"));
+        Host.Execute("open GiftCode");
+        Assert.Null(Host.Find("UI Root/MainButtons/Setting/HorizonPrompt"));
     }
 }

@@ -16,6 +16,11 @@ public class MainButtonController : MonoBehaviour
         Instance = this;
     }
 
+    void Start()
+    {
+        GetComponentInChildren<ActivityButton>().InitialActivityButton();
+    }
+
     public void EnableCollider(bool enable)
     {
         foreach (Collider collider in GetComponentsInChildren<Collider>(true))

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player's frame loop: component messages (Awake, OnEnable, Start, Update,
+// Stand-in for the Unity player's frame loop: component messages (Awake, OnEnable, Start, FixedUpdate, Update,
 // LateUpdate, OnDisable, OnDestroy), Invoke, coroutines, Destroy at the frame's end, and the frame
 // clock behind Time. The host (the player stand-in or a test) drives it with Frame().
 using System;
@@ -94,6 +94,7 @@ namespace UnityEngine
             {
                 if (c._started && Runs(c))
                 {
+                    Messages.Invoke(c, "FixedUpdate", null);
                     Messages.Invoke(c, "Update", null);
                 }
             }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity player: does the host's part. It creates the boot object with BootScript,
 // runs frames, and takes a player's commands from standard input:
-//   open NAME        clicks the UIToggleButton whose ToggleUIName is NAME
+//   open NAME        clicks the UIToggleButton whose ToggleUIName is NAME, else the main button NAME
 //   click PATH       the OnPress/OnClick that NGUI sends on a tap of the object at PATH; a part
 //                    Name[N] of a PATH is the N-th child of that name, counted from 0
 //   type PATH TEXT   puts TEXT into the input at PATH
@@ -49,11 +49,12 @@ namespace UnityPlayer
                 case "open":
                     UIToggleButton button = EngineLoop.RootObjects().SelectMany(r => r.GetComponentsInChildren<UIToggleButton>())
                         .FirstOrDefault(b => b.ToggleUIName == arg);
-                    if (button == null)
+                    GameObject main = button != null ? button.gameObject : Find("UI Root/MainButtons/" + arg);
+                    if (main == null)
                     {
                         return "no button opens " + arg + "\n";
                     }
-                    UICamera.Click(button.gameObject);
+                    UICamera.Click(main);
                     break;
                 case "click":
                     GameObject target = Find(arg);

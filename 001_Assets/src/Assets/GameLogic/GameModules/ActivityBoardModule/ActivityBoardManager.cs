@@ -74,6 +74,7 @@ namespace Assets.GameLogic.GameModules.ActivityBoardModule
                 IsFlash = ABList.Count > 0;
             }
             _listRequested = false;
+            ActivityBoardBtn.Instance.ResetBtn();
             if (RefreshABListEvent != null)
             {
                 RefreshABListEvent();
