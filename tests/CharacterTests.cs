@@ -100,7 +100,7 @@ public class CharacterTests : GameTest
         Host.Execute("click UI Root/UITextTip/Button");
         Assert.Equal(2, Request<CMD_PACKOBJ_USECS>().m_bPos);
 
-        cells[3].SendMessage("OnDropedIn", cells[0]);
+        Host.Execute("drag " + Path(cells[0].gameObject) + " " + Path(cells[3].gameObject));
         CMD_PACKOBJ_MOVECS move = Request<CMD_PACKOBJ_MOVECS>();
         Assert.Equal((0, 3), ((int)move.m_bSrcPos, (int)move.m_bDstPos));
         Until(() => cells[3].CellObject != null);

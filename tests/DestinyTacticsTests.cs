@@ -177,8 +177,11 @@ public class DestinyTacticsTests : GameTest
         Assert.Equal(("Tiger", "Lv.3", false, "icon_lock"), (bag[0].NameLabel.text, bag[0].level.text, bag[1].IconSprite.enabled, bag[5].IconSprite.spriteName));
         Assert.Equal((false, "tactics_lock"), (view.WearTable.cells[0].IconSprite.enabled, view.WearTable.cells[1].IconSprite.spriteName));
 
-        UICamera.Click(bag[0].gameObject);
-        UICamera.Click(bag[0].gameObject);
+        Host.Execute("drag " + Path(bag[0].gameObject) + " UI Root/Default/TattooBag/UpdateCell");
+        Assert.Equal(("item_6001", "150"), (view.UpdateCell.IconSprite.spriteName, view.NeedLabel.text));
+        Host.Execute("click " + Path(bag[0].gameObject));
+        Host.Execute("wait 10");
+        Host.Execute("click UI Root/UITextTip/Button");
         Until(() => view.WearTable.cells[0].IconSprite.enabled);
         CMD_TATTOO_WEARCS wear = Request<CMD_TATTOO_WEARCS>();
         Assert.Equal((1, 0, 0, 7u), (wear.m_bOn, wear.m_bBagPos, wear.m_bWearPos, wear.m_dwRoleID));
@@ -207,7 +210,7 @@ public class DestinyTacticsTests : GameTest
         Until(() => cells[1].IconSprite.enabled);
         Assert.Equal("Expert", view.catcherView.CatcherName.text);
 
-        Host.Find("UI Root/Default/SoulCatch/ForceSlot").SendMessage("OnDropedIn", cells[0]);
+        Host.Execute("drag " + Path(cells[0].gameObject) + " UI Root/Default/SoulCatch/ForceSlot");
         Assert.Equal(0, Request<CMD_TATTOO_DROP_SOULCS>().m_bPos);
         Until(() => !cells[0].IconSprite.enabled);
         Assert.Equal(1, TattooModule.Instance.SoulWorksInst.SoulCount);

@@ -83,10 +83,10 @@ public partial class QuestTests : GameTest
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
         Until(() => MainUI.Instance.GetUIBlock("StageUI") != null && MainUI.Instance.GetUIBlock("StageUI").Opened);
-        StageUI stage = MainUI.Instance.GetUIBlock("StageUI").GetComponent<StageUI>();
-        stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Up);
+        string stage = "UI Root/Default/StageUI/";
+        Host.Execute("drag " + stage + "Button " + stage + "LeftObject");
         Assert.True(MainUI.Instance.GetUIBlock("StageUI").Opened);
-        stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Left);
+        Host.Execute("drag " + stage + "Button " + stage + "Finger");
         Assert.False(MainUI.Instance.GetUIBlock("StageUI").Opened);
     }
 

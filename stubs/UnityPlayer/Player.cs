@@ -4,6 +4,8 @@
 //   click PATH       the OnPress/OnClick that NGUI sends on a tap of the object at PATH; a part
 //                    Name[N] of a PATH is the N-th child of that name, counted from 0
 //   type PATH TEXT   puts TEXT into the input at PATH
+//   drag FROM TO     a finger pressed on FROM, held, moved onto TO and lifted there: touches, and
+//                    NGUI's OnPress/OnDrag to FROM and OnDrop to TO
 //   wait N           runs N frames
 //   show [PATH]      prints the active objects under PATH with each widget's text or sprite
 //   quit
@@ -79,6 +81,18 @@ namespace UnityPlayer
                     }
                     input.text = pathText.Length > 1 ? pathText[1] : "";
                     break;
+                case "drag":
+                    int at = arg.IndexOf(' ');
+                    while (at > 0 && (Find(arg.Substring(0, at)) == null || Find(arg.Substring(at + 1)) == null))
+                    {
+                        at = arg.IndexOf(' ', at + 1);
+                    }
+                    if (at < 0)
+                    {
+                        return "no objects " + arg + "\n";
+                    }
+                    Drag(Find(arg.Substring(0, at)), Find(arg.Substring(at + 1)), realTime);
+                    break;
                 case "wait":
                     Run(int.Parse(arg), realTime);
                     return null;
@@ -94,6 +108,26 @@ namespace UnityPlayer
             }
             Run(1, realTime);
             return null;
+        }
+
+        private static void Drag(GameObject from, GameObject to, bool realTime)
+        {
+            Vector2 start = NGUITools.FindCameraForLayer(from.layer).WorldToScreenPoint(from.transform.position);
+            Vector2 end = NGUITools.FindCameraForLayer(to.layer).WorldToScreenPoint(to.transform.position);
+            Input.FeedTouch(new Touch { phase = TouchPhase.Began, position = start });
+            from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+            Run(1, realTime);
+            for (int held = 0; held < 20; held++)
+            {
+                Input.FeedTouch(new Touch { phase = TouchPhase.Stationary, position = start });
+                Run(1, realTime);
+            }
+            Input.FeedTouch(new Touch { phase = TouchPhase.Moved, position = end, deltaPosition = end - start });
+            from.SendMessage("OnDrag", end - start, SendMessageOptions.DontRequireReceiver);
+            Run(1, realTime);
+            Input.FeedTouch(new Touch { phase = TouchPhase.Ended, position = end });
+            from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+            to.SendMessage("OnDrop", from, SendMessageOptions.DontRequireReceiver);
         }
 
         private static void Run(int frames, bool realTime)
