@@ -83,10 +83,10 @@ public partial class QuestTests : GameTest
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
         Until(() => MainUI.Instance.GetUIBlock("StageUI") != null && MainUI.Instance.GetUIBlock("StageUI").Opened);
-        StageUI stage = MainUI.Instance.GetUIBlock("StageUI").GetComponent<StageUI>();
-        stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Up);
+        string stage = "UI Root/Default/StageUI/";
+        Host.Execute("drag " + stage + "Button " + stage + "LeftObject");
         Assert.True(MainUI.Instance.GetUIBlock("StageUI").Opened);
-        stage.OnDirectionChange(Assets.GameLogic.GameDefines.Dir.Left);
+        Host.Execute("drag " + stage + "Button " + stage + "Finger");
         Assert.False(MainUI.Instance.GetUIBlock("StageUI").Opened);
     }
 
@@ -141,15 +141,10 @@ public partial class QuestTests : GameTest
         Assert.Equal(1f, arrow.y, 3);
         Assert.False(Host.Find("UI Root/TyroUI/Label").activeSelf);
 
-        GameObject setting = new GameObject("SettingBtn");
-        setting.transform.parent = Host.Find("UI Root/MainButtons").transform;
-        setting.AddComponent<SettingController>();
         TeachingManager.Instance.Prompt = PromptType._weixin;
-        Host.Execute("wait 1");
         Host.Execute("open GiftCode");
-        Assert.Equal("teach_click", setting.transform.Find("HorizonPrompt").GetComponent<UILabel>().text);
-        MainUI.Instance.ShowUIBlock("GiftCode", false);
-        Host.Execute("wait 1");
-        Assert.Null(setting.transform.Find("HorizonPrompt"));
+        Assert.Equal("teach_click", Text("UI Root/MainButtons/Setting/HorizonPrompt"));
+        Host.Execute("open GiftCode");
+        Assert.Null(Host.Find("UI Root/MainButtons/Setting/HorizonPrompt"));
     }
 }
