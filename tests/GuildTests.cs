@@ -57,6 +57,9 @@ public partial class GuildTests : GameTest
         Host.Execute("click " + Path + "DailyGoalUI/Pages/GoalItem(Clone)");
         Until(() => WorldMapView.Instance != null && WorldMapView.Instance.IsPVP && WorldMapView.Instance.PVPQueryBtn.activeSelf);
         Assert.Equal(5u, Request<CMD_QUERY_PVP_MAP_INFOCS>().m_dwGangID);
+        WorldMapTile tile = Host.Find(Path + "WorldMap/MapTiles1").GetComponent<WorldMapTile>();
+        Until(() => tile.renderer.material.color == UnityEngine.Color.gray);
+        Assert.False(tile.Bar.gameObject.activeSelf);
 
         Host.Execute("open BiddingUI");
         BiddingView view = MainUI.Instance.GetUIBlock("BiddingUI").GetComponent<BiddingView>();

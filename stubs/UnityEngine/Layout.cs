@@ -8,7 +8,8 @@
 //                       carrying the Types Row lists; "Path!Row" does the same and leaves it in place
 //   Path#N              fills the array or list field named by Path's last part with N blank children
 //                       ("Path#N=Row" with N prefabs); an array the code sizes keeps its size
-//   Path>               moves the child at Path to the root;  "Path-" removes it
+//   Path>Other          moves the child at Path under the part Other (to the root when Other is empty);
+//                       "Path-" removes it
 //   Path.Member=Value   sets a field or property of the child's components or of its object ("x y ..."
 //                       for a vector or colour, "@Other" the object at path Other, "@" the root, "" none)
 //   Path:Function()     a tap on the child at Path (added where missing) calls Function on the nearest
@@ -89,9 +90,9 @@ namespace UnityEngine
                 string path = line.TrimEnd('+');
                 Child(Part(prefab, Parent(path)), path.Substring(path.LastIndexOf('/') + 1));
             }
-            else if (line.EndsWith(">"))
+            else if (line.IndexOf('>') >= 0)
             {
-                Part(prefab, line.TrimEnd('>')).parent = prefab.transform;
+                Part(prefab, line.Split('>')[0]).parent = Part(prefab, line.Split('>')[1]);
             }
             else if (line.EndsWith("-"))
             {
