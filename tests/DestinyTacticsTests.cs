@@ -97,8 +97,11 @@ public class DestinyTacticsTests : GameTest
         string empty = StoneSlot(0, 0, 0);
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 3000)) + ", " + Bag((5002, 0, 2)) + ","
             + " { 'class': 'CMD_DESTINY_STONE_INFOSC', 'fields': { 'm_dwRoleID': 7, 'm_stDestinyStonePkg': { 'm_destinyStoneAstrolabe': [ { 'm_items': [ "
-            + StoneSlot(5001, 0, 15) + ", " + empty + ", " + empty + ", " + empty + ", " + empty + " ] } ] } } } ],"
-            + " 'CMD_DESTINY_STONE_REMOVECS': [ { 'class': 'CMD_DESTINY_STONE_REMOVESC', 'fields': { 'm_dwRoleID': 7 } } ] }");
+            + StoneSlot(5001, 0, 15) + ", " + empty + ", " + empty + ", " + empty + ", " + empty + " ] }, { 'm_items': [ "
+            + StoneSlot(5003, 2, 30) + ", " + empty + ", " + empty + ", " + empty + ", " + empty + " ] } ] } } } ],"
+            + " 'CMD_DESTINY_STONE_REMOVECS': [ { 'class': 'CMD_DESTINY_STONE_REMOVESC', 'fields': { 'm_dwRoleID': 7 } } ],"
+            + " 'CMD_DESTINY_STONE_PLACECS': [ { 'class': 'CMD_DESTINY_STONE_PLACESC', 'fields': { 'm_dwRoleID': 7, 'm_bDestinyStoneItemPosition': 1,"
+            + " 'm_bDestinyStoneItemObj': " + StoneSlot(5002, 1, 8) + " } } ] }");
         Until(() => Module<DestinyManager>.Instance.CurrentDestinyInfo != null && ItemBag.Instance.GetItemCountByID(5002) == 2);
 
         Host.Execute("open Destiny");
@@ -116,14 +119,29 @@ public class DestinyTacticsTests : GameTest
         Until(() => !view.stone_0.enabled);
         Assert.Equal((7u, 0, 0), (remove.m_dwRoleID, remove.m_bDestinyStoneAstrolabeType, remove.m_bDestinyStoneItemPosition));
         Assert.Equal(("", "Dstone1"), (view.stone_vales[0].text, view.bgstone[0].spriteName));
+
+        Host.Execute("click UI Root/Default/Destiny/Slot1");
+        Host.Execute("click UI Root/Default/Destiny/Mosaic/5002");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        CMD_DESTINY_STONE_PLACECS place = Request<CMD_DESTINY_STONE_PLACECS>();
+        Assert.Equal((7u, 5002u, 0, 1), (place.m_dwRoleID, place.m_dwItemID, place.m_bDestinyStoneAstrolabeType, place.m_bDestinyStoneItemPosition));
+        Until(() => view.stone_vales[1].text == "role_physicDef: 8");
+
+        Host.Execute("click UI Root/Default/Destiny/BtnRight");
+        Assert.Equal(("Destiny_Type_WATER", "role_magicAttack: 30"), (view.centerlabel.text, view.stone_vales[0].text));
+        Host.Execute("click UI Root/Default/Destiny/BtnLeft");
+        Assert.Equal(("Destiny_Type_SOLL", "role_physicDef: 8"), (view.centerlabel.text, view.stone_vales[1].text));
+        Host.Execute("click UI Root/Default/Destiny/BtnRight");
+        Host.Execute("click UI Root/Default/Destiny/Gr/7");
+        Assert.Equal(("Destiny_Type_SOLL", ""), (view.centerlabel.text, view.stone_vales[0].text));
     }
 
     [Fact]
-    public void DestinyShop_BuysOnlyWithEnoughStones()
+    public void DestinyShop_BuysWithEnoughStonesAndSells()
     {
-        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 1200)) + " ],"
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_DESTINY_STONE_COUNT, 1200)) + ", " + Bag((5002, 0, 2)) + " ],"
             + " 'CMD_DESTINY_STONE_COMPOUNDCS': [ { 'class': 'CMD_DESTINY_STONE_COMPOUNDSC', 'fields': { 'm_bResult': 0 } } ] }");
-        Until(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_DESTINY_STONE_COUNT) != 0);
+        Until(() => CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_DESTINY_STONE_COUNT) != 0 && ItemBag.Instance.GetItemCountByID(5002) == 2);
 
         Host.Execute("open DestinyShop");
         DestinyShopUIView shop = MainUI.Instance.GetUIBlock("DestinyShop").GetComponent<DestinyShopUIView>();
@@ -134,10 +152,20 @@ public class DestinyTacticsTests : GameTest
         Until(() => UIMsgCenter.IsTextInBubble("buy_success"));
         Assert.Equal(5001u, Request<CMD_DESTINY_STONE_COMPOUNDCS>().m_dwObjectID);
 
-        DestinyShopUIView._curitemId = 5003;
+        Host.Execute("click UI Root/Default/DestinyShop/Gr/5003");
         Host.Execute("click UI Root/Default/DestinyShop/BtnBuy");
         Assert.True(UIMsgCenter.IsTextInBubble("Destiny_Shop_NOT"));
+        Assert.Equal(("tactics_itemHL", "3000"), (shop.Gr.transform.Find("5003").GetComponent<DestinyShopUICell>().Bg.spriteName, shop.buyValue.text));
         Assert.Single(_server.Requests.OfType<CMD_DESTINY_STONE_COMPOUNDCS>());
+
+        Host.Execute("click UI Root/Default/DestinyShop/Gr/5002");
+        Host.Execute("click UI Root/Default/DestinyShop/BtnChange");
+        Assert.Equal("Destiny_Shop_AllCount2", shop.StoneAllCountLabel.text);
+        Host.Execute("click UI Root/Default/DestinyShop/stoneChangeDescription/Max");
+        Host.Execute("click UI Root/Default/DestinyShop/stoneChangeDescription/BtnSell");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        CMD_DESTINY_STONE_SELLCS sell = Request<CMD_DESTINY_STONE_SELLCS>();
+        Assert.Equal((5002u, 2u), (sell.m_dwItemID, sell.m_dwCounts));
     }
 
     [Fact]

@@ -11,7 +11,8 @@
 //   Path>Other          moves the child at Path under the part Other (to the root when Other is empty);
 //                       "Path-" removes it
 //   Path.Member=Value   sets a field or property of the child's components or of its object ("x y ..."
-//                       for a vector or colour, "@Other" the object at path Other, "@" the root, "" none)
+//                       for a vector or colour, "@Other" the object at path Other, "@" the root, "" none,
+//                       "@A @B ..." an array of parts)
 //   Path:Function()     a tap on the child at Path (added where missing) calls Function on the nearest
 //                       object from there up whose components have it
 // An empty Path is the root.
@@ -174,6 +175,16 @@ namespace UnityEngine
 
         private static object Value(GameObject prefab, string text, Type type)
         {
+            if (type.IsArray)
+            {
+                string[] items = text.Split(' ');
+                Array array = Array.CreateInstance(type.GetElementType(), items.Length);
+                for (int i = 0; i < items.Length; i++)
+                {
+                    array.SetValue(Value(prefab, items[i], type.GetElementType()), i);
+                }
+                return array;
+            }
             if (text.StartsWith("@"))
             {
                 Transform target = Part(prefab, text.Substring(1));
