@@ -39,6 +39,10 @@ public partial class GuildTests
         AGWelfareCell[] cells = MainUI.Instance.GetUIBlock("AGWelfareUI").GetComponent<AGWelfareUIView>().Cells;
         Until(() => cells[2].Info != null);
         Assert.Equal(new[] { "icn_buff1 Battle EXP", "icn_buff2 Quest EXP", "icon_lock armygroup_welfare_nolevel 4" }, cells.Select(c => c.Icon.spriteName + " " + c.Label.text));
+        Host.Execute("open ArmyGroupUI");
+        Host.Execute("click " + Path + "ArmyGroupUI/BtnBag");
+        Host.Execute("click " + Path + "ArmyGroupBag/NameList/AGNameItem(Clone)[1]/DisableBtn");
+        Assert.Equal(("Gawain", true), (ArmyGroupBagView.Instance.NameLabel.text, ArmyGroupBagView.Instance.State2.activeSelf));
     }
 
     [Fact]
