@@ -9,6 +9,7 @@ using Assets.Core.ResMgr;
 using Assets.GameLogic.GameModules.ChatModule;
 using Assets.GameLogic.GameModules.MessageModule;
 using Assets.GameLogic.GameModules.GameSettingModule;
+using Assets.GameLogic.GameModules.MainCityModule;
 using Assets.GameLogic.GameModules.ServerTime;
 using CProto;
 using UnityEngine;
@@ -178,11 +179,27 @@ public class SettingsTests : GameTest
         Until(() => _server.Requests.OfType<CMD_HIDE_VIPCS>().Any(r => r.m_bHide == 0));
         Assert.Equal("setting_offVIP", view.chech_vip.transform.GetChild(2).GetComponent<UILabel>().text);
 
+        string path = "UI Root/Default/Setting/";
+        (bool effect, bool music) = (view.SoundEffect.isChecked, view.Music.isChecked);
+        Player.Execute("click " + path + "SoundEffect");
+        Player.Execute("click " + path + "Music");
+        Assert.Equal((!effect, !music), (Module<GameSettingModule>.Instance.Effect, Module<GameSettingModule>.Instance.Music));
+        view.personSlider.sliderValue = 0.4f;
+        Assert.Equal(("20", 20), (view.countLabel.text, Module<MainCityModule>.Instance.PlayerMgr.MaxShowPlayerCount));
+        Player.Execute("click " + path + "BtnRemoveRole");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Request<CMD_DELETE_ROLECS>();
+        Player.Execute("click " + path + "BtnLogout");
+        Assert.Equal("setting_logouthint", UIMsgCenter.Instance.MessageBox.MessageLabel.text);
+
         view.videoSlider.sliderValue = 0.5f;
         Assert.Equal("Fast", view.videoLabel.text);
         Player.Execute("open Setting");
         Assert.Equal(1, QualitySettings.GetQualityLevel());
         Assert.Equal(1, PlayerPrefs.GetInt("VideoValue", -1));
+        Player.Execute("open Setting");
+        Player.Execute("click " + path + "BtnCode");
+        Assert.True(MainUI.Instance.GetUIBlock("GiftCode").Opened);
     }
 
     [Fact]
