@@ -220,6 +220,10 @@ public class SettingsTests : GameTest
         Assert.Equal(("Double exp", "1/2"), (placard.Desc.text, placard.index.text));
         Player.Execute("click UI Root/Default/Bulletin/right");
         Assert.Equal(("Maintenance at 5", "2/2"), (placard.Desc.text, placard.index.text));
+        Player.Execute("click UI Root/Default/Bulletin/left");
+        Assert.Equal(("Double exp", "1/2"), (placard.Desc.text, placard.index.text));
+        Player.Execute("click UI Root/Default/Bulletin/X");
+        Assert.Equal(("", false), (placard.Desc.text, placard.X.activeSelf));
 
         GetServerTimeManager.SendServerTimeMsg();
         Until(() => GetServerTimeManager.PlacardInfo.Count == 1);
