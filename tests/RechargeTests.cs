@@ -87,10 +87,11 @@ public class RechargeTests : GameTest
     public void J35_MOL()
     {
         MolData.BtnShow = 1;
-        Start(", { 'class': 'CMD_TRADE_MOL_WALLET_INFOSC', 'fields': { 'm_oMolWalletItemsUSD': [ "
-            + "{ 'm_szProductId': 'USD010', 'm_szCurrencyName': 'USD', 'm_dwPrice': 10, 'm_dwGold': 100, 'm_dwGift': 5 } ] } }",
-            "'CMD_TRADE_MOL_ORDERCS': [ { 'class': 'CMD_TRADE_MOL_ORDERSC', 'fields': { 'm_dwSDK': 41, 'm_szOrderId': 'M-1', 'm_dwAmount': 10, "
-            + "'m_szProductId': 'USD010', 'm_szPayType': 'Wallet', 'm_szThirdId': 'USD' } } ]");
+        string[] currencies = { "USD", "MYR", "AUD", "BRL", "KHR", "THB", "SGD", "INR", "IDR", "NZD", "PHP", "TWD", "VND" };
+        Start(", { 'class': 'CMD_TRADE_MOL_WALLET_INFOSC', 'fields': { " + string.Join(", ", currencies.Select(c => "'m_oMolWalletItems" + c + "': [ "
+            + string.Join(", ", new[] { 1, 2 }.Select(n => "{ 'm_szProductId': '" + c + n + "0', 'm_szCurrencyName': '" + c + "', 'm_dwPrice': " + n + "0, 'm_dwGold': " + n + "00 }")) + " ]")) + " } }",
+            "'CMD_TRADE_MOL_ORDERCS': [ { 'class': 'CMD_TRADE_MOL_ORDERSC', 'fields': { 'm_dwSDK': 41, 'm_szOrderId': 'M-1', 'm_dwAmount': 20, "
+            + "'m_szProductId': 'MYR20', 'm_szPayType': 'Wallet', 'm_szThirdId': 'MYR' } } ]");
         Until(() => MolData.molInfoList.Count == 13);
         Host.Execute("open Recharge");
         Host.Execute("wait 1");
@@ -100,11 +101,15 @@ public class RechargeTests : GameTest
 
         Assert.False(Host.Find(mol + "BtnList").activeSelf);
         Assert.StartsWith("[FFFF00]10[DBDB70]", Host.Find(mol + "mol_root/check").GetComponent<UILabel>().text);
+        Host.Execute("click " + mol + "mol_root/NationName_List/1");
+        Host.Execute("click " + mol + "mol_root/Item_List/1");
+        Assert.StartsWith("[FFFF00]10[DBDB70]MYR", Host.Find(mol + "mol_root/check").GetComponent<UILabel>().text);
+        Assert.Equal("[FFFF00]20MYR", Host.Find(mol + "mol_root/Item_List/1/Frame/Info/Price").GetComponent<UILabel>().text);
         Host.Execute("click " + mol + "mol_root/MolChoise/BtnWallet");
         Assert.True(Host.Find(mol + "mol_root/MolItemtype").activeSelf);
         Host.Execute("click " + mol + "mol_root/MolItemtype/BtnPay");
         CMD_TRADE_MOL_ORDERCS order = Request<CMD_TRADE_MOL_ORDERCS>();
-        Assert.Equal(((int)CONSTANT.ACCOUNT_OPT_MOL, "USD010", "USD", "Wallet"), (order.m_dwSDK, Encoding.UTF8.GetString(order.m_szProductId),
+        Assert.Equal(((int)CONSTANT.ACCOUNT_OPT_MOL, "MYR20", "MYR", "Wallet"), (order.m_dwSDK, Encoding.UTF8.GetString(order.m_szProductId),
             Encoding.UTF8.GetString(order.m_szCurrencyCode), Encoding.UTF8.GetString(order.m_szPayType)));
     }
 
