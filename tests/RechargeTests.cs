@@ -34,7 +34,8 @@ public class RechargeTests : GameTest
     [Fact]
     public void J33_VIPShow()
     {
-        Start("", "'CMD_BENEFIT_SALARY_INFOCS': [ { 'class': 'CMD_BENEFIT_SALARY_INFOSC', 'fields': { 'm_bVIPSalaryStatus': 1 } } ]");
+        Start("", "'CMD_BENEFIT_SALARY_INFOCS': [ { 'class': 'CMD_BENEFIT_SALARY_INFOSC', 'fields': { 'm_bVIPSalaryStatus': 1 } } ], "
+            + "'CMD_BENEFIT_GIFTCS': [ { 'class': 'CMD_BENEFIT_GIFTSC', 'fields': { 'm_bResult': 0 } } ]");
         Until(() => VIPManager.Instance.GetVipInfo(3).GetVipSalary);
         Host.Execute("open VIPShow");
         Host.Execute("wait 1");
@@ -50,9 +51,13 @@ public class RechargeTests : GameTest
 
         VipPanel level2 = grid.GetChild(1).GetComponent<VipPanel>();
         Assert.True(level2.DisableGift.Enabled);
+        Assert.Equal(4, VIPShowView.Instance.GetCurrentIndex());
+        Host.Execute("click UI Root/Default/VIPShow/LeftBtn");
+        Host.Execute("click UI Root/Default/VIPShow/LeftBtn");
+        Assert.Same(level2, VIPShowView.Instance.GetCurrentPanel());
         UICamera.Click(level3.transform.Find("BtnGift").gameObject);
         UICamera.Click(level2.transform.Find("BtnGift").gameObject);
-        Request<CMD_BENEFIT_GIFTCS>();
+        Until(() => !level2.DisableGift.Enabled);
         Assert.Equal(new[] { 2 }, _server.Requests.OfType<CMD_BENEFIT_GIFTCS>().Select(r => r.m_dwVipLvl));
     }
 

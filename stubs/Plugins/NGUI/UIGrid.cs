@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIGrid: lays its active children out in cells, one row or column, when
-// repositionNow is set.
+// repositionNow is set; Reposition(index) also centres its UICenterOnChild on that child (the last one
+// for an index past the end).
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
@@ -32,6 +33,7 @@ public class UIGrid : MonoBehaviour
     public void Reposition(int startIndex)
     {
         Reposition();
+        GetComponent<UICenterOnChild>().SetCurrentSel(Mathf.Min(startIndex, transform.childCount - 1));
     }
 
     public void Reposition()
