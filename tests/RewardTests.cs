@@ -66,6 +66,10 @@ public class RewardTests : GameTest
         Until(() => ((SimpleItemCell)table.GetCell(0)).IconSprite.spriteName == "item_301");
         Player.Execute("wait 1");
         Assert.StartsWith("00:09:5", Player.Find(path + "Button").GetComponent<UILabel>().text);
+        Player.Execute("click " + path + "Button");
+        Player.Execute("wait 2");
+        Assert.Single(_server.Requests.OfType<CMD_NEW_AWARD_GETCS>());
+        Assert.False(Player.Find(path + "Button").GetComponent<UIImageButton>().enabled);
         Player.Execute("click " + path + "BtnClose");
     }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A button that can be switched off: while off, its button messages do not reach their target
-/// and a tap shows the reason given, if any.
+/// A button that can be switched off: while off, its image button is disabled, its button messages
+/// do not reach their target and a tap shows the reason given, if any.
 /// </summary>
 public class UIDisableButton : MonoBehaviour
 {
@@ -22,6 +22,10 @@ public class UIDisableButton : MonoBehaviour
         foreach (UIButtonMessage message in GetComponents<UIButtonMessage>())
         {
             message.enabled = enable;
+        }
+        foreach (UIImageButton button in GetComponents<UIImageButton>())
+        {
+            button.enabled = enable;
         }
     }
 
