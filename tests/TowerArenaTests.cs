@@ -66,13 +66,17 @@ public class TowerArenaTests : GameTest
     public void EveningTower_RankingFallsBackToBabelWhenClosed()
     {
         Start("'CMD_GODSTREASURE_TOWER_INFOCS': [ { 'class': 'CMD_GODSTREASURE_TOWER_INFOSC', 'fields': { 'm_dwCurrentTower': 3, "
-            + "'m_dwMonsterGroupId': 103, 'm_dwRevivalLeft': 2, 'm_dwMyRecord': 5, 'm_dwGemAward': [ 4 ], 'm_dwResetCnt': 1, 'm_dwItemResetCnt': 2 } } ], "
+            + "'m_dwMonsterGroupId': 103, 'm_dwRevivalLeft': 2, 'm_dwMyRecord': 5, 'm_dwGemAward': [ 2, 0 ], 'm_dwResetCnt': 1, 'm_dwItemResetCnt': 2 } } ], "
             + "'CMD_GODSTREASURE_TOWER_RANKCS': [ { 'class': 'CMD_GODSTREASURE_TOWER_RANKSC', 'fields': { 'm_stTopRankInfo': [ { 'm_szName': 'Cora', "
-            + "'m_RoleArmyRank': 3, 'm_dwTower': 9 } ], 'm_stSelfInfo': { 'm_szName': 'Arthur', 'm_RoleArmyRank': 1, 'm_dwTower': 5 }, 'm_stSelfRank': 4 } } ]");
+            + "'m_RoleArmyRank': 3, 'm_dwTower': 9 } ], 'm_stSelfInfo': { 'm_szName': 'Arthur', 'm_RoleArmyRank': 1, 'm_dwTower': 5 }, 'm_stSelfRank': 4 } } ]", Bag);
         Host.Execute("open EveningUI");
         EveningUIView evening = MainUI.Instance.GetUIBlock("EveningUI").GetComponent<EveningUIView>();
         Until(() => evening.ReviveLabel.text != "");
         Assert.Equal(("Moonless Stair", "2", "1/2"), (evening.TowerLabel.text, evening.ReviveLabel.text, evening.ResetLabel.text));
+        Assert.Equal(new[] { "Godtower4", "Godtower5", "Godtower3", "Godtower3", "Godtower3", "Godtower2" },
+            evening.Floors.GetComponentsInChildren<EventingCell>().Take(6).Select(c => c.Icon.spriteName));
+        Host.Execute("click UI Root/Default/EveningUI/Floors/0/1");
+        Assert.Equal(2, Request<CMD_GODSTREASURE_TOWER_AWARDCS>().m_dwTower);
         Host.Execute("click UI Root/Default/EveningUI/BtnFight");
         CMD_GODSTREASURE_TOWER_FIGHTCS fight = Request<CMD_GODSTREASURE_TOWER_FIGHTCS>();
         Assert.Equal((3, 103), (fight.m_dwCurrentTower, fight.m_dwMonsterGroupId));
