@@ -23,7 +23,8 @@ public class TowerArenaTests : GameTest
     public void J21_Tower()
     {
         Start("'CMD_BABEL_INFOCS': [ { 'class': 'CMD_BABEL_INFOSC', 'fields': { 'm_dwCurrentTower': 8, 'm_dwMonsterGroupId': 301, "
-            + "'m_dwRevivalLeft': 1, 'm_dwMyRecord': 12, 'm_dwGemAward': [ 1, 0 ] } } ]");
+            + "'m_dwRevivalLeft': 1, 'm_dwMyRecord': 12, 'm_dwGemAward': [ 1, 0 ] } } ], "
+            + "'CMD_BABEL_FIGHTCS': [ { 'class': 'CMD_BABEL_INFOSC', 'fields': { 'm_dwCurrentTower': 8, 'm_dwRevivalLeft': 1, 'm_dwGemAward': [ 1, 0 ], 'm_dwRoleStat': 1 } } ]");
         UICamera.Click(Host.Find("UI Root/MainButtons/BabelUI"));
         BabelFloorList list = BabelUIView.Instance.FloorList;
         Until(() => list.CurrentCell != null);
@@ -41,6 +42,9 @@ public class TowerArenaTests : GameTest
         Assert.Equal((0, 1), (award.m_dwType, award.m_dwTower));
         CMD_BABEL_FIGHTCS fight = Request<CMD_BABEL_FIGHTCS>();
         Assert.Equal((8, 301), (fight.m_dwCurrentTower, fight.m_dwMonsterGroupId));
+        Until(() => BabelUIView.Instance.RevivePanel.gameObject.activeSelf);
+        Host.Execute("click UI Root/Default/BabelUI/RevivePanel/BtnRevive");
+        Request<CMD_BABEL_REVIVALCS>();
     }
 
     [Fact]
