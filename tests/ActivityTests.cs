@@ -232,10 +232,7 @@ public class ActivityTests : GameTest
         return "{ 'class': 'CMD_ACTIVITY_UPDATE_ROOMSC', 'fields': { 'm_RoomID': " + id + ", 'm_RoomInfo': " + Room(id, players) + " } }";
     }
 
-    [Fact]
-    public void J17_MultiplayerRooms()
-    {
-        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 40)) + @", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10 } } ],
+    private static readonly string Rooms = "{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 40)) + @", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10 } } ],
                   'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 3, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1, 'm_cAllDay': 1 } ] } } ],
                   'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS': [ { 'class': 'CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOSC', 'fields': { 'm_DungeonList': [ 20004 ], 'm_DailyCount': 196609 } } ],
                   'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS': [ { 'class': 'CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTSC', 'fields': { 'm_RoomList': [ " + Room(11, "Bob") + @" ] } } ],
@@ -244,16 +241,22 @@ public class ActivityTests : GameTest
                   'CMD_ACTIVITY_CREATE_ROOMCS': [ { 'class': 'CMD_ACTIVITY_CREATE_ROOMSC', 'fields': { 'm_RoomID': 12 } },
                       { 'class': 'CMD_ACTIVITY_ADD_ROOMSC', 'fields': { 'm_RoomInfo': " + Room(12, "Arthur") + " } }, " + Update(12, "Arthur", "Cid") + @" ],
                   'CMD_ACTIVITY_KICK_PLAYERCS': [ " + Update(12, "Arthur") + @" ],
-                  'CMD_ACTIVITY_START_DUNGEONCS': [ { 'class': 'CMD_ACTIVITY_START_DUNGEONSC', 'fields': { 'm_RoomID': 12 } } ] }");
+                  'CMD_ACTIVITY_START_DUNGEONCS': [ { 'class': 'CMD_ACTIVITY_START_DUNGEONSC', 'fields': { 'm_RoomID': 12 } } ] }";
+
+    [Fact]
+    public void J17_MultiplayerRooms()
+    {
+        Boot(Rooms);
         EnterFirstActivity("Trial");
         Assert.Equal(3u, Request<CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS>().m_ActivityID);
         string ui = "UI Root/Default/MultiplayerUIScene/", rooms = ui + "itemRoot/tGrid/";
-        Until(() => Player.Find(ui + "uiGrid/0") != null);
-        Assert.Equal("Goblin Chief  mainui_Multiplayer_Level32", Text(ui + "uiGrid/0/Name"));
+        Until(() => Player.Find(ui + "choiseRoot/uiGrid/0") != null);
+        Assert.Equal("Goblin Chief  mainui_Multiplayer_Level32", Text(ui + "choiseRoot/uiGrid/0/Name"));
         Assert.StartsWith("mainui_Multiplayer_freeNumber：[5c9920]1/3", Text(ui + "warNumber"));
 
-        Player.Execute("click " + ui + "uiGrid/0");
+        Player.Execute("click " + ui + "choiseRoot/uiGrid/0");
         Assert.Equal(0u, Request<CMD_QUERY_GET_MULTYDUNGEON_ROOMLISTCS>().m_nDungeonIdx);
+        Assert.False(Player.Find(ui + "choiseRoot/uiGrid/0").activeInHierarchy);
         Until(() => Player.Find(rooms + "11") != null);
         Assert.Equal(new[] { "Bob", "Sergeant", "mainui_Multiplayer_PointJoin" }, new[] { Text(rooms + "11/0/Info/Name"), Text(rooms + "11/0/Info/Rank"), Text(rooms + "11/1/Info/Name") });
 
@@ -279,5 +282,26 @@ public class ActivityTests : GameTest
         CMD_ENTER_ACTIVITYCS enter = Request<CMD_ENTER_ACTIVITYCS>();
         Assert.Equal(new uint[] { 3, 12 }, new uint[] { enter.m_ActivityID, enter.m_RoomID });
         Until(() => !MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened);
+    }
+
+    [Fact]
+    public void J17_MultiplayerMinimiseAndClose()
+    {
+        Boot(Rooms);
+        EnterFirstActivity("Trial");
+        string ui = "UI Root/Default/MultiplayerUIScene/", rooms = ui + "itemRoot/tGrid/";
+        Until(() => Player.Find(ui + "choiseRoot/uiGrid/0") != null);
+        Player.Execute("click " + ui + "choiseRoot/uiGrid/0");
+        Until(() => Player.Find(rooms + "11") != null);
+        Player.Execute("click " + rooms + "11/1");
+        Until(() => Text(rooms + "11/1/Info/Name") == "Arthur");
+
+        Player.Execute("click " + ui + "itemRoot/MiniBtn");
+        Assert.False(MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened);
+        Assert.True(MainUI.Instance.revert.activeSelf && MainUI.Instance.revert.GetComponent<RevertFlash>()._flash);
+        Player.Execute("open MultiplayerUIScene");
+        Player.Execute("click " + ui + "itemRoot/BtnClose");
+        Assert.Equal(11u, Request<CMD_ACTIVITY_LEAVE_ROOMCS>().m_RoomID);
+        Assert.False(MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened || MainUI.Instance.revert.activeSelf);
     }
 }

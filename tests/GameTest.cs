@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
     protected void Boot(string replies)
     {
         EngineLoop.Reset();
+        StateManager.Instance.PopAllState();
         _server = new StandInServer(0, replies, null);
         _server.Start();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;
