@@ -118,7 +118,9 @@ public class TowerArenaTests : GameTest
         Start("'CMD_ABATTOIR_FIGHICS': [ { 'class': 'CMD_ABATTOIR_FIGHISC', 'fields': { 'm_sCoolDate': 30 } }, "
             + "{ 'class': 'CMD_ABATTOIR_INFOSC', 'fields': { 'm_dwFightCount': 4, 'm_dwWinningStreak': 2, 'm_dwGold': 300, 'm_dwItemId': 201, "
             + "'m_dwToalGolds': 1200, 'm_dwItemToal': 3 } }, { 'class': 'CMD_ABATTOIR_FIGHT_REPORTSC', 'fields': { 'm_stFightRecord': { "
-            + "'m_szAttackName': 'Arthur', 'm_dwAttackWinningStreaks': 1, 'm_szDefenceName': 'Bob', 'm_bIsAttackerWin': 1, 'm_szReplayUUID': 'R1' } } } ]", Bag);
+            + "'m_szAttackName': 'Arthur', 'm_dwAttackWinningStreaks': 1, 'm_szDefenceName': 'Bob', 'm_bIsAttackerWin': 1, 'm_szReplayUUID': 'R1' } } }, "
+            + "{ 'class': 'CMD_ABATTOIR_FINSC', 'fields': { 'm_stAbattoirResultsInfoOther': [ { 'm_szName': 'Bob', 'm_sWinningStreakFirst': 7 }, "
+            + "{ 'm_szName': 'Arthur', 'm_sWinningStreakFirst': 3, 'm_sWinningStreakFirstCounts': 2 } ], 'm_stAbattoirResultsInfoSelf': { 'm_sRank': 2 } } } ]", Bag);
         Host.Execute("open QUAinshowUI");
         Host.Execute("wait 1");
         QUAinshowUI view = MainUI.Instance.GetUIBlock("QUAinshowUI").GetComponent<QUAinshowUI>();
@@ -128,7 +130,7 @@ public class TowerArenaTests : GameTest
         Host.Execute("click UI Root/Default/QUAinshowUI/BtnJoin");
         Assert.Equal(1, Request<CMD_ABATTOIR_FIGHICS>().m_bPlaceholder);
         Until(() => view.Poster_lab[0].text != "");
-        Assert.Equal("QUA_Show_LOgWin1 Arthur Bob 2", view.Poster_lab[0].text);
+        Assert.Equal("QUA_Show_LOgWin1 [FFFF00]Arthur[FFFFFF] Bob 2", view.Poster_lab[0].text);
         Assert.Equal("BattleState", StateManager.Instance.CurrentStateName);
 
         Host.Execute("open QUAinshowUI");
@@ -136,6 +138,13 @@ public class TowerArenaTests : GameTest
         Host.Execute("wait 2");
         Assert.Equal("00:00:29", arenaCD.Label.text);
         Assert.Equal(("1200", "3", "item0201"), (view.reward1_lab.text, view.reward3_lab.text, view.reward2_sp.spriteName));
+        Assert.Equal("QUA_Show_WINreward 300", view.Winreward.text);
+        Assert.Equal(new[] { "Bob", "Arthur", "" }, view.rankName.Take(3).Select(l => l.text));
+        Assert.Equal(("QUA_Show_RANK2 7", "QUA_Show_RANK1 3 2", "2"), (view.rankValues[0].text, view.rankValues[1].text, view.Myrank.text));
+
+        Host.Execute("wait 900");
+        Host.Execute("click UI Root/Default/QUAinshowUI/Poster_lab0/0");
+        Assert.Equal("R1", System.Text.Encoding.UTF8.GetString(Request<CMD_ABATTOIR_LOOKUP_RECORDCS>().m_RecordUUID));
     }
 
     [Fact]

@@ -33,6 +33,7 @@ namespace Assets.GameLogic.GameModules.CharacterModule
             _roleDynamicInfo = info;
             RoleBaseInfo = baseInfo;
             Name = Encoding.UTF8.GetString(info.m_szName);
+            name = Name;
             FireChangeEvent();
         }
 
