@@ -64,6 +64,15 @@ public class TowerArenaTests : GameTest
         Until(() => cards.All(c => c.BG.spriteName == "tavern_card_front"));
         Assert.Equal(new[] { "1", "5", "12", "600", "2" }, cards.Select(c => c.Label.text));
         Assert.Equal(new[] { "callup_0", "callup_1", "callup_3", "callup_3", "callup_0" }, cards.Select(c => c.Icon.spriteName));
+
+        Host.Execute("wait 100");
+        Host.Execute("click UI Root/Default/Tavern/BtnMaster");
+        Host.Execute("click UI Root/Default/Tavern/radios/AllMode1");
+        Host.Execute("wait 30");
+        Host.Execute("click UI Root/Default/Tavern/Cards/Card1");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        open = Request<CMD_TAVERN_OPEN_CARDCS>(r => r.m_dwType == 1);
+        Assert.Equal(1, open.m_bTenfold);
     }
 
     [Fact]
