@@ -28,9 +28,9 @@ public class EngineBehaviourTests : IDisposable
         rotator.TargetObject = target;
         EngineLoop.Frame();
 
-        Input.FeedMouse(new Vector3(100f, 100f, 0f), 0, true);
+        Input.mousePosition = new Vector3(100f, 100f, 0f);
         rotator.SendMessage("OnPress", true);
-        Input.FeedMouse(new Vector3(110f, 100f, 0f), 0, true);
+        Input.mousePosition = new Vector3(110f, 100f, 0f);
         EngineLoop.Frame();
         Assert.Equal(356f, target.transform.localEulerAngles.y, 2);
 

@@ -20,7 +20,6 @@ namespace UnityEngine
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public bool orthographic;
         public float orthographicSize = 1f;
         public float depth;
@@ -105,18 +104,6 @@ namespace UnityEngine
             set { _material = value; }
         }
 
-        public Material sharedMaterial
-        {
-            get { return material; }
-            set { material = value; }
-        }
-
-        public Material[] materials
-        {
-            get { return new[] { material }; }
-            set { material = value.FirstOrDefault(); }
-        }
-
         public Bounds bounds
         {
             get { return new Bounds(transform.position, transform.lossyScale); }
@@ -151,16 +138,6 @@ namespace UnityEngine
     {
         public bool detectCollisions { get; set; } = true;
 
-        public bool isGrounded
-        {
-            get { return true; }
-        }
-
-        public void Move(Vector3 motion)
-        {
-            transform.position += motion;
-        }
-
         public bool SimpleMove(Vector3 speed)
         {
             transform.position += speed * Time.deltaTime;
@@ -181,7 +158,6 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public float time { get; set; }
         public float speed { get; set; } = 1f;
-        public float weight { get; set; }
         public WrapMode wrapMode { get; set; }
         public float length
         {
@@ -194,7 +170,6 @@ namespace UnityEngine
         private List<AnimationState> _states = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         public bool isPlaying
@@ -221,11 +196,6 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             State(newName, true).clip = clip;
-        }
-
-        public int GetClipCount()
-        {
-            return _states.Count;
         }
 
         public bool Play()
@@ -322,7 +292,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -333,10 +302,6 @@ namespace UnityEngine
         public void Stop()
         {
             isPlaying = false;
-        }
-
-        public void PlayOneShot(AudioClip clip)
-        {
         }
     }
 
@@ -355,11 +320,6 @@ namespace UnityEngine
                 i = _layers.Count - 1;
             }
             return i;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < _layers.Count ? _layers[layer] : "";
         }
 
         public static implicit operator int(LayerMask mask) { return mask.value; }
@@ -434,8 +394,6 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static int vSyncCount { get; set; }
-        public static int antiAliasing { get; set; }
         public static string[] names { get; } = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 
         public static int GetQualityLevel()

@@ -9,11 +9,6 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild
-        {
-            get { return true; }
-        }
-
         public static void Log(object message)
         {
             Console.WriteLine(message);
@@ -47,10 +42,6 @@ namespace UnityEngine
         public static void LogException(Exception exception)
         {
             Console.Error.WriteLine("Exception: " + exception);
-        }
-
-        public static void DrawLine(Vector3 start, Vector3 end, Color color)
-        {
         }
     }
 
@@ -86,25 +77,10 @@ namespace UnityEngine
             }
         }
 
-        public static void Reload()
-        {
-            _values = null;
-        }
-
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
-
         public static int GetInt(string key, int defaultValue = 0)
         {
             int v;
             return Values.ContainsKey(key) && int.TryParse(Values[key], out v) ? v : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            float v;
-            return Values.ContainsKey(key) && float.TryParse(Values[key], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -113,8 +89,6 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
-        public static void SetFloat(string key, float value) { Values[key] = value.ToString(System.Globalization.CultureInfo.InvariantCulture); Save(); }
-        public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 
         public static void Save()
         {
@@ -136,42 +110,16 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
-
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
         public static bool isPlaying
         {
             get { return true; }
         }
-
-        public static int targetFrameRate { get; set; }
-
-        public static bool runInBackground { get; set; }
 
         public static string loadedLevelName { get; private set; } = "";
 
         public static string persistentDataPath
         {
             get { return Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA") ?? Path.Combine(Path.GetTempPath(), "unity-player-data"); }
-        }
-
-        public static string temporaryCachePath
-        {
-            get { return Path.Combine(Path.GetTempPath(), "unity-player-cache"); }
-        }
-
-        public static string dataPath
-        {
-            get { return Resources.Root == null ? AppContext.BaseDirectory : Path.GetDirectoryName(Resources.Root); }
-        }
-
-        public static string streamingAssetsPath
-        {
-            get { return Path.Combine(dataPath, "StreamingAssets"); }
         }
 
         public static void LoadLevel(string name)
@@ -198,8 +146,5 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 960;
         public static int height { get; set; } = 640;
-        public static float dpi { get; set; } = 160f;
-        public static int sleepTimeout { get; set; }
-        public static bool showCursor { get; set; }
     }
 }

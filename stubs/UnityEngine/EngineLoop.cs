@@ -46,10 +46,8 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
-        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public static class EngineLoop
@@ -133,7 +131,6 @@ namespace UnityEngine
                     d.Key.DestroyNow();
                 }
             }
-            Input.EndFrame();
         }
 
         public static void Frames(int count, float deltaTime = 1f / 30f)

@@ -14,12 +14,6 @@ namespace UnityEngine
         DontRequireReceiver = 1
     }
 
-    public enum HideFlags
-    {
-        None = 0,
-        HideAndDontSave = 61
-    }
-
     public class Object
     {
         private static int _nextId;
@@ -28,13 +22,6 @@ namespace UnityEngine
         internal bool _isAsset;
 
         public string name { get; set; }
-
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID()
-        {
-            return _id;
-        }
 
         public override string ToString()
         {
@@ -429,22 +416,6 @@ namespace UnityEngine
                 .Select(t => t.gameObject).FirstOrDefault(g => g.activeInHierarchy && g.name == name);
         }
 
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return EngineLoop.Roots().SelectMany(r => r.transform.SelfAndDescendants())
-                .Select(t => t.gameObject).Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
-        }
-
         internal override void DestroyNow()
         {
             if (_destroyed)
@@ -661,21 +632,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         public void Invoke(string methodName, float time)
         {
             EngineLoop.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            EngineLoop.AddInvoke(this, methodName, time, repeatRate);
         }
 
         public void CancelInvoke()
@@ -725,10 +684,6 @@ namespace UnityEngine
             EngineLoop.StopCoroutines(this, c => c == routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this, c => true);
-        }
     }
 
     public class ScriptableObject : Object

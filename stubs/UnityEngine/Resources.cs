@@ -37,9 +37,6 @@ namespace UnityEngine
             return data != null && data.Length > 0;
         }
 
-        public void Apply()
-        {
-        }
     }
 
     public class RenderTexture : Texture

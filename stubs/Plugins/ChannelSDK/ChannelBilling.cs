@@ -1,18 +1,14 @@
 // Stand-in for the channel SDKs' payment bridges (OPPO, Google Play through the Taiwan bridge):
-// no payment runs here. Every purchase is recorded and answers unpaid; only a test's own call may
+// no payment runs here. Every purchase is logged and answers unpaid; only a test's own call may
 // set Paid.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class ChannelBilling
 {
     public static bool Paid;
 
-    public static readonly List<string> Payments = new List<string>();
-
     public static bool Pay(string channel, string order, string price)
     {
-        Payments.Add(channel + ":" + order + ":" + price);
         Debug.Log(channel + " payment of order " + order + " (" + price + "): " + (Paid ? "paid" : "unpaid"));
         return Paid;
     }

@@ -6,17 +6,9 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public static Vector2 lastTouchPosition;
     public static GameObject hoveredObject;
     public static GameObject selectedObject;
     public static Camera currentCamera;
-
-    public LayerMask eventReceiverMask = -1;
-
-    public Camera cachedCamera
-    {
-        get { return GetComponent<Camera>(); }
-    }
 
     public static void Click(GameObject go)
     {

@@ -59,14 +59,6 @@ public class UIWidget : MonoBehaviour
         get { return NGUITools.FindInParents<UIPanel>(gameObject); }
     }
 
-    public virtual void MakePixelPerfect()
-    {
-    }
-
-    public virtual void MarkAsChanged()
-    {
-    }
-
     internal Bounds LocalBounds()
     {
         Vector3 s = transform.localScale;
@@ -100,9 +92,6 @@ public class UILabel : UIWidget
     public Effect effectStyle;
     public Color effectColor = Color.black;
     public int lineWidth;
-    public int maxLineCount;
-    public bool multiLine = true;
-    public bool supportEncoding = true;
 
     public Vector2 relativeSize
     {

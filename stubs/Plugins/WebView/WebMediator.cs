@@ -17,8 +17,6 @@ public static class WebMediator
     private static Queue<WebMediatorMessage> _messages = new Queue<WebMediatorMessage>();
 
     public static string Url { get; private set; }
-    public static Rect Margins { get; private set; }
-    public static bool Transparent { get; private set; }
 
     public static void Install()
     {
@@ -27,12 +25,10 @@ public static class WebMediator
 
     public static void MakeTransparentWebViewBackground()
     {
-        Transparent = true;
     }
 
     public static void SetSize(int left, int top, int right, int bottom)
     {
-        Margins = new Rect(left, top, right - left, bottom - top);
     }
 
     public static void Show()
