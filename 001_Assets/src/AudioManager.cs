@@ -23,7 +23,11 @@ public class AudioManager : MonoBehaviour
 
     public void PlayEffect(string clipName, bool loop, float volume, float pitch)
     {
-        AudioSource source = GetComponent<AudioSource>() ?? gameObject.AddComponent<AudioSource>();
+        AudioSource source = GetComponent<AudioSource>();
+        if (source == null)
+        {
+            source = gameObject.AddComponent<AudioSource>();
+        }
         source.clip = Resources.Load("Audio/" + clipName, typeof(AudioClip)) as AudioClip;
         source.loop = loop;
         source.volume = volume;

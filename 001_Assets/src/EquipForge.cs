@@ -67,7 +67,11 @@ public class EquipForge : MonoBehaviour
 
     private void Wire(GameObject button, string functionName)
     {
-        UIButtonMessage message = button.GetComponent<UIButtonMessage>() ?? button.AddComponent<UIButtonMessage>();
+        UIButtonMessage message = button.GetComponent<UIButtonMessage>();
+        if (message == null)
+        {
+            message = button.AddComponent<UIButtonMessage>();
+        }
         message.target = ForgePanel.gameObject;
         message.functionName = functionName;
     }

@@ -32,7 +32,11 @@ public class UIImageMsgBox : MonoBehaviour
 
     private void Wire(GameObject button, string functionName)
     {
-        UIButtonMessage message = button.GetComponent<UIButtonMessage>() ?? button.AddComponent<UIButtonMessage>();
+        UIButtonMessage message = button.GetComponent<UIButtonMessage>();
+        if (message == null)
+        {
+            message = button.AddComponent<UIButtonMessage>();
+        }
         message.target = gameObject;
         message.functionName = functionName;
     }
