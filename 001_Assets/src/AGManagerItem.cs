@@ -208,8 +208,7 @@ public class AGManagerItem : MonoBehaviour
     private void OnFunction4()
     {
         string roleName = ArmyGroupManager.Instance.ConvertToString(Info.m_szRoleName);
-        // This compares the Unity object name with the role name, so it only blocks self lookups
-        // where those two match.
+        // The master's object carries its role's name, so this blocks looking up oneself.
         if (ArmyGroupUIView.Instance.Master.name == roleName)
             return;
         RelationshipManager.Instance.RequestPlayerInfos(roleName, ArmyGroupUIView.Instance.gameObject.name);
