@@ -157,6 +157,7 @@ public class ActivityTests : GameTest
         _ = ActivityManager.Instance;
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5), (CONSTANT.LIFEATT_GUID, 7)) + @",
                       { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions', 'm_dwLvl': 1 }, 'm_stRoles': [ { 'm_dwRoleId': 7 } ] } },
+                      { 'class': 'CMD_GANG_LISTSC', 'fields': { 'm_stGangs': [ { 'm_dwGangId': 9, 'm_szGangName': 'Tigers' } ] } },
                       { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001 } } ],
                   'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 101, 'm_cOpen': 1, 'm_cStart': 1 } ] } } ],
                   'CMD_QUERY_PVP_IMPERIAL_MAP_INFOCS': [ { 'class': 'CMD_QUERY_PVP_IMPERIAL_MAP_INFOSC', 'fields': { 'm_stGangMaps': { 'm_stMaps': [ { 'm_dwMapID': 30124, 'm_dwOwnerGangID': 5 } ] } } } ],
@@ -164,7 +165,7 @@ public class ActivityTests : GameTest
                       { 'class': 'CMD_DUNGEON_BATTLEFIELD_INFOSC', 'fields': { 'm_bType': 2, 'm_fightBuff': [ 1, 0, 0, 2, 0 ] } },
                       { 'class': 'CMD_DUNGEON_GANG_BATTLE_INFOSC', 'fields': { 'm_dwMyscore': 30, 'm_gangs': [
                           { 'm_szName': 'Tigers', 'm_dwScore': 120 }, { 'm_szName': 'Lions', 'm_dwScore': 80 } ] } },
-                      { 'class': 'CMD_DUNGEON_GANG_BATTLE_RESULTSC', 'fields': { 'm_dwWinGangId': 5 } } ] }");
+                      { 'class': 'CMD_DUNGEON_GANG_BATTLE_RESULTSC', 'fields': { 'm_dwWinGangId': 9 } } ] }");
         Until(() => Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance.GetAGInfo(5) != null && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.MainCity != null);
         EnterFirstActivity("Imperial Battle");
         Until(() => MainUI.Instance.GetUIBlock("WorldMap") != null && WorldMapView.Instance.IsPVPImperial);
@@ -190,7 +191,7 @@ public class ActivityTests : GameTest
 
         PVPImperialRankUIView rank = MainUI.Instance.GetUIBlock("PVPImperialRankUI").GetComponent<PVPImperialRankUIView>();
         Assert.Equal(new[] { "1 Tigers 120", "2 Lions 80", "  " }, rank.Top5.Take(3).Select(r => r.Ranking.text + " " + r.Name.text + " " + r.Score.text));
-        Assert.Equal("Lions", PVPImperialRankUIView.PVPImperial_Winer);
+        Assert.Equal("Tigers", PVPImperialRankUIView.PVPImperial_Winer);
         Assert.Equal("2 Lions 30", rank.SelfItem.Ranking.text + " " + rank.SelfItem.Name.text + " " + rank.SelfItem.Score.text);
     }
 

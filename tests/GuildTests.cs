@@ -12,9 +12,11 @@ public partial class GuildTests : GameTest
 {
     private const string Path = "UI Root/Default/";
 
-    private const string GangList = "'CMD_GANG_LISTCS': [ { 'class': 'CMD_GANG_LISTSC', 'fields': { 'm_stGangs': [ "
+    private const string Gangs = "{ 'class': 'CMD_GANG_LISTSC', 'fields': { 'm_stGangs': [ "
         + "{ 'm_dwGangId': 5, 'm_szGangName': 'Lions', 'm_dwLvl': 3, 'm_szLeaderName': 'Arthur', 'm_dwRoleCnt': 2 }, "
-        + "{ 'm_dwGangId': 9, 'm_szGangName': 'Wolves', 'm_dwLvl': 1, 'm_szLeaderName': 'Mordred', 'm_dwRoleCnt': 8 } ] } } ]";
+        + "{ 'm_dwGangId': 9, 'm_szGangName': 'Wolves', 'm_dwLvl': 1, 'm_szLeaderName': 'Mordred', 'm_dwRoleCnt': 8 } ] } }";
+
+    private const string GangList = "'CMD_GANG_LISTCS': [ " + Gangs + " ]";
 
     private static readonly FieldInfo DailyGoals = typeof(Assets.Core.Module<DailyGoalManager>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
 
@@ -49,7 +51,7 @@ public partial class GuildTests : GameTest
             + "'m_stQuest': [ { 'm_uiID': 4, 'm_uiCompNums': 1 } ] } } ], 'CMD_QUERY_PVP_MAP_INFOCS': [ { 'class': 'CMD_QUERY_PVP_MAP_INFOSC', 'fields': { "
             + "'m_stGangMaps': { 'm_stMaps': [ { 'm_dwMapID': 2, 'm_dwOwnerGangID': 5, 'm_dwChallengeGangID': 9, 'm_dwBid': 1800 }, "
             + "{ 'm_dwMapID': 3, 'm_dwChallengeGangID': 5, 'm_dwBid': 2500 } ] }, 'm_abyBidResult': [ 1, 0 ] } } ] ",
-            ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }");
+            ", " + Gangs + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }");
         Host.Execute("open ArmyGroupUI");
         Until(() => ArmyGroupManager.Instance.CurrentAGInfo != null);
         Host.Execute("open DailyGoalUI");
@@ -69,7 +71,7 @@ public partial class GuildTests : GameTest
 
         BiddingItem[] rows = view.List.GetComponentsInChildren<BiddingItem>();
         Assert.Equal(new[] { "Red Valley", "Stone Keep" }, rows.Select(r => r.MapName.text));
-        Assert.Equal(new[] { "-", "Lions" }, rows.Select(r => r.Attack.text));
+        Assert.Equal(new[] { "Wolves", "Lions" }, rows.Select(r => r.Attack.text));
         Assert.Equal(new[] { "Lions", "-" }, rows.Select(r => r.Defend.text));
         Assert.Equal(new[] { "1800", "2500" }, rows.Select(r => r.TotalMoney.text));
         Assert.Equal(new[] { "1", "0" }, rows.Select(r => r.BattleResult.text));

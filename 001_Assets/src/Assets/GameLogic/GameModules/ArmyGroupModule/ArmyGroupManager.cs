@@ -9,7 +9,8 @@ using CProto;
 namespace Assets.GameLogic.GameModules.ArmyGroupModule
 {
     /// <summary>
-    /// The guild list, the master's own guild with its members, and the requests that manage them.
+    /// The guild list, the master's own guild with its members, every guild seen so far by id, and
+    /// the requests that manage them.
     /// </summary>
     public class ArmyGroupManager
     {
@@ -26,6 +27,7 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
         public List<ArmyGroupInfo> new_AGInfos = new List<ArmyGroupInfo>();
         public ArmyGroupInfo CurrentAGInfo;
         private DataManager<GangBuffData> _gangBuffData;
+        private Dictionary<int, ArmyGroupInfo> _knownAGInfos = new Dictionary<int, ArmyGroupInfo>();
 
         public static ArmyGroupManager Instance
         {
@@ -131,11 +133,9 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
 
         public ArmyGroupInfo GetAGInfo(int id)
         {
-            if (CurrentAGInfo != null && CurrentAGInfo.ID == id)
-            {
-                return CurrentAGInfo;
-            }
-            return new_AGInfos.Find(info => info.ID == id);
+            ArmyGroupInfo info;
+            _knownAGInfos.TryGetValue(id, out info);
+            return info;
         }
 
         public string ConvertToString(byte[] bytes)
@@ -150,7 +150,7 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
             foreach (GangInfo gang in msg.m_stGangs)
             {
                 new_AGInfos.RemoveAll(info => info.ID == (int)gang.m_dwGangId);
-                new_AGInfos.Add(new ArmyGroupInfo(gang));
+                new_AGInfos.Add(_knownAGInfos[(int)gang.m_dwGangId] = new ArmyGroupInfo(gang));
             }
             AGInfos_Count = new_AGInfos.Count;
             if (RefreshAGListEvent != null)
@@ -163,7 +163,7 @@ namespace Assets.GameLogic.GameModules.ArmyGroupModule
         {
             CMD_GANG_INFOSC msg = new CMD_GANG_INFOSC();
             msg.Decode(ref data, 0, msgLen);
-            CurrentAGInfo = new ArmyGroupInfo(msg.m_stGang);
+            CurrentAGInfo = _knownAGInfos[(int)msg.m_stGang.m_dwGangId] = new ArmyGroupInfo(msg.m_stGang);
             CurrentAGInfo.memberList.AddRange(msg.m_stRoles);
             CurrentAGInfo.JoinList.AddRange(msg.m_stJoinRoles);
             list_gangRoleTime = new List<GangRoleTime>(msg.m_stRoleTimes);
