@@ -93,7 +93,7 @@ public class RewardTests : GameTest
     [Fact]
     public void J41_GiftCode()
     {
-        Boot("{}");
+        Boot("{ 'CMD_GIFTCODECS': [ { 'class': 'CMD_GIFTCODESC' } ] }");
         Player.Execute("open GiftCode");
         string path = "UI Root/Default/GiftCode/";
         Assert.Null(Player.Execute("type " + path + "inputCode [ff0000]ABCD-1234[-] "));
@@ -102,12 +102,14 @@ public class RewardTests : GameTest
         CMD_GIFTCODECS request = Request<CMD_GIFTCODECS>();
         Assert.Equal("ABCD-1234", Encoding.UTF8.GetString(request.m_szCode));
         Assert.Equal("", Player.Find(path + "inputCode").GetComponent<ChatUIInput>().text);
+        Until(() => UIMsgCenter.IsTextInBubble("setting_codesuccess"));
+        Assert.False(MainUI.Instance.GetUIBlock("GiftCode").Opened);
     }
 
     [Fact]
     public void GiftCode_OnlySymbols_SendsNothing()
     {
-        Boot("{}");
+        Boot("{ 'CMD_GIFTCODECS': [ { 'class': 'CMD_GIFTCODESC' } ] }");
         Player.Execute("open GiftCode");
         Player.Execute("type UI Root/Default/GiftCode/inputCode [00ff00][-] ");
         Player.Execute("click UI Root/Default/GiftCode/BtnSubmit");

@@ -19,7 +19,11 @@ public class GiftCode : MonoBehaviour
   {
     if (ui.Opened)
     {
-
+      Module<GameSettingModule>.Instance.refreshGiftCodeHandler += CodeSuccess;
+    }
+    else
+    {
+      Module<GameSettingModule>.Instance.refreshGiftCodeHandler -= CodeSuccess;
     }
   }
 

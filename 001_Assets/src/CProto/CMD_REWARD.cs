@@ -59,6 +59,13 @@ namespace CProto
         }
     }
 
+    /// <summary>
+    /// Reply to a gift code that was taken.
+    /// </summary>
+    public class CMD_GIFTCODESC : EmptyBodyMsg
+    {
+    }
+
     public class CMD_BENEFIT_INFOCS : EmptyBodyMsg
     {
     }

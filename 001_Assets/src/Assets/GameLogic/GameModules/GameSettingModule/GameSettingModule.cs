@@ -16,6 +16,7 @@ namespace Assets.GameLogic.GameModules.GameSettingModule
 
         public event RefreshHandler refreshPhoneHandler;
         public event RefreshHandler refreshCodeHandler;
+        public event RefreshHandler refreshGiftCodeHandler;
 
         public int VideoValue { get; set; }
         public bool Effect { get; set; }
@@ -35,6 +36,7 @@ namespace Assets.GameLogic.GameModules.GameSettingModule
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_QUERY_GAME_SETTING, OnGameSetting);
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BIND_PHONE, OnBindPhone);
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_BIND_PHONE_CODE, OnBindPhoneCode);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_GIFTCODE, OnGiftCode);
         }
 
         public void SaveToPrefs()
@@ -158,6 +160,14 @@ namespace Assets.GameLogic.GameModules.GameSettingModule
             msg.m_szCode_arraylen = (short)msg.m_szCode.Length;
             msg.Cmd = (UInt16)CmdID.NTF_GIFTCODE;
             GameOnlineManager.MainConnection.SendMsg(msg);
+        }
+
+        private void OnGiftCode(ref byte[] data, int msgLen)
+        {
+            if (refreshGiftCodeHandler != null)
+            {
+                refreshGiftCodeHandler();
+            }
         }
 
         public void FireChangeEffectHandlerEvent(int level)
