@@ -172,9 +172,14 @@ public class DestinyTacticsTests : GameTest
     public void J29_WingUpgrade()
     {
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30)) + ", " + Bag((5101, 0, 5)) + ","
-            + " { 'class': 'CMD_MIRACLE_INFOSC', 'fields': { 'm_bType': 1, 'm_bWingID': 1, 'm_bWingStar': 2, 'm_wWingMerit': 25, 'm_petRoleBase': { 'm_szName': '' } } } ],"
+            + " { 'class': 'CMD_MIRACLE_INFOSC', 'fields': { 'm_bType': 1, 'm_bWingID': 1, 'm_bWingStar': 2, 'm_wWingMerit': 25, 'm_petRoleBase': { 'm_szName': '' } } },"
+            + " { 'class': 'CMD_MIRACLE_INFOSC', 'fields': { 'm_bType': 3, 'm_petRoleBase': { 'm_dwBaseID': 1, 'm_szName': '' } } } ],"
             + " 'CMD_MIRACLE_WING_UPGRADECS': [ { 'class': 'CMD_MIRACLE_WING_UPGRADESC', 'fields': { 'm_bType': 1, 'm_bWingID': 2, 'm_bResult': 7 } } ] }");
         Until(() => MiracleMgr.Instance.WingMgr.WingData != null && ItemBag.Instance.GetItemCountByID(5101) == 5);
+        Until(() => Host.Find("Pet") != null);
+        Host.Execute("wait 1");
+        Assert.Equal("miracle_pet_name Little Fox Arthur", Host.Find("Pet").GetComponent<CharacterBarHUD>().Name);
+        Assert.Equal(new Vector3(0f, 0.6f, -2f), Host.Find("Pet").transform.position);
 
         Host.Execute("open WingUpgrade");
         WingUpgradeView view = MainUI.Instance.GetUIBlock("WingUpgrade").GetComponent<WingUpgradeView>();

@@ -17,7 +17,8 @@ namespace Assets.GameLogic.GameModules.MiracleModule
     }
 
     /// <summary>
-    /// The master's miracles: the wing and the pet, filled from the server's miracle info.
+    /// The master's miracles: the wing and the pet, filled from the server's miracle info; the pet's
+    /// object follows the master.
     /// </summary>
     public class MiracleMgr
     {
@@ -52,6 +53,9 @@ namespace Assets.GameLogic.GameModules.MiracleModule
             else if (info.m_bType == TypePet)
             {
                 PetMgr.PetInfo = info.m_petRoleBase;
+                Pet pet = new GameObject("Pet", typeof(NavMotionControler), typeof(CharacterBarHUD)).AddComponent<Pet>();
+                pet.Initialize(PetMgr.PetInfo, CharacterManager.Instance.Master, false);
+                pet.Follow(CharacterManager.Instance.Master);
             }
         }
     }
