@@ -20,7 +20,7 @@ public class RechargeTests : GameTest
         IAP.Purchases.Clear();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.BingAccount = 0;
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 1234), (CONSTANT.LIFEATT_CHARGE_GOLD, 320), (CONSTANT.LIFEATT_VIP, vip),
-            (CONSTANT.LIFEATT_VIP_GIFT, 2)) + onConnect + " ], " + replies + " }");
+            (CONSTANT.LIFEATT_VIP_GIFT, 2), (CONSTANT.LIFEATT_LEVEL, 12)) + onConnect + " ], " + replies + " }");
         Until(() => Module<CharacterManager>.Instance.MasterPlayer().Name == "Arthur");
     }
 
@@ -130,6 +130,8 @@ public class RechargeTests : GameTest
 
         Assert.Contains("OnPurchase:buy_sp,2,50", TalkingDataGA.Records);
         Assert.Contains("OnChargeRequest:O-9,com.cylabex.uph.usd5,30,RMB,330,gplay", TalkingDataGA.Records);
+        Assert.Contains("SetGameServer:127.0.0.1", TalkingDataGA.Records);
+        Assert.Contains("SetLevel:12", TalkingDataGA.Records);
 
         Environment.SetEnvironmentVariable(UrlMgr.SpyBehaviorSetting, "1");
         TextWriter console = Console.Out;

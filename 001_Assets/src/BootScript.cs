@@ -37,6 +37,8 @@ public class BootScript : MonoBehaviour
             Module<Assets.GameLogic.GameModules.TattooModule.TattooModule>.Instance,
             Module<Assets.GameLogic.GameModules.DungeonModule.DungeonModule>.Instance,
         };
+        TalkingDataFacade.Inst.Init(Module<GameOnlineManager>.Instance.AccountManager.CurrentAccount.AccountName);
+        TalkingDataFacade.Inst.SetServer(Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Name);
         Module<GameOnlineManager>.Instance.ConnectServer();
         Module<VIPManager>.Instance.InitialInfoData();
         Module<CharacterManager>.Instance.PlayerInfoChangeEvent -= Module<VIPManager>.Instance.RefreshVipLevel;

@@ -188,6 +188,8 @@ namespace Assets.GameLogic.GameModules.CharacterModule
             CMD_MASTER_INFOSC info = new CMD_MASTER_INFOSC();
             info.Decode(ref data, 0, msgLen);
             MasterPlayer().SetRoleInfo(info.m_stRole, GetPlayerData((short)info.m_stRole.m_dwBaseID));
+            TalkingDataFacade.Inst.SetAccount(MasterPlayer().Name, (int)AccountType.ND91);
+            TalkingDataFacade.Inst.SetPlayerLevel((int)MasterPlayer().GetAttribute(CONSTANT.LIFEATT_LEVEL));
         }
     }
 }
