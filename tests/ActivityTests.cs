@@ -17,25 +17,25 @@ public class ActivityTests : GameTest
 
     private static void EnterFirstActivity(string name)
     {
-        ActivityManager.Instance.QueryActInfo();
         Player.Execute("open Activity");
         Transform list = Player.Find("UI Root/Default/Activity/ActList").transform;
         Until(() => list.childCount > 0 && list.GetChild(0).GetComponent<ActItem>().name.text == name);
         Player.Execute("click UI Root/Default/Activity/ActList/" + list.GetChild(0).name);
     }
 
-    private const string Activities = @"'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [
+    private const string ActivityList = @"{ 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [
             { 'm_BaseID': 1, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1, 'm_cStart': 1 },
-            { 'm_BaseID': 2, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 0 } ] } } ]";
+            { 'm_BaseID': 2, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 0 } ] } }";
+
+    private const string Activities = "'CMD_QUERY_ACTIVITYCS': [ " + ActivityList + " ]";
 
     [Fact]
     public void J14_ActivityList()
     {
         _ = ActivityManager.Instance;
-        Boot("{ " + Activities + @", 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
+        Boot("{ 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ " + ActivityList + @", { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
                       'm_astActIdList': [ { 'm_ActID': 1, 'm_dwRestTime': 4000 } ] } } ],
                   'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1, 'm_Result': 0 } } ] }");
-        ActivityManager.Instance.QueryActInfo();
         Player.Execute("open Activity");
         Transform list = Player.Find("UI Root/Default/Activity/ActList").transform;
         Until(() => list.childCount == 2 && ActivityView.AvtivityTimeInfo.Count == 1);
@@ -167,7 +167,8 @@ public class ActivityTests : GameTest
                           { 'm_szName': 'Tigers', 'm_dwScore': 120 }, { 'm_szName': 'Lions', 'm_dwScore': 80 } ] } },
                       { 'class': 'CMD_DUNGEON_GANG_BATTLE_RESULTSC', 'fields': { 'm_dwWinGangId': 9 } } ] }");
         Until(() => Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance.GetAGInfo(5) != null && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.MainCity != null);
-        EnterFirstActivity("Imperial Battle");
+        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "Imperial Battle");
+        Player.Execute("open Activity");
         Until(() => MainUI.Instance.GetUIBlock("WorldMap") != null && WorldMapView.Instance.IsPVPImperial);
         Player.Execute("wait 1");
         WorldMapBarImperial bar = Player.Find("UI Root/Default/WorldMap/MapTiles1").GetComponent<WorldMapTile>().BarImperial;
