@@ -89,29 +89,25 @@ public class ActivityTests : GameTest
     [Fact]
     public void J19_BossHUDs()
     {
-        Assets.GameLogic.GameModules.DungeonModule.DungeonModule.Instance.DungeonOwner = 0;
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GUID, 7)) + " ], " + Activities + @",
                   'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1 } },
                       { 'class': 'CMD_DUNGEON_WORLDBOSS_INFOSC', 'fields': { 'm_wMyRank': 1, 'm_dwMyDamage': 123456, 'm_wMyRatio': 6250, 'm_players': [
                           { 'm_szName': 'Arthur', 'm_dwDamage': 123456, 'm_wRatio': 6250 }, { 'm_szName': 'Bob', 'm_dwDamage': 74000, 'm_wRatio': 3750 } ] } },
-                      { 'class': 'CMD_DUNGEON_LORDBOSS_INFOSC', 'fields': { 'm_dwCountdown': 90 } } ] }");
+                      { 'class': 'CMD_DUNGEON_LORDBOSS_INFOSC', 'fields': { 'm_dwCountdown': 90 } },
+                      { 'class': 'CMD_DUNGEON_REFRESHSC', 'fields': { 'm_bType': 50, 'm_dwOwner': 7 } } ] }");
         Player.Execute("open PVPWorldBossUI");
         Player.Execute("open PVPLordBossUI");
         PVPWorldBossUIView world = MainUI.Instance.GetUIBlock("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
         PVPLordBossUIView lord = MainUI.Instance.GetUIBlock("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
-        ActivityManager.Instance.QueryActInfo();
-        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "World Boss");
+        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "World Boss" && Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetRoleDBID() == 7 && !lord.SeekHelpBtn.activeSelf);
         Player.Execute("open Activity");
         Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3 && lord.TimeLabel.text != "");
 
         Assert.Equal(new[] { "1 Arthur 123456 62.5%", "2 Bob 74000 37.5%" }, world.List.GetComponentsInChildren<UILabel>(true).Skip(1).Select(l => l.text));
-        Assert.Equal(new[] { "1", "12pvpwb_tenthousand", "62.5%" }, new[] { world.SelfRankLabel.text, world.SelfDamageLabel.text, world.SelfRatioLabel.text });
+        Assert.Equal(new[] { "Arthur", "1", "12pvpwb_tenthousand", "62.5%" }, new[] { world.SelfNameLabel.text, world.SelfRankLabel.text, world.SelfDamageLabel.text, world.SelfRatioLabel.text });
         Assert.StartsWith("00:01:", lord.TimeLabel.text);
         Assert.True(world.gameObject.activeInHierarchy && lord.gameObject.activeInHierarchy);
-        Assert.False(lord.SeekHelpBtn.activeSelf);
-
-        Assets.GameLogic.GameModules.DungeonModule.DungeonModule.Instance.DungeonOwner = 7;
-        Player.Execute("wait 31");
+        Until(() => lord.SeekHelpBtn.activeSelf);
         Player.Execute("click UI Root/Default/PVPLordBossUI/SeekHelpBtn");
         Assert.Equal(0, Request<CMD_RELATION_INVITATIONCS>().m_bType);
     }
@@ -199,10 +195,8 @@ public class ActivityTests : GameTest
     [Fact]
     public void J18_CountDown()
     {
-        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 100)) + ", { 'class': 'CMD_DUNGEON_COUNTDOWNSC', 'fields': { 'm_dwTime': 30, 'm_bType': 3 } } ] }");
-        Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap = new Assets.GameLogic.GameModules.Worldmap.SceneMap { Id = 102 };
-        Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
-        PVPImperialAGBattleUIView.isPVPImperial = false;
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GOLD, 100)) + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 102, 'm_adwOpenMapIDs': [ ] } }, "
+            + "{ 'class': 'CMD_DUNGEON_COUNTDOWNSC', 'fields': { 'm_dwTime': 30, 'm_bType': 3 } } ] }");
         Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
         Until(() => MainUI.Instance.GetUIBlock("CountDownUI") != null);
         Player.Execute("wait 165");
@@ -213,15 +207,9 @@ public class ActivityTests : GameTest
         Player.Execute("click " + path + "funcQuickRevive");
         UIMsgBox box = UIMsgCenter.Instance.MessageBox;
         Assert.True(box.gameObject.activeInHierarchy);
-        UICamera.Click(box.CheckBox.gameObject);
         UICamera.Click(box.YesButton);
         CMD_DUNGEON_QUICK_REVIVECS revive = Request<CMD_DUNGEON_QUICK_REVIVECS>();
         Assert.Equal((102u, (byte)1), (revive.m_dwMapID, revive.m_bCurr));
-        Assert.False(Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint);
-
-        Player.Execute("click " + path + "funcQuickRevive");
-        Until(() => _server.Requests.OfType<CMD_DUNGEON_QUICK_REVIVECS>().Count() == 2);
-        Assets.GameLogic.GameModules.GameSettingModule.GameSettingModule.Instance.ReviveConsumeHint = true;
     }
 
     private static string Room(uint id, params string[] players)

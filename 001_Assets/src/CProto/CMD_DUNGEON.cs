@@ -114,6 +114,28 @@ namespace CProto
     }
 
     /// <summary>
+    /// A change in the running dungeon, of the CONSTANT DUNGEONREFRESH_ kind m_bType; with
+    /// DUNGEONREFRESH_CHANGE_OWNER, m_dwOwner is the new owner's role DB id.
+    /// </summary>
+    public class CMD_DUNGEON_REFRESHSC : ActivityMsg
+    {
+        public byte m_bType;
+        public uint m_dwOwner;
+
+        protected override void PackBody(Protocol.TPackBuffer tpack, ref byte[] buffer, int buffersize)
+        {
+            tpack.PackByte(m_bType);
+            tpack.PackInt((int)m_dwOwner);
+        }
+
+        protected override void UnpackBody(Protocol.TUnpackBuffer tpack, ref byte[] buffer, int tailIndex)
+        {
+            m_bType = tpack.UnPackByte();
+            m_dwOwner = (uint)tpack.UnPackInt();
+        }
+    }
+
+    /// <summary>
     /// Asks friends and guild members for help (m_bType 0: in the lord boss dungeon).
     /// </summary>
     public class CMD_RELATION_INVITATIONCS : ActivityMsg

@@ -14,6 +14,7 @@ namespace Assets.GameLogic.GameModules.DungeonModule
         private DungeonModule()
         {
             GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_DUNGEON_COUNTDOWN, OnCountDown);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_DUNGEON_REFRESH, OnRefresh);
         }
 
         private void OnCountDown(ref byte[] data, int msgLen)
@@ -22,6 +23,16 @@ namespace Assets.GameLogic.GameModules.DungeonModule
             msg.Decode(ref data, 0, msgLen);
             CountDownView.SetCountDownTime(msg.m_dwTime, msg.m_bType);
             MainUI.Instance.ShowUIBlock("CountDownUI", true);
+        }
+
+        private void OnRefresh(ref byte[] data, int msgLen)
+        {
+            CMD_DUNGEON_REFRESHSC msg = new CMD_DUNGEON_REFRESHSC();
+            msg.Decode(ref data, 0, msgLen);
+            if (msg.m_bType == (byte)CONSTANT.DUNGEONREFRESH_CHANGE_OWNER)
+            {
+                DungeonOwner = msg.m_dwOwner;
+            }
         }
 
         public UnityEngine.Camera LastCamera { get; set; }
