@@ -1,6 +1,5 @@
 using System.Linq;
 using Assets.Core;
-using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.VIPModule;
 using CProto;
 using UnityEngine;
@@ -12,10 +11,10 @@ public partial class QuestTests
     [Fact]
     public void J43_BulletinBoardQuests()
     {
-        Start(6, QuestList((101, 0, 301, 3)), "'CMD_RANDOMQUEST_LISTCS': [ { 'class': 'CMD_RANDOMQUEST_LISTSC', 'fields': { 'm_resetCount': 2, 'm_QuestList': [ "
+        Start(6, QuestList((101, 0, 301, 3)) + ", " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 6), (CONSTANT.LIFEATT_VIP, 3)), "'CMD_RANDOMQUEST_LISTCS': [ { 'class': 'CMD_RANDOMQUEST_LISTSC', 'fields': { 'm_resetCount': 2, 'm_QuestList': [ "
             + "{ 'm_dwQuestID': 201, 'm_star': 3, 'm_QuestAward': { 'm_experience': 12000, 'm_money': 500, 'm_reputation': 9 } }, "
             + "{ 'm_dwQuestID': 202, 'm_star': 5, 'm_bQuestStatus': 5, 'm_QuestAward': { 'm_contribution': 40 } } ] } } ]");
-        Module<VIPManager>.Instance.CurrentVipInfo = new VIPInfo(false, false, new VipData { refreshActivity = 1 }, null);
+        Until(() => Module<VIPManager>.Instance.CurrentVipLevel == 3);
         Host.Execute("open BulletinBoard");
         GameObject board = Host.Find("UI Root/Default/BulletinBoard");
         Until(() => board.GetComponentsInChildren<RandomQuest>().Length == 2);

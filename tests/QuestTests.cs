@@ -63,7 +63,7 @@ public partial class QuestTests : GameTest
     [Fact]
     public void J44_DialogueAndCutscenes()
     {
-        Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }");
+        Start(6, QuestList((101, 0, 301, 3)) + string.Concat(new[] { 1, 2, 3 }.Select(id => ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': " + id + " } }")));
         string stage = "UI Root/Default/StageUI/";
         Until(() => Host.Find(stage + "Dialogue") != null && Text(stage + "Dialogue") == "Who goes there?");
         Assert.Equal("Who goes there?", Text(stage + "Dialogue"));
@@ -75,7 +75,13 @@ public partial class QuestTests : GameTest
 
         Host.Execute("click " + stage + "Button");
         Assert.False(MainUI.Instance.GetUIBlock("StageUI").Opened);
-        Assert.False(Module<Assets.GameLogic.GameModules.OperaModule.OperaModule>.Instance.operaMgr.IsShowing);
+        string opera = "UI Root/Default/OperaUI/";
+        Until(() => Host.Find(opera + "leftLabel") != null && Text(opera + "leftLabel") == "Bandit:\r\n        Who goes there?");
+        Assert.Null(MainUI.Instance.GetUIBlock("BlackUI"));
+        Host.Execute("click " + opera + "Button");
+        Until(() => Text(opera + "Button/Label") == "A friend. The mine needs you.");
+        Host.Execute("click " + opera + "Button");
+        Until(() => Host.Find("UI Root/Default/BlackUI/info") != null && Text("UI Root/Default/BlackUI/info") == "A new feature is open!");
     }
 
     [Fact]
@@ -127,13 +133,16 @@ public partial class QuestTests : GameTest
     [Fact]
     public void J45_Tutorial()
     {
-        Start(6, QuestList((101, 0, 301, 3)));
-        GameObject current = new GameObject("Current");
+        Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 102 } }, " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 6), (CONSTANT.LIFEATT_IS_TEMP_ROLE, 1))
+            + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }, { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 4 } }");
+        string stage = "UI Root/Default/StageUI/";
+        Until(() => Host.Find(stage + "Dialogue") != null && Text(stage + "Dialogue") == "Who goes there?");
+        Host.Execute("click " + stage + "Button");
+        Until(() => Text(stage + "Dialogue") == "A friend. The mine needs you.");
+        Host.Execute("click " + stage + "Button");
         GameObject widget = new GameObject("Widget");
         widget.transform.position = new Vector3(2f, 0f, 10f);
-        DungeonModule.Instance.State = new DungeonState { Current = current };
         DungeonModule.Instance.State.LinkEvents.Add(new LinkEvent { QuestId = 101, Importance = 1, Widget = widget });
-        TyroUI.Instance.ShowTyro(true);
         Host.Execute("wait 1");
 
         Vector3 arrow = Host.Find("UI Root/TyroUI/sprites").transform.localRotation * Vector3.right;
@@ -141,7 +150,7 @@ public partial class QuestTests : GameTest
         Assert.Equal(1f, arrow.y, 3);
         Assert.False(Host.Find("UI Root/TyroUI/Label").activeSelf);
 
-        TeachingManager.Instance.Prompt = PromptType._weixin;
+        Host.Execute("click UI Root/Default/BlackUI/Button");
         Host.Execute("open GiftCode");
         Assert.Equal("teach_click", Text("UI Root/MainButtons/Setting/HorizonPrompt"));
         Host.Execute("open GiftCode");

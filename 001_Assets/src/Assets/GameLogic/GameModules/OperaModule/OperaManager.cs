@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Assets.Core.DataManager;
 using Assets.GameLogic.Data;
 using Assets.GameLogic.GameModules.GameOnlineModule;
+using Assets.GameLogic.GameModules.TeachingModule;
 using CProto;
 using UnityEngine;
 
@@ -46,7 +47,8 @@ namespace Assets.GameLogic.GameModules.OperaModule
     /// Plays dramas the server starts: each DramaData row names a script (Resources "Drama/name",
     /// one instruction a line, fields split by '|') and the UI block that shows it. Instructions:
     /// background|scene, actor|left or right|name|figure|anim|orthographicSize|wingId,
-    /// say|left or right|talk message id, prompt|sprite|IconFlyin.FlyTarget, close, open.
+    /// say|left or right|talk message id, prompt|sprite|IconFlyin.FlyTarget|tutorial PromptType,
+    /// close, open.
     /// </summary>
     public class OperaManager
     {
@@ -102,6 +104,7 @@ namespace Assets.GameLogic.GameModules.OperaModule
                     }
                 }
                 _stage = drama.stageName;
+                IsShowing = true;
                 MainUI.Instance.ShowUIBlock(_stage, true);
                 return;
             }
@@ -134,6 +137,7 @@ namespace Assets.GameLogic.GameModules.OperaModule
                         {
                             spriteName = ins[1], flyinTarget = (IconFlyin.FlyTarget)Enum.Parse(typeof(IconFlyin.FlyTarget), ins[2])
                         });
+                        TeachingManager.Instance.Prompt = (PromptType)Enum.Parse(typeof(PromptType), ins[3]);
                         return ExeState._waitUpdate;
                     case "close":
                         view.SendMessage("closeScreen");
