@@ -213,7 +213,6 @@ public class SettingsTests : GameTest
         Player.Execute("open Bulletin");
         Player.Execute("wait 1");
         Placard placard = MainUI.Instance.GetUIBlock("Bulletin").GetComponent<Placard>();
-        placard.PlacardEvent(true);
         Assert.Equal("chat_TIP(2)", placard.Tip.text);
 
         Player.Execute("click UI Root/Default/Bulletin/btn");

@@ -55,6 +55,7 @@ void Awake ()
 
 	public void OnUIToggle(UIBlock ui)
 	{
+        GetComponent<Placard>().PlacardEvent(ui.Opened);
         if (ui.Opened)
         {
         	_Inst = this;
