@@ -94,9 +94,11 @@ public class WorldMapTests : GameTest
     public void J46_WorldMapTravel()
     {
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 12), (CONSTANT.OBJNPC, 40)) + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, "
-            + "'m_adwOpenMapIDs': [ 20004 ] } } ], "
+            + "'m_adwOpenMapIDs': [ 20004 ] } }, { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 20001 } } ], "
             + "'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwResult': 0, 'm_dwMapID': 20004 } } ] }");
-        Until(() => WorldmapModule.Instance.CurrentMap != null && Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.OBJNPC) == 40);
+        WarpCity city = Host.Find("UI Root/MainButtons/BibleUI").GetComponent<WarpCity>();
+        Until(() => city.background.spriteName == "main_bible" && Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.OBJNPC) == 40);
+        Assert.False(city.label.enabled);
         Host.Execute("open WorldMap");
         Host.Execute("wait 1");
         WorldMapView view = WorldMapView.Instance;
@@ -111,5 +113,9 @@ public class WorldMapTests : GameTest
         Assert.Equal(20004u, _server.Requests.OfType<CMD_WORLDMAP_WARPCS>().Single().m_dwMapID);
         Until(() => !view.Opened());
         Assert.Equal(20004u, WorldmapModule.Instance.CurrentMap.Id);
+        Until(() => city.background.spriteName == "btn_warpcity");
+        Assert.Equal(("mainui_warpcity", true), (city.label.text, city.label.enabled));
+        Host.Execute("click UI Root/MainButtons/BibleUI");
+        Assert.Equal(20001u, Request<CMD_WORLDMAP_WARPCS>(r => r.m_dwMapID != 20004).m_dwMapID);
     }
 }
