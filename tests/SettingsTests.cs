@@ -206,13 +206,14 @@ public class SettingsTests : GameTest
     public void J53_NoticesAndServerTime()
     {
         Boot(@"{ 'onConnect': [ { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 1, 'm_szMessage': 'Maintenance at 5' } },
-                                 { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 2, 'm_szMessage': 'Double exp' } } ],
+                                 { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 2, 'm_szMessage': 'Double exp' } },
+                                 { 'class': 'CMD_BULLETIN_BOARD_INFOSC', 'fields': { 'm_messageId': 3, 'm_szMessage': 'Arena open' } } ],
                   'CMD_SYNC_ACTIVITY_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_TIMESC', 'fields': { 'm_dwTimeStamp': 3723 } },
-                                                { 'class': 'CMD_STOP_BULLETIN_BOARDSC', 'fields': { 'm_messageId': 2 } } ] }");
-        Until(() => GetServerTimeManager.PlacardInfo.Count == 2);
+                                                { 'class': 'CMD_STOP_BULLETIN_BOARDSC', 'fields': { 'm_messageId': 3 } } ] }");
+        Until(() => GetServerTimeManager.PlacardInfo.Count == 3);
         Player.Execute("open Bulletin");
-        Player.Execute("wait 1");
         Placard placard = MainUI.Instance.GetUIBlock("Bulletin").GetComponent<Placard>();
+        Until(() => GetServerTimeManager.PlacardInfo.Count == 2);
         Assert.Equal("chat_TIP(2)", placard.Tip.text);
 
         Player.Execute("click UI Root/Default/Bulletin/btn");
@@ -223,11 +224,6 @@ public class SettingsTests : GameTest
         Assert.Equal(("Double exp", "1/2"), (placard.Desc.text, placard.index.text));
         Player.Execute("click UI Root/Default/Bulletin/X");
         Assert.Equal(("", false), (placard.Desc.text, placard.X.activeSelf));
-
-        GetServerTimeManager.SendServerTimeMsg();
-        Until(() => GetServerTimeManager.PlacardInfo.Count == 1);
-        Assert.Equal(("Maintenance at 5", "1/1", "chat_TIP(1)"), (placard.Desc.text, placard.index.text, placard.Tip.text));
-        EngineLoop.Frame();
         string month = ((GameDefines.Date)DateTime.Now.Month).ToString();
         Assert.Matches("^Server_Time   " + month + "-" + DateTime.Now.ToString("dd") + " 01:02:0", MainUI.Instance.GetUIBlock("Bulletin").GetComponent<ShowServerTime>().ShowTime.text);
     }

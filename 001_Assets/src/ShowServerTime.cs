@@ -59,6 +59,7 @@ public class ShowServerTime : MonoBehaviour {
         Day = DRAVEVANHelper.GetTimeDateString();
         // Each server time update re-bases the clock through GetTimeInfo.
         Module<GetServerTimeManager>.Instance.Event_ServerTime_Update += GetTimeInfo;
+        GetServerTimeManager.SendServerTimeMsg();
     }
 
     private void GetTimeInfo(uint Second)
