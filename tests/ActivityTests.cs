@@ -149,7 +149,6 @@ public class ActivityTests : GameTest
     [Fact]
     public void J20_GuildBattle()
     {
-        _ = Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager.Instance;
         _ = ActivityManager.Instance;
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5), (CONSTANT.LIFEATT_GUID, 7)) + @",
                       { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions', 'm_dwLvl': 1 }, 'm_stRoles': [ { 'm_dwRoleId': 7 } ] } },

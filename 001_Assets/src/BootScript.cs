@@ -36,6 +36,7 @@ public class BootScript : MonoBehaviour
             Module<Assets.GameLogic.GameModules.Worldmap.WorldmapModule>.Instance,
             Module<Assets.GameLogic.GameModules.TattooModule.TattooModule>.Instance,
             Module<Assets.GameLogic.GameModules.DungeonModule.DungeonModule>.Instance,
+            Module<Assets.GameLogic.GameModules.ArmyGroupModule.ArmyGroupManager>.Instance,
         };
         TalkingDataFacade.Inst.Init(Module<GameOnlineManager>.Instance.AccountManager.CurrentAccount.AccountName);
         TalkingDataFacade.Inst.SetServer(Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Name);
