@@ -35,6 +35,8 @@ namespace Assets.GameLogic.GameModules.MiracleModule
         public WingManager WingMgr { get; private set; }
         public PetManager PetMgr { get; private set; }
 
+        private Pet _pet;
+
         private MiracleMgr()
         {
             WingMgr = new WingManager();
@@ -53,9 +55,13 @@ namespace Assets.GameLogic.GameModules.MiracleModule
             else if (info.m_bType == TypePet)
             {
                 PetMgr.PetInfo = info.m_petRoleBase;
-                Pet pet = new GameObject("Pet", typeof(NavMotionControler), typeof(CharacterBarHUD)).AddComponent<Pet>();
-                pet.Initialize(PetMgr.PetInfo, CharacterManager.Instance.Master, false);
-                pet.Follow(CharacterManager.Instance.Master);
+                if (_pet == null)
+                {
+                    _pet = new GameObject("Pet", typeof(NavMotionControler), typeof(CharacterBarHUD)).AddComponent<Pet>();
+                    _pet.Initialize(PetMgr.PetInfo, CharacterManager.Instance.Master, false);
+                    _pet.Follow(CharacterManager.Instance.Master);
+                }
+                _pet.DynInfo = PetMgr.PetInfo;
             }
         }
     }

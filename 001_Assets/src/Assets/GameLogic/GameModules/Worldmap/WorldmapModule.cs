@@ -234,6 +234,7 @@ namespace Assets.GameLogic.GameModules.Worldmap
                 CurrentMap = GetSceneMap(info.m_dwMapID) ?? new SceneMap { Id = info.m_dwMapID };
                 Assets.Core.SceneManager.Instance.LoadLevelScene(InMainCity() ? "MainCity" : "Map" + info.m_dwMapID, false);
                 DungeonModule.DungeonModule.Instance.State = new DungeonModule.DungeonState { Current = CharacterModule.CharacterManager.Instance.Master };
+                Assets.Core.StateManager.Instance.PopAllState();
                 Assets.Core.StateManager.Instance.PushState((InMainCity() ? typeof(GameStates.InMainCityState) : typeof(DungeonModule.DungeonState)).Name);
             }
             if (warpHandle != null)
