@@ -84,7 +84,8 @@ public class CharacterTests : GameTest
     [Fact]
     public void J09_BagCellsDragAndTips()
     {
-        Start(MasterInfo((CONSTANT.LIFEATT_LEVEL, 5)), Pack(1, 10, (201, 0, 5), (102, 1, 0), (301, 2, 1)),
+        Start(MasterInfo((CONSTANT.LIFEATT_LEVEL, 5)), Pack(1, 10, (201, 0, 5), (102, 1, 0), (301, 2, 1), (101, 4, 1))
+            .Replace("'m_bPos': 4, 'm_bNum': 1", "'m_bPos': 4, 'm_bNum': 1, 'm_stMosaicItems': [ { 'm_dwObjID': 9, 'm_dwBaseID': 201 } ]"),
             "'CMD_PACKOBJ_MOVECS': [ " + Pack(1, 10, (201, 3, 5), (102, 1, 0), (301, 2, 1)) + " ]");
 
         Host.Execute("open ItemBagUI");
@@ -99,6 +100,10 @@ public class CharacterTests : GameTest
         Assert.StartsWith("[" + NGUITools.EncodeColor(GameDefines.QualityTextColor(3)) + "]Copper Pouch\n\n[CC6600]Holds copper.", UITextTip.Instance.Text.text);
         Host.Execute("click UI Root/UITextTip/Button");
         Assert.Equal(2, Request<CMD_PACKOBJ_USECS>().m_bPos);
+        Host.Execute("click " + Path(cells[4].gameObject));
+        Host.Execute("wait 30");
+        TipsDiamondItem gem = Assert.Single(UITextTip.Instance.InlayObjt.GetComponentsInChildren<TipsDiamondItem>());
+        Assert.Equal(("item_201", "Iron Ore"), (gem.Icon.spriteName, gem.Desc.text));
 
         Host.Execute("drag " + Path(cells[0].gameObject) + " " + Path(cells[3].gameObject));
         CMD_PACKOBJ_MOVECS move = Request<CMD_PACKOBJ_MOVECS>();
