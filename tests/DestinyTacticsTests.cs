@@ -212,9 +212,7 @@ public class DestinyTacticsTests : GameTest
 
         Host.Execute("drag " + Path(bag[0].gameObject) + " UI Root/Default/TattooBag/UpdateCell");
         Assert.Equal(("item_6001", "150"), (view.UpdateCell.IconSprite.spriteName, view.NeedLabel.text));
-        Host.Execute("click " + Path(bag[0].gameObject));
-        Host.Execute("wait 10");
-        Host.Execute("click UI Root/UITextTip/Button");
+        Host.Execute("drag " + Path(bag[0].gameObject) + " " + Path(view.WearTable.cells[0].gameObject));
         Until(() => view.WearTable.cells[0].IconSprite.enabled);
         CMD_TATTOO_WEARCS wear = Request<CMD_TATTOO_WEARCS>();
         Assert.Equal((1, 0, 0, 7u), (wear.m_bOn, wear.m_bBagPos, wear.m_bWearPos, wear.m_dwRoleID));
