@@ -270,7 +270,7 @@ public class ActivityTests : GameTest
         Assert.Equal(12u, Request<CMD_ACTIVITY_START_DUNGEONCS>().m_RoomID);
         CMD_ENTER_ACTIVITYCS enter = Request<CMD_ENTER_ACTIVITYCS>();
         Assert.Equal(new uint[] { 3, 12 }, new uint[] { enter.m_ActivityID, enter.m_RoomID });
-        Until(() => !MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened);
+        Until(() => Player.Find(ui) == null);
     }
 
     [Fact]
@@ -280,17 +280,26 @@ public class ActivityTests : GameTest
         EnterFirstActivity("Trial");
         string ui = "UI Root/Default/MultiplayerUIScene/", rooms = ui + "itemRoot/tGrid/";
         Until(() => Player.Find(ui + "choiseRoot/uiGrid/0") != null);
+        Player.Execute("click " + ui + "choiseRoot/BtnClose");
+        Assert.Null(Player.Find(ui));
+
+        EnterFirstActivity("Trial");
+        Until(() => Player.Find(ui + "choiseRoot/uiGrid/0") != null);
+        Assert.Equal(2, _server.Requests.OfType<CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS>().Count());
         Player.Execute("click " + ui + "choiseRoot/uiGrid/0");
         Until(() => Player.Find(rooms + "11") != null);
         Player.Execute("click " + rooms + "11/1");
         Until(() => Text(rooms + "11/1/Info/Name") == "Arthur");
 
         Player.Execute("click " + ui + "itemRoot/MiniBtn");
-        Assert.False(MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened);
+        Assert.Null(Player.Find(ui));
         Assert.True(MainUI.Instance.revert.activeSelf && MainUI.Instance.revert.GetComponent<RevertFlash>()._flash);
         Player.Execute("open MultiplayerUIScene");
+        Player.Execute("wait 1");
+        Assert.Equal(new[] { "Bob", "Arthur" }, new[] { Text(rooms + "11/0/Info/Name"), Text(rooms + "11/1/Info/Name") });
+        Assert.False(Player.Find(ui + "choiseRoot").activeSelf);
         Player.Execute("click " + ui + "itemRoot/BtnClose");
         Assert.Equal(11u, Request<CMD_ACTIVITY_LEAVE_ROOMCS>().m_RoomID);
-        Assert.False(MainUI.Instance.GetUIBlock("MultiplayerUIScene").Opened || MainUI.Instance.revert.activeSelf);
+        Assert.False(Player.Find(ui) != null || MainUI.Instance.revert.activeSelf);
     }
 }

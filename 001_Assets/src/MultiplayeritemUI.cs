@@ -53,11 +53,11 @@ using Assets.GameLogic.GameModules.CharacterModule;
     private static bool bCheck_LoadEvent = true;
 
     /// <summary>
-    /// The static flag makes only the first Start after a close or minimize subscribe the server
+    /// The static flag makes only the first Awake after a close or minimize subscribe the server
     /// events, so the handlers are never added twice. CloseUI and MinimizeUI unsubscribe and then
-    /// set it back to true, which lets the next Start subscribe again.
+    /// set it back to true, which lets the next Awake subscribe again.
     /// </summary>
-    void Start()
+    void Awake()
     {
         if (bCheck_LoadEvent)
         {
@@ -1060,7 +1060,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
             FightView.Instance.RefreshBattleInfo();
         }
         bcheck_AddRoom = true;//多人游戏关闭重新初始为真
-        // Resetting the static flag lets the next Start subscribe the events again.
+        // Resetting the static flag lets the next Awake subscribe the events again.
         bCheck_LoadEvent = true;
         MultiplayerDate.UIopen = false;
         bool_captain = false;

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A screen that MainUI opens and closes on its stack. Opening or closing sends OnUIToggle(UIBlock)
-/// to the components on its object; the first opening sends it once they have started.
+/// to the components on its object; the first opening sends it once they have started. A block that
+/// is DestroyOnClose is destroyed when it closes, so its next opening builds and starts it anew.
 /// </summary>
 public class UIBlock : MonoBehaviour
 {
@@ -10,6 +11,7 @@ public class UIBlock : MonoBehaviour
     public MainUI.UIAreas Area;
     public bool KeepInStack;
     public bool IsPopUpUI;
+    public bool DestroyOnClose;
 
     private bool _opened;
     private bool _started;
@@ -43,5 +45,9 @@ public class UIBlock : MonoBehaviour
         _opened = false;
         SendMessage("OnUIToggle", this, SendMessageOptions.DontRequireReceiver);
         gameObject.SetActive(false);
+        if (DestroyOnClose)
+        {
+            Destroy(gameObject);
+        }
     }
 }
