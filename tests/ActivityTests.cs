@@ -32,7 +32,6 @@ public class ActivityTests : GameTest
     [Fact]
     public void J14_ActivityList()
     {
-        _ = ActivityManager.Instance;
         Boot("{ 'CMD_SYNC_ACTIVITY_REST_TIMECS': [ " + ActivityList + @", { 'class': 'CMD_SYNC_ACTIVITY_REST_TIMESC', 'fields': {
                       'm_astActIdList': [ { 'm_ActID': 1, 'm_dwRestTime': 4000 } ] } } ],
                   'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1, 'm_Result': 0 } } ] }");
@@ -40,6 +39,7 @@ public class ActivityTests : GameTest
         Transform list = Player.Find("UI Root/Default/Activity/ActList").transform;
         Until(() => list.childCount == 2 && ActivityView.AvtivityTimeInfo.Count == 1);
         Player.Execute("wait 2");
+        Assert.Single(_server.Requests.OfType<CMD_QUERY_ACTIVITYCS>());
 
         ActItem boss = list.GetChild(0).GetComponent<ActItem>();
         ActItem tower = list.GetChild(1).GetComponent<ActItem>();
@@ -149,7 +149,6 @@ public class ActivityTests : GameTest
     [Fact]
     public void J20_GuildBattle()
     {
-        _ = ActivityManager.Instance;
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GANG_ID, 5), (CONSTANT.LIFEATT_GUID, 7)) + @",
                       { 'class': 'CMD_GANG_INFOSC', 'fields': { 'm_stGang': { 'm_dwGangId': 5, 'm_szGangName': 'Lions', 'm_dwLvl': 1 }, 'm_stRoles': [ { 'm_dwRoleId': 7 } ] } },
                       { 'class': 'CMD_GANG_LISTSC', 'fields': { 'm_stGangs': [ { 'm_dwGangId': 9, 'm_szGangName': 'Tigers' } ] } },

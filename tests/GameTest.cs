@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Assets.Core;
+using Assets.GameLogic.GameModules.ActivityModule;
 using Assets.GameLogic.GameModules.GameOnlineModule;
 using CProto;
 using GameServerStandIn;
@@ -20,6 +22,9 @@ public abstract class GameTest : IDisposable
     {
         EngineLoop.Reset();
         StateManager.Instance.PopAllState();
+        FieldInfo activities = typeof(Module<ActivityManager>).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+        ((ActivityManager)activities.GetValue(null))?.Dispose();
+        activities.SetValue(null, null);
         _server = new StandInServer(0, replies, null);
         _server.Start();
         Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Port = _server.Port;

@@ -135,13 +135,12 @@ public class SettingsTests : GameTest
         Boot(@"{ 'onConnect': [ { 'class': 'CMD_RELATION_INVITATION_ACKSC', 'fields': { 'm_dwGUID': 9, 'm_wInvID': 3 } } ],
                   'CMD_QUERY_ACTIVITY_REWARD_RECOVERYCS': [ { 'class': 'CMD_ACTIVITY_BOSSHITCOUNTSC', 'fields': { 'm_BossHitCount': 7 } } ] }");
         SystemMessageView view = SystemMessageView.Instance;
-        Until(() => view.SystemLabel.text == Localization.GetString("client_message_14"));
-        Assert.True(view.SystemMsg.activeSelf);
-
-        Player.Execute("open Activity");
         Until(() => Module<ChatManager>.Instance.SystemMessages.Count == 2);
-        Assert.Equal(Localization.GetString("client_message_14"), view.SystemLabel.text);
-        Until(() => view.SystemLabel.text == string.Format(Localization.GetString("activity_gangbossleftcount"), 3));
+        string[] messages = Module<ChatManager>.Instance.SystemMessages.Select(m => m.content).ToArray();
+        Assert.Equal(new[] { "activity_gangbossleftcount 3", Localization.GetString("client_message_14") }, messages.OrderBy(m => m));
+        Assert.True(view.SystemMsg.activeSelf);
+        Assert.Equal(messages[0], view.SystemLabel.text);
+        Until(() => view.SystemLabel.text == messages[1]);
     }
 
     [Fact]

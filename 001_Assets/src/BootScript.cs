@@ -41,7 +41,6 @@ public class BootScript : MonoBehaviour
         TalkingDataFacade.Inst.Init(Module<GameOnlineManager>.Instance.AccountManager.CurrentAccount.AccountName);
         TalkingDataFacade.Inst.SetServer(Module<GameOnlineManager>.Instance.ServerManager.CurrentServer.Name);
         Module<GameOnlineManager>.Instance.ConnectServer();
-        Module<Assets.GameLogic.GameModules.ActivityModule.ActivityManager>.Instance.QueryActInfo();
         Module<VIPManager>.Instance.InitialInfoData();
         Module<CharacterManager>.Instance.PlayerInfoChangeEvent -= Module<VIPManager>.Instance.RefreshVipLevel;
         Module<CharacterManager>.Instance.PlayerInfoChangeEvent += Module<VIPManager>.Instance.RefreshVipLevel;
