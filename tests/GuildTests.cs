@@ -49,19 +49,22 @@ public partial class GuildTests : GameTest
     {
         Start(5, GangList + ", " + GangInfo + ", 'CMD_ENLIVEN_QUEST_QUERYCS': [ { 'class': 'CMD_ENLIVEN_QUEST_QUERYSC', 'fields': { "
             + "'m_stQuest': [ { 'm_uiID': 4, 'm_uiCompNums': 1 } ] } } ], 'CMD_QUERY_PVP_MAP_INFOCS': [ { 'class': 'CMD_QUERY_PVP_MAP_INFOSC', 'fields': { "
-            + "'m_stGangMaps': { 'm_stMaps': [ { 'm_dwMapID': 2, 'm_dwOwnerGangID': 5, 'm_dwChallengeGangID': 9, 'm_dwBid': 1800 }, "
-            + "{ 'm_dwMapID': 3, 'm_dwChallengeGangID': 5, 'm_dwBid': 2500 } ] }, 'm_abyBidResult': [ 1, 0 ] } } ] ",
+            + "'m_stGangMaps': { 'm_dwMapStat': 1, 'm_stMaps': [ { 'm_dwMapID': 30104, 'm_dwOwnerGangID': 5, 'm_dwChallengeGangID': 9, 'm_dwBid': 1800 }, "
+            + "{ 'm_dwMapID': 30110, 'm_dwChallengeGangID': 5, 'm_dwBid': 2500, 'm_bCanDrop': 1 } ] }, 'm_abyBidResult': [ 1, 0 ] } } ] ",
             ", " + Gangs + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }");
         Host.Execute("open ArmyGroupUI");
         Until(() => ArmyGroupManager.Instance.CurrentAGInfo != null);
         Host.Execute("open DailyGoalUI");
         Until(() => Host.Find(Path + "DailyGoalUI/Pages/GoalItem(Clone)") != null);
         Host.Execute("click " + Path + "DailyGoalUI/Pages/GoalItem(Clone)");
-        Until(() => WorldMapView.Instance != null && WorldMapView.Instance.IsPVP && WorldMapView.Instance.PVPQueryBtn.activeSelf);
+        Until(() => WorldMapView.Instance != null && WorldMapView.Instance.IsPVP && WorldmapModule.Instance.CurrentPVPState == 1);
         Assert.Equal(5u, Request<CMD_QUERY_PVP_MAP_INFOCS>().m_dwGangID);
         WorldMapTile tile = Host.Find(Path + "WorldMap/MapTiles1").GetComponent<WorldMapTile>();
-        Until(() => tile.renderer.material.color == UnityEngine.Color.gray);
-        Assert.False(tile.Bar.gameObject.activeSelf);
+        Host.Execute("wait 1");
+        Assert.True(tile.Bar.gameObject.activeSelf && Host.Find(Path + "WorldMap/MapTiles2").GetComponent<WorldMapTile>().Bar.gameObject.activeSelf);
+        Host.Execute("click " + Path + "WorldMap/MapTiles1");
+        CMD_WORLDMAP_WARPCS warp = Request<CMD_WORLDMAP_WARPCS>();
+        Assert.Equal((30104u, 100), (warp.m_dwMapID, (int)warp.m_dwActivityID));
 
         Host.Execute("open BiddingUI");
         BiddingView view = MainUI.Instance.GetUIBlock("BiddingUI").GetComponent<BiddingView>();

@@ -287,6 +287,10 @@ namespace Assets.GameLogic.GameModules.Worldmap
             CMD_QUERY_PVP_MAP_INFOSC info = new CMD_QUERY_PVP_MAP_INFOSC();
             info.Decode(ref data, 0, msgLen);
             ShowPvpMapInfos.Clear();
+            OwnMaps.Clear();
+            NearMaps.Clear();
+            CurrentPVPState = info.m_stGangMaps.m_dwMapStat;
+            uint gangId = CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GANG_ID);
             for (int i = 0; i < info.m_stGangMaps.m_stMaps.Length; i++)
             {
                 PVPMapInfo map = new PVPMapInfo();
@@ -294,6 +298,14 @@ namespace Assets.GameLogic.GameModules.Worldmap
                 map.BaseData = _pvpMapData.GetData((short)map.MapData.m_dwMapID) as PVPMapData;
                 map.BidResult = i < info.m_abyBidResult.Length ? info.m_abyBidResult[i] : (byte)0;
                 ShowPvpMapInfos.Add(map);
+                if (map.MapData.m_dwOwnerGangID != 0 && map.MapData.m_dwOwnerGangID == gangId)
+                {
+                    OwnMaps.Add(map);
+                }
+                if (map.MapData.m_bCanDrop != 0)
+                {
+                    NearMaps.Add(map);
+                }
             }
             if (refreshPVPMapInfoEvent != null)
             {
