@@ -134,7 +134,8 @@ public partial class QuestTests : GameTest
     public void J45_Tutorial()
     {
         Start(6, QuestList((101, 0, 301, 3)) + ", { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 102 } }, " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 6), (CONSTANT.LIFEATT_IS_TEMP_ROLE, 1))
-            + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }, { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 4 } }");
+            + ", { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 1 } }, { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 4 } }",
+            "'CMD_QUERY_GAME_SETTINGCS': [ { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': 9 } } ]");
         string stage = "UI Root/Default/StageUI/";
         Until(() => Host.Find(stage + "Dialogue") != null && Text(stage + "Dialogue") == "Who goes there?");
         Host.Execute("click " + stage + "Button");
@@ -155,5 +156,12 @@ public partial class QuestTests : GameTest
         Assert.Equal("teach_click", Text("UI Root/MainButtons/Setting/HorizonPrompt"));
         Host.Execute("open GiftCode");
         Assert.Null(Host.Find("UI Root/MainButtons/Setting/HorizonPrompt"));
+
+        Host.Execute("open Setting");
+        Until(() => TeachingManager.Instance.Prompt == PromptType._activity);
+        Assert.Equal("icn_activity", Host.Find("UI Root/Default/BlackUI/Sprite").GetComponent<UISprite>().spriteName);
+        Host.Execute("click UI Root/Default/BlackUI/Button");
+        Host.Execute("open GiftCode");
+        Assert.Equal("teach_activity", Text("UI Root/MainButtons/Activity/HorizonPrompt"));
     }
 }
