@@ -86,28 +86,57 @@ public class ActivityTests : GameTest
         Assert.False(Player.Find(path + "FreeBtn").GetComponent<UIDisableButton>().Enabled);
     }
 
+    private static readonly string InMainCity = "{ 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001 } }";
+
+    private static string Enter(int activity, int map)
+    {
+        return "{ 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': " + activity + " } }, { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': " + map + " } }";
+    }
+
+    private static UIBlock Block(string name)
+    {
+        return MainUI.Instance.GetUIBlock(name);
+    }
+
     [Fact]
     public void J19_BossHUDs()
     {
-        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GUID, 7)) + " ], " + Activities + @",
-                  'CMD_WORLDMAP_WARPCS': [ { 'class': 'CMD_ENTER_ACTIVITYSC', 'fields': { 'm_ActivityID': 1 } },
-                      { 'class': 'CMD_DUNGEON_WORLDBOSS_INFOSC', 'fields': { 'm_wMyRank': 1, 'm_dwMyDamage': 123456, 'm_wMyRatio': 6250, 'm_players': [
-                          { 'm_szName': 'Arthur', 'm_dwDamage': 123456, 'm_wRatio': 6250 }, { 'm_szName': 'Bob', 'm_dwDamage': 74000, 'm_wRatio': 3750 } ] } },
-                      { 'class': 'CMD_DUNGEON_LORDBOSS_INFOSC', 'fields': { 'm_dwCountdown': 90 } },
-                      { 'class': 'CMD_DUNGEON_REFRESHSC', 'fields': { 'm_bType': 50, 'm_dwOwner': 7 } } ] }");
-        Player.Execute("open PVPWorldBossUI");
-        Player.Execute("open PVPLordBossUI");
-        PVPWorldBossUIView world = MainUI.Instance.GetUIBlock("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
-        PVPLordBossUIView lord = MainUI.Instance.GetUIBlock("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
-        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "World Boss" && Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetRoleDBID() == 7 && !lord.SeekHelpBtn.activeSelf);
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GUID, 7)) + ", " + InMainCity + " ], " + Activities + @",
+                  'CMD_WORLDMAP_WARPCS': [ [ " + Enter(1, 20020) + " ], [ { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 20001 } } ] ] }");
+        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "World Boss" && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.MainCity != null);
         Player.Execute("open Activity");
-        Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3 && lord.TimeLabel.text != "");
+        Until(() => Block("PVPWorldBossUI") != null && Block("PVPWorldBossUI").Opened);
+        Assert.Null(Block("PVPLordBossUI"));
+        Player.Execute("wait 1");
+        _server.Push(@"[ { 'class': 'CMD_DUNGEON_WORLDBOSS_INFOSC', 'fields': { 'm_wMyRank': 1, 'm_dwMyDamage': 123456, 'm_wMyRatio': 6250, 'm_players': [
+                          { 'm_szName': 'Arthur', 'm_dwDamage': 123456, 'm_wRatio': 6250 }, { 'm_szName': 'Bob', 'm_dwDamage': 74000, 'm_wRatio': 3750 } ] } } ]");
+        PVPWorldBossUIView world = Block("PVPWorldBossUI").GetComponent<PVPWorldBossUIView>();
+        Until(() => world.List.GetComponentsInChildren<UILabel>(true).Length == 3);
 
         Assert.Equal(new[] { "1 Arthur 123456 62.5%", "2 Bob 74000 37.5%" }, world.List.GetComponentsInChildren<UILabel>(true).Skip(1).Select(l => l.text));
-        Assert.Equal(new[] { "Arthur", "1", "12pvpwb_tenthousand", "62.5%" }, new[] { world.SelfNameLabel.text, world.SelfRankLabel.text, world.SelfDamageLabel.text, world.SelfRatioLabel.text });
+        Assert.Equal(new[] { "Arthur", "1", "12pvpwb_tenthousand", "62.5%", "act_boss" }, new[] { world.SelfNameLabel.text, world.SelfRankLabel.text, world.SelfDamageLabel.text, world.SelfRatioLabel.text, world.Icon.spriteName });
+        Player.Execute("click UI Root/MainButtons/BibleUI");
+        Assert.Equal(20001u, Request<CMD_WORLDMAP_WARPCS>(r => r.m_dwMapID == 20001).m_dwMapID);
+        Until(() => !Block("PVPWorldBossUI").Opened);
+    }
+
+    [Fact]
+    public void J19_LordBossHUD()
+    {
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_GUID, 7)) + ", " + InMainCity + @" ],
+                  'CMD_QUERY_ACTIVITYCS': [ { 'class': 'CMD_QUERY_ACTIVITYSC', 'fields': { 'm_activityInfo': [ { 'm_BaseID': 99, 'm_cOpen': 1, 'm_cStart': 1 } ] } } ],
+                  'CMD_WORLDMAP_WARPCS': [ " + Enter(99, 20021) + " ] }");
+        Until(() => Text("UI Root/MainButtons/Activity/_lable") == "Lord Boss" && Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetRoleDBID() == 7);
+        Player.Execute("open Activity");
+        Until(() => Block("PVPLordBossUI") != null && Block("PVPLordBossUI").Opened);
+        Assert.Null(Block("PVPWorldBossUI"));
+        PVPLordBossUIView lord = Block("PVPLordBossUI").GetComponent<PVPLordBossUIView>();
+        Until(() => !lord.SeekHelpBtn.activeSelf);
+        _server.Push("[ { 'class': 'CMD_DUNGEON_LORDBOSS_INFOSC', 'fields': { 'm_dwCountdown': 90 } }, { 'class': 'CMD_DUNGEON_REFRESHSC', 'fields': { 'm_bType': 50, 'm_dwOwner': 7 } } ]");
+        Until(() => lord.TimeLabel.text != "" && lord.SeekHelpBtn.activeSelf);
+
         Assert.StartsWith("00:01:", lord.TimeLabel.text);
-        Assert.True(world.gameObject.activeInHierarchy && lord.gameObject.activeInHierarchy);
-        Until(() => lord.SeekHelpBtn.activeSelf);
+        Assert.Equal("act_lordboss", lord.Icon.spriteName);
         Player.Execute("click UI Root/Default/PVPLordBossUI/SeekHelpBtn");
         Assert.Equal(0, Request<CMD_RELATION_INVITATIONCS>().m_bType);
     }

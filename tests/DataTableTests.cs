@@ -46,12 +46,12 @@ public class DataTableTests
         var dungeons = new DataManager<DungeonData>();
         dungeons.Load("Data/DungeonData");
         dungeons.Load("Data/DungeonData");
-        Assert.Equal(3, dungeons.Data.Count);
+        Assert.Equal(5, dungeons.Data.Count);
         Assert.Null(dungeons.GetData(99));
 
         List<object> keys = null;
         dungeons.GetKeyList(ref keys);
-        Assert.Equal(new object[] { (short)1, (short)2, (short)3 }, keys);
+        Assert.Equal(new object[] { (short)1, (short)2, (short)3, (short)4, (short)5 }, keys);
 
         var none = new DataManager<DungeonData>();
         none.Load("Data/NoSuchTable");

@@ -61,7 +61,7 @@ public class WorldMapTests : GameTest
         Until(() => result == 3);
         module.warpHandle -= handler;
         Assert.True(module.InMainCity());
-        Assert.Equal(new[] { (true, false), (true, true), (false, false) }, module.SceneMaps.OrderBy(m => m.Id).Select(m => (m.Open, m.Sweepable)));
+        Assert.Equal(new[] { (true, false), (true, true), (false, false), (false, false), (false, false) }, module.SceneMaps.OrderBy(m => m.Id).Select(m => (m.Open, m.Sweepable)));
 
         module.AutoBattle(20004, 0, 6);
         Until(() => module.IsAutoBattle);

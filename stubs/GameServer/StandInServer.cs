@@ -2,7 +2,9 @@
 // CProto.ProtocolHead, prints each request (message class and fields) and sends back the
 // messages that the replies JSON lists for that request's class, encoded with the game's own
 // CProto classes. Replies JSON: { "onConnect": [msg...], "CMD_XCS": [msg...], "<cmd number>": [msg...] }
-// where msg is { "class": "CMD_XSC", "cmd": optional number, "fields": { field: value } }.
+// where msg is { "class": "CMD_XSC", "cmd": optional number, "fields": { field: value } }. A request's
+// value may instead list such lists: the N-th request of that class gets the N-th list, the last
+// one after that. Push sends messages to the connected clients at once, as a server's own news.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -24,6 +26,7 @@ namespace GameServerStandIn
         private readonly JObject _replies;
         private readonly TextWriter _log;
         private readonly List<TcpClient> _clients = new List<TcpClient>();
+        private readonly Dictionary<string, int> _answered = new Dictionary<string, int>();
         private static readonly JsonSerializerSettings _json = new JsonSerializerSettings { Converters = { new TextBytesConverter() } };
 
         public ConcurrentQueue<ProtocolHead> Requests { get; } = new ConcurrentQueue<ProtocolHead>();
@@ -118,18 +121,43 @@ namespace GameServerStandIn
             }
         }
 
+        public void Push(string messagesJson)
+        {
+            lock (_clients)
+            {
+                foreach (TcpClient client in _clients)
+                    Send(client.GetStream(), JArray.Parse(messagesJson));
+            }
+        }
+
         private void Answer(NetworkStream stream, string key)
         {
             JArray messages = _replies[key] as JArray;
             if (messages == null)
                 return;
+            if (messages.Count > 0 && messages[0] is JArray)
+            {
+                int answered;
+                lock (_answered)
+                {
+                    _answered.TryGetValue(key, out answered);
+                    _answered[key] = answered + 1;
+                }
+                messages = (JArray)messages[Math.Min(answered, messages.Count - 1)];
+            }
+            Send(stream, messages);
+        }
+
+        private void Send(NetworkStream stream, JArray messages)
+        {
             foreach (JObject entry in messages)
             {
                 ProtocolHead msg = Build(entry);
                 byte[] buffer = new byte[ushort.MaxValue];
                 int size = buffer.Length;
                 msg.Encode(ref buffer, ref size, 0);
-                stream.Write(buffer, 0, size);
+                lock (stream)
+                    stream.Write(buffer, 0, size);
                 _log.WriteLine("reply " + msg.GetType().Name + " " + JsonConvert.SerializeObject(msg, _json));
             }
         }

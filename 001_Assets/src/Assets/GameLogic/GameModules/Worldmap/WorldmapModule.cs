@@ -19,7 +19,8 @@ namespace Assets.GameLogic.GameModules.Worldmap
     }
 
     /// <summary>
-    /// The world map state: the main city, and warpHandle raised with each warp's result and map.
+    /// The world map state: the main city, and warpHandle raised with each warp's result and map. A
+    /// warp into a world or lord boss map opens that boss's HUD; any other warp closes it.
     /// </summary>
     public class WorldmapModule
     {
@@ -236,6 +237,10 @@ namespace Assets.GameLogic.GameModules.Worldmap
                 DungeonModule.DungeonModule.Instance.State = new DungeonModule.DungeonState { Current = CharacterModule.CharacterManager.Instance.Master };
                 Assets.Core.StateManager.Instance.PopAllState();
                 Assets.Core.StateManager.Instance.PushState((InMainCity() ? typeof(GameStates.InMainCityState) : typeof(DungeonModule.DungeonState)).Name);
+                DungeonData dungeon = _dungeonData.GetData(GetDungeonIdByMapId((short)info.m_dwMapID)) as DungeonData;
+                int kind = dungeon != null ? dungeon.dungeonType : (int)CONSTANT.PLAY_MAINCITY;
+                MainUI.Instance.ShowUIBlock("PVPWorldBossUI", kind == (int)CONSTANT.PLAY_DUNGEON_PVP_WORLDBOSS);
+                MainUI.Instance.ShowUIBlock("PVPLordBossUI", kind == (int)CONSTANT.PLAY_DUNGEON_PVP_LORDBOSS);
             }
             if (warpHandle != null)
             {
