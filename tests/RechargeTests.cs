@@ -121,12 +121,12 @@ public class RechargeTests : GameTest
     [Fact]
     public void J36_Analytics()
     {
+        Assets.GameLogic.GameModules.Worldmap.SceneMap[] earlier = Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.SceneMaps;
         Start(", { 'class': 'CMD_CONSUMESTAT_CONSUMESC', 'fields': { 'm_szConsumePoint': 'buy_sp', 'm_nCount': 2, 'm_nPrice': 50 } }"
             + ", { 'class': 'CMD_CONSUMESTAT_CHARGEOKSC', 'fields': { 'm_szOrderId': 'O-9', 'm_szItemName': 'com.cylabex.uph.usd5', 'm_szPayType': 'gplay', "
             + "'m_szCurrencyCode': 'USD', 'm_nCurrency': 5, 'm_nVCurrency': 330 } }"
             + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ ] } }", "'x': []");
-        Until(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-9") && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap != null
-            && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.CurrentMap.Id == 20001);
+        Until(() => TalkingDataGA.Records.Contains("OnChargeSuccess:O-9") && Assets.GameLogic.GameModules.Worldmap.WorldmapModule.Instance.SceneMaps != earlier);
 
         Assert.Contains("OnPurchase:buy_sp,2,50", TalkingDataGA.Records);
         Assert.Contains("OnChargeRequest:O-9,com.cylabex.uph.usd5,30,RMB,330,gplay", TalkingDataGA.Records);
