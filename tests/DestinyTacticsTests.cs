@@ -60,10 +60,10 @@ public class DestinyTacticsTests : GameTest
 
         Host.Execute("open FormationUI");
         BuddyTeamView view = MainUI.Instance.GetUIBlock("FormationUI").GetComponent<BuddyTeamView>();
-        Until(() => view.TeamTable.GetComponentsInChildren<TeamBuddyCell>().Length == 2);
+        Until(() => view.TeamTable.GetCell(1) != null && view.TeamTable.GetCell(1).IconSprite.enabled);
         TeamBuddyCell[] cells = view.TeamTable.GetComponentsInChildren<TeamBuddyCell>();
-        Assert.Equal(new[] { "role_12", "role_13" }, cells.Select(c => c.IconSprite.spriteName));
-        Assert.Equal(new uint[] { 21, 22 }, cells.Select(c => c.RoleID));
+        Assert.Equal(new[] { "role_12", "role_13" }, cells.Take(2).Select(c => c.IconSprite.spriteName));
+        Assert.Equal(new uint[] { 21, 22, 0, 0 }, cells.Select(c => c.RoleID));
         Host.Execute("click " + Path(cells[1].gameObject));
         Host.Execute("wait 10");
         Assert.Equal("Merlin\nLv.0", UITextTip.Instance.Text.text);

@@ -29,6 +29,17 @@ public class FormationView : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// While the screen is open, dragging a team member shows its model instead of its icon.
+    /// </summary>
+    public void OnUIToggle(UIBlock ui)
+    {
+        if (ui.Opened)
+        {
+            GetComponent<BuddyTeamView>().DragIcon(false);
+        }
+    }
+
     public static bool IsValid()
     {
         return Instance != null;

@@ -91,6 +91,14 @@ public class UICursor : MonoBehaviour
         mInstance = this;
     }
 
+    void Update()
+    {
+        if (Input.touchCount > 0)
+        {
+            transform.position = NGUITools.FindCameraForLayer(gameObject.layer).ScreenToWorldPoint(Input.GetTouch(0).position);
+        }
+    }
+
     public static UIAtlas atlas { get; private set; }
     public static string spriteName { get; private set; }
 

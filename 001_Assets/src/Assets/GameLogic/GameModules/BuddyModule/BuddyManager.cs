@@ -77,6 +77,7 @@ namespace Assets.GameLogic.GameModules.BuddyModule
             {
                 UnityEngine.GameObject go = new UnityEngine.GameObject("Buddy" + role.m_dwRoleID);
                 UnityEngine.Object.DontDestroyOnLoad(go);
+                new UnityEngine.GameObject("Appearance").transform.parent = go.transform;
                 Player buddy = go.AddComponent<Player>();
                 buddy.SetRoleInfo(role, CharacterManager.Instance.GetPlayerData((short)role.m_dwBaseID));
                 _buddys.Add(buddy);
