@@ -164,4 +164,104 @@ public partial class QuestTests : GameTest
         Host.Execute("open GiftCode");
         Assert.Equal("teach_activity", Text("UI Root/MainButtons/Activity/HorizonPrompt"));
     }
+
+    private void Prompt(int drama, PromptType prompt)
+    {
+        _server.Push("[ { 'class': 'CMD_DRAMA_PLAYSC', 'fields': { 'm_wDramaID': " + drama + " } } ]");
+        Until(() => MainUI.Instance.GetUIBlock("BlackUI") != null && MainUI.Instance.GetUIBlock("BlackUI").Opened);
+        if (TeachingManager.Instance.Prompt != prompt)
+        {
+            Host.Execute("click UI Root/Default/BlackUI/Button");
+        }
+        Assert.Equal(prompt, TeachingManager.Instance.Prompt);
+        Host.Execute("click UI Root/Default/BlackUI/Button");
+    }
+
+    private static string Pack(int conType, int capacity, int baseId = 0)
+    {
+        return "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': " + conType + ", 'm_dwObjectID': " + (conType % 2 == 0 ? 7 : 0) + ", 'm_bCapacity': " + capacity
+            + ", 'm_astPackObj': [ " + (baseId == 0 ? "" : "{ 'm_dwBaseID': " + baseId + ", 'm_bPos': " + (conType == 1 ? 2 : 0) + ", 'm_bNum': 1 }") + " ] } }";
+    }
+
+    [Fact]
+    public void J45_TutorialStepsInsideScreens()
+    {
+        string tactics = "{ 'm_wTacticsID': 1, 'm_wLevel': 3, 'm_dwFeats': 200, 'm_wUpdateLevel': 20 }";
+        Start(30, QuestList((101, 0, 301, 3)) + ", " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 30), (CONSTANT.LIFEATT_COPPER, 100000)) + ", " + Pack(1, 10, 301)
+            + ", " + Pack(2, 6, 101) + ", " + Pack(3, 4, 6001) + ", " + Pack(4, 1)
+            + ", { 'class': 'CMD_BARRACK_TEAM_INFOSC', 'fields': { 'm_astRole': [ { 'm_dwRoleID': 21, 'm_dwBaseID': 2, 'm_szName': 'Robin', 'm_adwAttr': [] } ] } }"
+            + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }",
+            "'CMD_EQUIP_FORGECS': [ { 'class': 'CMD_EQUIP_FORGESC', 'fields': { 'm_bResult': 1, 'm_dwObjectID': 7, 'm_bConType': 2, 'm_bConPos': 0 } } ],"
+            + " 'CMD_TATTOO_WEARCS': [ " + Pack(3, 4) + ", " + Pack(4, 1, 6001) + " ],"
+            + " 'CMD_TACTICS_INFOCS': [ { 'class': 'CMD_TACTICS_INFOSC', 'fields': { 'm_dwFeats': 5000, 'm_astTactics': [ " + tactics + " ] } } ]");
+        string ui = "UI Root/Default/";
+
+        Prompt(3, PromptType._bag);
+        Host.Execute("open ItemBagUI");
+        string pouch = Path(ItemBagView.Instance.BagTable.GetCell(2).gameObject);
+        Host.Execute("click " + pouch);
+        Host.Execute("click " + pouch);
+        Assert.Equal(2, Request<CMD_PACKOBJ_USECS>().m_bPos);
+        Assert.Equal("teach_close", Text(ui + "ItemBagUI/btn_Close/HorizonPrompt"));
+        Host.Execute("click " + ui + "ItemBagUI/btn_Close");
+        Assert.False(MainUI.Instance.GetUIBlock("ItemBagUI").Opened);
+
+        Prompt(10, PromptType._tactics);
+        Host.Execute("open Tactics");
+        Until(() => TacticsView.Instance.StarManager.CurrentStarMap.Nodes[1].transform.Find("HorizonPrompt") != null);
+        Assert.Equal("teach_tactics_node", Text(Path(TacticsView.Instance.StarManager.CurrentStarMap.Nodes[1].gameObject) + "/HorizonPrompt"));
+        Host.Execute("click " + Path(TacticsView.Instance.StarManager.CurrentStarNode.gameObject));
+        Request<CMD_TACTICS_UPGRADECS>();
+        Assert.Equal("teach_close", Text(ui + "Tactics/btn_Close/HorizonPrompt"));
+        Host.Execute("click " + ui + "Tactics/btn_Close");
+        Assert.False(MainUI.Instance.GetUIBlock("Tactics").Opened);
+
+        Prompt(12, PromptType._tattoo);
+        Host.Execute("open TattooBag");
+        Host.Execute("drag " + Path(TattooBagView.Instance.BagTable.GetCell(0).gameObject) + " " + Path(TattooBagView.Instance.WearTable.cells[0].gameObject));
+        Until(() => Host.Find(ui + "TattooBag/btn_Close/HorizonPrompt") != null);
+        Assert.Equal("teach_close", Text(ui + "TattooBag/btn_Close/HorizonPrompt"));
+        Host.Execute("click " + ui + "TattooBag/btn_Close");
+
+        Prompt(7, PromptType._forge);
+        Host.Execute("open EquipForge");
+        Host.Execute("wait 2");
+        Host.Execute("click " + ui + "EquipForge/ForgePanel/UseMoney");
+        for (int i = 1; i <= 5; i++)
+        {
+            Assert.Null(Host.Find(ui + "EquipForge/btn_Close/HorizonPrompt"));
+            Host.Execute("click " + ui + "EquipForge/ForgePanel/ForgeBtn");
+            Until(() => _server.Requests.OfType<CMD_EQUIP_FORGECS>().Count() == i);
+        }
+        Assert.Equal("teach_close", Text(ui + "EquipForge/btn_Close/HorizonPrompt"));
+        Host.Execute("click " + ui + "EquipForge/btn_Close");
+
+        Prompt(14, PromptType._elite);
+        Host.Execute("open WorldMap");
+        Assert.Equal("teach_elite_go", Text(ui + "WorldMap/blackhole/HorizonPrompt"));
+        Host.Execute("click " + ui + "WorldMap/MapTiles1");
+        Assert.Null(Host.Execute("click " + ui + "WorldMap/AutoDoAllUpBtn"));
+        Assert.False(Teaching.Instance._uiObject.activeSelf);
+        Host.Execute("click " + ui + "WorldMap/MsgBtnClose");
+
+        Prompt(8, PromptType._barrack);
+        Host.Execute("open Tavern");
+        Assert.Equal("teach_tavern_begin", Text(ui + "Tavern/Introduction/Button/HorizonPrompt"));
+        Host.Execute("open Tavern");
+
+        Prompt(4, PromptType._weixin);
+        Host.Execute("open Setting");
+        Assert.Equal("teach_click", Text(ui + "Setting/btn_wechat/HorizonPrompt"));
+        Host.Execute("click " + ui + "Setting/btn_wechat");
+        Assert.True(MainUI.Instance.GetUIBlock("WeChat").Opened);
+        Assert.Equal(PromptType._none, TeachingManager.Instance.Prompt);
+        Host.Execute("open Setting");
+
+        Prompt(11, PromptType._formation);
+        Host.Execute("open FormationUI");
+        BuddyTeamView team = MainUI.Instance.GetUIBlock("FormationUI").GetComponent<BuddyTeamView>();
+        Until(() => team.TeamTable.GetCell(0).IconSprite.enabled);
+        Host.Execute("drag " + Path(team.TeamTable.GetCell(0).gameObject) + " " + ui + "FormationUI/formationField/Cells0");
+        Assert.Equal("teach_drop", Text(ui + "FormationUI/formationField/Cells0/HorizonPrompt"));
+    }
 }

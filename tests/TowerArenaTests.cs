@@ -55,7 +55,7 @@ public class TowerArenaTests : GameTest
         Host.Execute("open Tavern");
         TavernView view = TavernView.Instance;
         Until(() => view.FreeInfo.text == "tavern_intro13_2 3 5");
-        Host.Execute("click UI Root/Default/Tavern/BtnFree");
+        Host.Execute("click UI Root/Default/Tavern/Introduction/Button");
         Host.Execute("wait 30");
         Host.Execute("click UI Root/Default/Tavern/Cards/Card2");
         CMD_TAVERN_OPEN_CARDCS open = Request<CMD_TAVERN_OPEN_CARDCS>();

@@ -80,7 +80,6 @@ namespace Assets.GameLogic.GameModules.TeachingModule
 
         public void UpdatePrompt()
         {
-            closeHorizonPrompt(null);
             Prompt = PromptType._none;
         }
     }
