@@ -118,4 +118,46 @@ public class WorldMapTests : GameTest
         Host.Execute("click UI Root/MainButtons/BibleUI");
         Assert.Equal(20001u, Request<CMD_WORLDMAP_WARPCS>(r => r.m_dwMapID != 20004).m_dwMapID);
     }
+
+    [Fact]
+    public void J59_WorldMapSweep()
+    {
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 12), (CONSTANT.OBJNPC, 40), (CONSTANT.LIFEATT_GOLD, 100)) + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, "
+            + "'m_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }, { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 20001 } } ], 'CMD_WORLDMAP_AUTOBATTLECS': [ [ ], [ ], "
+            + "[ { 'class': 'CMD_WORLDMAP_AUTOBATTLESC', 'fields': { 'm_byAction': 0, 'm_dwLeftSeconds': 120 } } ], [ ], [ ], [ { 'class': 'CMD_WORLDMAP_AUTOBATTLESC', 'fields': { 'm_byAction': 1 } } ], [ ] ] }");
+        Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
+        Host.Execute("open WorldMap");
+        Host.Execute("wait 1");
+        WorldMapView view = WorldMapView.Instance;
+        Host.Execute("click " + Path + "WorldMap/MapTiles1");
+        Host.Execute("click " + Path + "WorldMap/" + (view.AutoDoAllUpBtn.activeSelf ? "AutoDoAllUpBtn" : "AutoDoAllDownBtn"));
+        string panel = Path + "WorldMap/AutoDoAll/";
+        Assert.True(view.AutoDoAll.activeSelf);
+        Host.Execute("wait 1");
+        Host.Execute("click " + panel + "checkBoxControl/checkBox3");
+        Host.Execute("click " + panel + "StartBtn");
+        Assert.Equal("autobattle_hintstrength", UIMsgCenter.Instance.MessageBox.MessageLabel.text);
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.NoButton);
+        Host.Execute("click " + panel + "checkBoxControl/checkBox2");
+        Host.Execute("click " + panel + "StartBtn");
+        CMD_WORLDMAP_AUTOBATTLECS start = Request<CMD_WORLDMAP_AUTOBATTLECS>(r => r.m_byAction == 0);
+        Assert.Equal((20004u, (ushort)6), (start.m_dwMapID, start.m_wRepeat));
+        Until(() => view.AutoDoAll.GetComponent<AutoBattle>().timeLabel.text == "02:00");
+
+        Host.Execute("click " + panel + "AccelerateBtn");
+        Assert.Equal("autobattle_notifyusemoney 2", UIMsgCenter.Instance.MessageBox.MessageLabel.text);
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Request<CMD_WORLDMAP_AUTOBATTLECS>(r => r.m_byAction == 4);
+        Host.Execute("click " + panel + "GainBtn");
+        Request<CMD_WORLDMAP_AUTOBATTLECS>(r => r.m_byAction == 2);
+        Host.Execute("click " + panel + "FinishBtn");
+        Request<CMD_WORLDMAP_AUTOBATTLECS>(r => r.m_byAction == 1);
+        Until(() => !WorldmapModule.Instance.IsAutoBattle);
+        Host.Execute("click " + panel + "EndBtn");
+        Assert.Equal(20004u, Request<CMD_WORLDMAP_AUTOBATTLECS>(r => r.m_byAction == 5).m_dwMapID);
+        Assert.Single(_server.Requests.OfType<CMD_WORLDMAP_AUTOBATTLECS>(), r => r.m_byAction == 0);
+        Host.Execute("click " + panel + "CloseBtn");
+        Assert.False(view.AutoDoAll.activeSelf);
+        Assert.True(view.EnterBtn.gameObject.activeSelf);
+    }
 }
