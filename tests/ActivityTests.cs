@@ -212,6 +212,8 @@ public class ActivityTests : GameTest
         PVPBuff[] buffs = hud.BuffCtl.GetComponentsInChildren<PVPBuff>(true);
         Assert.Equal(new[] { "buff_food:1", "buff_defend:2" }, buffs.Select(b => b.Icon.spriteName + ":" + b.Level.text));
         Assert.True(UIMsgCenter.IsTextInBubble("dungeon_fightbuff_lessfood"));
+        Player.Execute("click UI Root/Default/PVPImperialAGBattleUI/BuffCtl");
+        Assert.Equal("[ffff00]Short of food:Attack -10%\n[ffff00]Fortified:Defence +20%\n", UITextTip.Instance.Text.text);
 
         PVPImperialRankUIView rank = MainUI.Instance.GetUIBlock("PVPImperialRankUI").GetComponent<PVPImperialRankUIView>();
         Assert.Equal(new[] { "1 Tigers 120", "2 Lions 80", "  " }, rank.Top5.Take(3).Select(r => r.Ranking.text + " " + r.Name.text + " " + r.Score.text));

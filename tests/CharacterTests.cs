@@ -56,6 +56,9 @@ public class CharacterTests : GameTest
         CharactorDetail detail = MainUI.Instance.GetUIBlock("CharactorDetail").GetComponent<CharactorDetail>();
         Assert.Equal("4321", detail.CombatCapacity.text);
         Assert.Equal("26%", detail.CriticalHitValueLevel.text);
+        Host.Execute("open ItemBagUI");
+        Host.Execute("click UI Root/Default/ItemBagUI/Panel/PracticeBtn");
+        Assert.True(MainUI.Instance.GetUIBlock("PracticeUI").Opened);
     }
 
     [Fact]

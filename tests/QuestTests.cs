@@ -252,6 +252,9 @@ public partial class QuestTests : GameTest
         Prompt(4, PromptType._weixin);
         Host.Execute("open Setting");
         Assert.Equal("teach_click", Text(ui + "Setting/btn_wechat/HorizonPrompt"));
+        Host.Execute("open Setting");
+        Host.Execute("open Setting");
+        Assert.Equal("teach_click", Text(ui + "Setting/btn_wechat/HorizonPrompt"));
         Host.Execute("click " + ui + "Setting/btn_wechat");
         Assert.True(MainUI.Instance.GetUIBlock("WeChat").Opened);
         Assert.Equal(PromptType._none, TeachingManager.Instance.Prompt);

@@ -86,6 +86,8 @@ public class RechargeTests : GameTest
         Assert.Equal(new[] { "com.game.usd5" }, IAP.Purchases);
         Assert.Equal("unpaid", IAP.LastResult);
         Assert.Equal("1234", RechargeView.Instance.goldLabel.text);
+        Host.Execute("click UI Root/Default/Recharge/BtnVIP");
+        Assert.True(MainUI.Instance.GetUIBlock("VIPShow").Opened);
     }
 
     [Fact]

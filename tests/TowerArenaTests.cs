@@ -167,10 +167,14 @@ public class TowerArenaTests : GameTest
         Host.Execute("open LotteryUI_Main");
         LotteryUI_Main menu = MainUI.Instance.GetUIBlock("LotteryUI_Main").GetComponent<LotteryUI_Main>();
         Assert.Equal(("500", "0"), (menu.CystalLabel.text, menu.HeroKeyLabel.text));
+        Host.Execute("click UI Root/Default/LotteryUI_Main/HeroKeyLabel");
+        Assert.StartsWith("[18AADB]lottery_key_hero\n\n[CC6600]lottery_key_hero_tip", UITextTip.Instance.Text.text);
 
         Host.Execute("click UI Root/Default/LotteryUI_Main/BtnPlace_Hero");
         LotteryUI_Content wheel = MainUI.Instance.GetUIBlock("LotteryUI_Content").GetComponent<LotteryUI_Content>();
         Until(() => wheel.picker.getElementCount() == 6);
+        Host.Execute("click UI Root/Default/LotteryUI_Content/CrystalLabel");
+        Assert.Equal("[18AADB]tips_crystal", UITextTip.Instance.Text.text);
         Host.Execute("click UI Root/Default/LotteryUI_Content/BtnOne");
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
         CMD_LOTTERY_HUNTCS hunt = Request<CMD_LOTTERY_HUNTCS>();

@@ -97,6 +97,10 @@ public class MainUI : MonoBehaviour
             {
                 stack.PushUI(ui);
             }
+            if (PopedUIEvent != null)
+            {
+                PopedUIEvent(false);
+            }
             ui.Open();
         }
         else
@@ -106,10 +110,10 @@ public class MainUI : MonoBehaviour
             {
                 stack.PopUI(ui);
             }
-        }
-        if (PopedUIEvent != null)
-        {
-            PopedUIEvent(!show);
+            if (PopedUIEvent != null)
+            {
+                PopedUIEvent(true);
+            }
         }
     }
 
