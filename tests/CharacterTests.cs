@@ -87,7 +87,7 @@ public class CharacterTests : GameTest
     [Fact]
     public void J09_BagCellsDragAndTips()
     {
-        Start(MasterInfo((CONSTANT.LIFEATT_LEVEL, 5)), Pack(1, 10, (201, 0, 5), (102, 1, 0), (301, 2, 1), (101, 4, 1))
+        Start(MasterInfo((CONSTANT.LIFEATT_LEVEL, 5), (CONSTANT.LIFEATT_GOLD, 60)), Pack(1, 10, (201, 0, 5), (102, 1, 0), (301, 2, 1), (101, 4, 1), (311, 5, 1))
             .Replace("'m_bPos': 4, 'm_bNum': 1", "'m_bPos': 4, 'm_bNum': 1, 'm_stMosaicItems': [ { 'm_dwObjID': 9, 'm_dwBaseID': 201 } ]"),
             "'CMD_PACKOBJ_MOVECS': [ " + Pack(1, 10, (201, 3, 5), (102, 1, 0), (301, 2, 1)) + " ]");
 
@@ -103,6 +103,12 @@ public class CharacterTests : GameTest
         Assert.StartsWith("[" + NGUITools.EncodeColor(GameDefines.QualityTextColor(3)) + "]Copper Pouch\n\n[CC6600]Holds copper.", UITextTip.Instance.Text.text);
         Host.Execute("click UI Root/UITextTip/Button");
         Assert.Equal(2, Request<CMD_PACKOBJ_USECS>().m_bPos);
+        Host.Execute("click " + Path(cells[5].gameObject));
+        Host.Execute("wait 30");
+        Host.Execute("click UI Root/UITextTip/Button");
+        Assert.Equal("notify_giftitemcost 50", UIMsgCenter.Instance.MessageBox.MessageLabel.text);
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Request<CMD_PACKOBJ_USECS>(r => r.m_bPos == 5);
         Host.Execute("click " + Path(cells[4].gameObject));
         Host.Execute("wait 30");
         TipsDiamondItem gem = Assert.Single(UITextTip.Instance.InlayObjt.GetComponentsInChildren<TipsDiamondItem>());

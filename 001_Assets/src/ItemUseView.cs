@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using Assets.GameLogic.GameModules.BuddyModule;
 using Assets.GameLogic.GameModules.CharacterModule;
+using Assets.GameLogic.GameModules.ItemBagModule;
+using Assets.GameLogic.GameModules.PackModule;
 using UnityEngine;
 
 /// <summary>
@@ -25,6 +27,28 @@ public class ItemUseView : MonoBehaviour
             Instance = null;
         }
     }
+
+    public void OnUIToggle(UIBlock ui)
+    {
+        if (ui.Opened)
+        {
+            roleList.RefreshView();
+        }
+    }
+
+    void OnUse()
+    {
+        ItemObj item = ItemBag.Instance.GetItemByID(defaultItemID);
+        if (item != null)
+        {
+            item.RealUse();
+        }
+    }
+
+    void OnClose()
+    {
+        MainUI.Instance.ShowUIBlock(gameObject.name, false);
+    }
 }
 
 /// <summary>
@@ -33,17 +57,35 @@ public class ItemUseView : MonoBehaviour
 /// </summary>
 public class ItemUseRoleList : MonoBehaviour
 {
+    public CellTable CellTable;
+
     private Player _selected;
+    private List<Player> _players = new List<Player>();
 
     public Player GetSelectPlayer()
     {
         return _selected;
     }
 
+    public void RefreshView()
+    {
+        _players.Clear();
+        _players.Add(CharacterManager.Instance.MasterPlayer());
+        _players.AddRange(BuddyManager.Instance.BuddyTeam.GetBuddys());
+        CellTable.SetCellCount(_players.Count);
+        for (int i = 0; i < _players.Count; i++)
+        {
+            IconCell cell = CellTable.GetCell(i);
+            cell.EventReceiver = gameObject;
+            cell.Select(false);
+            cell.IconSprite.spriteName = CharacterManager.GetCharacterIcon(_players[i].RoleBaseInfo.iconID);
+            cell.NameLabel.text = _players[i].RoleBaseInfo.shortName;
+        }
+        CellTable.GetCell(0).Select(true);
+    }
+
     void OnCellSelected(int index)
     {
-        List<Player> roles = new List<Player> { CharacterManager.Instance.MasterPlayer() };
-        roles.AddRange(BuddyManager.Instance.BuddyTeam.GetBuddys());
-        _selected = index < roles.Count ? roles[index] : null;
+        _selected = index < _players.Count ? _players[index] : null;
     }
 }
