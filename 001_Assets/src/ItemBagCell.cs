@@ -320,6 +320,7 @@ public class ItemBagCell : IconCell {
             {
                 case Assets.GameLogic.GameModules.PackModule.PackObject.DetailType.UseableItem:
                 case Assets.GameLogic.GameModules.PackModule.PackObject.DetailType.Package:
+                case Assets.GameLogic.GameModules.PackModule.PackObject.DetailType.Drawing:
                 case Assets.GameLogic.GameModules.PackModule.PackObject.DetailType.Blood:
                     return OperationType.Use;
             }

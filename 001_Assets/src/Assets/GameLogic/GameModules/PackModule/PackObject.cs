@@ -13,6 +13,7 @@ namespace Assets.GameLogic.GameModules.PackModule
         {
             UseableItem = 2,
             Package = 3,
+            Drawing = 6,
             Blood = 8,
         }
 
