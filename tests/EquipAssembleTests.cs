@@ -1,6 +1,5 @@
 using System.Linq;
 using Assets.GameLogic.GameModules.CharacterModule;
-using Assets.GameLogic.GameModules.EquipModule;
 using Assets.GameLogic.GameModules.TeachingModule;
 using Assets.GameLogic.GameModules.Worldmap;
 using CProto;
@@ -13,13 +12,6 @@ public class EquipAssembleTests : GameTest
     {
         return "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': " + conType + ", 'm_dwObjectID': " + (conType == 2 ? 7 : 0) + ", 'm_bCapacity': 10, 'm_astPackObj': [ "
             + string.Join(", ", objs.Select(o => "{ 'm_dwBaseID': " + o.id + ", 'm_bPos': " + o.pos + ", 'm_bNum': " + o.num + " }")) + " ] } }";
-    }
-
-    public override void Dispose()
-    {
-        WorldmapModule.Instance.Reason = WorldmapModule.HintReason.Null;
-        EquipManager.Instance.NavingToMap = false;
-        base.Dispose();
     }
 
     [Fact]
@@ -56,5 +48,10 @@ public class EquipAssembleTests : GameTest
         Until(() => UIMsgCenter.IsTextInBubble("assemble_notifysuccess"));
         Assert.Equal(("0/5", ""), (view.Materials[0].CountLabel.text, view.BaseEquipName.text));
         Assert.Equal(PromptType._none, TeachingManager.Instance.Prompt);
+        Host.Execute("click " + ui + "EquipAssemble/btn_Close");
+        Host.Execute("open WorldMap");
+        Host.Execute("wait 1");
+        Host.Execute("click " + ui + "WorldMap/MsgBtnClose");
+        Assert.False(MainUI.Instance.GetUIBlock("EquipAssemble").Opened);
     }
 }

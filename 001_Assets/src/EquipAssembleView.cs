@@ -6,6 +6,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 using Assets.GameLogic.GameModules.EquipModule;
 using Assets.GameLogic.GameModules.ItemBagModule;
 using Assets.GameLogic.GameModules.PackModule;
+using Assets.GameLogic.GameModules.Worldmap;
 using UnityEngine;
 
 /// <summary>
@@ -54,6 +55,9 @@ public class EquipAssemble : MonoBehaviour
     {
         if (ui.Opened)
         {
+            Module<EquipManager>.Instance.UnbindWarpHandler();
+            Module<EquipManager>.Instance.NavingToMap = false;
+            Module<WorldmapModule>.Instance.Reason = WorldmapModule.HintReason.Null;
             RefreshView();
         }
     }
