@@ -1,6 +1,6 @@
 using System.Linq;
 using Assets.Core;
-using Assets.GameLogic.GameModules.BuddyModule;
+using Assets.GameLogic.GameModules.ItemBagModule;
 using Assets.GameLogic.GameModules.CharacterModule;
 using CProto;
 using Newtonsoft.Json;
@@ -19,7 +19,7 @@ public class ItemUseFightTests : GameTest
         Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.LIFEATT_LEVEL, 5)) + ", { 'class': 'CMD_BARRACK_TEAM_INFOSC', 'fields': { 'm_astRole': [ "
             + "{ 'm_dwRoleID': 21, 'm_dwBaseID': 2, 'm_szName': 'Robin', 'm_adwAttr': " + JsonConvert.SerializeObject(attr) + " } ] } }, "
             + "{ 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10, 'm_astPackObj': [ { 'm_dwBaseID': 321, 'm_bPos': 3, 'm_bNum': 2 } ] } } ] }");
-        Until(() => BuddyManager.Instance.BuddyTeam.GetBuddys().Count == 1);
+        Until(() => ItemBag.Instance.GetItemByID(321) != null);
 
         Host.Execute("open ItemBagUI");
         Host.Execute("click " + Path(ItemBagView.Instance.BagTable.GetComponentsInChildren<ItemBagCell>()[3].gameObject));

@@ -122,10 +122,11 @@ public class WorldMapTests : GameTest
     [Fact]
     public void J59_WorldMapSweep()
     {
-        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 12), (CONSTANT.OBJNPC, 40), (CONSTANT.LIFEATT_GOLD, 100)) + ", { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, "
-            + "'m_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }, { 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 20001 } } ], 'CMD_WORLDMAP_AUTOBATTLECS': [ [ ], [ ], "
+        Boot("{ 'onConnect': [ { 'class': 'CMD_WORLDMAP_INFOSC', 'fields': { 'm_dwMainCityID': 20001, 'm_dwCurMapID': 20001, 'm_adwOpenMapIDs': [ 20004 ] } }, "
+            + "{ 'class': 'CMD_WORLDMAP_WARPSC', 'fields': { 'm_dwMapID': 20001 } }, " + MasterInfo((CONSTANT.Version, 12), (CONSTANT.OBJNPC, 40), (CONSTANT.LIFEATT_GOLD, 100)) + " ], 'CMD_WORLDMAP_AUTOBATTLECS': [ [ ], [ ], "
             + "[ { 'class': 'CMD_WORLDMAP_AUTOBATTLESC', 'fields': { 'm_byAction': 0, 'm_dwLeftSeconds': 120 } } ], [ ], [ ], [ { 'class': 'CMD_WORLDMAP_AUTOBATTLESC', 'fields': { 'm_byAction': 1 } } ], [ ] ] }");
-        Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100);
+        Until(() => Assets.GameLogic.GameModules.CharacterModule.CharacterManager.Instance.MasterPlayer().GetAttribute(CONSTANT.LIFEATT_GOLD) == 100
+            && WorldmapModule.Instance.SceneMaps.Any(m => m.Id == 20004 && m.Sweepable));
         Host.Execute("open WorldMap");
         Host.Execute("wait 1");
         WorldMapView view = WorldMapView.Instance;
