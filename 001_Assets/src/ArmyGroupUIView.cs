@@ -112,6 +112,7 @@ public class ArmyGroupUIView : MonoBehaviour
             DragBottom = true;
             ArmyGroupManager.Instance.OpenAGList = false;
             ArmyGroupManager.Instance.RefreshAGListEvent -= RefreshList;
+            ArmyGroupManager.Instance.RefreshAGInfoEvent -= OpenAGMemberInfo;
 
             if (CharacterManager.Instance != null && Master != null)
             {
@@ -148,8 +149,9 @@ public class ArmyGroupUIView : MonoBehaviour
         }
         else
         {
-            // This handler is added on every refresh and never removed here, so repeated refreshes
-            // can stack OpenAGMemberInfo calls.
+            // This handler is removed before it is added on every refresh, so repeated refreshes
+            // keep a single OpenAGMemberInfo subscription.
+            ArmyGroupManager.Instance.RefreshAGInfoEvent -= OpenAGMemberInfo;
             ArmyGroupManager.Instance.RefreshAGInfoEvent += OpenAGMemberInfo;
             ArmyGroupManager.Instance.RefreshInfo();
         }
