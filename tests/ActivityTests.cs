@@ -295,6 +295,8 @@ public class ActivityTests : GameTest
         CMD_ACTIVITY_KICK_PLAYERCS kick = Request<CMD_ACTIVITY_KICK_PLAYERCS>();
         Assert.Equal(new uint[] { 12, 1 }, new[] { kick.m_RoomID, kick.m_PlayerIndex });
         Until(() => Text(rooms + "12/1/Info/Name") == "mainui_Multiplayer_PointJoin");
+        _server.Push("[ { 'class': 'CMD_ACTIVITY_DELETE_TIMEOUT_ROOMSC', 'fields': { 'm_RoomID': [ 11, 99 ] } } ]");
+        Until(() => Player.Find(rooms + "11") == null);
 
         Player.Execute("click " + ui + "itemRoot/BtnStart");
         Assert.Equal(12u, Request<CMD_ACTIVITY_START_DUNGEONCS>().m_RoomID);

@@ -651,15 +651,15 @@ namespace Assets.GameLogic.GameModules.ActivityModule
                     if (RoomDataList[i].m_RoomID == msg.m_RoomID[j])
                     {
                         // Removing at i and stepping i back keeps the scan on the element that
-                        // slid into slot i, but the inner loop keeps comparing RoomDataList[i]
-                        // after the removal, so with several matching ids a later id is checked
-                        // against the next room rather than the removed one.
+                        // slid into slot i; the inner loop stops after the removal so no later id
+                        // is compared against a shifted or missing slot.
                         RoomDataList.RemoveAt(i);
                         i--;
                         if (msg.m_RoomID[j] == MultiplayerDate.roomNumber)
                         {
                             isLessInRoom = true;
                         }
+                        break;
                     }
                 }
             }
