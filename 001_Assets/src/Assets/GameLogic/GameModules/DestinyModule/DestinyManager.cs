@@ -133,7 +133,8 @@ namespace Assets.GameLogic.GameModules.DestinyModule
             Module<CharacterManager>.Instance.DestroyMaster();
             Module<QuestModule.QuestModule>.Instance.QuestMgr.clear();
             Module<BuddyManager>.Instance.Barrack.Reset();
-            _currentDestinyInfo.DestinyStoneInfo.Clear();
+            if (_currentDestinyInfo != null)
+                _currentDestinyInfo.DestinyStoneInfo.Clear();
         }
         /// <summary>
         /// 命运石信息
