@@ -240,7 +240,7 @@ namespace Assets.GameLogic.GameModules.EquipModule
             else
             {
                 //制造失败返回服务器结果
-                if (EquipForge.Instance.ForgePanel.IsOneKey)
+                if (EquipForge.Instance != null && EquipForge.Instance.ForgePanel.IsOneKey)
                     EquipForge.Instance.ForgePanel.ForgeFalse();
                 // On failure the shown loss is 70% of the fee for the current level and rank,
                 // truncated toward zero; e.g. a fee of 1000 shows 700. The fee is looked up with
@@ -249,7 +249,8 @@ namespace Assets.GameLogic.GameModules.EquipModule
                 UIMsgCenter.Warning(equip.Data.name + Localization.GetString("equip_forgefail")+ DRAVEVANHelper.ShortenNumberString((uint)value) );
                 AudioManager.Instance.PlayEffect("E5", false, 1f, 1f);
                 //刷新显示
-                EquipForge.Instance.RefreshEquip(equip);
+                if (EquipForge.Instance != null)
+                    EquipForge.Instance.RefreshEquip(equip);
             }
 
         }
