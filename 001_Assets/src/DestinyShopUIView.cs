@@ -146,6 +146,7 @@ public class DestinyShopUIView : MonoBehaviour
     private void Init()
     {
         E_shopstate = shopState.BuyStore;
+        itemDescription.SetActive(true);
         stoneChangeDescription.SetActive(false);
 
         _DestinyData.Load("Data/DestinyStone_Description");
@@ -552,9 +553,9 @@ public class DestinyShopUIView : MonoBehaviour
             if (sellValues > 0)
             {
                 StoneNumber.text = Localization.GetString("Destiny_Shop_Number") + sellValues.ToString();
-                // int.Parse fails if checkSell returns a fraction such as "12.5". The total is the
+                // checkSell may return a fraction such as "12.5", so it is parsed as a float. The total is the
                 // per-stone value times the amount. For example, 50 * 3 = 150.
-                dustNumber.text = Localization.GetString("Destiny_Shop_Number") + (int.Parse((checkSell((short)_curitemId))) * sellValues);
+                dustNumber.text = Localization.GetString("Destiny_Shop_Number") + (float.Parse((checkSell((short)_curitemId))) * sellValues);
             }
 
         }
