@@ -49,7 +49,10 @@ public class DestinyUICell : MonoBehaviour
             }
 
             Name.text = BuddyManager.playerName;
-            Icon.spriteName = CharacterManager.GetCharacterIconPlayer(buddy.RoleBaseInfo.iconID);
+            if (buddy)
+            {
+                Icon.spriteName = CharacterManager.GetCharacterIconPlayer(buddy.RoleBaseInfo.iconID);
+            }
         }
 
         if (buddy)
