@@ -61,7 +61,7 @@ public class DestinyUIMosaic : MonoBehaviour
         // closes in every case.
         if (uiPosition.name != "0" && uiPosition.name != "1" && uiPosition.name != "2")
         {
-            if (uiPosition.transform.GetChild(0).GetComponent<UISprite>().enabled)
+            if (uiPosition.transform.GetChild(0).gameObject.activeSelf && uiPosition.transform.GetChild(0).GetComponent<UISprite>().enabled)
             {
                 if (_notifyCostCrystal3)
                 {
