@@ -72,7 +72,7 @@ public class CharacterTests : GameTest
         ForgePanel forge = EquipForge.Instance.ForgePanel;
         Assert.Equal("Iron Sword    [D7CA00]Lv. 1", forge.EquipName.text);
         Assert.Equal("equip_effectcurtips_attack+55", forge.Effect.text);
-        Assert.Equal(new[] { "300", "3" }, new[] { forge.CostGold.text, forge.CostCrystal.text });
+        Assert.Equal(new[] { "300", "3", "100%" }, new[] { forge.CostGold.text, forge.CostCrystal.text, forge.SucessRate.text });
         Host.Execute("click UI Root/Default/EquipForge/ForgePanel/UseMoney");
         Assert.Equal("100%", forge.SucessRate.text);
 

@@ -318,6 +318,7 @@ public class ForgePanel : MonoBehaviour
 		int foreCrystal = EquipManager.Instance.GetForeCrystal(equip.Level, (byte)equip.EquipBaseData.rank);
 		CostCrystal.text = DRAVEVANHelper.ShortenNumberString((uint)foreCrystal);
 		CostCrystal.color = ((long)player.GetAttribute(CONSTANT.LIFEATT_GOLD) >= foreCrystal) ? Color.white : Color.red;
+		RefreshSucessRate();
 		if (_equip.Level >= _equip.EquipBaseData.maxForgeLevel)
 		{
 			ForgeBtn.EnableButton(false, Localization.GetString("equip_maxlevel"));
