@@ -185,6 +185,8 @@ public class SettingsTests : GameTest
         Assert.Equal((!effect, !music), (Module<GameSettingModule>.Instance.Effect, Module<GameSettingModule>.Instance.Music));
         view.personSlider.sliderValue = 0.4f;
         Assert.Equal(("20", 20), (view.countLabel.text, Module<MainCityModule>.Instance.PlayerMgr.MaxShowPlayerCount));
+        Player.Execute("click " + path + "BtnLogout");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.NoButton);
         Player.Execute("click " + path + "BtnRemoveRole");
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
         Request<CMD_DELETE_ROLECS>();

@@ -496,6 +496,11 @@ public class GameSettingView : MonoBehaviour
                 _isRemoveRole = false;
             }
         }
+        else
+        {
+            _isLogOut = false;
+            _isRemoveRole = false;
+        }
     }
 
     public void HintTips(string tips)
