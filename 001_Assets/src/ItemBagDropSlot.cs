@@ -35,8 +35,12 @@ public class ItemBagDropSlot : IconDropSlot {
             {
                 canDrop = !_cell.Locked;
             }
+            else if (cell is ShopCell)
+            {
+                canDrop = true;
+            }
         }
-        else if (cell is WearEquipCell)
+        else if (cell is WearEquipCell || cell is ShopCell)
 		{
             canDrop = true;
 		}
