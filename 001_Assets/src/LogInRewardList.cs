@@ -13,7 +13,7 @@ public class LogInRewardList : MonoBehaviour
 
     public void InitialList(List<BenefitData> list)
     {
-        ResetRewardCount(list.Count);
+        ResetRewardCount(list.FindAll(d => d != null).Count);
 
         int i = 0;
         foreach (BenefitData data in list)
