@@ -175,6 +175,10 @@ public class LotteryUI_Content : MonoBehaviour {
 					BtnOne.EnableButton(true,string.Empty);					
 					LabelOne.text = Localization.GetString("worldmap_stop");					
 					RefreshMoney();					
+					if(MiniStopWhellCloseUI)
+					{
+						OnOneTime();
+					}
 				}
 			}
 		}
@@ -282,6 +286,7 @@ public class LotteryUI_Content : MonoBehaviour {
 		
 		if ( ui.Opened ) {
 			if (ActivityManager.Instance.isMinimized) {
+                MainUI.Instance.MiniCloseUIEvent -= CloseUI;
                 MainUI.Instance.MiniCloseUIEvent += CloseUI;
             }
 			
@@ -306,12 +311,15 @@ public class LotteryUI_Content : MonoBehaviour {
 	{
 				
 		MainUI.Instance.MiniCloseUIEvent -=  CloseUI;
-		// Stopping mid-spin goes through OnOneTime's stop branch. That works because
-		// isSwichBtnLottery is false once the server reply has arrived.
+		// Stopping mid-spin goes through OnOneTime's stop branch. Before the server reply
+		// arrives, Update takes that branch once the reply comes in.
 		if(MiniWhelliing)
 		{
-			OnOneTime();
 			MiniStopWhellCloseUI = true;	
+			if(!isSwichBtnLottery)
+			{
+				OnOneTime();
+			}
 		}
 		else
 		{
