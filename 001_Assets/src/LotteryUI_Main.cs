@@ -38,6 +38,7 @@ public class LotteryUI_Main : MonoBehaviour {
 			RefreshMoney();
 			
 		}else{
+			MainUI.Instance.MiniCloseUIEvent -= CloseUI;
 		
 		}	
 		
