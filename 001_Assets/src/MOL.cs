@@ -110,8 +110,13 @@ public class MolMessage : MonoBehaviour
     #region Close
     void OnDisable()
     {
+        Function_CheckBack_2(MolData.Item_Number);
         MolData.Nation_Number = 0;
         MolData.Item_Number = 0;
+        MolData.Nation_Name = Localization.GetString("recharge_mol_A");
+        Function_CheckBack_1(0);
+        if (MolData.molInfoList.Count != 0)
+            Funcitong_ItemType(0);
     }
     #endregion
     #region Click
@@ -303,7 +308,7 @@ public class MolRoot : MonoBehaviour
             MolChoiseBack.SetActive(false);
             MolItemtype.SetActive(false);
         }
-        MolOpenBtn.transform.GetChild(1).GetComponent<UILabel>().text = Localization.GetString("recharge_mol_molReturn");
+        MolOpenBtn.transform.GetChild(1).GetComponent<UILabel>().text = Localization.GetString("recharge_mol_molOpen");
         MolChoiseOpen(false);
     }
 
