@@ -200,6 +200,11 @@ public class MultiplayerUI : MonoBehaviour
         MultiplayerDate.mapName.Clear();
         mData = new MultiplayerDate();
         mData.read();
+        for (int j = 0; j < CloneGo.Count; j++)
+        {
+            UnityEngine.Object.Destroy(CloneGo[j]);
+        }
+        CloneGo.Clear();
         for (int i = 0; i < info.Length; i++)
         {
             CreateClone(i);
