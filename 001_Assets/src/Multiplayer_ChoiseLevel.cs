@@ -34,6 +34,10 @@ public class Multiplayer_ChoiseLevel : MonoBehaviour
 	public void CreateModel(string pre)
 	{
 
+	    if (_appearance)
+	    {
+	        DestroyImmediate(_appearance);
+	    }
 	    MultiplayerCreateAppearance(pre);
 	    createAppearance();
 	}
@@ -44,6 +48,7 @@ public class Multiplayer_ChoiseLevel : MonoBehaviour
 		GameObject gameObject = Module<CharacterManager>.Instance.CreateCharacterAppearance(AppearanceRoot.transform, pre, isNpc: true);
        	gameObject.transform.localEulerAngles = new Vector3(0f, 22f, 0f);//按照一个大概的 角度旋转
 		gameObject.GetComponent<CharacterAppearance>().GenerateAppearance();
+		_appearance = gameObject;
         AppearanceCamera.orthographicSize = 0.37f;
         AppearanceUI.gameObject.transform.localScale=new Vector3(360,387,-1);
 		// Only the root and its direct children get layer 11; deeper descendants keep their own
