@@ -217,7 +217,7 @@ public class PVPImperialAGBattleUIView : MonoBehaviour
         for (int i = 0; i < info.m_gangs_arraylen; i++)
         {
             string name = System.Text.Encoding.UTF8.GetString(info.m_gangs[i].m_szName);
-            if (agInfo.AGName.Equals(name))
+            if (agInfo != null && agInfo.AGName.Equals(name))
             {
                 selfRankString = rankList[i].rank.text;
                 break;
