@@ -82,7 +82,7 @@ public class QUAinshowUI : MonoBehaviour
     void Update()
     {
 
-        if (check_CD == false && e_CDstate == cdstate.NULL)
+        if (check_CD == false && e_CDstate == cdstate.join)
         {
             if (waitJoinTime >= 0 || waitJoinTime < 31)
             {
@@ -126,12 +126,8 @@ public class QUAinshowUI : MonoBehaviour
                     {
                         time_lab.gameObject.SetActive(true);
                     }
-                    // Only the seconds part is shown, because minutes and hours are removed: 75000
-                    // ms becomes 75 seconds and shows as 15.
+                    // The whole remaining seconds are shown: 75000 ms shows as 75.
                     uint t = WarTime / 1000; //s
-
-                    t %= 3600; //保留剩余时间
-                    t %= 60; //保留剩余时间
 
                     if (WarTime > Time.deltaTime * 1000)//大于这次接收的时间因为已经转过的部分不用减
                     {
