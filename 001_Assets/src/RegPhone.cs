@@ -172,7 +172,6 @@ public class RegPhone : MonoBehaviour
         {
           CodeBtn.EnableButton(true);
         }
-        _isSend = true;
         _isCountDown = false;
         break;
       case SendState.Wait:
