@@ -72,7 +72,9 @@ public class SimpleMotionControl : MonoBehaviour
             Vector3 nextDisTarget = _target - _transform.position;
             // A sign change on either axis means the step passed the target; the remaining offset
             // is applied once and walking stops.
-            if (nextDisTarget.x * disTarget.x < float.Epsilon || nextDisTarget.z * disTarget.z < float.Epsilon)
+            if ((disTarget.x != 0.0f && nextDisTarget.x * disTarget.x < float.Epsilon)
+                || (disTarget.z != 0.0f && nextDisTarget.z * disTarget.z < float.Epsilon)
+                || (disTarget.x == 0.0f && disTarget.z == 0.0f))
             {
                 GetComponent<CharacterController>().SimpleMove(_target - base.transform.position);
                 Stop();
