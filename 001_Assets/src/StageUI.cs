@@ -311,6 +311,8 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
             
             tweenPositioned = true;
         }
+        else
+            onshowRightAppearance();
     }
     public void showAppearance(Actor actor)
     {
@@ -413,9 +415,8 @@ public class StageUI : MonoBehaviour , IVirtualPadReceiver
         if (label.text.Length == message.Length)
             return;
 
-        // The guard before this one stops pos from reaching message.Length when the label started
-        // empty. Text left over in the label would break this.
-        if(pos<= message.Length)
+        // This guard keeps pos inside the message even when the label holds other text.
+        if(pos< message.Length)
         {
             label.text += message[pos];
             pos++;
