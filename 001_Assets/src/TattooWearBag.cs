@@ -101,11 +101,13 @@ public class WearTattooCell : IconCell
 	}
 	
     /// <summary>
-    /// The level limit argument is not used here, and the level label is left unchanged.
+    /// The level limit argument is not used here, and the level label is hidden.
     /// </summary>
     void LockCell(int levelLimit)
 	{
 		Locked = true;
+		CellObject = null;
+		LevelLabel.enabled = false;
 		IconSprite.enabled = true;
 		IconSprite.spriteName = "tactics_lock";
         NameLabel.enabled = false;
