@@ -73,6 +73,15 @@ public class TowerArenaTests : GameTest
         UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
         open = Request<CMD_TAVERN_OPEN_CARDCS>(r => r.m_dwType == 1);
         Assert.Equal(1, open.m_bTenfold);
+
+        Host.Execute("wait 200");
+        Host.Execute("click UI Root/Default/Tavern/ReturnBtn");
+        Host.Execute("click UI Root/Default/Tavern/Introduction/Button");
+        Host.Execute("wait 30");
+        Host.Execute("click UI Root/Default/Tavern/Cards/Card0");
+        Until(() => _server.Requests.OfType<CMD_TAVERN_OPEN_CARDCS>().Count() == 3);
+        open = Request<CMD_TAVERN_OPEN_CARDCS>();
+        Assert.Equal((0u, (byte)0), (open.m_dwType, open.m_bTenfold));
     }
 
     [Fact]

@@ -287,6 +287,7 @@ public class TavernView : MonoBehaviour
         {
             CostInfo.text = Localization.GetString("tavern_cost1");
             RewardInfo.text = Localization.GetString("tavern_reward1");
+            SelectMode(AllMode[0].gameObject);
             // Stake radios are hidden for the free play since it has no multiplier.
             radios.SetActive(false);
         }
