@@ -81,8 +81,10 @@ public class WarpCity : MonoBehaviour {
             {
                 // In any other state, the button is hidden and its collider is turned off so it
                 // cannot be tapped.
+                EnableParticle(false);
                 background.enabled = false;
                 label.enabled = false;
+                LabelBtn.enabled = false;
                 collider.enabled = false;
             }
         }
