@@ -23,6 +23,11 @@ public class WidgetShadow : MonoBehaviour
 		CastShadow();
 	}
 
+	void Update()
+	{
+		CastShadow();
+	}
+
 	void CastShadow()
 	{
 		float current = Time.realtimeSinceStartup;
