@@ -325,6 +325,7 @@ public class WingUpgradeView : MonoBehaviour
 		if (isHold)
 		{
 			ConUpgrade = false;
+			CancelInvoke("OnUpgrade");
 		}
 		else
 		{
