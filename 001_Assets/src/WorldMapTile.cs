@@ -427,9 +427,14 @@ public class WorldMapTile : MonoBehaviour
         _zoomEnd = false;
         _isLoaded = false;
         _isConfirm = true;
-        // _target can be null when no matching point object exists or when the tile has no
-        // adjoining maps. The tween in TransitionMethod reads its transform.
+        // _target is null when no matching point object exists or when the tile has no
+        // adjoining maps; the transfer is then called off and the tile reset.
         _target = TransmitTarget(para);
+        if (_target == null)
+        {
+            ResetMethod();
+            return;
+        }
         TransitionMethod(_target);
 
         if (WorldMapView.Instance != null)
@@ -573,9 +578,9 @@ public class WorldMapTile : MonoBehaviour
         WorldMapView.Instance.mapID = ID;
         Debug.Log("click respond");
         Debug.Log(ID);
-        // Every unlocked tile sends SelectMapTile here. The Imperial branch below sends it a
-        // second time.
-        if (!isLock)
+        // Every unlocked tile outside Imperial mode sends SelectMapTile here. The Imperial branch
+        // below sends it after its checks.
+        if (!isLock && !WorldMapView.Instance.IsPVPImperial)
         {
             Send("SelectMapTile");
         }
