@@ -315,6 +315,13 @@ public class WorldMapView : MonoBehaviour {
                 }
             } else {
                 if (AutoDoAll.active) {
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleStartEvent -= _autoBattle.AutoBattleStart;
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleMonsterEvent -= _autoBattle.AutoBattleMonster;
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleOpenEvent -= _autoBattle.AutoBattleOpen;
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleStopEvent -= _autoBattle.AutoBattleStop;
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleGainEvent -= _autoBattle.AutoBattleGain;
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleFinishEvent -= _autoBattle.AutoBattleFinish;
+                    Assets.Core.Module<WorldmapModule>.Instance.autoBattleAccelerateEvent -= _autoBattle.AutoBattleAccelerate;
                     AutoDoAll.SetActiveRecursively(false);
                 }
                 if (Assets.Core.Module<TeachingManager>.Instance.Prompt == PromptType._assemble && EquipAssemble.Instance != null) {
@@ -1482,6 +1489,8 @@ public class WorldMapView : MonoBehaviour {
                     } else {
                         SwitchMap(true);
                     }
+                } else {
+                    SwitchMap(true);
                 }
                 break;
             case Assets.GameLogic.GameModules.Worldmap.WorldmapModule.HintReason.EquipAssemble:
