@@ -564,7 +564,7 @@ public class GameSettingView : MonoBehaviour
     {
         CMD_HIDE_VIPCS sendinfo = new CMD_HIDE_VIPCS();
         // 12024 is the command id the server expects for this message.
-        sendinfo.Cmd = 12024;
+        sendinfo.Cmd = (UInt16)CmdID.NTF_HIDE_VIP;
         sendinfo.m_bHide = Convert.ToUInt32(chech_vip.isChecked);
         // Cached statically so InitialSetting shows the same state when the panel is rebuilt.
         c_VIP = Convert.ToUInt32(chech_vip.isChecked);

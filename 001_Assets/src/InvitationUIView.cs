@@ -84,7 +84,7 @@ public class InvitationUIView : MonoBehaviour {
 		if (invitation != null)
 		{
 			CMD_RELATION_INVITATION_ACKCS req = new CMD_RELATION_INVITATION_ACKCS();
-			req.Cmd = 17113;
+			req.Cmd = (ushort)CmdID.NTF_RELATION_INVITATION_ACK;
 			req.m_dwGUID = invitation.m_dwGUID;
 			req.m_wInvID = invitation.m_wInvID;
 			req.m_bReply = reply;

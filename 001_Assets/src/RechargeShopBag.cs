@@ -71,7 +71,7 @@ public class RechargeShopItem : MonoBehaviour
     {
         CMD_AGAINST_IAP_CHEATCS msg = new CMD_AGAINST_IAP_CHEATCS();
         msg.m_cBuf = 0;
-        msg.Cmd = 14131;
+        msg.Cmd = (UInt16)CmdID.NTF_AGAINST_IAP_CHEAT;
         GameOnlineManager.MainConnection.SendMsg(msg);
     }
 

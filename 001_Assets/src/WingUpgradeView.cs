@@ -117,7 +117,7 @@ public class WingUpgradeView : MonoBehaviour
 		}
 		if (GameOnlineManager.MainConnection != null)
 		{
-			GameOnlineManager.MainConnection.UnregisterMsg(19052, OnMiracleUpgrade);
+			GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_MIRACLE_WING_UPGRADE, OnMiracleUpgrade);
 		}
 		// The render textures were created in Awake and are not freed by Unity with the camera, so
 		// they are destroyed explicitly.
@@ -166,12 +166,12 @@ public class WingUpgradeView : MonoBehaviour
 			ConUpgrade = false;
 			_comsumeHint = Assets.Core.Module<GameSettingModule>.Instance.WingUpgradeConsumeHint;
 			Assets.Core.Module<MiracleMgr>.Instance.WingMgr.RegisterEvent(_changeHandler);
-			GameOnlineManager.MainConnection.RegisterMsg(19052, OnMiracleUpgrade);
+			GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_MIRACLE_WING_UPGRADE, OnMiracleUpgrade);
 			En_label.gameObject.SetActive(false);
 		}
 		else
 		{
-			GameOnlineManager.MainConnection.UnregisterMsg(19052, OnMiracleUpgrade);
+			GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_MIRACLE_WING_UPGRADE, OnMiracleUpgrade);
 			Assets.Core.Module<MiracleMgr>.Instance.WingMgr.UnregisterEvent(_changeHandler);
 			DRAVEVANHelper.ClearChildren(_curGround);
 			DRAVEVANHelper.ClearChildren(_nextGround);

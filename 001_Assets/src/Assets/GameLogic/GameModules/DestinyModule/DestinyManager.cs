@@ -39,19 +39,19 @@ namespace Assets.GameLogic.GameModules.DestinyModule
             GameOnlineManager.MainConnection.RegisterMsg(12015,
                 this.OnClear);
             //命运石信息
-            GameOnlineManager.MainConnection.RegisterMsg(14050,
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_DESTINY_STONE_INFO,
                 this.OnDestinyInfo);
             //命运石镶嵌信息
-            GameOnlineManager.MainConnection.RegisterMsg(14052,
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_DESTINY_STONE_PLACE,
                 this.OnInsertInfo);
             //命运石拆除信息
-            GameOnlineManager.MainConnection.RegisterMsg(14051,
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_DESTINY_STONE_REMOVE,
                 this.OnRemoveInfo);
             //命运石合成信息
-            GameOnlineManager.MainConnection.RegisterMsg(14053,
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_DESTINY_STONE_COMPOUND,
                 this.OnCompositeInfo);
             //命运石卖出信息
-            GameOnlineManager.MainConnection.RegisterMsg(14054,
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_DESTINY_STONE_SELL,
                 this.OnSellStoneInfo);
             // The per-role cache starts empty. Entries are added only when stone info replies
             // arrive.
@@ -105,19 +105,19 @@ namespace Assets.GameLogic.GameModules.DestinyModule
             GameOnlineManager.MainConnection.UnregisterMsg(12015,
                 this.OnClear);
             //命运石信息
-            GameOnlineManager.MainConnection.UnregisterMsg(14050,
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_DESTINY_STONE_INFO,
                 this.OnDestinyInfo);
             //命运石镶嵌信息
-            GameOnlineManager.MainConnection.UnregisterMsg(14052,
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_DESTINY_STONE_PLACE,
                 this.OnInsertInfo);
             //命运石拆除信息
-            GameOnlineManager.MainConnection.UnregisterMsg(14051,
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_DESTINY_STONE_REMOVE,
                 this.OnRemoveInfo);
             //命运石合成信息
-            GameOnlineManager.MainConnection.UnregisterMsg(14053,
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_DESTINY_STONE_COMPOUND,
                 this.OnCompositeInfo);
             //命运石卖出信息
-            GameOnlineManager.MainConnection.UnregisterMsg(14054,
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_DESTINY_STONE_SELL,
                 this.OnSellStoneInfo);
         }
         /// <summary>
@@ -236,7 +236,7 @@ namespace Assets.GameLogic.GameModules.DestinyModule
             CMD_DESTINY_STONE_PLACECS res = new CMD_DESTINY_STONE_PLACECS();
             // Requests use the same command number as the reply they expect. The constructor
             // registers the same number to receive the reply.
-            res.Cmd = 14052;
+            res.Cmd = (ushort)CmdID.NTF_DESTINY_STONE_PLACE;
             res.m_dwRoleID = monsterId;
             res.m_dwItemID = itemID;
             res.m_bDestinyStoneAstrolabeType = type;
@@ -254,7 +254,7 @@ namespace Assets.GameLogic.GameModules.DestinyModule
         public void SendRemove(uint monsterId, byte type, int position)
         {
             CMD_DESTINY_STONE_REMOVECS res = new CMD_DESTINY_STONE_REMOVECS();
-            res.Cmd = 14051;
+            res.Cmd = (ushort)CmdID.NTF_DESTINY_STONE_REMOVE;
             res.m_dwRoleID = monsterId;
             res.m_bDestinyStoneAstrolabeType = type;
             res.m_bDestinyStoneItemPosition = (byte)position;
@@ -267,7 +267,7 @@ namespace Assets.GameLogic.GameModules.DestinyModule
         public void SendMix(uint itemId)
         {
             CMD_DESTINY_STONE_COMPOUNDCS res = new CMD_DESTINY_STONE_COMPOUNDCS();
-            res.Cmd = 14053;
+            res.Cmd = (ushort)CmdID.NTF_DESTINY_STONE_COMPOUND;
             // Compounding sends only the object id. The count and result come back in the reply.
             res.m_dwObjectID = itemId;
             GameOnlineManager.MainConnection.SendMsg(res);
@@ -280,7 +280,7 @@ namespace Assets.GameLogic.GameModules.DestinyModule
         public void SendSellStone(uint itemId, uint number)
         {
             CMD_DESTINY_STONE_SELLCS res = new CMD_DESTINY_STONE_SELLCS();
-            res.Cmd = 14054;
+            res.Cmd = (ushort)CmdID.NTF_DESTINY_STONE_SELL;
             res.m_dwItemID = itemId;
             // The count is sent as given. Zero is not rejected here.
             res.m_dwCounts = number;

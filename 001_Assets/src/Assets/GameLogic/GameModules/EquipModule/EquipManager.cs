@@ -47,8 +47,8 @@ namespace Assets.GameLogic.GameModules.EquipModule
             _equipForgeData.Load("Data/EquipForgeData");
             _equipAssembleData.Load("Data/EquipAssembleData");
             _itemData.Load("Data/ItemData");
-            GameOnlineManager.MainConnection.RegisterMsg(14011, OnEquipForge);
-            GameOnlineManager.MainConnection.RegisterMsg(14012, OnEquipAssemble);
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_EQUIP_FORGE, OnEquipForge);
+            GameOnlineManager.MainConnection.RegisterMsg((ushort)CmdID.NTF_EQUIP_ASSEMBLE, OnEquipAssemble);
         }
 
         public EquipManager.EntranceType Entrance
@@ -155,8 +155,8 @@ namespace Assets.GameLogic.GameModules.EquipModule
         
         public void Dispose()
         {
-            GameOnlineManager.MainConnection.UnregisterMsg(14011, OnEquipForge);
-            GameOnlineManager.MainConnection.UnregisterMsg(14012, OnEquipAssemble);
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_EQUIP_FORGE, OnEquipForge);
+            GameOnlineManager.MainConnection.UnregisterMsg((ushort)CmdID.NTF_EQUIP_ASSEMBLE, OnEquipAssemble);
         }
 
         //装备铸造
@@ -170,7 +170,7 @@ namespace Assets.GameLogic.GameModules.EquipModule
             forge.m_bConPos = pos;
             // The flag is inverted, so 0 means pay with money and 1 means the other option.
             forge.m_bMakeSucc = (byte)((useMoney)?0:1);
-            forge.Cmd = 14011;
+            forge.Cmd = (ushort)CmdID.NTF_EQUIP_FORGE;
             GameOnlineManager.MainConnection.SendMsg(forge);
             // In one-key mode no waiting screen is shown, so a chain of forges is not blocked by
             // the loading UI between each reply.
@@ -269,7 +269,7 @@ namespace Assets.GameLogic.GameModules.EquipModule
             assemble.m_bIsConsumeGold = consumeType;
             assemble.m_dwAssembleID = drawingID;
             assemble.m_dwAssemblePos = drawingPos;
-            assemble.Cmd = 14012;
+            assemble.Cmd = (ushort)CmdID.NTF_EQUIP_ASSEMBLE;
             GameOnlineManager.MainConnection.SendMsg(assemble);
         }
         //服务器返回组装消息

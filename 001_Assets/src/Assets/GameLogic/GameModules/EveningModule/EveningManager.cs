@@ -75,9 +75,9 @@ namespace Assets.GameLogic.GameModules.EveningModule
 
         private EveningManager()
         {
-            GameOnlineManager.MainConnection.RegisterMsg(15121, OnEveningInfo);
-            GameOnlineManager.MainConnection.RegisterMsg(15126, OnEveningAward);
-            GameOnlineManager.MainConnection.RegisterMsg(15127, OnEveningRank);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_GODSTREASURE_TOWER_INFO, OnEveningInfo);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_GODSTREASURE_TOWER_AWARD, OnEveningAward);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_GODSTREASURE_TOWER_RANK, OnEveningRank);
             _Data.Load("Data/GodTower");
         }
 
@@ -108,9 +108,9 @@ namespace Assets.GameLogic.GameModules.EveningModule
         #region 处理服务器协议
         public void Dispose()
         {
-            GameOnlineManager.MainConnection.UnregisterMsg(15121, OnEveningInfo);
-            GameOnlineManager.MainConnection.UnregisterMsg(15126, OnEveningAward);
-            GameOnlineManager.MainConnection.UnregisterMsg(15127, OnEveningRank);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_GODSTREASURE_TOWER_INFO, OnEveningInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_GODSTREASURE_TOWER_AWARD, OnEveningAward);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_GODSTREASURE_TOWER_RANK, OnEveningRank);
         }
         #endregion
 
@@ -176,7 +176,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             //请求黑夜神殿信息
             CMD_GODSTREASURE_TOWER_INFOCS result = new CMD_GODSTREASURE_TOWER_INFOCS();
             result.m_dwRoleID = playerId;
-            result.Cmd = 15121;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_INFO;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
 
@@ -189,7 +189,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             //请求重置黑夜神殿
             CMD_GODSTREASURE_TOWER_RESETCS result = new CMD_GODSTREASURE_TOWER_RESETCS();
             result.m_dwRoleID = playerId;
-            result.Cmd = 15122;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_RESET;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
 
@@ -199,7 +199,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             CMD_GODSTREASURE_TOWER_FIGHTCS result = new CMD_GODSTREASURE_TOWER_FIGHTCS();
             result.m_dwMonsterGroupId = monsterId;
             result.m_dwCurrentTower = towerNumber;
-            result.Cmd = 15123;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_FIGHT;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
 
@@ -208,7 +208,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             //请求自动挑战黑夜神殿
             CMD_GODSTREASURE_TOWER_AUTOCS result = new CMD_GODSTREASURE_TOWER_AUTOCS();
             result.m_dwCurrentTower = towerNumber;
-            result.Cmd = 15124;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_AUTO;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
 
@@ -217,7 +217,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             //请求复活
             CMD_GODSTREASURE_TOWER_REVIVALCS result = new CMD_GODSTREASURE_TOWER_REVIVALCS();
             result.m_dwRoleID = playerId;
-            result.Cmd = 15125;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_REVIVAL;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
 
@@ -228,7 +228,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             // Type 0 is the only award type this client sends.
             result.m_dwType = 0;
             result.m_dwTower = towerNumber;
-            result.Cmd = 15126;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_AWARD;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
 
@@ -237,7 +237,7 @@ namespace Assets.GameLogic.GameModules.EveningModule
             //请求宝座界面信息
             CMD_GODSTREASURE_TOWER_RANKCS result = new CMD_GODSTREASURE_TOWER_RANKCS();
             result.m_dwRoleID = playerId;
-            result.Cmd = 15127;
+            result.Cmd = (UInt16)CmdID.NTF_GODSTREASURE_TOWER_RANK;
             GameOnlineManager.MainConnection.SendMsg(result);
         }
         #endregion

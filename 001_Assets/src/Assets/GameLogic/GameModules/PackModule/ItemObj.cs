@@ -226,7 +226,7 @@ namespace Assets.GameLogic.GameModules.PackModule
                 return;
             }
             CProto.CMD_PACKOBJ_USECS cmd = new CProto.CMD_PACKOBJ_USECS();
-            cmd.Cmd = 14008;
+            cmd.Cmd = (UInt16)CProto.CmdID.NTF_PACKOBJ_USE;
             cmd.m_bPos = this.Pos;
             cmd.m_bNum = 1;
 
@@ -263,7 +263,7 @@ namespace Assets.GameLogic.GameModules.PackModule
                 return;
             }
             CProto.CMD_PACKOBJ_USE_TENCS cmd = new CProto.CMD_PACKOBJ_USE_TENCS();
-            cmd.Cmd = 14026;
+            cmd.Cmd = (UInt16)CProto.CmdID.NTF_PACKOBJ_USE_TEN;
             cmd.m_bPos = this.Pos;
             cmd.m_bNum = 10;
 

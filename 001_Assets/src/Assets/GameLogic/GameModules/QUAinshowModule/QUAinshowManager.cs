@@ -31,11 +31,11 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
             this.MyLogClassList.Clear();
             // Every code registered here must be unregistered in Dispose with the same handler, or
             // the connection keeps calling a disposed manager.
-            GameOnlineManager.MainConnection.RegisterMsg(13050, OnWarInfo);
-            GameOnlineManager.MainConnection.RegisterMsg(13051, OnLogInfo);
-            GameOnlineManager.MainConnection.RegisterMsg(13052, OnLookInfo);
-            GameOnlineManager.MainConnection.RegisterMsg(13056, OnRewardInfo);
-            GameOnlineManager.MainConnection.RegisterMsg(13055, OnRankInfo);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_ABATTOIR_FIGHI, OnWarInfo);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_ABATTOIR_FIGHT_REPORT, OnLogInfo);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_ABATTOIR_LOOKUP_RECORD, OnLookInfo);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_ABATTOIR_INFO, OnRewardInfo);
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CmdID.NTF_ABATTOIR_FIN, OnRankInfo);
         }
         //Event
         public event QUAinshowWarInfoEventHandler QUAinshowWarInfoEvent;
@@ -45,11 +45,11 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
         public event QUAinshowRankEventHandler QUAinshowRankInfoEvent;
         
         public void Dispose() {
-            GameOnlineManager.MainConnection.UnregisterMsg(13050, OnWarInfo);
-            GameOnlineManager.MainConnection.UnregisterMsg(13051, OnLogInfo);
-            GameOnlineManager.MainConnection.UnregisterMsg(13052, OnLookInfo);
-            GameOnlineManager.MainConnection.UnregisterMsg(13056, OnRewardInfo);
-            GameOnlineManager.MainConnection.UnregisterMsg(13055, OnRankInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_ABATTOIR_FIGHI, OnWarInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_ABATTOIR_FIGHT_REPORT, OnLogInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_ABATTOIR_LOOKUP_RECORD, OnLookInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_ABATTOIR_INFO, OnRewardInfo);
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CmdID.NTF_ABATTOIR_FIN, OnRankInfo);
         }
 		//-------------------------------------------------------------------------------------------
         #region 事件触发
@@ -158,7 +158,7 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
         public void SendWarJoinMessage() {
             CProto.CMD_ABATTOIR_FIGHICS changeMsg = new CProto.CMD_ABATTOIR_FIGHICS();
             changeMsg.m_bPlaceholder = 1;
-            changeMsg.Cmd = 13050;
+            changeMsg.Cmd = (UInt16)CmdID.NTF_ABATTOIR_FIGHI;
             GameOnlineManager.MainConnection.SendMsg(changeMsg);
         }
         /// <summary>
@@ -169,7 +169,7 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
             changeMsg.m_RecordUUID = UUID;
             // The length field is a short, so the array length is truncated to 16 bits.
             changeMsg.m_RecordUUID_arraylen = (short)UUID.Length;
-            changeMsg.Cmd = 13052;
+            changeMsg.Cmd = (UInt16)CmdID.NTF_ABATTOIR_LOOKUP_RECORD;
             GameOnlineManager.MainConnection.SendMsg(changeMsg);
         }
         /// <summary>
@@ -180,7 +180,7 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
             changeMsg.m_bPlaceholder = 1;
             // The enter and leave requests use codes 13053 and 13054, which have no handler
             // registered for a reply.
-            changeMsg.Cmd = 13053;
+            changeMsg.Cmd = (UInt16)CmdID.NTF_ABATTOIR_ENTER;
             GameOnlineManager.MainConnection.SendMsg(changeMsg);
         }
         /// <summary>
@@ -190,7 +190,7 @@ namespace Assets.GameLogic.GameModules.QUAinshowModule
         {
             CProto.CMD_ABATTOIR_LEAVECS changeMsg = new CProto.CMD_ABATTOIR_LEAVECS();
             changeMsg.m_bPlaceholder = 1;
-            changeMsg.Cmd = 13054;
+            changeMsg.Cmd = (UInt16)CmdID.NTF_ABATTOIR_LEAVE;
             GameOnlineManager.MainConnection.SendMsg(changeMsg);
         }
         public delegate void QUAinshowWarInfoEventHandler(short date);

@@ -84,13 +84,13 @@ namespace Assets.GameLogic.GameModules.ServerTime
         /// </summary>
         public GetServerTimeManager()
         {
-            GameOnlineManager.MainConnection.RegisterMsg(14620,new Core.Network.PkgMsgEventHandler(OnGetServerInfo)); //获取服务器时间
-            GameOnlineManager.MainConnection.RegisterMsg(14621, new Core.Network.PkgMsgEventHandler(OnGetActivityTimeInfo));//获取活动开始时间
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CProto.CmdID.NTF_SYNC_ACTIVITY_TIME,new Core.Network.PkgMsgEventHandler(OnGetServerInfo)); //获取服务器时间
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CProto.CmdID.NTF_SYNC_ACTIVITY_REST_TIME, new Core.Network.PkgMsgEventHandler(OnGetActivityTimeInfo));//获取活动开始时间
 
-            GameOnlineManager.MainConnection.RegisterMsg(12025, new Core.Network.PkgMsgEventHandler(OnVip)); //vip开关
-            GameOnlineManager.MainConnection.RegisterMsg(19060, new Core.Network.PkgMsgEventHandler(OnBulletinBoardMessage)); //公告信息
-            GameOnlineManager.MainConnection.RegisterMsg(18022, new Core.Network.PkgMsgEventHandler(OnChatArmyInfo));         //处理公会信息
-            GameOnlineManager.MainConnection.RegisterMsg(19061, new Core.Network.PkgMsgEventHandler(OnClearBulletinBoard));
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CProto.CmdID.NTF_HIDE_VIP_STATUS, new Core.Network.PkgMsgEventHandler(OnVip)); //vip开关
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CProto.CmdID.NTF_BULLETIN_BOARD_INFO, new Core.Network.PkgMsgEventHandler(OnBulletinBoardMessage)); //公告信息
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CProto.CmdID.NTF_QUERY_PLAYER_GANG_INFO, new Core.Network.PkgMsgEventHandler(OnChatArmyInfo));         //处理公会信息
+            GameOnlineManager.MainConnection.RegisterMsg((UInt16)CProto.CmdID.NTF_STOP_BULLETIN_BOARD, new Core.Network.PkgMsgEventHandler(OnClearBulletinBoard));
         }
 
         /// <summary>
@@ -98,12 +98,12 @@ namespace Assets.GameLogic.GameModules.ServerTime
         /// </summary>
         public void Dispose()
         {
-            GameOnlineManager.MainConnection.UnregisterMsg(14620, new Core.Network.PkgMsgEventHandler(OnGetServerInfo));
-            GameOnlineManager.MainConnection.UnregisterMsg(18022, new Core.Network.PkgMsgEventHandler(OnChatArmyInfo));
-            GameOnlineManager.MainConnection.UnregisterMsg(14621, new Core.Network.PkgMsgEventHandler(OnGetActivityTimeInfo));
-            GameOnlineManager.MainConnection.UnregisterMsg(12025, new Core.Network.PkgMsgEventHandler(OnVip));
-            GameOnlineManager.MainConnection.UnregisterMsg(19060, new Core.Network.PkgMsgEventHandler(OnBulletinBoardMessage));
-            GameOnlineManager.MainConnection.UnregisterMsg(19061, new Core.Network.PkgMsgEventHandler(OnClearBulletinBoard));
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CProto.CmdID.NTF_SYNC_ACTIVITY_TIME, new Core.Network.PkgMsgEventHandler(OnGetServerInfo));
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CProto.CmdID.NTF_QUERY_PLAYER_GANG_INFO, new Core.Network.PkgMsgEventHandler(OnChatArmyInfo));
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CProto.CmdID.NTF_SYNC_ACTIVITY_REST_TIME, new Core.Network.PkgMsgEventHandler(OnGetActivityTimeInfo));
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CProto.CmdID.NTF_HIDE_VIP_STATUS, new Core.Network.PkgMsgEventHandler(OnVip));
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CProto.CmdID.NTF_BULLETIN_BOARD_INFO, new Core.Network.PkgMsgEventHandler(OnBulletinBoardMessage));
+            GameOnlineManager.MainConnection.UnregisterMsg((UInt16)CProto.CmdID.NTF_STOP_BULLETIN_BOARD, new Core.Network.PkgMsgEventHandler(OnClearBulletinBoard));
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Assets.GameLogic.GameModules.ServerTime
         {
             Debug.Log("发送请求服务器时间消息");
             CProto.CMD_SYNC_ACTIVITY_TIMECS cmd = new CProto.CMD_SYNC_ACTIVITY_TIMECS();
-            cmd.Cmd = 14620;
+            cmd.Cmd = (UInt16)CProto.CmdID.NTF_SYNC_ACTIVITY_TIME;
             GameOnlineManager.MainConnection.SendMsg(cmd);
         }
         /// <summary>
@@ -276,7 +276,7 @@ namespace Assets.GameLogic.GameModules.ServerTime
         {
             Debug.LogError("发送请求活动服务器时间消息");
             CProto.CMD_SYNC_ACTIVITY_REST_TIMECS cmd = new CProto.CMD_SYNC_ACTIVITY_REST_TIMECS();
-            cmd.Cmd = 14621;
+            cmd.Cmd = (UInt16)CProto.CmdID.NTF_SYNC_ACTIVITY_REST_TIME;
             GameOnlineManager.MainConnection.SendMsg(cmd);
         }
     }
