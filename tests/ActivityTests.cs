@@ -48,6 +48,8 @@ public class ActivityTests : GameTest
         Assert.Equal(Color.white, boss.opened.color);
         Assert.Equal(Color.red, tower.opened.color);
         Assert.StartsWith("Time_Color_1- 01:06:", boss.transform.Find("1").GetComponent<UILabel>().text);
+        _server.Push("[ { 'class': 'CMD_CHANGE_ACTIVITYSC', 'fields': { 'm_activityInfo': { 'm_BaseID': 1, 'm_dwStartTime': 51012, 'm_dwEndTime': 51014, 'm_cOpen': 1, 'm_cStart': 1 } } } ]");
+        Until(() => Text("UI Root/Default/Activity/ActList/" + boss.gameObject.name + "/1") == "Time_Color_1activity_servertime_update");
         Assert.Equal(("World Boss", "act_boss"), (Text("UI Root/MainButtons/Activity/_lable"), Player.Find("UI Root/MainButtons/Activity/Background").GetComponent<UISprite>().spriteName));
 
         UICamera.Click(boss.gameObject);

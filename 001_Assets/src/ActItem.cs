@@ -90,9 +90,10 @@ public class ActItem : MonoBehaviour
 				
 				
 				// Later writes replace earlier ones, so the last matching branch wins. At exactly
-				// 600, both bands match and Time_Color_3 is shown. A rest time of 90000 keeps the
-				// update text until timeInfo drops to 0 or below.
-				if(ActivityView.AvtivityTimeInfo[i].m_dwRestTime != 90000)
+				// 600, both bands match and Time_Color_3 is shown. A rest time of 90000, or the
+				// current activity once it has started, keeps the update text until timeInfo drops
+				// to 0 or below.
+				else if(ActivityView.AvtivityTimeInfo[i].m_dwRestTime != 90000)
 				{
 					goTime.GetComponent<UILabel>().text = Localization.GetString("Time_Color_1") + "- " 
 																  + DRAVEVANHelper.Time2String(timeInfo);
