@@ -54,4 +54,20 @@ public class EquipAssembleTests : GameTest
         Host.Execute("click " + ui + "WorldMap/MsgBtnClose");
         Assert.False(MainUI.Instance.GetUIBlock("EquipAssemble").Opened);
     }
+
+    [Fact]
+    public void J55_ExpiredDrawingTakesNoBaseEquip()
+    {
+        Boot("{ 'onConnect': [ " + MasterInfo((CONSTANT.Version, 10)) + ", { 'class': 'CMD_PACKOBJ_INFOSC', 'fields': { 'm_bConType': 1, 'm_bCapacity': 10, 'm_astPackObj': [ "
+            + "{ 'm_dwBaseID': 101, 'm_bPos': 0, 'm_bNum': 1 }, { 'm_dwBaseID': 2001, 'm_bPos': 1, 'm_bNum': 1, 'm_nTimeFlag': 1, 'm_nStartTime': 1000, 'm_nAllTime': 60 } ] } }, " + Pack(2) + " ] }");
+        Until(() => CharacterManager.Instance.MasterPlayer().GetRoleID() == 7);
+        Host.Execute("open ItemBagUI");
+        string drawing = Path(ItemBagView.Instance.BagTable.GetCell(1).gameObject);
+        Host.Execute("click " + drawing);
+        Host.Execute("click " + drawing);
+        Assert.Equal(("Steel Sword Drawing", ""), (EquipAssemble.Instance.DrawingName.text, EquipAssemble.Instance.BaseEquipName.text));
+        Host.Execute("click UI Root/Default/EquipAssemble/AssembleBtn");
+        Host.Execute("wait 5");
+        Assert.Empty(_server.Requests.OfType<CMD_EQUIP_ASSEMBLECS>());
+    }
 }

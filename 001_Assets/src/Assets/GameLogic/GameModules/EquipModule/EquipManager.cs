@@ -435,10 +435,6 @@ namespace Assets.GameLogic.GameModules.EquipModule
                 if (items.Count > 0)
                     retBool = CheckTimeLimit(items);
             }
-            // This overwrites every result computed above, so the method returns true for any
-            // equipment, including null. Callers such as GetDrawingEquips and CanAssembleUIOpen
-            // therefore see every EquipObj in a container as assemblable.
-            retBool = true;
             return retBool;
         }
 
