@@ -264,6 +264,8 @@ public class ActivityTests : GameTest
                   'CMD_ACTIVITY_KICK_PLAYERCS': [ " + Update(12, "Arthur") + @" ],
                   'CMD_ACTIVITY_START_DUNGEONCS': [ { 'class': 'CMD_ACTIVITY_START_DUNGEONSC', 'fields': { 'm_RoomID': 12 } } ] }";
 
+    private const string Refused = "{ 'class': 'CMD_ACTIVITY_JOIN_ROOMSC', 'fields': { 'm_JoinResult': 3, 'm_RoomID': 11 } }";
+
     [Fact]
     public void J17_MultiplayerRooms()
     {
@@ -305,6 +307,40 @@ public class ActivityTests : GameTest
         CMD_ENTER_ACTIVITYCS enter = Request<CMD_ENTER_ACTIVITYCS>();
         Assert.Equal(new uint[] { 3, 12 }, new uint[] { enter.m_ActivityID, enter.m_RoomID });
         Until(() => Player.Find(ui) == null);
+    }
+
+    [Fact]
+    public void J17_MultiplayerPaidJoinQuickJoinAndEmptiedRoom()
+    {
+        Boot(Rooms.Replace("'CMD_ACTIVITY_JOIN_ROOMCS': [ { 'class': 'CMD_ACTIVITY_JOIN_ROOMSC', 'fields': { 'm_RoomID': 11 } }, " + Update(11, "Bob", "Arthur") + " ]",
+                           "'CMD_ACTIVITY_JOIN_ROOMCS': [ [ " + Refused + " ], [ ], [ " + Refused + ", " + Update(13, "Cid", "Dan") + " ] ]")
+            .Replace(MasterInfo((CONSTANT.Version, 40)), MasterInfo((CONSTANT.Version, 40), (CONSTANT.LIFEATT_GOLD, 500))).Replace("196609", "196611")
+            .Replace(Room(11, "Bob") + " ]", Room(11, "Bob") + ", " + Room(13, "Cid") + " ]")
+            .Replace("'CMD_ACTIVITY_LEAVE_ROOMCS': [ { 'class': 'CMD_ACTIVITY_LEAVE_ROOMSC' }", "'CMD_ACTIVITY_LEAVE_ROOMCS': [ { 'class': 'CMD_ACTIVITY_LEAVE_ROOMSC', 'fields': { 'm_LeaveResult': 4 } }"));
+        EnterFirstActivity("Trial");
+        string ui = "UI Root/Default/MultiplayerUIScene/", rooms = ui + "itemRoot/tGrid/";
+        Until(() => Player.Find(ui + "choiseRoot/uiGrid/0") != null);
+        Player.Execute("click " + ui + "choiseRoot/uiGrid/0");
+        Until(() => Player.Find(rooms + "13") != null);
+
+        Player.Execute("click " + rooms + "11/1");
+        UICamera.Click(UIMsgCenter.Instance.MessageBox.YesButton);
+        Assert.Equal(11u, Request<CMD_ACTIVITY_JOIN_ROOMCS>().m_RoomID);
+        Player.Execute("click " + ui + "itemRoot/BtnCreate");
+        Until(() => Player.Find(rooms + "12/0") != null && Text(rooms + "12/1/Info/Name") == "Cid");
+        Player.Execute("click " + ui + "itemRoot/BtnLeave");
+        Assert.Equal(12u, Request<CMD_ACTIVITY_LEAVE_ROOMCS>().m_RoomID);
+        Until(() => Player.Find(rooms + "12") == null);
+
+        Player.Execute("click " + ui + "itemRoot/BtnQuickJoin");
+        Until(() => _server.Requests.OfType<CMD_ACTIVITY_JOIN_ROOMCS>().Count() == 2);
+        Player.Execute("click " + ui + "itemRoot/BtnQuickJoin");
+        Until(() => Text(rooms + "13/1/Info/Name") == "Dan");
+        Player.Execute("click " + ui + "itemRoot/BtnClose");
+        EnterFirstActivity("Trial");
+        Until(() => _server.Requests.OfType<CMD_QUERY_GET_DAILYMULTIDUNGEON_INFOCS>().Count() == 2);
+        Assert.Equal(3, _server.Requests.OfType<CMD_ACTIVITY_JOIN_ROOMCS>().Count());
+        Assert.Single(_server.Requests.OfType<CMD_ACTIVITY_LEAVE_ROOMCS>());
     }
 
     [Fact]

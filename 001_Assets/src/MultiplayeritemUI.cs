@@ -39,6 +39,8 @@ using Assets.GameLogic.GameModules.CharacterModule;
         //默认不提示才气 时候队长
         private bool bool_captain;
         private bool bool_checkusemoney;
+        // The room that a confirmed crystal prompt joins.
+        private uint _addRoomNumber;
         // 使用小按钮
         public GameObject MiniBtn;
 
@@ -374,6 +376,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
                 _KeepPromptUseMoney = false;
             }
             bool_checkusemoney = true;
+            SendAddRoom(_addRoomNumber);
         }
     }
 
@@ -631,8 +634,8 @@ using Assets.GameLogic.GameModules.CharacterModule;
         }
         if (re == 4)
         {
-            MultiplayerDate.roomNumber = 0;
             GetDeleteRoom(MultiplayerDate.roomNumber);
+            MultiplayerDate.roomNumber = 0;
             UIMsgCenter.Notify(string.Format(Localization.GetString("mainui_Multiplayer_ClearLeave")), false);
             Debug.Log("离开房间，房间已空");
             if (bool_captain)
@@ -647,6 +650,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
     {
         if (re == 3)
         {
+            MultiplayerDate.roomNumber = 0;
             UIMsgCenter.Notify(string.Format(Localization.GetString("mainui_Multiplayer_NoADD")), false);
             Debug.Log("加入房间失败");
         }
@@ -812,6 +816,7 @@ using Assets.GameLogic.GameModules.CharacterModule;
 
 					if (_KeepPromptUseMoney)
 					{
+						_addRoomNumber = Convert.ToUInt32(number.transform.parent.name);
 						UIMsgCenter.MsgBox(string.Format(Localization.GetString("mainui_Multiplayer_noMoney"),
 							patMoney(MultiplayerDate.useNumber - MultiplayerDate.MaxNumber + 1)),
 							UIMsgBox.ButtonType.YESNO_CHECK, UseMoney_add);
@@ -941,16 +946,16 @@ using Assets.GameLogic.GameModules.CharacterModule;
         foreach (KeyValuePair<uint, SimpleRoleBase[]> number in RoomData)
         {
             // A room with fewer or more than 5 players counts as joinable. The loop stops after
-            // the first send only when no room was recorded yet.
+            // the first send; the room is recorded only when none was recorded yet.
             if (number.Value.Length != 5)
             {
                 Module<ActivityManager>.Instance.SendMulityplayerJoinRoomCS(MultiplayerDate.ActiveID, MultiplayerDate.typeRoomID, number.Key);
                 if (MultiplayerDate.roomNumber == 0)
                 {
                     MultiplayerDate.roomNumber = Convert.ToUInt32(number.Key);
-                    break;
                 }
                 Debug.Log("发送快速加入房间消息--->" + MultiplayerDate.roomNumber);
+                break;
             }
         }
 
