@@ -230,6 +230,17 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
+    public void J53_ServerClockStartsTheDayAtMidnight()
+    {
+        Boot("{ 'CMD_SYNC_ACTIVITY_TIMECS': [ { 'class': 'CMD_SYNC_ACTIVITY_TIMESC', 'fields': { 'm_dwTimeStamp': 86399 } } ] }");
+        Player.Execute("open Bulletin");
+        UILabel clock = MainUI.Instance.GetUIBlock("Bulletin").GetComponent<ShowServerTime>().ShowTime;
+        Until(() => clock.text.Contains(" 00:00:0"));
+        string month = ((GameDefines.Date)DateTime.Now.Month).ToString();
+        Assert.Equal("Server_Time   " + month + "-" + DateTime.Now.ToString("dd") + " 00:00:00", clock.text);
+    }
+
+    [Fact]
     public void ColorSelect_GivesItsColourToTheEmblem()
     {
         Boot("{}");

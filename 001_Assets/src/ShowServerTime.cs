@@ -35,8 +35,8 @@ public class ShowServerTime : MonoBehaviour {
         if (serverSecond <= 86400)
         {
             // When the hour reads "24", the day has rolled over. For example, 86000 plus 400
-            // seconds elapsed gives 86400. The clock then resets to midnight and the day string is
-            // reloaded.
+            // seconds elapsed gives 86400. The clock then resets to midnight and the month and day
+            // strings are reloaded.
             if (DRAVEVANHelper.Time3String((int)(serverSecond + currentTime)).Substring(0, 2) != "24")
             {
                 // The first two characters of Month are parsed as the month number, which is then
@@ -47,7 +47,9 @@ public class ShowServerTime : MonoBehaviour {
             {
                 serverSecond = 0;
                 currentTime = 0;
-			    Day = DRAVEVANHelper.GetTimeDateMDayString();
+                TimeOfGetTimeInfo = DateTime.Now;
+                Month = DRAVEVANHelper.GetTimeDateMDayString();
+			    Day = DRAVEVANHelper.GetTimeDateString();
             }
         }
 	}
