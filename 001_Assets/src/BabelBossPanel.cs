@@ -22,6 +22,7 @@ public class BabelBossPanel : MonoBehaviour
         if (!string.IsNullOrEmpty(newAppearance))
         {
             _animation = null;
+            _haveAnimation = false;
             // Children are destroyed immediately so the old model is gone before the new one is
             // created under the same root.
             while (AppearanceRoot.transform.GetChildCount() > 0)
